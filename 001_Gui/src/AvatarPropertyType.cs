@@ -1,0 +1,9 @@
+/// <summary>
+/// Values are 0 to 2 in declaration order.
+/// </summary>
+public enum AvatarPropertyType
+{
+    Object = 0,
+    Texture,
+    Material
+}

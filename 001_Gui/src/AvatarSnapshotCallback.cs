@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Receives the snapshot texture.
+/// </summary>
+public delegate void AvatarSnapshotCallback(Texture2D snapshot);

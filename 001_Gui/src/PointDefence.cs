@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to BigBurstGun.
+/// </summary>
+public class PointDefence : BigBurstGun
+{
+}

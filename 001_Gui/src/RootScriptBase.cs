@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public abstract class RootScriptBase : MonoBehaviour
+{
+	public abstract GameObject Model
+	{
+		get;
+	}
+}

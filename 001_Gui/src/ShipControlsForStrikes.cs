@@ -1,0 +1,178 @@
+using UnityEngine;
+
+public class ShipControlsForStrikes : ShipControlsBase
+{
+	private enum MouseControlMode
+	{
+		Ui,
+		ShipMovement
+	}
+
+	private MouseControlMode mouseControlMode;
+
+	private Vector3 pitchYawRollFactors;
+
+	public ShipControlsForStrikes()
+	{
+	}
+
+	protected override void FlushInputs()
+	{
+		base.FlushInputs();
+	}
+
+	protected override bool TrySendNewInputs()
+	{
+		bool flag = false;
+		bool flag2 = MouseInsideDeadZone();
+		bool flag3 = false;
+		flag3 |= mouseControlMode == MouseControlMode.ShipMovement;
+		flag3 |= (mouseControlMode == MouseControlMode.Ui && MouseBtnRightHeld);
+		flag3 &= !flag2;
+		if (flag3)
+		{
+			Vector3 vector = CalculatePitchYawRollFactors(Input.mousePosition);
+			if ((pitchYawRollFactors - vector).sqrMagnitude > 0.0001f)
+			{
+				pitchYawRollFactors = vector;
+				flag = true;
+			}
+		}
+		else
+		{
+			pitchYawRollFactors = Vector3.zero;
+			if (flag2 || MouseBtnRightUp || MouseBtnMiddleUp)
+			{
+				flag = true;
+			}
+		}
+		flag &= !SpaceLevel.GetLevel().SpaceCamera.CurrentBehavior.BlocksControls;
+		flag |= qweasd.InputChanged;
+		pitchYawRollFactors.z = qweasd.Roll;
+		Vector3 joystickXyzInputsConditioned = joystickSteeringInputs.JoystickXyzInputsConditioned;
+		if (joystickAxesMovementInputHappened)
+		{
+			pitchYawRollFactors += joystickXyzInputsConditioned;
+			pitchYawRollFactors = Utils.ClampVector(pitchYawRollFactors, -1f, 1f);
+			flag = true;
+		}
+		if (flag)
+		{
+			SendControl();
+			FlushInputs();
+		}
+		return flag;
+	}
+
+	private Vector3 CalculatePitchYawRollFactors(Vector2 mousePosition)
+	{
+		Quaternion rotation = Camera.main.transform.rotation;
+		Vector3 vector = mousePosition;
+		vector.x -= (float)Screen.width / 2f;
+		vector.y -= (float)Screen.height / 2f;
+		vector = Mathf.Min(vector.magnitude, (float)Screen.height / 2f) * vector.normalized;
+		Vector3 zero = Vector3.zero;
+		zero.x = (0f - vector.y) / ((float)Screen.height / 2f);
+		zero.y = vector.x / ((float)Screen.height / 2f);
+		zero = rotation * zero;
+		return Quaternion.Inverse(Game.Me.Ship.Rotation) * zero;
+	}
+
+	private bool MouseInsideDeadZone()
+	{
+		float num = (Input.mousePosition.x - (float)Screen.width / 2f) * 2f / (float)Screen.width;
+		float num2 = (0f - (Input.mousePosition.y - (float)Screen.height / 2f)) * 2f / (float)Screen.height;
+		if (new Vector2(num, num2).sqrMagnitude < Mathf.Pow(ShipControlsBase.DeadZoneMouseRadiusFactor / 8f, 2f))
+		{
+			return true;
+		}
+		return false;
+	}
+
+	public override void Move(Vector3 direction)
+	{
+		Vector3 eulerAngles = Quaternion.FromToRotation(Vector3.forward, direction).eulerAngles;
+		Euler3 dir = new Euler3(eulerAngles.x, eulerAngles.y, eulerAngles.z);
+		GameProtocol.GetProtocol().TurnToDirectionStrikes(dir, 0f, new Vector2(0f, 0f));
+	}
+
+	public override void StopTurning()
+	{
+		Vector3 vector = (Vector3)qweasd.DeriveDirectionVectorFromPressedKeys();
+		float magnitude;
+		Vector3 normalized;
+		Utils.CalculateNormalizedVectorAndMagnitude(vector, out magnitude, out normalized);
+		GameProtocol.GetProtocol().TurnByPitchYawStrikes(Vector3.zero, normalized, magnitude);
+	}
+
+	private Vector2 GetStrafingMagnitudes()
+	{
+		Vector2 vector = qweasd.DeriveDirectionVectorFromPressedKeys();
+		vector += joystickSteeringInputs.GetStrafeInputs();
+		vector = (Vector2)Utils.ClampVector(vector, -1f, 1f);
+		return vector;
+	}
+
+	protected override void SendControl()
+	{
+		if (SectorMapControlsEnabled && !joystickAxesMovementInputHappened)
+		{
+			gameProtocol.QWEASD(qweasd);
+			return;
+		}
+		Vector2 strafingMagnitudes = GetStrafingMagnitudes();
+		Utils.CalculateNormalizedVectorAndMagnitude(strafingMagnitudes, out var magnitude, out var normalized);
+		gameProtocol.TurnByPitchYawStrikes(pitchYawRollFactors, normalized, magnitude);
+		if (HighlightControl)
+		{
+			if (magnitude > 0f)
+			{
+				SendStoryProtocol(StoryProtocol.ControlType.Strafe);
+			}
+			if (((Vector2)pitchYawRollFactors).sqrMagnitude > 0f)
+			{
+				SendStoryProtocol(StoryProtocol.ControlType.Turn);
+			}
+			if (Mathf.Abs(pitchYawRollFactors.z) > 0f)
+			{
+				SendStoryProtocol(StoryProtocol.ControlType.Roll);
+			}
+		}
+	}
+
+	private void ToggleMouseControlMode()
+	{
+		mouseControlMode = (MouseControlMode)(((int)mouseControlMode + 1) % 2);
+		bool flag = mouseControlMode == MouseControlMode.ShipMovement;
+		FacadeFactory.GetInstance().SendMessage(Message.ShipInputMouseAutoTurnToggle, flag);
+	}
+
+	public override bool OnMouseDown(float2 mousePosition, KeyCode mouseKey)
+	{
+		if (mouseKey == KeyCode.Mouse1)
+		{
+			FacadeFactory.GetInstance().SendMessage(Message.ShipInputMouseManualTurnToggle, true);
+		}
+		return base.OnMouseDown(mousePosition, mouseKey);
+	}
+
+	public override bool OnMouseUp(float2 mousePosition, KeyCode mouseKey)
+	{
+		if (mouseKey == KeyCode.Mouse1)
+		{
+			FacadeFactory.GetInstance().SendMessage(Message.ShipInputMouseManualTurnToggle, false);
+		}
+		return base.OnMouseUp(mousePosition, mouseKey);
+	}
+
+	public override bool OnKeyDown(KeyCode keyboardKey, Action action)
+	{
+		switch (action)
+		{
+		case Action.ToggleMovementMode:
+			ToggleMouseControlMode();
+			break;
+		}
+		return base.OnKeyDown(keyboardKey, action);
+	}
+}
