@@ -15,8 +15,8 @@ namespace WpfTesting
         {
             InitializeComponent();
 
-            login = new Login(this, ContentFrame, register);
             register = new Register();
+            login = new Login(this, ContentFrame, register);
 
             ContentFrame.Navigate(login);
         }
