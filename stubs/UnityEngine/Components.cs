@@ -411,6 +411,7 @@ namespace UnityEngine
         public WrapMode wrapMode { get; set; }
         public bool enabled { get; set; }
         public float weight { get; set; }
+        public int layer { get; set; }
     }
 
     // Keeps its clips; playing finishes at once since nothing is animated.
