@@ -404,7 +404,7 @@ namespace UnityEngine
     {
         private static string root;
 
-        public static string Root
+        internal static string Root
         {
             get
             {

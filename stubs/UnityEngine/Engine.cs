@@ -45,6 +45,14 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; internal set; }
 
+        // The folder Resources.Load reads; by default UNITY_RESOURCES or the first 001_Gui/Resources
+        // (or Resources) found walking up from the program's folder.
+        public static string ResourcesPath
+        {
+            get { return Resources.Root; }
+            set { Resources.Root = value; }
+        }
+
         internal static void BuildScene(string name)
         {
             if (scenes.TryGetValue(name, out Action build))

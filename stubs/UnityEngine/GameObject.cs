@@ -467,6 +467,10 @@ namespace UnityEngine
         {
             var copy = new GameObject(name);
             copy.m_activeSelf = false;
+            if (m_transform.GetType() != typeof(Transform))
+            {
+                copy.ReplaceTransform(m_transform.GetType());
+            }
             copy.layer = layer;
             copy.tag = tag;
             map[this] = copy;

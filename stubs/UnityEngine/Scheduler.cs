@@ -369,6 +369,7 @@ namespace UnityEngine
                     Message(mb, "Start");
                 }
             }
+            CallAll("FixedUpdate");
             CallAll("Update");
             RunInvokes();
             RunCoroutines(false);
@@ -376,6 +377,32 @@ namespace UnityEngine
             RunCoroutines(true);
             RunDestroys();
             RunLevelLoads();
+            if (EngineHost.QuitRequested && !quitSent)
+            {
+                Quit();
+            }
+        }
+
+        private static bool quitSent;
+
+        // Sends OnApplicationQuit to every script, then destroys every object.
+        private static void Quit()
+        {
+            quitSent = true;
+            foreach (MonoBehaviour mb in behaviours.ToArray())
+            {
+                if (!mb.destroyed)
+                {
+                    Message(mb, "OnApplicationQuit");
+                }
+            }
+            foreach (GameObject go in gameObjects.ToArray())
+            {
+                if (go.transform.parent == null)
+                {
+                    go.DestroyNow();
+                }
+            }
         }
 
         private static void CallAll(string message)

@@ -15,7 +15,7 @@ namespace UnityEngine
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
 
-        internal void CopyLocal(Transform other)
+        internal virtual void CopyLocal(Transform other)
         {
             localPosition = other.localPosition;
             localRotation = other.localRotation;
@@ -368,6 +368,18 @@ namespace UnityEngine
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
+
+        internal override void CopyLocal(Transform other)
+        {
+            base.CopyLocal(other);
+            if (other is RectTransform r)
+            {
+                anchorMin = r.anchorMin;
+                anchorMax = r.anchorMax;
+                pivot = r.pivot;
+                sizeDelta = r.sizeDelta;
+            }
+        }
 
         public Vector2 anchoredPosition
         {
