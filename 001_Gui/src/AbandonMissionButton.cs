@@ -53,7 +53,7 @@ using UnityEngine;
 		/// <summary>
 		/// Empty default so OnPressed does nothing if pressed before SetupButton.
 		/// </summary>
-		private Action buttonAction = delegate () {
+		private System.Action buttonAction = delegate () {
 		};
 		
 		/// <summary>

@@ -204,7 +204,7 @@ public class CargoInteractionView : MonoBehaviour, IGUIRenderable
 		progressLabel.text = $"+{amount}";
 		fillImage.color = ColorManager.currentColorScheme.Get(WidgetColorType.TEXT_SPECIAL);
 		// The fill fades from alpha 1 to 0 over one second, then the view hides.
-		LeanTween.value(base.gameObject, FadeOutProgress, 1f, 0f, 1f).setOnComplete(new Action(OnTweenFinished));
+		LeanTween.value(base.gameObject, FadeOutProgress, 1f, 0f, 1f).setOnComplete(new System.Action(OnTweenFinished));
 	}
 
 	public void ShowDropOff()
@@ -213,7 +213,7 @@ public class CargoInteractionView : MonoBehaviour, IGUIRenderable
 		state = ViewState.None;
 		progressLabel.text = Gui.BsgoLocalization.Get("bgo.missions.completed");
 		fillImage.color = ColorManager.currentColorScheme.Get(WidgetColorType.TEXT_SPECIAL);
-		LeanTween.value(base.gameObject, FadeOutProgress, 1f, 0f, 1f).setOnComplete(new Action(OnTweenDropoffFinished));
+		LeanTween.value(base.gameObject, FadeOutProgress, 1f, 0f, 1f).setOnComplete(new System.Action(OnTweenDropoffFinished));
 	}
 
 	public void CargoChanged(int cargo, int maxCargo)
@@ -327,7 +327,7 @@ public class CargoInteractionView : MonoBehaviour, IGUIRenderable
 		icon.gameObject.SetActive(value: false);
 		// The checkmark fades out over one second. Its id is stored so Hide can cancel the fade.
 		LTDescr lTDescr = LeanTween.alpha(checkmark.rectTransform, 0f, 1f);
-		lTDescr.setOnComplete(new Action(delegate
+		lTDescr.setOnComplete(new System.Action(delegate
 		{
 			checkmark.gameObject.SetActive(value: false);
 			OnTweenFinished();

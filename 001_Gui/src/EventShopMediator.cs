@@ -1,7 +1,7 @@
 using Bigpoint.Core.Mvc.Controller;
 using Bigpoint.Core.Mvc.Messaging;
 using Bigpoint.Core.Mvc.View;
-using BgoProtocol;
+using static BgoProtocol;
 using Bigpoint.Core.Mvc.Log;
 using UnityEngine;
 

@@ -13,7 +13,7 @@ public class GUIOptionsButtons : GUIPanel
 
     public GUIOptionsButtons()
     {
-        var layout = Loaders.LoadResource("GUI/Options/options_layout");
+        var layout = BsgoEditor.GUIEditor.Loaders.LoadResource("GUI/Options/options_layout");
 
         SystemMap = (layout["systemMap"] as JButton).CreateGUIButtonNew(root);
         Restock = (layout["restock"] as JButton).CreateGUIButtonNew(root);

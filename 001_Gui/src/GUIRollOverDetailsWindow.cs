@@ -21,7 +21,7 @@ public class GUIRollOverDetailsWindow : GUIShopTooltipBox
        
         // Only the widgets are taken from this layout; the size of the box comes from the
         // background texture.
-        var jroot = Loaders.LoadResource("GUI/EquipBuyPanel/gui_slot_layout");
+        var jroot = BsgoEditor.GUIEditor.Loaders.LoadResource("GUI/EquipBuyPanel/gui_slot_layout");
         var bgImage = new GUIImageNew(ResourceLoader.Load<Texture2D>("GUI/EquipBuyPanel/StarterPack/Rollrover_Panel"));
         root.Width = bgImage.Rect.width;
         root.Height = bgImage.Rect.height;

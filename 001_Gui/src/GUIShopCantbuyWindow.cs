@@ -28,7 +28,7 @@ public class GUIShopCantbuyWindow : GUIPanel
 
 	public GUIShopCantbuyWindow(SmartRect parent) : base(parent)
 	{
-		JWindowDescription layout = Loaders.LoadResource("GUI/EquipBuyPanel/gui_cantbuy_layout");
+		JWindowDescription layout = BsgoEditor.GUIEditor.Loaders.LoadResource("GUI/EquipBuyPanel/gui_cantbuy_layout");
 
 		GUIImageNew back = (layout["background_image"] as JImage).CreateGUIImageNew(root);
 		root.Width = back.Rect.width;

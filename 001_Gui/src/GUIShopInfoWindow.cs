@@ -23,7 +23,7 @@ public class GUIShopInfoWindow : GUIShopTooltipBox
         // Starts with updating off; Appear turns it on.
         IsUpdated = false;
 
-        var jroot = Loaders.LoadResource("GUI/EquipBuyPanel/gui_info_layout");
+        var jroot = BsgoEditor.GUIEditor.Loaders.LoadResource("GUI/EquipBuyPanel/gui_info_layout");
         var bgImage = (jroot["background_image"] as JImage).CreateGUIImageNew(root);
         root.Width = bgImage.SmartRect.Width;
         root.Height = bgImage.SmartRect.Height;

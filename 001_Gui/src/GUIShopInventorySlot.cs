@@ -61,7 +61,7 @@ public class GUIShopInventorySlot : GUIPanel
 	{
 		IsRendered = true;
 		
-		JWindowDescription wd = Loaders.LoadResource("GUI/EquipBuyPanel/gui_slot_layout");
+		JWindowDescription wd = BsgoEditor.GUIEditor.Loaders.LoadResource("GUI/EquipBuyPanel/gui_slot_layout");
 			
 		// The background image doubles as the selection highlight, so it starts hidden and its
 		// rect sets the slot size.

@@ -20,7 +20,7 @@ public class GUIShopLevelFilter : GUIPanel
 	{
 		IsRendered						=	true;
 		
-		JWindowDescription wd			=	Loaders.LoadResource("GUI/EquipBuyPanel/gui_levelfilter_layout");
+		JWindowDescription wd			=	BsgoEditor.GUIEditor.Loaders.LoadResource("GUI/EquipBuyPanel/gui_levelfilter_layout");
 		
 		buttons[0]						=	(wd["button"] as JButton).CreateGUIButtonNew(root);
 		buttons[0].Handler				=	OnFilterLevel;

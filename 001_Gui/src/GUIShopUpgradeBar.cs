@@ -29,7 +29,7 @@ public class GUIShopUpgradeBar : GUIPanel
     {
         IsRendered = true;
 
-        var jroot = Loaders.LoadResource("GUI/EquipBuyPanel/DetailsWindow/gui_upgradebar_layout");
+        var jroot = BsgoEditor.GUIEditor.Loaders.LoadResource("GUI/EquipBuyPanel/DetailsWindow/gui_upgradebar_layout");
 
         availableTex = ResourceLoader.Load<Texture2D>((jroot["available_image"] as JImage).texture);
         notavailableTex = ResourceLoader.Load<Texture2D>((jroot["notavailable_image"] as JImage).texture);

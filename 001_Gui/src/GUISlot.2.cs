@@ -70,7 +70,7 @@ public class GUISlotPartyMember : GUISlotWithBuffs
 		// gap, then half the button width, since positions are centres.
 		target.Position = new float2(base.background.SmartRect.Width / 2f + 5f + (float)image.width / 2f, 0f);
 		target.TextLabel.IsRendered = false;
-		JWindowDescription layout = Loaders.LoadResource("GUI/Slots/offline_layout");
+		JWindowDescription layout = BsgoEditor.GUIEditor.Loaders.LoadResource("GUI/Slots/offline_layout");
 		bgOffline = (layout["background"] as JImage).CreateGUIImageNew(root);
 		offline = (layout["offline"] as JLabel).CreateGUILabelNew(root);
 	}
@@ -891,7 +891,7 @@ public class GUISlotPopup : GUIVerticalLayout
 		: base(null)
 	{
 		Name = "SlotPopup";
-		JWindowDescription layout = Loaders.LoadResource("GUI/Slots/popup_layout");
+		JWindowDescription layout = BsgoEditor.GUIEditor.Loaders.LoadResource("GUI/Slots/popup_layout");
 		playerInfo = new GUIButtonNew(layout["button"] as JButton);
 		playerInfo.TextLabel.AutoSize = true;
 		invite = new GUIButtonNew(playerInfo);

@@ -44,7 +44,7 @@ public class GUISlot : GUIPanel
     public GUISlot(SmartRect parent)
         : base(parent)
     {
-        JWindowDescription desc = Loaders.LoadResource("GUI/Slots/layout");
+        JWindowDescription desc = BsgoEditor.GUIEditor.Loaders.LoadResource("GUI/Slots/layout");
 
         background = ((JImage)desc["background"]).CreateGUIImageNew(root);
         root.Width = background.SmartRect.Width;

@@ -37,7 +37,7 @@ public class GUISlotWithBuffs : GUISlot
         buffRect.Rect = new Rect(0, 0, atlasCache.ElementSize.x / 2, atlasCache.ElementSize.y / 2);
         buffs = new List<ShipBuff>();
 
-        JWindowDescription desc = Loaders.LoadResource("GUI/Slots/layout");
+        JWindowDescription desc = BsgoEditor.GUIEditor.Loaders.LoadResource("GUI/Slots/layout");
 
         level = ((JLabel)desc["level"]).CreateGUILabelNew(root);
 

@@ -31,8 +31,8 @@ public class GUISmallPaperdoll : GUIPanel
 
     public bool disabled = false;
 
-    private readonly JWindowDescription slotDesc = Loaders.LoadResource("GUI/Paperdoll/slot_orientation_layout");
-    private readonly JWindowDescription helpersDesc = Loaders.LoadResource("GUI/Paperdoll/helpers_layout");
+    private readonly JWindowDescription slotDesc = BsgoEditor.GUIEditor.Loaders.LoadResource("GUI/Paperdoll/slot_orientation_layout");
+    private readonly JWindowDescription helpersDesc = BsgoEditor.GUIEditor.Loaders.LoadResource("GUI/Paperdoll/helpers_layout");
 
     private readonly Color toggledOnColor = ColorUtility.MakeColorFrom0To255(122, 163, 238);
     public static bool AutomaticAmmoChange = false;

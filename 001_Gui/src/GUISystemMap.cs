@@ -74,7 +74,7 @@ public class GUISystemMap : GUIPanel
 		this.colonialBasePlanet = (Texture2D)ResourceLoader.Load("GUI/Map/SystemMap/planet");
 		this.sectorEventRadius = (Texture2D)ResourceLoader.Load("GUI/Map/SystemMap/dynamic_event_radius");
 
-		JWindowDescription loadedResource = Loaders.LoadResource("GUI/Map/SystemMap/layout.txt");
+		JWindowDescription loadedResource = BsgoEditor.GUIEditor.Loaders.LoadResource("GUI/Map/SystemMap/layout.txt");
 
 		background = ((JImage)loadedResource["background"]).CreateGUIImageNew();
 		root.Width = background.Width;

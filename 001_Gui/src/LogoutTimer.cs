@@ -12,7 +12,7 @@ public class LogoutTimer : GuiPanel
 
     public LogoutTimer()
     {
-        Loaders.Load(this, "GUI/Options/logout_timer_layout");
+        Gui.Loaders.Load(this, "GUI/Options/logout_timer_layout");
         text = Find<GuiLabel>("text");
         timeLeft = Find<GuiLabel>("timeLeft");
 

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public abstract class MessageBoxBase : Window
 {
-    private Action onTimeout;
+    private System.Action onTimeout;
 
     private static OnMessageBoxClose bui;
 
@@ -78,7 +78,7 @@ public abstract class MessageBoxBase : Window
     {
     }
 
-    public void SetTimeoutAction( Action action )
+    public void SetTimeoutAction( System.Action action )
     {
         onTimeout = action;
     }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Log = BgLibUtils.Log;
 
 /// <summary>
 /// Two looping sources are swapped so one fades in while the other fades out; tracks alternate with

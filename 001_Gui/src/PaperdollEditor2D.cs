@@ -10,7 +10,7 @@ using Paperdolls;
 [Serializable]
 public class ShipBuilderPaperdollSmallSpot 
 {
-	public PaperdollLayoutSmall.SlotLayout PaperdollSlotLayout;
+	public Paperdolls.PaperdollLayoutSmall.SlotLayout PaperdollSlotLayout;
 	public Texture2D image;
 	
 	private bool dragging = false;

@@ -57,7 +57,7 @@ public class PlayerInfo : GuiDialog
 			if (av != null) av.DeleteModel();
             Game.UnregisterDialog(this);
 		};
-		Loaders.Load(this, "GUI/gui_playerInfo");
+		Gui.Loaders.Load(this, "GUI/gui_playerInfo");
 		(Find<GuiImage>(mc_backgroundElementName)).IsRendered = false;
         (Find<GuiImage>("ShipOwnedRect")).IsRendered = false;
         CloseButton.Position = new Vector2(0, -1);

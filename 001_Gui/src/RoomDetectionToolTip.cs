@@ -16,7 +16,7 @@ public class RoomDetectionToolTip : GUIPanel
 
         // The layout resource supplies both the background image and the text label, so the root
         // is sized to the background.
-        JWindowDescription jSprites = Loaders.LoadResource("GUI/RoomGUI/gui_mouseover_layout");
+        JWindowDescription jSprites = BsgoEditor.GUIEditor.Loaders.LoadResource("GUI/RoomGUI/gui_mouseover_layout");
 
         var image = (jSprites["background_image"] as JImage).CreateGUIImageNew(root);
 

@@ -1,5 +1,3 @@
-using Space.Game;
-
 public class Ship : SpaceObject
 {
     private ShipCardLight shipCardLight;

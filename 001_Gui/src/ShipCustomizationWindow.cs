@@ -44,7 +44,7 @@ public class ShipCustomizationWindow : GuiPanel
     {
         enabled = false;
         IsRendered = false;
-        Loaders.Load(panel, "GUI/ShipCustomization/layout");
+        Gui.Loaders.Load(panel, "GUI/ShipCustomization/layout");
         panel.IsRendered = false;
         Size = panel.Size;
         AddChild(panel);

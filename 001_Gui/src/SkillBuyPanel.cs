@@ -32,7 +32,7 @@ public class SkillBuyPanel : GuiPanel
         : base()
     {
 
-        Loaders.Load(this, "GUI/CharacterStatusWindow/skills/layout");
+        Gui.Loaders.Load(this, "GUI/CharacterStatusWindow/skills/layout");
         Size = Find<GuiImage>(mc_backgroundElementName).Size;
 
         var scrollImage = Find<GuiImage>("ScrollLayout");

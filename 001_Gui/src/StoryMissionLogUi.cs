@@ -10,8 +10,8 @@ public abstract class StoryMissionLogUi: Window
 	/// <summary>
 	/// Start as no-op delegates so the click handlers can invoke them without a null check.
 	/// </summary>
-	public Action OnDialogButtonPressed = () => {};
-	public Action OnSkipButtonPressed = () => {};
+	public System.Action OnDialogButtonPressed = () => {};
+	public System.Action OnSkipButtonPressed = () => {};
 	
 	[SerializeField]
 	private ComboBoxHeaderUi comboBoxHeader = null;
@@ -48,13 +48,13 @@ public abstract class StoryMissionLogUi: Window
 	/// Each call adds another handler rather than replacing earlier ones, so repeated setup fires
 	/// all of them.
 	/// </summary>
-	public void SetupDialogButton(string dialogButtonTextKey, Action onClick)
+	public void SetupDialogButton(string dialogButtonTextKey, System.Action onClick)
 	{
 		SetDialogButtonText(Gui.Tools.ParseMessage(dialogButtonTextKey));
 		OnDialogButtonPressed += onClick;
 	}
 
-	public void SetupSkipButton(string skipButtonTextKey, Action onClick)
+	public void SetupSkipButton(string skipButtonTextKey, System.Action onClick)
 	{
 		SetSkipButtonText(Gui.Tools.ParseMessage(skipButtonTextKey));
 		OnSkipButtonPressed += onClick;

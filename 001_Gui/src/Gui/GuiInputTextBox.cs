@@ -19,7 +19,7 @@ namespace Gui
 		public System.Action<string> OnTextChanged;
 
 		[HideInInspector]
-		public Action OnHitEnter;
+		public System.Action OnHitEnter;
 		/// <summary>
 		/// Shared counter that gives every instance its own IMGUI control name; focus lookups
 		/// compare by that name.

@@ -8,6 +8,8 @@ namespace BsgoEditor.GUIEditor
 	/// </summary>
 	public class JWingsManagementPanel : JPanel
 	{
+		public override ElementType ET { get { return ElementType.WingsManagementPanel; } }
+
 		/// <summary>
 		/// Parameterless form used by the deserializer. "WingsManagementPanel" goes to the JPanel
 		/// name constructor.

@@ -3,6 +3,7 @@ namespace BsgoEditor.GUIEditor {
 	using System.IO;
 	using System.Collections.Generic;
 	using Gui.GameItem;
+	using BsgoEditor.GUI;
 	
 	using Json;
 	
