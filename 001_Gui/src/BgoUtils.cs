@@ -69,7 +69,7 @@ public static class BgoUtils
                 "advanced",
                 shipGameObject.GetComponentsInChildren<Renderer>(),
                 isAdvanced, 
-                alternativeFallback: false); // I do not want to always have the advanced paint
+                false); // I do not want to always have the advanced paint
         }
     }
 

@@ -195,7 +195,7 @@ public class CargoMediator : View<Message>
 			if (SpaceLevel.GetLevel().GetActualPlayerShip() != null)
 			{
 				// Requests a cargo update so the new counter gets its first values.
-				SpaceLevel.GetLevel().GetActualPlayerShip().UpdateCargoState(0u);
+				SpaceLevel.GetLevel().GetActualPlayerShip().UpdateCargoState(0);
 			}
 		}
 	}

@@ -144,7 +144,7 @@ public class DockingButton : MonoBehaviourInputListener, IGUIRenderable
 			else if (target != null)
 			{
 				bool flag = dockState;
-				bool flag2 = target.CanDock(allowMouseClick: true);
+				bool flag2 = target.CanDock(true);
 				// State is rebuilt only when the docking eligibility of the target changes, which
 				// avoids redoing the label on every tick.
 				if (flag2 != flag)
@@ -160,7 +160,7 @@ public class DockingButton : MonoBehaviourInputListener, IGUIRenderable
 		dockState = false;
 		if (target != null)
 		{
-			dockState = target.CanDock(allowMouseClick: true);
+			dockState = target.CanDock(true);
 		}
 		// A pending dock delay keeps the Dock mode showing even if the target can no longer be
 		// docked with.

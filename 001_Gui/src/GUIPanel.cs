@@ -316,12 +316,12 @@ public class GUIPanel : IGUIPanel, IGUIRenderable, InputListener
             panel.PositionY);
     }
 
-    public void PlaceAboveOf(GUIPanel panel, float offsetY)
+    public void PlaceAboveOf(GUIPanel panel, float spaceY)
     {
         // Smaller Y is higher on screen here, so going above means subtracting both half heights
         // and the offset.
         Position = new float2(Position.x,
-                              panel.Position.y - panel.SmartRect.Height / 2 - SmartRect.Height / 2 - offsetY);
+                              panel.Position.y - panel.SmartRect.Height / 2 - SmartRect.Height / 2 - spaceY);
     }
 
     public void PlaceAboveOf(GUIPanel panel, float offsetX, float offsetY)

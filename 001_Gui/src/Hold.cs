@@ -28,7 +28,7 @@ public class Hold : ItemList
 	{
 	}
 
-	public bool HaveMoneyBuy(ShipItem item, int count)
+	public bool HaveMoneyBuy(ShipItem item, int count = 1)
 	{
 		return item != null && item.IsLoaded && item.ShopItemCard.BuyPrice.IsEnoughInHangar(item.ShopItemCard, count);
 	}

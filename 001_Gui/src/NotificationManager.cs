@@ -20,7 +20,7 @@ public class NotificationManager : GuiPanel
         if (nm == null)
         {
             nm = new NotificationManager();
-            Game.RegisterDialog(nm, addStackPanel: true);
+            Game.RegisterDialog(nm, true);
         }
 
         // Removes older children until two remain, so with the new one at most three are shown.

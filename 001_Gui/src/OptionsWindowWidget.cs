@@ -121,14 +121,14 @@ public class OptionsWindowWidget : ContentWindowWidget
         // A null CurrentSettings is treated as joystick disabled.
         ToggleJoystickGamepadEnabled(settingsDataProvider.CurrentSettings != null && settingsDataProvider.CurrentSettings.JoystickGamepadEnabled);
         // HUD indicators are hidden while the window is open; OnWindowClose shows them again.
-        UguiTools.EnableCanvas(BsgoCanvas.HudIndicators, show: false);
+        UguiTools.EnableCanvas(BsgoCanvas.HudIndicators, false);
         FacadeFactory.GetInstance().SendMessage(Message.OptionsWindowOpened);
     }
 
     public override void OnWindowClose()
     {
         base.OnWindowClose();
-        UguiTools.EnableCanvas(BsgoCanvas.HudIndicators, show: true);
+        UguiTools.EnableCanvas(BsgoCanvas.HudIndicators, true);
         FacadeFactory.GetInstance().SendMessage(Message.OptionsWindowClosed);
     }
 

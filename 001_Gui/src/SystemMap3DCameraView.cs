@@ -823,7 +823,7 @@ public class SystemMap3DCameraView : MonoBehaviour, ISystemMap3DView
 		Vector3 newPosOffsetFromOldPos = offsetX + offsetY;
 		MapCamera.transform.position += newPosOffsetFromOldPos;
 		// The pivot moves with the camera, so later orbiting keeps the same radius.
-		FocusObject.Position += newPosOffsetFromOldPos;
+		dummyFocusObject.Position += newPosOffsetFromOldPos;
 	}
 
 	/// <summary>

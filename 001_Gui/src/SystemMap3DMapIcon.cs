@@ -240,7 +240,7 @@ public class SystemMap3DMapIcon : MonoBehaviour
         return spriteRenderer;
     }
 
-    public SpriteRenderer AddSizeInvariantSprite(Sprite sprite, bool isBillboard)
+    public SpriteRenderer AddSizeInvariantSprite(Sprite sprite, bool isBillboard = true)
     {
         var spriteRenderer = AddSpriteBase(sprite);
 
@@ -254,7 +254,7 @@ public class SystemMap3DMapIcon : MonoBehaviour
         return spriteRenderer;
     }
 
-    public SpriteRenderer AddSprite(Sprite sprite, float width, bool isBillboard)
+    public SpriteRenderer AddSprite(Sprite sprite, float width, bool isBillboard = true)
     {
         var spriteRenderer = AddSpriteBase(sprite);
         // Scales the sprite so its world width equals width. For example, 100 pixels per unit on a
