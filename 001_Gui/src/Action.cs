@@ -150,4 +150,10 @@ public enum Action
     /// </summary>
     Map3DFocusYourShip,
     Map3DBackToOverview,
+
+    // -- map movement: keys the system map passes on --
+    GalaxyMapMovingUp,
+    GalaxyMapMovingRightFast,
+    BotNodeMovingUp,
+    BotNodeMovingRightFast,
 }

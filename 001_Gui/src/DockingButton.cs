@@ -186,7 +186,7 @@ public class DockingButton : MonoBehaviourInputListener, IGUIRenderable
 				{
 					MessageBoxFactory.CreateDialogBox(BsgoCanvas.Windows).SetContent(delegate(MessageBoxActionType actionType)
 					{
-						if (actionType == MessageBoxActionType.OK)
+						if (actionType == MessageBoxActionType.Ok)
 						{
 							SpaceLevel.GetLevel().Dock();
 						}

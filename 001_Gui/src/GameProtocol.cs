@@ -948,7 +948,7 @@ public class GameProtocol : BgoProtocol
                         DialogBoxUi dialogBox2 = MessageBoxFactory.CreateDialogBox(BsgoCanvas.Windows);
                         dialogBox2.SetContent(actionType =>
                         {
-                            if (actionType == MessageBoxActionType.Yes)
+                            if (actionType == MessageBoxActionType.Ok)
                             {
                                 RequestAnsStartQueue(1);
                             }
@@ -975,7 +975,7 @@ public class GameProtocol : BgoProtocol
                     DialogBoxUi dialogBox = MessageBoxFactory.CreateDialogBox(BsgoCanvas.Windows);
                     OnMessageBoxClose onClose = delegate(MessageBoxActionType actionType)
                     {
-                        if (actionType == MessageBoxActionType.Yes)
+                        if (actionType == MessageBoxActionType.Ok)
                         {
                             Gui.JumpCountdown.Show();
                             RequestAnsJump(1);

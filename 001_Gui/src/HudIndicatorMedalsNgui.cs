@@ -89,7 +89,7 @@ public class HudIndicatorMedalsNgui : HudIndicatorBaseComponentNgui, IHudIndicat
 		var sizeToCenter = 0;
 
 		// The PvP medal is hidden while the local player is inside a tournament.
-		if (player.PvpMedal != PvpMedal.NONE && !Game.Me.IsInsideTournament)
+		if (player.PvpMedal != PvpMedal.None && !Game.Me.IsInsideTournament)
 		{
 			sizeToCenter += AddAward(atlasLinker.GetPvpMedal(player.PvpMedal, player.Faction));
 		}

@@ -29,7 +29,7 @@ public class OutpostAttackedNotification : OnScreenNotification
                 break;
         }
 
-        FacadeFactory.GetInstance().SendMessage(category == NotificationCategory.Positive ? Message.CombatLogColoured : Message.CombatLogOuch, message);
+        FacadeFactory.GetInstance().SendMessage(category == NotificationCategory.Positive ? Message.CombatLogNice : Message.CombatLogOuch, message);
     }
 
     public override OnScreenNotificationType NotificationType

@@ -103,7 +103,7 @@ public class PlayerShip : Ship
 		//exact position updates and stats
 		if (Game.Me.Party.IsMember(player))
 		{
-			Player.Subscribe(global::Player.InfoType.SpaceSubscription | global::Player.InfoType.PartySubscription);
+			Player.Subscribe(global::Player.InfoType.SpaceSubscription | global::Player.InfoType.PartyMemberSubscription);
 		}
 		else
 		{
@@ -121,7 +121,7 @@ public class PlayerShip : Ship
 
         if (Game.Me.Party.IsMember(player))
         {
-            Player.Unsubscribe(global::Player.InfoType.SpaceSubscription | global::Player.InfoType.PartySubscription);
+            Player.Unsubscribe(global::Player.InfoType.SpaceSubscription | global::Player.InfoType.PartyMemberSubscription);
         }
         else
         {

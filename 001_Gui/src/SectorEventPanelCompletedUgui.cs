@@ -79,7 +79,7 @@ public class SectorEventPanelCompletedUgui : SectorEventPanel
     {
         // With no ranking the result text is replaced and the old medal and items are left as they
         // were.
-        if (reward.Ranking == SectorEventRanking.Undefined)
+        if (reward.Ranking == SectorEventRanking.None)
         {
             resultText.text = Gui.BsgoLocalization.Get(NO_REWARD);
             return;

@@ -37,7 +37,7 @@ public class SectorFortificationLevelNotification : OnScreenNotification
         // bgo.notif.sector_fortification_decreased_cylon.
         message = Gui.BsgoLocalization.Get("%$bgo.notif.sector_fortification_" + changeTypeString + "_" + teamString + "%", sectorCard.Name, level);
         // The combat log entry is sent even when outpost messages are hidden on screen.
-        FacadeFactory.GetInstance().SendMessage(category == NotificationCategory.Positive ? Message.CombatLogColoured : Message.CombatLogOuch, message);
+        FacadeFactory.GetInstance().SendMessage(category == NotificationCategory.Positive ? Message.CombatLogNice : Message.CombatLogOuch, message);
     }
 
     public override OnScreenNotificationType NotificationType

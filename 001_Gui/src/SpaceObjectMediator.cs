@@ -64,7 +64,7 @@ public class SpaceObjectMediator : Bigpoint.Core.Mvc.View.View<Message>
 
                     // A true status plays Uncloak and false plays Cloak; PlayAnim reads so.Model
                     // without a null check, so the model must exist at this point.
-                    PlayAnim(so, PlayerCloakStatus ? ShipAnimType.Uncloak : ShipAnimType.Cloak);
+                    PlayAnim(so, PlayerCloakStatus ? ShipAnimType.StealthDisengage : ShipAnimType.StealthEngage);
 
                     // Engines come back only on uncloak, two seconds after the animation starts,
                     // while cloaking switches them off at once.

@@ -78,11 +78,11 @@ public static class SystemsStatsGenerator
         localizationTags[ObjectStat.FlareRange] = "flarerange";
         localizationTags[ObjectStat.HullPointRestore] = "hullpointrestore";
         localizationTags[ObjectStat.PowerPointRestore] = "powerpointrestore";
-        localizationTags[ObjectStat.DradisBaseRange] = "dradis_base_range";
-        localizationTags[ObjectStat.DradisMaxRange] = "dradis_max_range";
-        localizationTags[ObjectStat.DradisVisualRange] = "dradis_visual_range";
-        localizationTags[ObjectStat.DradisDetectionStrength] = "dradis_detecton_strength";
-        localizationTags[ObjectStat.DradisSignatureDispersion] = "dradis_signature_dispersion";
+        localizationTags[ObjectStat.DetectionInnerRadius] = "dradis_base_range";
+        localizationTags[ObjectStat.DetectionOuterRadius] = "dradis_max_range";
+        localizationTags[ObjectStat.DetectionVisualRadius] = "dradis_visual_range";
+        localizationTags[ObjectStat.Detection] = "dradis_detecton_strength";
+        localizationTags[ObjectStat.DetectionDropoffIndex] = "dradis_signature_dispersion";
         localizationTags[ObjectStat.FirewallRating] = "firewallrating";
         localizationTags[ObjectStat.PenetrationStrength] = "penetrationstrength";
         localizationTags[ObjectStat.Speed] = "speed";
@@ -101,7 +101,7 @@ public static class SystemsStatsGenerator
         localizationTags[ObjectStat.PowerRecovery] = "powerrecovery";
         localizationTags[ObjectStat.CriticalDefense] = "criticaldefense";
         localizationTags[ObjectStat.ArmorValue] = "armorvalue";
-        localizationTags[ObjectStat.BoostAccelMultiplier] = "acceleration_multiplier_on_boost";
+        localizationTags[ObjectStat.AccelerationMultiplierOnBoost] = "acceleration_multiplier_on_boost";
         localizationTags[ObjectStat.PitchAcceleration] = "pitch_acceleration";
         localizationTags[ObjectStat.YawAcceleration] = "yaw_acceleration";
         localizationTags[ObjectStat.RollAcceleration] = "roll_acceleration";
@@ -121,7 +121,7 @@ public static class SystemsStatsGenerator
         localizationTags[ObjectStat.DrainResistance] = "drain_resistance";
         localizationTags[ObjectStat.MetaWeaponPowerCost] = "meta_weapon_power_cost";
         localizationTags[ObjectStat.ToggleSystemCooldown] = "toggle_system_cooldown";
-        localizationTags[ObjectStat.Boost] = "boost_cost";
+        localizationTags[ObjectStat.BoostCost] = "boost_cost";
         localizationTags[ObjectStat.MetaPropulsion] = "meta_propulsion";
         localizationTags[ObjectStat.MetaManeuverability] = "meta_maneuverability";
         localizationTags[ObjectStat.MaxHullPoints] = "max_hull_points";
@@ -130,9 +130,9 @@ public static class SystemsStatsGenerator
         localizationTags[ObjectStat.MissileDamageHigh] = "missile_damage_high";
         localizationTags[ObjectStat.CannonDamageLow] = "cannon_damage_low";
         localizationTags[ObjectStat.CannonDamageHigh] = "cannon_damage_high";
-        localizationTags[ObjectStat.Durability] = "durability_bonus";
+        localizationTags[ObjectStat.DurabilityBonus] = "durability_bonus";
         localizationTags[ObjectStat.AvoidanceFading] = "avoidance_fading";
-        localizationTags[ObjectStat.JttPowerPointCost] = "jtt_power_cost";
+        localizationTags[ObjectStat.JumpTargetTransponderPowerPointCost] = "jtt_power_cost";
         localizationTags[ObjectStat.FtlCooldown] = "ftl_cooldown";
         localizationTags[ObjectStat.MetaWeaponCooldown] = "meta_weapon_cooldown";
         localizationTags[ObjectStat.MaxVitalPoints] = "max_vital_points";

@@ -82,7 +82,7 @@ using System;
             Deaths = br.ReadUInt32();
             Player = Game.Players.GetPlayer(PlayerId);
             // Asks for the player's tournament info as soon as the entry is read.
-            Player.Request(Player.InfoType.Tournament);
+            Player.Request(Player.InfoType.TournamentIndicator);
         }
 
         public override string ToString() {

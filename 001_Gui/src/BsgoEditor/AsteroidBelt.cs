@@ -131,7 +131,7 @@ namespace BsgoEditor
 				if (ast != null)
 				{
 					this.Asteroids.RemoveAt(0);
-					ast.Remove(RemovingCause.Edit);
+					ast.Remove(RemovingCause.JustRemoved);
 				}
 			}
 

@@ -24,19 +24,19 @@ namespace Gui
 			placeholders = new Dictionary<string, GetterDelegate<string>>();
 			enumLocaDict = new Dictionary<Guid, Dictionary<Enum, string>>();
 			
-			// The loop relies on SelectWeapon1..SelectWeapon12 being consecutive enum values. Slot
+			// The loop relies on WeaponSlot1..WeaponSlot12 being consecutive enum values. Slot
 			// numbers run 1..12 and are appended after the key, e.g.
 			// "%$bgo.keybindings.weapon_slot%3".
-			for(var i = (int)Action.SelectWeapon1; i < (int)Action.SelectWeapon12 + 1; ++i)
+			for(var i = (int)Action.WeaponSlot1; i < (int)Action.WeaponSlot12 + 1; ++i)
 			{
-				var number = (i - (int)Action.SelectWeapon1) + 1;
+				var number = (i - (int)Action.WeaponSlot1) + 1;
 				actionToString.Add((Action)i, "%$bgo.keybindings.weapon_slot%" + number);
 			}
 			
 			// This has the same contiguity rule as the weapon slots, for the ability values.
-			for(var i = (int)Action.SelectAbility1; i < (int)Action.SelectAbility12 + 1; ++i)
+			for(var i = (int)Action.AbilitySlot1; i < (int)Action.AbilitySlot10 + 1; ++i)
 			{
-				var number = (i - (int)Action.SelectAbility1) + 1;
+				var number = (i - (int)Action.AbilitySlot1) + 1;
 				actionToString.Add((Action)i, "%$bgo.keybindings.ability_slot%" + number);
 			}
 			
