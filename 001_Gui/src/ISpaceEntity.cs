@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Battlegrounds.Space.Movement;
-
 /// <summary>
 /// Read-only pose and movement of an entity. Targets reach the cameras' OnTargetChanged as this
 /// type.
@@ -35,9 +33,31 @@ public interface ISpaceEntity {
 		get;
 	}
 
-	MovementController MovementController {
+	IMovementController MovementController {
 		get;
 	}
+
+	Transform Root { get; }
+	string Name { get; }
+	string ObjectName { get; }
+	Faction Faction { get; }
+	FactionGroup FactionGroup { get; }
+	Relation PlayerRelation { get; }
+	SpaceEntityType SpaceEntityType { get; }
+	TargetType TargetType { get; }
+	SpaceObject.MarkObjectType MarkerType { get; }
+	Bounds MeshBoundsRaw { get; }
+	Sprite Icon3dMap { get; }
+	Sprite IconBrackets { get; }
+	bool Dead { get; }
+	bool IsMe { get; }
+	bool IsPlayer { get; }
+	bool IsFriendlyHub { get; }
+	bool IsHostileCongener { get; }
+	bool IsInMapRange { get; }
+	bool ForceShowOnMap { get; }
+	bool WasSpawnedByMe { get; }
+	float GetDistance();
 
 
 }

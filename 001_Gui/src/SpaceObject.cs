@@ -470,6 +470,21 @@ public class SpaceObject : ISpaceEntity, IProtocolRead
 		get { return rotation * Vector3.up; }
 	}
 
+	public Vector3 Right
+	{
+		get { return rotation * Vector3.right; }
+	}
+
+	public Transform transform
+	{
+		get { return root; }
+	}
+
+	public GameObject gameObject
+	{
+		get { return root != null ? root.gameObject : null; }
+	}
+
 	/// <summary>
 	/// Measures the distance between the surfaces of this object and <paramref name="target"/> along the line between their positions.
 	/// Use this method if a more accurate value than the distance between the positions is required, for example for UI element placement.

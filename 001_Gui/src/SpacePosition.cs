@@ -69,6 +69,21 @@ public abstract class SpacePosition : ISpaceEntity
     /// </summary>
     public Transform Root { get; private set; }
 
+    public Quaternion Rotation { get { return this.Root.rotation; } }
+
+    public Vector3 Forward { get { return this.Root.forward; } }
+
+    public Vector3 Right { get { return this.Root.right; } }
+
+    public Vector3 Up { get { return this.Root.up; } }
+
+    public Transform transform { get { return this.Root; } }
+
+    public GameObject gameObject { get { return this.Root.gameObject; } }
+
+    // A fixed position in space has no movement of its own.
+    public IMovementController MovementController { get { return null; } }
+
     public bool IsMe { get { return false; } }
     public bool IsTargetable { get { return false; } }
     public bool IsPlayer { get { return false; } }
