@@ -28,7 +28,7 @@ public class DotAreaNotification: GuiPanel
         Headline.LocalizeElement();
         Subtitle.LocalizeElement();
         Warning.LocalizeElement();
-        Debug.LogError("GET FROM LOCALIZATION == "+BsgoLocalization.Get("bgo.Dot_Area_Warning.1.headline"));
+        UnityEngine.Debug.LogError("GET FROM LOCALIZATION == "+BsgoLocalization.Get("bgo.Dot_Area_Warning.1.headline"));
         
         IsRendered = false;
 	}

@@ -35,7 +35,7 @@ public class GUIGroupJumpWindow : GuiPanel
 		var players = Game.Me.Party.GetGroupJumpParty();
 		if (players == null)
 		{
-			Debug.LogError("[GUIGroupJumpWindow.PeriodicUpdate] players is NULL");
+			UnityEngine.Debug.LogError("[GUIGroupJumpWindow.PeriodicUpdate] players is NULL");
 			Hide();
 			return;
 		}

@@ -47,7 +47,7 @@ public class GUISmallPaperdollCarrierRepairPanel : GuiPanel
         GUISmallPaperdoll smallPaperDoll = Game.GUIManager.Find<GUISmallPaperdoll>();
         if (smallPaperDoll == null)
         {
-            Debug.LogError("[GUISmallPaperdollCarrierRepairPanel.PeriodicUpdate] smallPaperdoll is NULL");
+            UnityEngine.Debug.LogError("[GUISmallPaperdollCarrierRepairPanel.PeriodicUpdate] smallPaperdoll is NULL");
             return;
         }
 

@@ -146,7 +146,7 @@ public class GalaxyMapMain : GuiPanel
     {
         if(!IsLayoutLoaded())
         {
-            Debug.LogError("Layout not loaded!");
+            UnityEngine.Debug.LogError("Layout not loaded!");
             return;
         }
         layout.SelectSector(layout.SelectedGalaxyMapSector);

@@ -139,7 +139,7 @@ namespace Gui
                         }
                         else
                         {
-                            Debug.LogError("Setting the ability has failed");
+                            UnityEngine.Debug.LogError("Setting the ability has failed");
                         }
                     }
                 }

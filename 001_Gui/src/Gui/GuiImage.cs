@@ -88,7 +88,7 @@ namespace Gui
 				// Used for debugging only
 				if ((this.Parent is GuiTournamentSectorGreeting) == true)
 				{
-					Debug.LogError("Loading: " + properties.texture);
+					UnityEngine.Debug.LogError("Loading: " + properties.texture);
 				}
 
 				// A texture path that fails to load falls back to the editor default image, so a
@@ -223,7 +223,7 @@ namespace Gui
 			{
 				if (value != null && value.name == "GUI/Editor/editor_default_image")
 				{
-					Debug.LogError("Trying to set the text to the default texture");
+					UnityEngine.Debug.LogError("Trying to set the text to the default texture");
 				}
 
 				if (texture == value) { return; }

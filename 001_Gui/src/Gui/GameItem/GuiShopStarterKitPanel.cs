@@ -85,7 +85,7 @@ namespace Gui.GameItem
                 // type.
                 if (!m_itemList.ContainsKey((int)itemType))
                 {
-                    Debug.LogError("The item type (" + itemType.ToString() + ") is not found in the dictionary");
+                    UnityEngine.Debug.LogError("The item type (" + itemType.ToString() + ") is not found in the dictionary");
                     return null;
                 }
                 GuiShopIconAndLabelPanel panel = new GuiShopIconAndLabelPanel(m_iconAndLabelToTemplate);                
@@ -96,7 +96,7 @@ namespace Gui.GameItem
             }
             else
             {
-                Debug.LogError("The ship kit panel was not setup correctly");
+                UnityEngine.Debug.LogError("The ship kit panel was not setup correctly");
                 return null;
             }
         }

@@ -148,7 +148,7 @@ namespace Gui.ShipShop
                 var tex = ResourceLoader.Load<Texture2D>(name);
                 if (tex == null)
                 {
-                    Debug.LogError("Texture " + name + " not found for " + sc.ItemGUICard.Key);
+                    UnityEngine.Debug.LogError("Texture " + name + " not found for " + sc.ItemGUICard.Key);
                 }
                 else
                 {

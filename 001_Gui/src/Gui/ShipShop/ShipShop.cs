@@ -508,7 +508,7 @@ namespace Gui.ShipShop
             retValue = (Texture2D)Resources.Load(loadString);
             if ((UnityEngine.Object)retValue == null)
             {
-                Debug.LogError(loadString + " was not found.");
+                UnityEngine.Debug.LogError(loadString + " was not found.");
                 retValue = (Texture2D)Resources.Load(loadStringBackup);
             }
             return retValue;

@@ -32,7 +32,7 @@ namespace Gui.Tooltips
 		{
 		    if (ship == null)
 		    {
-		        Debug.LogError("Ship is null");
+		        UnityEngine.Debug.LogError("Ship is null");
 		        return;
 		    }
 
