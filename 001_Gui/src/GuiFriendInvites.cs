@@ -8,7 +8,6 @@ using Gui;
 using Zenlevel.Core.Mvc.Messaging;
 using Zenlevel.Core.Mvc.Signal.Core;
 
-using NestedPanelMode = Gui.GuiElementBase.NestedPanelMode;
 
 /// <summary>
 /// Invite-friends dialog: an invite column, a column listing recruits with their levels, and a
