@@ -1,7 +1,7 @@
 using UnityEngine;
 
-using Zenlevel.Core.Mvc.View;
-using Zenlevel.Core.Mvc.Messaging;
+using Bigpoint.Core.Mvc.View;
+using Bigpoint.Core.Mvc.Messaging;
 
 /// <summary>
 /// This mediator controls the visibility of the sidebar in the HUD's bottom right section.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using Zenlevel.Core.Mvc.Controller;
-using Zenlevel.Core.Mvc.Messaging;
+using Bigpoint.Core.Mvc.Controller;
+using Bigpoint.Core.Mvc.Messaging;
 
 public class AutoSubscribeAction : Action<Message>
 {

@@ -1,5 +1,5 @@
-using Zenlevel.Core.Mvc.Messaging;
-using Zenlevel.Core.Mvc.View;
+using Bigpoint.Core.Mvc.Messaging;
+using Bigpoint.Core.Mvc.View;
 using UnityEngine;
 
 /// <summary>

@@ -5,7 +5,7 @@ using UnityEngine;
 
 using Gui;
 
-using Zenlevel.Core.Mvc.Messaging;
+using Bigpoint.Core.Mvc.Messaging;
 using Zenlevel.Core.Mvc.Signal.Core;
 
 using NestedPanelMode = Gui.GuiElementBase.NestedPanelMode;

@@ -1,4 +1,4 @@
-using Zenlevel.Core.Mvc.View;
+using Bigpoint.Core.Mvc.View;
 using UnityEngine;
 using UnityEngine.UI;
 using Apollo.Modules;

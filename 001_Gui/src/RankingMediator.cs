@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using Zenlevel.Core.Mvc.Messaging;
+using Bigpoint.Core.Mvc.Messaging;
 using Gui;
 using UnityEngine;
-using Zenlevel.Core.Mvc.View;
+using Bigpoint.Core.Mvc.View;
 
     /// <summary>
     /// Creates the ranking window in zones that have a scoreboard, and shows it while the toggle

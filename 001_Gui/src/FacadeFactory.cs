@@ -1,0 +1,75 @@
+using Bigpoint.Core.Mvc.Facade;
+
+/// <summary>
+/// Holds the one facade of the session. It is built on first use, which is Game.Init's InitUi at
+/// the latest, so every mediator is attached before that message is sent.
+/// </summary>
+public static class FacadeFactory
+{
+    private static Facade<Message> instance;
+
+    public static Facade<Message> GetInstance()
+    {
+        if (instance == null)
+        {
+            instance = new Facade<Message>();
+            Register(instance);
+        }
+        return instance;
+    }
+
+    private static void Register(Facade<Message> facade)
+    {
+        facade.AddDataProvider(SettingsDataProvider.NAME, new SettingsDataProvider());
+
+        facade.RegisterAction(Message.RequestAvatarChange, new AvatarChangeRequestAction());
+        facade.RegisterAction(Message.RequestCharacterDeletion, new CharacterDeletionRequestAction());
+        facade.RegisterAction(Message.EntityRemoved, new EntityRemovedAction());
+        facade.RegisterAction(Message.LoadNewLevel, new LevelLoadAction());
+        facade.RegisterAction(Message.Play2dSound, new Play2dSoundAction());
+        facade.RegisterAction(Message.PlayAmbientSound, new PlayAmbientSoundAction());
+        facade.RegisterAction(Message.StopAmbientSound, new StopAmbientSoundAction());
+        facade.RegisterAction(Message.PlayAssetBundleSound, new PlayAssetBundleSoundAction());
+        facade.RegisterAction(Message.FlareReleased, new SpawnFlareAction());
+        facade.RegisterAction(Message.AutoSubscribe, new AutoSubscribeAction());
+        facade.RegisterAction(Message.EventShopBuy, new BuyEventItemAction());
+
+        // GuiMediator first: it answers InitUi with UiCreated, which the others build their views on.
+        // AvatarChangeMediator and CharacterDeletionMediator are attached by their request actions,
+        // ShopMediator by the room level when the shop room is entered.
+        facade.AttachView(new GuiMediator());
+        facade.AttachView(new AbandonMissionButtonMediator());
+        facade.AttachView(new AccordeonSidebarRightMediator());
+        facade.AttachView(new CameraFxMediator());
+        facade.AttachView(new CargoMediator());
+        facade.AttachView(new CharacterCreationMediator());
+        facade.AttachView(new CharacterMediator());
+        facade.AttachView(new ChatMediator());
+        facade.AttachView(new CutsceneMediator());
+        facade.AttachView(new CutsceneTriggerEventMediator());
+        facade.AttachView(new DialogMediator());
+        facade.AttachView(new DockingMediator());
+        facade.AttachView(new EventShopMediator());
+        facade.AttachView(new GuiTickerMediator());
+        facade.AttachView(new HubMediator());
+        facade.AttachView(new HudIndicatorMediator());
+        facade.AttachView(new HudMediator());
+        facade.AttachView(new MailMediator());
+        facade.AttachView(new NotificationMediator());
+        facade.AttachView(new OptionsMediator());
+        facade.AttachView(new RadiationMediator());
+        facade.AttachView(new RankingMediator());
+        facade.AttachView(new ScavengerInfoMediator());
+        facade.AttachView(new SectorEventMediator());
+        facade.AttachView(new ShipControlsMediator());
+        facade.AttachView(new ShipShopMediator());
+        facade.AttachView(new SoundMediator());
+        facade.AttachView(new SpaceCameraMediator());
+        facade.AttachView(new SpaceObjectMediator());
+        facade.AttachView(new SpecialOfferMediator());
+        facade.AttachView(new StoryMissionLogMediator());
+        facade.AttachView(new SystemButtonMediator());
+        facade.AttachView(new SystemMap3DMediator());
+        facade.AttachView(new WoFMediator());
+    }
+}
