@@ -1,0 +1,4 @@
+public interface ILocalizeable
+{
+    void ReloadLanguageData();
+}
