@@ -1,3 +1,4 @@
+using Json;
 public class Mob
 {
 	public string type = "mob_colonial";

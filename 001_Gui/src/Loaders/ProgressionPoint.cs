@@ -1,3 +1,4 @@
+using Json;
 using UnityEngine;
 using Loaders;
 
@@ -82,7 +83,7 @@ namespace Loaders
     /// </summary>
     [JsonClassDesc("gameObject/transform/rotation", JsonName = "rotation")]
     [JsonClassDesc("gameObject/transform/position", JsonName = "position")]
-    [JsonClassInstantiation(mode = JsonClassInstantiation.Modes.Manual)]
+    [JsonClassInstantiation(mode = JsonClassInstantiationAttribute.Modes.Manual)]
     public class ProgressionPointEntity
     {
         public GameObject gameObject;

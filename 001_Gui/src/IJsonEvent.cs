@@ -1,0 +1,4 @@
+public interface IJsonEvent
+{
+    void AfterSerialize();
+}

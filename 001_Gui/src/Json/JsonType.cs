@@ -1,0 +1,13 @@
+namespace Json
+{
+	public enum JsonType
+	{
+		Null,
+		Object,
+		Array,
+		String,
+		Int,
+		Double,
+		Boolean
+	}
+}
