@@ -1,0 +1,1 @@
+public delegate void LogDelegateContext(object message, UnityEngine.Object context);
