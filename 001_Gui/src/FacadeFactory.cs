@@ -20,7 +20,7 @@ public static class FacadeFactory
 
     private static void Register(Facade<Message> facade)
     {
-        facade.AddDataProvider(SettingsDataProvider.NAME, new SettingsDataProvider());
+        new SettingsDataProvider().Register(facade);
 
         facade.RegisterAction(Message.RequestAvatarChange, new AvatarChangeRequestAction());
         facade.RegisterAction(Message.RequestCharacterDeletion, new CharacterDeletionRequestAction());

@@ -1,0 +1,6 @@
+public interface ISettingsReceiver
+{
+    void ReceiveSettings(UserSettings userSettings);
+
+    void ReceiveSetting(UserSetting userSetting, object data);
+}
