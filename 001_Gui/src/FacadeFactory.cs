@@ -1,4 +1,7 @@
+using System.Collections;
+using Bigpoint.Core.Mvc.Controller;
 using Bigpoint.Core.Mvc.Facade;
+using Bigpoint.Core.Mvc.Messaging;
 
 /// <summary>
 /// Holds the one facade of the session. It is built on first use, which is Game.Init's InitUi at
@@ -33,6 +36,8 @@ public static class FacadeFactory
         facade.RegisterAction(Message.FlareReleased, new SpawnFlareAction());
         facade.RegisterAction(Message.AutoSubscribe, new AutoSubscribeAction());
         facade.RegisterAction(Message.EventShopBuy, new BuyEventItemAction());
+        facade.RegisterAction(Message.ExecuteWhenIngame, new ExecuteWhenIngameAction());
+        facade.RegisterAction(Message.LogToEventStream, new LogToEventStreamAction());
 
         // GuiMediator first: it answers InitUi with UiCreated, which the others build their views on.
         // AvatarChangeMediator and CharacterDeletionMediator are attached by their request actions,
@@ -71,5 +76,21 @@ public static class FacadeFactory
         facade.AttachView(new SystemButtonMediator());
         facade.AttachView(new SystemMap3DMediator());
         facade.AttachView(new WoFMediator());
+    }
+
+    private class ExecuteWhenIngameAction : Action<Message>
+    {
+        public override void Execute(IMessage<Message> message)
+        {
+            ((IngameLevelStartedCommand)message.Data).Execute();
+        }
+    }
+
+    private class LogToEventStreamAction : Action<Message>
+    {
+        public override void Execute(IMessage<Message> message)
+        {
+            EventStream.Instance.Track((Hashtable)message.Data);
+        }
     }
 }

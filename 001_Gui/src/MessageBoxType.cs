@@ -1,0 +1,9 @@
+public enum MessageBoxType
+{
+    Dialog,
+    Notify,
+    NotifyStack,
+    BannerBox,
+    Picture,
+    Help
+}
