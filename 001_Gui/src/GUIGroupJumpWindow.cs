@@ -50,7 +50,7 @@ public class GUIGroupJumpWindow : GuiPanel
 		// Every reply replaces all children, and finalJumpList is rebuilt from the checkboxes and
 		// excludedPlayers.
 		EmptyChildren();
-		AddChild(new Timer(3));
+		AddChild(new Gui.Timer(3));
 		finalJumpList.Clear();
 		var textColor = Color.white;
 		var back = new GuiImage("GUI/Gui2/tooltip");

@@ -45,7 +45,7 @@ public class GalaxyMapMain : GuiPanel
         AddChild(legend, Align.UpRight, new Vector2(-20, 67));
         AddChild(layout, Align.MiddleCenter, new Vector2(0, 21));
         AddChild(progress, Align.UpLeft, new Vector2(10, 5));
-        AddChild(new Timer(1));
+        AddChild(new Gui.Timer(1));
         AddChild(exitButton, Align.UpRight, new Vector2(-27, 15));
         RegisterHotKey(Action.ToggleWindowGalaxyMap, () =>
         {

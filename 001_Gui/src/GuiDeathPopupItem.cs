@@ -18,7 +18,7 @@ public class GuiDeathPopupItem : Gui.GuiPanel
 		m_itemDescription.PositionX = 65;
 		m_itemDescription.WordWrap = true;
 		m_itemDescription.Alignment = UnityEngine.TextAnchor.UpperLeft;
-		m_itemDescription.Font = Options.FontBGM_BT;
+		m_itemDescription.Font = Gui.Options.FontBGM_BT;
 		m_itemDescription.FontSize = 12;
 		AddChild(m_itemDescription);
 		
@@ -27,7 +27,7 @@ public class GuiDeathPopupItem : Gui.GuiPanel
 		m_shortDescription.PositionX = 65;
 		m_shortDescription.PositionY = 17;
 		m_shortDescription.Alignment = UnityEngine.TextAnchor.LowerLeft;
-		m_shortDescription.Font = Options.FontBGM_BT;
+		m_shortDescription.Font = Gui.Options.FontBGM_BT;
 		m_shortDescription.FontSize = 10;
 		m_shortDescription.NormalColor = UnityEngine.Color.grey;
 		m_shortDescription.OverColor = UnityEngine.Color.grey;

@@ -14,7 +14,7 @@ public class GuiMailUnread : GuiPanel
         Size = button.Size;
         AddChild(button);
 
-        AddChild(new Timer(0.5f, () =>
+        AddChild(new Gui.Timer(0.5f, () =>
         {
             if (button.NormalTexture == ResourceLoader.Load<Texture2D>("GUI/Mail/envelope"))
             {

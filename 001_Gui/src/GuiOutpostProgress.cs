@@ -52,8 +52,8 @@ public class GuiOutpostProgress : QueueHorizontal
         serverName.Text = ServerName(Game.Me.ChatProjectID);
         serverName.AllColor = Color.gray;
 
-        AddChild(new Timer(1f));
-        AddChild(new Timer(5f, Ping));
+        AddChild(new Gui.Timer(1f));
+        AddChild(new Gui.Timer(5f, Ping));
 
         nextUpdate = Time.time + UPDATE_RATE;
     }

@@ -139,7 +139,7 @@ public class GuiUpgradeWindow1 : GuiDialog
 		tkConfirm.Pressed = tkConfirm_OnClick;
 
         // The one-second timer drives PeriodicUpdate while the dialog is open.
-        AddChild(new Timer(1));
+        AddChild(new Gui.Timer(1));
 
         // This is called once here so the texts and visibility are correct before the first tick.
         PeriodicUpdate();

@@ -62,7 +62,7 @@ public class PlayerInfo : GuiDialog
         (Find<GuiImage>("ShipOwnedRect")).IsRendered = false;
         CloseButton.Position = new Vector2(0, -1);
         BringToFront(CloseButton);
-        AddChild(new Timer(0.3f));
+        AddChild(new Gui.Timer(0.3f));
 		
 		this.player.Request(Player.InfoType.ProfileRequest);
 		// This first update runs before the profile answer can arrive, so the avatar and ship list
