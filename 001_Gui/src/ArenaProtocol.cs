@@ -1,5 +1,4 @@
 using Bigpoint.Core.Mvc.Messaging;
-using Bigpoint.Core.Mvc.Signal;
 using System;
 using Gui.Arena;
 

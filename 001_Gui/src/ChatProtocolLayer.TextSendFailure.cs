@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using Lang = Bigpoint.Core.Mvc.Messaging.I18N.Lang;
 
 /// <summary>
 /// Text message could not be sent because either you are banned, kicked, there is a communication error, or chat flooding

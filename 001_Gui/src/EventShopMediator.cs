@@ -2,7 +2,6 @@ using Bigpoint.Core.Mvc.Controller;
 using Bigpoint.Core.Mvc.Messaging;
 using Bigpoint.Core.Mvc.View;
 using static BgoProtocol;
-using Bigpoint.Core.Mvc.Log;
 using UnityEngine;
 
 /// <summary>

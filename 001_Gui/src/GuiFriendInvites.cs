@@ -6,7 +6,6 @@ using UnityEngine;
 using Gui;
 
 using Bigpoint.Core.Mvc.Messaging;
-using Zenlevel.Core.Mvc.Signal.Core;
 
 
 /// <summary>

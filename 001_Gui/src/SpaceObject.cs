@@ -3,7 +3,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Bigpoint.Core.Mvc.Message;
 using Bigpoint.Core.Mvc.View;
 using Com.Json.Serialization;
 

@@ -3,9 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Bigpoint.Core.Mvc.Messaging;
-using Bigpoint.Core.Mvc.Interface;
-using Bigpoint.Core.Mvc.Log;
-using Bigpoint.Core.Mvc.Core;
 
 /// <summary>
 /// Collapsible bar of system buttons. Each button's click handler is wired in Awake, and the bar

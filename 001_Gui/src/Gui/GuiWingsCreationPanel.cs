@@ -1,5 +1,4 @@
 using UnityEngine;
-using Action = Bigpoint.Core.Mvc.Messaging.Action;
 using BsgoEditor.GUIEditor;
 using BsgoEditor.GUIEditor.Serialization;
 
