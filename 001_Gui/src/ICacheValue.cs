@@ -1,0 +1,4 @@
+public interface ICacheValue<T>
+{
+    void SetKey(T key);
+}
