@@ -153,8 +153,8 @@ public class UserSettings
         defaults.Set(UserSetting.DeadZoneJoystick, 0.1f);
         defaults.Set(UserSetting.SensitivityJoystick, 1f);
         defaults.Set(UserSetting.HudIndicatorTextSize, 12f);
-        defaults.Set(UserSetting.HudIndicatorMinimizeDistance, 3000f);
-        defaults.Set(UserSetting.HudIndicatorDescriptionDisplayDistance, 1500f);
+        defaults.Set(UserSetting.HudIndicatorMinimizeDistance, 0.5f);
+        defaults.Set(UserSetting.HudIndicatorDescriptionDisplayDistance, 0.5f);
         defaults.Set(UserSetting.CameraMode, SpaceCameraBase.CameraMode.Chase);
         defaults.Set(UserSetting.MouseWheelBinding, MouseWheelBinding.CameraZoom);
         defaults.Set(UserSetting.HudIndicatorColorScheme, HudIndicatorColorSchemeMode.FriendOrFoeColors);
