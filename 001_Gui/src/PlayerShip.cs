@@ -319,7 +319,7 @@ public class PlayerShip : Ship
     {
         get {
 			if (Game.Me.IsInsideTournament)
-				return BsgoLocalization.Get("bgo.common.enemy");
+				return Gui.BsgoLocalization.Get("bgo.common.enemy");
 
 			return player.GetTaggedName(player.Name); 
 		}

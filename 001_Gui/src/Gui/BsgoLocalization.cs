@@ -69,11 +69,16 @@ namespace Gui
 			{
 				return text;
 			}
-			string result = Token.Replace(text, match =>
+			// A bare key stands for its translation as well.
+			string result;
+			if (!TryGet(text, out result))
 			{
-				string translation;
-				return TryGet(match.Groups[1].Value, out translation) ? translation : match.Value;
-			});
+				result = Token.Replace(text, match =>
+				{
+					string translation;
+					return TryGet(match.Groups[1].Value, out translation) ? translation : match.Value;
+				});
+			}
 			if (args == null || args.Length == 0)
 			{
 				return result;
