@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Bigpoint.Core.Mvc.Controller;
 using Bigpoint.Core.Mvc.Messaging;
 using Bigpoint.Core.Mvc.View;
+using UnityEngine;
 
 namespace Bigpoint.Core.Mvc.Facade
 {
@@ -80,7 +81,7 @@ namespace Bigpoint.Core.Mvc.Facade
             {
                 if (view.OwnerFacade == this && view.IsInterestedIn(message.Id))
                 {
-                    view.ReceiveMessage(message);
+                    Deliver(message, view.Name, () => view.ReceiveMessage(message));
                 }
             }
             List<Action<T>> registered;
@@ -88,8 +89,21 @@ namespace Bigpoint.Core.Mvc.Facade
             {
                 foreach (Action<T> action in registered.ToArray())
                 {
-                    action.Execute(message);
+                    Deliver(message, action.GetType().Name, () => action.Execute(message));
                 }
+            }
+        }
+
+        // One receiver failing is logged and does not keep the message from the others.
+        private static void Deliver(IMessage<T> message, string receiver, System.Action deliver)
+        {
+            try
+            {
+                deliver();
+            }
+            catch (System.Exception e)
+            {
+                Debug.LogError(receiver + " failed on " + message.Id + ": " + e);
             }
         }
 
