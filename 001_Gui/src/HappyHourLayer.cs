@@ -52,6 +52,6 @@ public class HappyHourLayer : MonoBehaviour
 
     private void UpdateTime()
     {
-        timeRemainingLabel.text = BsgoLocalization.Get("bgo.etc.special_offer_remaining_time", Tools.FormatTime(Game.SpecialOfferManager.SpecialOfferBonusEndTime - Game.TimeSync.ServerTime));
+        timeRemainingLabel.text = BsgoLocalization.Get("bgo.etc.special_offer_remaining_time", Tools.FormatTime((float)(Game.SpecialOfferManager.SpecialOfferBonusEndTime - Game.TimeSync.ServerTime)));
     }
 }
