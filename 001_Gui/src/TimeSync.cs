@@ -49,16 +49,17 @@ public class TimeSync
         now = LocalTime() + offset;
     }
 
-    // Called with the time a server reply carries.
-    public void SetServerTime(double serverTime)
+    // Called with the time (milliseconds since 1970) a server reply carries.
+    public void SetServerTime(long serverMilliseconds)
     {
-        offset = serverTime - LocalTime();
+        offset = serverMilliseconds / 1000.0 - LocalTime();
         Update();
     }
 
+    // The sector's time origin comes in milliseconds since 1970, like the server's other times.
     public void StartSync()
     {
-        sectorOrigin = SpaceLevel.GetLevel().TimeOrigin;
+        sectorOrigin = SpaceLevel.GetLevel().TimeOrigin / 1000.0;
         Update();
     }
 
