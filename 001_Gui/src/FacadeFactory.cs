@@ -23,7 +23,11 @@ public static class FacadeFactory
 
     private static void Register(Facade<Message> facade)
     {
+        // The session's data; views fetch it by name, some already when they are attached.
         new SettingsDataProvider().Register(facade);
+        facade.AddDataProvider(ShopDataProvider.NAME, new ShopDataProvider());
+        facade.AddDataProvider(TargetSelectionDataProvider.NAME, new TargetSelectionDataProvider());
+        facade.AddDataProvider(CharacterServiceDataProvider.NAME, new CharacterServiceDataProvider());
 
         facade.RegisterAction(Message.RequestAvatarChange, new AvatarChangeRequestAction());
         facade.RegisterAction(Message.RequestCharacterDeletion, new CharacterDeletionRequestAction());
