@@ -1,5 +1,5 @@
-using Zenlevel.Core.Mvc.Messaging;
-using Zenlevel.Core.Mvc.View;
+using Bigpoint.Core.Mvc.Messaging;
+using Bigpoint.Core.Mvc.View;
 using UnityEngine;
 
 /// <summary>
@@ -195,7 +195,7 @@ public class CargoMediator : View<Message>
 			if (SpaceLevel.GetLevel().GetActualPlayerShip() != null)
 			{
 				// Requests a cargo update so the new counter gets its first values.
-				SpaceLevel.GetLevel().GetActualPlayerShip().UpdateCargoState(0u);
+				SpaceLevel.GetLevel().GetActualPlayerShip().UpdateCargoState(0);
 			}
 		}
 	}

@@ -5,10 +5,8 @@ using UnityEngine;
 
 using Gui;
 
-using Zenlevel.Core.Mvc.Messaging;
-using Zenlevel.Core.Mvc.Signal.Core;
+using Bigpoint.Core.Mvc.Messaging;
 
-using NestedPanelMode = Gui.GuiElementBase.NestedPanelMode;
 
 /// <summary>
 /// Invite-friends dialog: an invite column, a column listing recruits with their levels, and a

@@ -57,12 +57,12 @@ public class PlayerInfo : GuiDialog
 			if (av != null) av.DeleteModel();
             Game.UnregisterDialog(this);
 		};
-		Loaders.Load(this, "GUI/gui_playerInfo");
+		Gui.Loaders.Load(this, "GUI/gui_playerInfo");
 		(Find<GuiImage>(mc_backgroundElementName)).IsRendered = false;
         (Find<GuiImage>("ShipOwnedRect")).IsRendered = false;
         CloseButton.Position = new Vector2(0, -1);
         BringToFront(CloseButton);
-        AddChild(new Timer(0.3f));
+        AddChild(new Gui.Timer(0.3f));
 		
 		this.player.Request(Player.InfoType.ProfileRequest);
 		// This first update runs before the profile answer can arrive, so the avatar and ship list

@@ -1,8 +1,8 @@
+using Json;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Bigpoint.Core.Mvc.Message;
 using Bigpoint.Core.Mvc.View;
 using Com.Json.Serialization;
 
@@ -468,6 +468,21 @@ public class SpaceObject : ISpaceEntity, IProtocolRead
 	public Vector3 Up
 	{
 		get { return rotation * Vector3.up; }
+	}
+
+	public Vector3 Right
+	{
+		get { return rotation * Vector3.right; }
+	}
+
+	public Transform transform
+	{
+		get { return root; }
+	}
+
+	public GameObject gameObject
+	{
+		get { return root != null ? root.gameObject : null; }
 	}
 
 	/// <summary>

@@ -1,3 +1,4 @@
+using Json;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -131,7 +132,7 @@ namespace BsgoEditor
 				if (ast != null)
 				{
 					this.Asteroids.RemoveAt(0);
-					ast.Remove(RemovingCause.Edit);
+					ast.Remove(RemovingCause.JustRemoved);
 				}
 			}
 
