@@ -233,18 +233,49 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
+
+        // The world-space box around the collider's local box.
+        public Bounds bounds
+        {
+            get
+            {
+                Bounds local = LocalBounds;
+                var world = new Bounds(transform.TransformPoint(local.center), Vector3.zero);
+                Vector3 e = local.extents;
+                for (int i = 0; i < 8; i++)
+                {
+                    world.Encapsulate(transform.TransformPoint(local.center + new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z)));
+                }
+                return world;
+            }
+        }
+
+        internal virtual Bounds LocalBounds
+        {
+            get { return new Bounds(Vector3.zero, Vector3.zero); }
+        }
     }
 
     public class BoxCollider : Collider
     {
         public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
+
+        internal override Bounds LocalBounds
+        {
+            get { return new Bounds(center, size); }
+        }
     }
 
     public class SphereCollider : Collider
     {
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
+
+        internal override Bounds LocalBounds
+        {
+            get { return new Bounds(center, Vector3.one * radius * 2f); }
+        }
     }
 
     public class CapsuleCollider : Collider

@@ -71,6 +71,14 @@ namespace UnityEngine
             set { this = Euler(value); }
         }
 
+        public void ToAngleAxis(out float angle, out Vector3 axis)
+        {
+            Quaternion q = w < 0f ? new Quaternion(-x, -y, -z, -w) : this;
+            angle = 2f * (float)Math.Acos(Mathf.Clamp(q.w, -1f, 1f)) * Mathf.Rad2Deg;
+            float s = (float)Math.Sqrt(Math.Max(0f, 1f - q.w * q.w));
+            axis = s < 1e-6f ? Vector3.right : new Vector3(q.x / s, q.y / s, q.z / s);
+        }
+
         public static Quaternion Inverse(Quaternion q)
         {
             float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
