@@ -331,7 +331,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour && Scheduler.HasMessage(c, methodName))
                 {
                     received = true;
-                    Scheduler.Message(c, methodName, value);
+                    Scheduler.Message(c, methodName, value, true);
                 }
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
@@ -351,7 +351,7 @@ namespace UnityEngine
             {
                 if (Scheduler.HasMessage(c, methodName))
                 {
-                    Scheduler.Message(c, methodName, value);
+                    Scheduler.Message(c, methodName, value, true);
                 }
             }
         }

@@ -112,16 +112,17 @@ namespace UnityEngine
             }
         }
 
-        private static MethodInfo Find(Type type, string name)
+        // Engine messages take no argument; SendMessage may pass one.
+        private static MethodInfo Find(Type type, string name, bool withArgument)
         {
-            string key = type.AssemblyQualifiedName + ":" + name;
+            string key = type.AssemblyQualifiedName + ":" + name + ":" + withArgument;
             if (!methods.TryGetValue(key, out MethodInfo m))
             {
                 for (Type t = type; t != null && m == null; t = t.BaseType)
                 {
                     foreach (MethodInfo candidate in t.GetMethods(MessageFlags | BindingFlags.DeclaredOnly))
                     {
-                        if (candidate.Name == name && candidate.GetParameters().Length <= 1 && !candidate.IsGenericMethodDefinition)
+                        if (candidate.Name == name && candidate.GetParameters().Length <= (withArgument ? 1 : 0) && !candidate.IsGenericMethodDefinition)
                         {
                             m = candidate;
                             if (candidate.GetParameters().Length == 0)
@@ -138,17 +139,17 @@ namespace UnityEngine
 
         internal static bool HasMessage(Component c, string name)
         {
-            return Find(c.GetType(), name) != null;
+            return Find(c.GetType(), name, true) != null;
         }
 
         // Calls the named method of a MonoBehaviour if it has one; a coroutine method (Start) is started.
-        internal static object Message(Component c, string name, object value = null)
+        internal static object Message(Component c, string name, object value = null, bool withArgument = false)
         {
             if (!(c is MonoBehaviour mb))
             {
                 return null;
             }
-            MethodInfo m = Find(c.GetType(), name);
+            MethodInfo m = Find(c.GetType(), name, withArgument);
             if (m == null)
             {
                 return null;

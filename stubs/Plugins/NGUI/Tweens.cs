@@ -151,7 +151,8 @@ public abstract class UITweener : MonoBehaviour
         comp.mAmountPerDelta = 1f;
         comp.duration = duration;
         comp.style = Style.Once;
-        comp.onFinished.Clear();
+        comp.eventReceiver = null;
+        comp.callWhenFinished = null;
         comp.enabled = true;
         if (duration <= 0f)
         {
