@@ -93,7 +93,7 @@ namespace UnityEngine
     {
         public static bool isDebugBuild
         {
-            get { return true; }
+            get { return false; }
         }
 
         public static void Log(object message)
@@ -192,8 +192,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; set; } = 1280;
-        public static int height { get; set; } = 720;
+        public static int width { get; internal set; } = 1280;
+        public static int height { get; internal set; } = 720;
         public static bool fullScreen { get; set; }
     }
 

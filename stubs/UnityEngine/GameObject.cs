@@ -81,7 +81,7 @@ namespace UnityEngine
         internal void ActivityChanged(bool wasActive)
         {
             bool now = activeInHierarchy;
-            if (now == wasActive || !m_activeSelf)
+            if (now == wasActive)
             {
                 return;
             }
@@ -91,14 +91,25 @@ namespace UnityEngine
                 {
                     Scheduler.Wake(c);
                 }
-                else if (c is Behaviour b && b.enabled && c.awoken && !c.destroyed)
+                else
                 {
-                    Scheduler.Message(c, "OnDisable");
+                    if (c is Behaviour b && b.enabled && c.awoken && !c.destroyed)
+                    {
+                        Scheduler.Message(c, "OnDisable");
+                    }
+                    // Deactivating an object stops its coroutines for good.
+                    if (c is MonoBehaviour mb)
+                    {
+                        Scheduler.StopCoroutines(mb, co => true);
+                    }
                 }
             }
-            for (int i = 0; i < m_transform.childCount; i++)
+            foreach (Transform child in m_transform)
             {
-                m_transform.GetChild(i).gameObject.ActivityChanged(wasActive);
+                if (child.gameObject.m_activeSelf)
+                {
+                    child.gameObject.ActivityChanged(wasActive);
+                }
             }
         }
 

@@ -26,11 +26,9 @@ namespace UnityEngine
     // The GUI event of the frame; with no input it is always a layout event.
     public class Event
     {
-        private static readonly Event layout = new Event();
-
         public static Event current
         {
-            get { return layout; }
+            get { return new Event(); }
         }
 
         public EventType type { get; set; } = EventType.Layout;
