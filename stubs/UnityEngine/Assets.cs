@@ -11,21 +11,6 @@ namespace UnityEngine
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
-    }
-
-    public enum FilterMode
-    {
-        Point,
-        Bilinear,
-        Trilinear
-    }
-
-    public enum TextureWrapMode
-    {
-        Repeat,
-        Clamp
     }
 
     public enum TextureFormat
@@ -50,11 +35,8 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-            this.format = format;
             pixels = new Color[Math.Max(0, width * height)];
         }
-
-        public TextureFormat format { get; private set; }
 
         public Color GetPixel(int x, int y)
         {
@@ -129,18 +111,6 @@ namespace UnityEngine
         {
         }
 
-        public bool Resize(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-            pixels = new Color[width * height];
-            return true;
-        }
-
-        public bool LoadImage(byte[] data)
-        {
-            return false;
-        }
     }
 
     public class RenderTexture : Texture
@@ -157,15 +127,6 @@ namespace UnityEngine
         public int antiAliasing { get; set; }
         public bool isPowerOfTwo { get; set; }
         public bool useMipMap { get; set; }
-
-        public bool Create()
-        {
-            return true;
-        }
-
-        public void Release()
-        {
-        }
     }
 
     public class Sprite : Object
@@ -209,11 +170,6 @@ namespace UnityEngine
         {
             get { return new UTF8Encoding(false).GetString(data).TrimStart('\uFEFF'); }
         }
-
-        public byte[] bytes
-        {
-            get { return (byte[])data.Clone(); }
-        }
     }
 
     public class Shader : Object
@@ -221,11 +177,6 @@ namespace UnityEngine
         public static Shader Find(string name)
         {
             return new Shader { name = name };
-        }
-
-        public static int PropertyToID(string name)
-        {
-            return name.GetHashCode();
         }
     }
 
@@ -247,30 +198,16 @@ namespace UnityEngine
         }
 
         public Shader shader { get; set; }
-        public int renderQueue { get; set; }
-
         public Color color
         {
             get { return GetColor("_Color"); }
             set { SetColor("_Color", value); }
         }
 
-        public Texture mainTexture
-        {
-            get { return GetTexture("_MainTex"); }
-            set { SetTexture("_MainTex", value); }
-        }
-
         public Vector2 mainTextureScale
         {
             get { return GetTextureScale("_MainTex"); }
             set { SetTextureScale("_MainTex", value); }
-        }
-
-        public Vector2 mainTextureOffset
-        {
-            get { return GetTextureOffset("_MainTex"); }
-            set { SetTextureOffset("_MainTex", value); }
         }
 
         private T Get<T>(string key, T fallback)
@@ -282,10 +219,7 @@ namespace UnityEngine
         public void SetColor(string propertyName, Color color) { properties[propertyName] = color; }
         public Color GetColor(string propertyName) { return Get(propertyName, Color.white); }
         public void SetFloat(string propertyName, float value) { properties[propertyName] = value; }
-        public float GetFloat(string propertyName) { return Get(propertyName, 0f); }
-        public void SetInt(string propertyName, int value) { properties[propertyName] = (float)value; }
         public void SetVector(string propertyName, Vector4 vector) { properties[propertyName] = vector; }
-        public Vector4 GetVector(string propertyName) { return Get(propertyName, Vector4.zero); }
         public void SetTexture(string propertyName, Texture texture) { properties[propertyName] = texture; }
         public Texture GetTexture(string propertyName) { return Get<Texture>(propertyName, null); }
         public void SetTextureOffset(string propertyName, Vector2 offset) { properties[propertyName + "_ST_offset"] = offset; }
@@ -320,7 +254,6 @@ namespace UnityEngine
         public void SetProceduralBoolean(string inputName, bool value) { SetFloat(inputName, value ? 1f : 0f); }
         public void RebuildTextures() { }
         public void RebuildTexturesImmediately() { }
-        public static void StopRebuilds() { }
         public void ClearCache() { }
     }
 
@@ -365,9 +298,6 @@ namespace UnityEngine
             normals = new Vector3[vertices.Length];
         }
 
-        public void RecalculateBounds()
-        {
-        }
     }
 
     public class Font : Object
@@ -456,16 +386,6 @@ namespace UnityEngine
                 return Sprite.Create(new Texture2D(2, 2) { name = name }, new Rect(0f, 0f, 2f, 2f), new Vector2(0.5f, 0.5f));
             }
             return null;
-        }
-
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            return new T[0];
-        }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            return new AsyncOperation();
         }
 
         private static string FindFile(string path)

@@ -88,13 +88,6 @@ namespace UnityEngine
             return new Vector3(x, y, p.z);
         }
 
-        public Vector3 WorldToViewportPoint(Vector3 position)
-        {
-            Vector3 s = WorldToScreenPoint(position);
-            Rect r = pixelRect;
-            return new Vector3((s.x - r.x) / r.width, (s.y - r.y) / r.height, s.z);
-        }
-
         public Vector3 ScreenToViewportPoint(Vector3 position)
         {
             Rect r = pixelRect;
@@ -177,12 +170,6 @@ namespace UnityEngine
             set { m_materials = (Material[])value.Clone(); }
         }
 
-        public Material[] sharedMaterials
-        {
-            get { return materials; }
-            set { materials = value; }
-        }
-
         public Bounds bounds
         {
             get
@@ -215,24 +202,14 @@ namespace UnityEngine
         public float time { get; set; }
     }
 
-    public class LineRenderer : Renderer
-    {
-    }
-
     public class MeshFilter : Component
     {
         public Mesh mesh { get; set; }
-        public Mesh sharedMesh
-        {
-            get { return mesh; }
-            set { mesh = value; }
-        }
     }
 
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
 
         // The world-space box around the collider's local box.
         public Bounds bounds
@@ -284,11 +261,6 @@ namespace UnityEngine
         public float height { get; set; } = 2f;
     }
 
-    public class MeshCollider : Collider
-    {
-        public Mesh sharedMesh { get; set; }
-    }
-
     public class CharacterController : Collider
     {
         public Vector3 velocity { get; set; }
@@ -300,7 +272,6 @@ namespace UnityEngine
         public float mass { get; set; } = 1f;
         public Vector3 velocity { get; set; }
         public bool detectCollisions { get; set; } = true;
-        public bool isKinematic { get; set; }
     }
 
     // No physics runs, so nothing is ever hit.
@@ -351,7 +322,6 @@ namespace UnityEngine
         public LightType type { get; set; } = LightType.Point;
         public Color color { get; set; } = Color.white;
         public float intensity { get; set; } = 1f;
-        public float range { get; set; } = 10f;
         public int cullingMask { get; set; } = -1;
     }
 
@@ -428,7 +398,6 @@ namespace UnityEngine
     public class AudioListener : Behaviour
     {
         public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 
     public class AnimationState
@@ -452,7 +421,6 @@ namespace UnityEngine
 
         public AnimationClip clip { get; set; }
         public WrapMode wrapMode { get; set; }
-        public bool playAutomatically { get; set; } = true;
         public bool isPlaying { get { return false; } }
 
         public AnimationState this[string name]
@@ -470,40 +438,18 @@ namespace UnityEngine
             return states.TryGetValue(name, out AnimationState s) ? s.clip : null;
         }
 
-        public void RemoveClip(string clipName)
-        {
-            states.Remove(clipName);
-        }
-
-        public int GetClipCount()
-        {
-            return states.Count;
-        }
-
         public bool Play() { return clip != null; }
         public bool Play(string animation) { return states.ContainsKey(animation); }
-        public bool Play(PlayMode mode) { return Play(); }
-        public bool Play(string animation, PlayMode mode) { return Play(animation); }
         public void CrossFade(string animation) { }
         public void CrossFade(string animation, float fadeLength) { }
-        public void CrossFade(string animation, float fadeLength, PlayMode mode) { }
         public AnimationState CrossFadeQueued(string animation) { return this[animation]; }
-        public AnimationState PlayQueued(string animation) { return this[animation]; }
         public bool IsPlaying(string name) { return false; }
         public void Stop() { }
-        public void Stop(string name) { }
-        public void Sample() { }
 
         public IEnumerator GetEnumerator()
         {
             return new List<AnimationState>(states.Values).GetEnumerator();
         }
-    }
-
-    public enum PlayMode
-    {
-        StopSameLayer = 0,
-        StopAll = 4
     }
 
     public enum WrapMode
@@ -520,19 +466,15 @@ namespace UnityEngine
     {
         public float time;
         public float value;
-        public float inTangent;
-        public float outTangent;
 
         public Keyframe(float time, float value)
         {
             this.time = time;
             this.value = value;
-            inTangent = 0f;
-            outTangent = 0f;
         }
     }
 
-    // Keys sorted by time; evaluated by linear interpolation.
+    // Keys sorted by time.
     public class AnimationCurve
     {
         private readonly List<Keyframe> keyList = new List<Keyframe>();
@@ -543,11 +485,6 @@ namespace UnityEngine
             {
                 AddKey(k);
             }
-        }
-
-        public Keyframe[] keys
-        {
-            get { return keyList.ToArray(); }
         }
 
         public int length
@@ -572,35 +509,9 @@ namespace UnityEngine
             return i;
         }
 
-        public int AddKey(float time, float value)
-        {
-            return AddKey(new Keyframe(time, value));
-        }
-
         public void RemoveKey(int index)
         {
             keyList.RemoveAt(index);
-        }
-
-        public float Evaluate(float time)
-        {
-            if (keyList.Count == 0)
-            {
-                return 0f;
-            }
-            if (time <= keyList[0].time)
-            {
-                return keyList[0].value;
-            }
-            for (int i = 1; i < keyList.Count; i++)
-            {
-                if (time <= keyList[i].time)
-                {
-                    Keyframe a = keyList[i - 1], b = keyList[i];
-                    return Mathf.Lerp(a.value, b.value, (time - a.time) / (b.time - a.time));
-                }
-            }
-            return keyList[keyList.Count - 1].value;
         }
     }
 
@@ -614,7 +525,6 @@ namespace UnityEngine
         public bool playOnAwake { get; set; } = true;
         public float startSpeed { get; set; } = 5f;
         public float startLifetime { get; set; } = 5f;
-        public float startSize { get; set; } = 1f;
         public Color startColor { get; set; } = Color.white;
         public int particleCount { get { return 0; } }
 
@@ -622,8 +532,6 @@ namespace UnityEngine
         public void Play(bool withChildren) { isPlaying = true; }
         public void Stop() { isPlaying = false; }
         public void Stop(bool withChildren) { isPlaying = false; }
-        public void Clear() { }
-        public void Emit(int count) { }
         public void Simulate(float t) { }
     }
 
@@ -633,7 +541,6 @@ namespace UnityEngine
         public Camera worldCamera { get; set; }
         public bool pixelPerfect { get; set; }
         public int sortingOrder { get; set; }
-        public float scaleFactor { get; set; } = 1f;
     }
 
     public enum RenderMode
@@ -647,7 +554,6 @@ namespace UnityEngine
     {
         public float alpha { get; set; } = 1f;
         public bool blocksRaycasts { get; set; } = true;
-        public bool interactable { get; set; } = true;
     }
 
     public static class RectTransformUtility
@@ -655,14 +561,6 @@ namespace UnityEngine
         public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
         {
             return cam == null ? new Vector2(worldPoint.x, worldPoint.y) : (Vector2)cam.WorldToScreenPoint(worldPoint);
-        }
-
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
-        {
-            var corners = new Vector3[4];
-            rect.GetWorldCorners(corners);
-            Vector2 a = WorldToScreenPoint(cam, corners[0]), b = WorldToScreenPoint(cam, corners[2]);
-            return screenPoint.x >= a.x && screenPoint.x <= b.x && screenPoint.y >= a.y && screenPoint.y <= b.y;
         }
     }
 
@@ -675,7 +573,6 @@ namespace UnityEngine
         public static float fogStartDistance { get; set; }
         public static float fogEndDistance { get; set; } = 300f;
         public static FogMode fogMode { get; set; } = FogMode.ExponentialSquared;
-        public static Material skybox { get; set; }
     }
 
     public enum FogMode

@@ -11,12 +11,9 @@ namespace UnityEngine
         private static string focusedControl = "";
 
         public static Color color { get; set; } = Color.white;
-        public static Color backgroundColor { get; set; } = Color.white;
-        public static Color contentColor { get; set; } = Color.white;
         public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
         public static int depth { get; set; }
         public static bool enabled { get; set; } = true;
-        public static bool changed { get; set; }
         public static GUISkin skin { get; set; } = new GUISkin();
 
         public static void Label(Rect position, string text) { }
@@ -24,19 +21,15 @@ namespace UnityEngine
         public static void Label(Rect position, GUIContent content) { }
         public static void Label(Rect position, string text, GUIStyle style) { }
         public static void Label(Rect position, GUIContent content, GUIStyle style) { }
-        public static void Box(Rect position, string text) { }
-        public static void Box(Rect position, GUIContent content, GUIStyle style) { }
         public static bool Button(Rect position, string text) { return false; }
         public static bool Button(Rect position, Texture image) { return false; }
         public static bool Button(Rect position, GUIContent content) { return false; }
         public static bool Button(Rect position, string text, GUIStyle style) { return false; }
         public static bool Button(Rect position, Texture image, GUIStyle style) { return false; }
         public static bool Button(Rect position, GUIContent content, GUIStyle style) { return false; }
-        public static bool Toggle(Rect position, bool value, string text) { return value; }
         public static void DrawTexture(Rect position, Texture image) { }
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { }
-        public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords) { }
         public static void BeginGroup(Rect position) { }
         public static void EndGroup() { }
         public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount) { return selected; }
@@ -72,22 +65,14 @@ namespace UnityEngine
     public static class GUILayout
     {
         public static GUILayoutOption Width(float width) { return new GUILayoutOption("Width", width); }
-        public static GUILayoutOption Height(float height) { return new GUILayoutOption("Height", height); }
-        public static GUILayoutOption MinWidth(float width) { return new GUILayoutOption("MinWidth", width); }
-        public static GUILayoutOption ExpandWidth(bool expand) { return new GUILayoutOption("ExpandWidth", expand ? 1f : 0f); }
         public static void Label(string text, params GUILayoutOption[] options) { }
-        public static void Label(Texture image, params GUILayoutOption[] options) { }
         public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
         public static void Box(string text, params GUILayoutOption[] options) { }
         public static bool Button(string text, params GUILayoutOption[] options) { return false; }
-        public static bool Button(Texture image, params GUILayoutOption[] options) { return false; }
         public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return false; }
-        public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return value; }
         public static string TextField(string text, params GUILayoutOption[] options) { return text; }
-        public static string TextArea(string text, params GUILayoutOption[] options) { return text; }
         public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) { return value; }
         public static void Space(float pixels) { }
-        public static void FlexibleSpace() { }
         public static void BeginHorizontal(params GUILayoutOption[] options) { }
         public static void BeginHorizontal(GUIStyle style, params GUILayoutOption[] options) { }
         public static void EndHorizontal() { }
@@ -103,7 +88,6 @@ namespace UnityEngine
     public static class GUIUtility
     {
         public static int hotControl { get; set; }
-        public static int keyboardControl { get; set; }
 
         public static void RotateAroundPivot(float angle, Vector2 pivotPoint)
         {
@@ -115,11 +99,6 @@ namespace UnityEngine
         public static Vector2 GUIToScreenPoint(Vector2 guiPoint)
         {
             return GUI.matrix.MultiplyPoint3x4(guiPoint);
-        }
-
-        public static Vector2 ScreenToGUIPoint(Vector2 screenPoint)
-        {
-            return screenPoint;
         }
     }
 
@@ -298,8 +277,6 @@ namespace UnityEngine
         public static void DrawTexture(Rect screenRect, Texture texture, Rect sourceRect, int leftBorder, int rightBorder, int topBorder, int bottomBorder, Material mat) { }
         public static void DrawTexture(Rect screenRect, Texture texture, Rect sourceRect, int leftBorder, int rightBorder, int topBorder, int bottomBorder, Color color) { }
         public static void DrawTexture(Rect screenRect, Texture texture, Rect sourceRect, int leftBorder, int rightBorder, int topBorder, int bottomBorder, Color color, Material mat) { }
-        public static void Blit(Texture source, RenderTexture dest) { }
-        public static void Blit(Texture source, RenderTexture dest, Material mat) { }
     }
 
     public static class GL
@@ -309,7 +286,6 @@ namespace UnityEngine
         public static void Viewport(Rect pixelRect) { }
         public static void PushMatrix() { }
         public static void PopMatrix() { }
-        public static void LoadOrtho() { }
     }
 
     public static class Gizmos
@@ -320,9 +296,6 @@ namespace UnityEngine
         public static void DrawLine(Vector3 from, Vector3 to) { }
         public static void DrawCube(Vector3 center, Vector3 size) { }
         public static void DrawWireCube(Vector3 center, Vector3 size) { }
-        public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawWireSphere(Vector3 center, float radius) { }
         public static void DrawIcon(Vector3 center, string name) { }
-        public static void DrawIcon(Vector3 center, string name, bool allowScaling) { }
     }
 }

@@ -48,11 +48,6 @@ namespace UnityEngine
 
         public string tag { get; set; } = "Untagged";
 
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
-
         public bool activeSelf
         {
             get { return m_activeSelf; }
@@ -171,29 +166,11 @@ namespace UnityEngine
             return t;
         }
 
-        public Component AddComponent(string className)
-        {
-            Type type = Scheduler.FindType(className);
-            return type != null ? AddComponent(type) : null;
-        }
-
         public Component GetComponent(Type type)
         {
             foreach (Component c in components)
             {
                 if (type.IsInstanceOfType(c) && !c.destroyed)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-            {
-                if (c.GetType().Name == type && !c.destroyed)
                 {
                     return c;
                 }
@@ -277,16 +254,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInParent<T>()
-        {
-            var list = new List<Component>();
-            for (Transform t = m_transform; t != null; t = t.parent)
-            {
-                t.gameObject.Collect(typeof(T), false, true, list);
-            }
-            return Cast<T>(list.ToArray());
-        }
-
         private void Collect(Type type, bool includeInactive, bool selfOnly, List<Component> list)
         {
             if (!includeInactive && !selfOnly && !activeInHierarchy)
@@ -351,22 +318,6 @@ namespace UnityEngine
             }
         }
 
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null);
-        }
-
-        public void BroadcastMessage(string methodName, object value)
-        {
-            foreach (MonoBehaviour c in GetComponentsInChildren<MonoBehaviour>())
-            {
-                if (Scheduler.HasMessage(c, methodName))
-                {
-                    Scheduler.Message(c, methodName, value, true);
-                }
-            }
-        }
-
         public static GameObject Find(string name)
         {
             foreach (GameObject go in Scheduler.GameObjects())
@@ -389,19 +340,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (GameObject go in Scheduler.GameObjects())
-            {
-                if (go.activeInHierarchy && go.tag == tag)
-                {
-                    list.Add(go);
-                }
-            }
-            return list.ToArray();
         }
 
         public static GameObject CreatePrimitive(PrimitiveType type)

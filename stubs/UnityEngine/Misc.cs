@@ -28,14 +28,6 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute
-    {
-        public RangeAttribute(float min, float max)
-        {
-        }
-    }
-
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute
     {
@@ -78,10 +70,6 @@ namespace UnityEngine
         public void Simulate(float deltaTime)
         {
         }
-
-        public void ClearParticles()
-        {
-        }
     }
 
     public class ParticleAnimator : Component
@@ -90,13 +78,8 @@ namespace UnityEngine
     }
 
     // Web requests are logged and fail: no traffic leaves the machine.
-    public class WWW : IDisposable
+    public class WWW
     {
-        public WWW(string url)
-            : this(url, null, null)
-        {
-        }
-
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
@@ -106,13 +89,6 @@ namespace UnityEngine
 
         public string url { get; private set; }
         public string error { get; private set; }
-        public bool isDone { get { return true; } }
-        public string text { get { return ""; } }
-        public byte[] bytes { get { return new byte[0]; } }
-
-        public void Dispose()
-        {
-        }
     }
 
     // Pings only loopback addresses; any other address never answers.

@@ -309,11 +309,6 @@ namespace UnityEngine
             return w == 0f ? v : v / w;
         }
 
-        public Vector3 MultiplyVector(Vector3 v)
-        {
-            return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z);
-        }
-
         public static Vector4 operator *(Matrix4x4 m, Vector4 v)
         {
             return new Vector4(m.m00 * v.x + m.m01 * v.y + m.m02 * v.z + m.m03 * v.w,

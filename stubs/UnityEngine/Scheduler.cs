@@ -66,19 +66,6 @@ namespace UnityEngine
             }
         }
 
-        internal static Type FindType(string name)
-        {
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type t = a.GetType(name);
-                if (t != null)
-                {
-                    return t;
-                }
-            }
-            return null;
-        }
-
         // Called when a component's object becomes active: Awake the first time, then OnEnable.
         internal static void Wake(Component c)
         {
@@ -253,10 +240,6 @@ namespace UnityEngine
             {
                 return other.finished;
             }
-            if (w is AsyncOperation op)
-            {
-                return op.isDone;
-            }
             return true;
         }
 
@@ -286,11 +269,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
             invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Exists(i => i.owner == owner && i.method == method);
         }
 
         private static void RunInvokes()
@@ -416,30 +394,5 @@ namespace UnityEngine
                 }
             }
         }
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public void Reset()
-        {
-        }
-    }
-
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; } = true;
-        public float progress { get { return isDone ? 1f : 0f; } }
     }
 }

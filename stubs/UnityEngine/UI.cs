@@ -11,15 +11,10 @@ namespace UnityEngine.UI
     {
         public virtual Color color { get; set; } = Color.white;
         public virtual Material material { get; set; }
-        public bool raycastTarget { get; set; } = true;
 
         public RectTransform rectTransform
         {
             get { return transform as RectTransform; }
-        }
-
-        public void SetAllDirty()
-        {
         }
 
         public virtual void SetNativeSize()
@@ -29,19 +24,8 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public enum Type
-        {
-            Simple,
-            Sliced,
-            Tiled,
-            Filled
-        }
-
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get; set; }
-        public Type type { get; set; }
         public float fillAmount { get; set; } = 1f;
-        public bool preserveAspect { get; set; }
 
         public override void SetNativeSize()
         {
@@ -55,7 +39,6 @@ namespace UnityEngine.UI
     public class RawImage : Graphic
     {
         public Texture texture { get; set; }
-        public Rect uvRect { get; set; } = new Rect(0f, 0f, 1f, 1f);
     }
 
     public class Text : Graphic
@@ -63,9 +46,7 @@ namespace UnityEngine.UI
         public virtual string text { get; set; } = "";
         public Font font { get; set; }
         public int fontSize { get; set; } = 14;
-        public FontStyle fontStyle { get; set; }
         public TextAnchor alignment { get; set; }
-        public bool supportRichText { get; set; } = true;
     }
 
     public struct ColorBlock
@@ -82,7 +63,6 @@ namespace UnityEngine.UI
     {
         public bool interactable { get; set; } = true;
         public ColorBlock colors { get; set; }
-        public Graphic targetGraphic { get; set; }
 
         public virtual void OnPointerEnter(PointerEventData eventData)
         {
@@ -111,7 +91,6 @@ namespace UnityEngine.UI
         private bool m_isOn;
 
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-        public ToggleGroup group { get; set; }
 
         public bool isOn
         {
@@ -127,11 +106,6 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ToggleGroup : MonoBehaviour
-    {
-        public bool allowSwitchOff { get; set; }
-    }
-
     public class Slider : Selectable, IDragHandler
     {
         public class SliderEvent : UnityEvent<float>
@@ -141,15 +115,13 @@ namespace UnityEngine.UI
         private float m_value;
 
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-        public float minValue { get; set; }
-        public float maxValue { get; set; } = 1f;
 
         public float value
         {
             get { return m_value; }
             set
             {
-                float v = Mathf.Clamp(value, minValue, maxValue);
+                float v = Mathf.Clamp01(value);
                 if (m_value != v)
                 {
                     m_value = v;
@@ -171,19 +143,12 @@ namespace UnityEngine.UI
         {
         }
 
-        public class SubmitEvent : UnityEvent<string>
-        {
-        }
-
         private string m_text = "";
 
         public Graphic placeholder { get; set; }
         public Text textComponent { get; set; }
-        public int characterLimit { get; set; }
         public OnValidateInput onValidateInput { get; set; }
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
-        public bool isFocused { get { return false; } }
 
         public string text
         {
@@ -191,10 +156,6 @@ namespace UnityEngine.UI
             set
             {
                 string v = value ?? "";
-                if (characterLimit > 0 && v.Length > characterLimit)
-                {
-                    v = v.Substring(0, characterLimit);
-                }
                 if (m_text != v)
                 {
                     m_text = v;
@@ -207,10 +168,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public void ActivateInputField()
-        {
-        }
-
         public virtual void OnDrag(PointerEventData eventData)
         {
         }
@@ -218,22 +175,13 @@ namespace UnityEngine.UI
 
     public class LayoutElement : MonoBehaviour
     {
-        public float minWidth { get; set; } = -1f;
-        public float minHeight { get; set; } = -1f;
         public float preferredWidth { get; set; } = -1f;
         public float preferredHeight { get; set; } = -1f;
-        public float flexibleWidth { get; set; } = -1f;
-        public float flexibleHeight { get; set; } = -1f;
-        public bool ignoreLayout { get; set; }
     }
 
     public static class LayoutRebuilder
     {
         public static void MarkLayoutForRebuild(RectTransform rect)
-        {
-        }
-
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot)
         {
         }
     }
@@ -253,11 +201,6 @@ namespace UnityEngine.EventSystems
     public interface IPointerExitHandler : IEventSystemHandler
     {
         void OnPointerExit(PointerEventData eventData);
-    }
-
-    public interface IPointerClickHandler : IEventSystemHandler
-    {
-        void OnPointerClick(PointerEventData eventData);
     }
 
     public interface IDragHandler : IEventSystemHandler
@@ -285,10 +228,8 @@ namespace UnityEngine.EventSystems
         }
 
         public InputButton button { get; set; }
-        public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
         public Vector2 scrollDelta { get; set; }
-        public GameObject pointerEnter { get; set; }
     }
 
     public enum EventTriggerType

@@ -1,5 +1,5 @@
 // Stand-in for NGUI: controls and layout (UIButton, UIPopupList, UIProgressBar, UISlider, UITable,
-// UIGrid, UIScrollView, UIAnchor, UICamera, UIEventListener, EventDelegate, NGUITools).
+// UIGrid, UIScrollView, UIAnchor, UICamera, EventDelegate, NGUITools).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -47,7 +47,6 @@ public class UIButton : MonoBehaviour
     public Color disabledColor = Color.grey;
     public float duration = 0.2f;
     public string hoverSprite;
-    public List<EventDelegate> onClick = new List<EventDelegate>();
     private Color mDefaultColor = Color.white;
     private bool mEnabled = true;
 
@@ -118,7 +117,6 @@ public class UISlider : UIProgressBar
 
 public class UIPopupList : MonoBehaviour
 {
-    public List<string> items = new List<string>();
     public List<EventDelegate> onChange = new List<EventDelegate>();
     private string mSelectedItem;
 
@@ -219,7 +217,6 @@ public class UIAnchor : MonoBehaviour
     public GameObject container;
     public Side side = Side.Center;
     public bool runOnlyOnce = true;
-    public Vector2 relativeOffset = Vector2.zero;
     public Vector2 pixelOffset = Vector2.zero;
 }
 
@@ -229,22 +226,6 @@ public class UICamera : MonoBehaviour
     public static GameObject hoveredObject
     {
         get { return null; }
-    }
-}
-
-public class UIEventListener : MonoBehaviour
-{
-    public delegate void VoidDelegate(GameObject go);
-
-    public delegate void BoolDelegate(GameObject go, bool state);
-
-    public VoidDelegate onClick;
-    public BoolDelegate onHover;
-    public BoolDelegate onPress;
-
-    public static UIEventListener Get(GameObject go)
-    {
-        return go.GetComponent<UIEventListener>() ?? go.AddComponent<UIEventListener>();
     }
 }
 

@@ -60,11 +60,6 @@ public abstract class UITweener : MonoBehaviour
     private float mAmountPerDelta = 1f;
     private float mStartTime = -1f;
 
-    public float tweenFactor
-    {
-        get { return mFactor; }
-    }
-
     protected abstract void OnUpdate(float factor, bool isFinished);
 
     private float Ease(float f)
@@ -130,17 +125,6 @@ public abstract class UITweener : MonoBehaviour
         mStartTime = -1f;
         mFactor = mAmountPerDelta < 0f ? 1f : 0f;
         Sample(mFactor, false);
-    }
-
-    public void PlayForward()
-    {
-        Play(true);
-    }
-
-    public void Play(bool forward)
-    {
-        mAmountPerDelta = Mathf.Abs(mAmountPerDelta) * (forward ? 1f : -1f);
-        enabled = true;
     }
 
     protected static T Begin<T>(GameObject go, float duration) where T : UITweener

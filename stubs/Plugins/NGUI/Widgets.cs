@@ -120,8 +120,6 @@ public class UILabel : UIWidget
     public int fontSize = 16;
     public Effect effectStyle;
     public Vector2 effectDistance = Vector2.one;
-    public Color effectColor = Color.black;
-    public int spacingX;
     public int spacingY;
     public int maxLineCount;
     public Overflow overflowMethod;
