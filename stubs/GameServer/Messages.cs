@@ -1,0 +1,133 @@
+// Stands in for the game server: the protocol ids and the message codes it reads and answers,
+// numbered as the client's BgoProtocol.ProtocolID and its protocols' Request/Reply enums.
+namespace GameServer
+{
+    public enum Protocol : byte
+    {
+        Login = 0,
+        Game = 1,
+        Player = 2,
+        Catalogue = 3,
+        Scene = 4,
+        Room = 5,
+        Shop = 6,
+        Setting = 7,
+        Ranking = 8,
+        Arena = 9,
+        Notification = 10,
+        Dialog = 11,
+        Story = 12,
+        Community = 13,
+        Feedback = 14,
+        Subscribe = 15,
+        Wof = 16,
+        Zone = 17,
+        Debug = 18,
+        Universe = 19
+    }
+
+    public static class Messages
+    {
+        public enum LoginRequest : ushort
+        {
+            Session = 1
+        }
+
+        public enum SceneRequest : ushort
+        {
+            SceneLoaded = 1,
+            Disconnect = 2,
+            StopDisconnect = 3,
+            QuitLogin = 4
+        }
+
+        public enum SceneReply : ushort
+        {
+            LoadNextScene = 1,
+            Disconnect = 100
+        }
+
+        public enum PlayerRequest : ushort
+        {
+            SelectFaction = 15
+        }
+
+        public enum PlayerReply : ushort
+        {
+            Reset = 1,
+            ID = 22,
+            Name = 23,
+            Faction = 24,
+            Experience = 25,
+            SpentExperience = 26,
+            Level = 27,
+            NormalExperience = 28
+        }
+
+        public enum CatalogueRequest : ushort
+        {
+            Card = 1
+        }
+
+        public enum CatalogueReply : ushort
+        {
+            Card = 2
+        }
+
+        public enum RoomRequest : ushort
+        {
+            Talk = 0,
+            Enter = 6
+        }
+
+        public enum ShopRequest : ushort
+        {
+            Items = 1
+        }
+
+        public enum ShopReply : ushort
+        {
+            Items = 2
+        }
+
+        public enum WofRequest : ushort
+        {
+            WofVisibleMaps = 3,
+            MapInfo = 4
+        }
+
+        public enum WofReply : ushort
+        {
+            WofVisibleMaps = 7,
+            MapInfo = 8
+        }
+
+        // The client's TransSceneType, GameLocation, Faction and CardView values this server sends.
+        public enum Transition : byte
+        {
+            None = 0,
+            Login = 1
+        }
+
+        public enum Location : byte
+        {
+            Starter = 2,
+            Room = 4
+        }
+
+        public enum Faction : byte
+        {
+            Neutral = 0,
+            Colonial = 1,
+            Cylon = 2
+        }
+
+        public enum CardView : ushort
+        {
+            GUI = 1,
+            World = 4,
+            Room = 12,
+            Reward = 14
+        }
+    }
+}

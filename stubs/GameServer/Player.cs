@@ -1,0 +1,31 @@
+// Stands in for the game server: the one player of its world, as far as the start needs him.
+using static GameServer.Messages;
+
+namespace GameServer
+{
+    public class Player
+    {
+        public Player(uint id, string name)
+        {
+            Id = id;
+            Name = name;
+            Faction = Faction.Neutral;
+        }
+
+        public uint Id { get; private set; }
+
+        public string Name { get; private set; }
+
+        // Neutral until the player picks a side on the starter screen.
+        public Faction Faction { get; set; }
+
+        public uint Experience { get; set; }
+
+        public uint SpentExperience { get; private set; }
+
+        public byte Level
+        {
+            get { return World.LevelOf(Experience); }
+        }
+    }
+}

@@ -1,0 +1,148 @@
+// Stands in for the game server: the small world it keeps in memory - one player, one faction's
+// starting sector and station room, that faction's start bonus, and the cards these reference.
+// Card layouts follow the client cards' Read: GUICard, RewardCard, RoomCard, WorldCard.
+using System;
+using System.Collections.Generic;
+using static GameServer.Messages;
+
+namespace GameServer
+{
+    public class World
+    {
+        // Experience at which each level starts, from level 1 up.
+        private static readonly uint[] LevelExperience = { 0, 100, 300, 700, 1500, 3000 };
+
+        private readonly Dictionary<Faction, Station> stations = new Dictionary<Faction, Station>();
+        private readonly Dictionary<Faction, uint> starterBonuses = new Dictionary<Faction, uint>();
+        private readonly Dictionary<uint, int> bonusExperience = new Dictionary<uint, int>();
+        private readonly Dictionary<long, Action<MessageWriter>> cards = new Dictionary<long, Action<MessageWriter>>();
+
+        public World()
+        {
+            Player = new Player(1001, "Recruit");
+
+            Station colonial = new Station(Faction.Colonial, 10, 3001);
+            stations[colonial.Faction] = colonial;
+            AddGuiCard(colonial.SectorId, "sector", "Home Sector", "The colonial fleet's starting sector.");
+            AddGuiCard(colonial.RoomCard, "room", "Hangar Deck", "The station's hangar deck.");
+            AddCard(colonial.RoomCard, CardView.Room, w =>
+            {
+                w.Write("colonial_station_music");
+                w.Write((ushort)0);
+            });
+            AddCard(colonial.RoomCard, CardView.World, w =>
+            {
+                w.Write("colonial_station_room");
+                w.Write(1);
+                w.Write((ushort)0);
+                w.Write(50f);
+                w.Write(-1);
+                w.Write(string.Empty);
+                w.Write(false);
+                w.Write(false);
+                w.Write(false);
+            });
+
+            AddStarterBonus(Faction.Colonial, 2001, 150, "Colonial start bonus", "150 experience to start with.%br%A berth on the home sector's station.");
+        }
+
+        public Player Player { get; private set; }
+
+        public Station StationOf(Faction faction)
+        {
+            Station station;
+            stations.TryGetValue(faction, out station);
+            return station;
+        }
+
+        // 0 where the world offers that faction no start bonus.
+        public uint StarterBonus(Faction faction)
+        {
+            uint guid;
+            starterBonuses.TryGetValue(faction, out guid);
+            return guid;
+        }
+
+        public int BonusExperience(uint rewardGuid)
+        {
+            int experience;
+            bonusExperience.TryGetValue(rewardGuid, out experience);
+            return experience;
+        }
+
+        // Writes the card's fields and returns true, or false when the world has no such card.
+        public bool WriteCard(uint guid, CardView view, MessageWriter w)
+        {
+            Action<MessageWriter> write;
+            if (!cards.TryGetValue(Key(guid, view), out write))
+            {
+                return false;
+            }
+            write(w);
+            return true;
+        }
+
+        public static byte LevelOf(uint experience)
+        {
+            int level = 1;
+            while (level < LevelExperience.Length && experience >= LevelExperience[level])
+            {
+                level++;
+            }
+            return (byte)level;
+        }
+
+        public static uint LevelStart(byte level)
+        {
+            return LevelExperience[level - 1];
+        }
+
+        // The top level's end is its start: nothing more to earn.
+        public static uint LevelEnd(byte level)
+        {
+            return LevelExperience[Math.Min(level, LevelExperience.Length - 1)];
+        }
+
+        private void AddStarterBonus(Faction faction, uint guid, int experience, string name, string description)
+        {
+            starterBonuses[faction] = guid;
+            bonusExperience[guid] = experience;
+            AddGuiCard(guid, "reward", name, description);
+            AddCard(guid, CardView.Reward, w =>
+            {
+                w.Write(experience);
+                w.Write(string.Empty);
+                w.Write(0u);
+                w.Write(0u);
+                w.Write((ushort)0);
+            });
+        }
+
+        private void AddGuiCard(uint guid, string key, string name, string description)
+        {
+            AddCard(guid, CardView.GUI, w =>
+            {
+                w.Write(key);
+                w.Write(name);
+                w.Write(description);
+                w.Write(name);
+                w.Write((byte)0);
+                w.Write((ushort)0);
+                w.Write(string.Empty);
+                w.Write(string.Empty);
+                w.Write(string.Empty);
+                w.Write(string.Empty);
+            });
+        }
+
+        private void AddCard(uint guid, CardView view, Action<MessageWriter> write)
+        {
+            cards[Key(guid, view)] = write;
+        }
+
+        private static long Key(uint guid, CardView view)
+        {
+            return ((long)view << 32) | guid;
+        }
+    }
+}
