@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Game.Cargo;
 using BsgoEditor;
 using Json;
 
