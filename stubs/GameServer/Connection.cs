@@ -23,7 +23,7 @@ namespace GameServer
         {
             this.client = client;
             this.world = world;
-            name = "client " + number;
+            name = "[" + number + "]";
         }
 
         public void Run()
@@ -123,6 +123,14 @@ namespace GameServer
                     Station station = world.StationOf(player.Faction);
                     Log(player.Name + (station == null ? " has no station to enter" : " entered the station room in sector " + station.SectorId));
                     return true;
+                case Protocol.Setting when type == (ushort)SettingRequest.SaveSettings:
+                    player.Settings = r.ReadRest();
+                    Log("settings saved (" + player.Settings.Length + " bytes)");
+                    return true;
+                case Protocol.Setting when type == (ushort)SettingRequest.SaveKeys:
+                    player.Keys = r.ReadRest();
+                    Log("key bindings saved (" + player.Keys.Length + " bytes)");
+                    return true;
                 case Protocol.Shop when type == (ushort)ShopRequest.Items:
                     // The world's shop has nothing on sale: an empty item list.
                     MessageWriter items = new MessageWriter(Protocol.Shop, (ushort)ShopReply.Items);
@@ -164,6 +172,8 @@ namespace GameServer
                 SendFaction();
             }
             SendExperience();
+            SendSaved(SettingReply.Settings, player.Settings);
+            SendSaved(SettingReply.Keys, player.Keys);
             OrderScene(Transition.Login);
             return true;
         }
@@ -231,6 +241,16 @@ namespace GameServer
             MessageWriter w = new MessageWriter(Protocol.Player, (ushort)PlayerReply.Level);
             w.Write(level);
             Send(w, "Level " + level);
+        }
+
+        private void SendSaved(SettingReply reply, byte[] saved)
+        {
+            if (saved != null)
+            {
+                MessageWriter w = new MessageWriter(Protocol.Setting, (ushort)reply);
+                w.Write(saved);
+                Send(w, reply + " as saved (" + saved.Length + " bytes)");
+            }
         }
 
         // A new player goes to the starter screen, one with a side to his faction's station room. The

@@ -17,6 +17,11 @@ namespace GameServer
             get { return BaseStream.Position >= BaseStream.Length; }
         }
 
+        public byte[] ReadRest()
+        {
+            return ReadBytes((int)(BaseStream.Length - BaseStream.Position));
+        }
+
         public override string ReadString()
         {
             int length = ReadUInt16();

@@ -80,6 +80,18 @@ namespace GameServer
             Enter = 6
         }
 
+        public enum SettingRequest : ushort
+        {
+            SaveSettings = 1,
+            SaveKeys = 2
+        }
+
+        public enum SettingReply : ushort
+        {
+            Settings = 3,
+            Keys = 4
+        }
+
         public enum ShopRequest : ushort
         {
             Items = 1

@@ -23,6 +23,12 @@ namespace GameServer
 
         public uint SpentExperience { get; private set; }
 
+        // The settings and key bindings as the client last saved them (its UserSettings and
+        // InputBinder layouts), handed back at the next login; null until saved.
+        public byte[] Settings { get; set; }
+
+        public byte[] Keys { get; set; }
+
         public byte Level
         {
             get { return World.LevelOf(Experience); }
