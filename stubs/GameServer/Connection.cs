@@ -172,6 +172,7 @@ namespace GameServer
                 SendFaction();
             }
             SendExperience();
+            SendShip();
             SendSaved(SettingReply.Settings, player.Settings);
             SendSaved(SettingReply.Keys, player.Keys);
             OrderScene(Transition.Login);
@@ -212,8 +213,10 @@ namespace GameServer
             }
             player.Faction = faction;
             player.Experience += (uint)world.BonusExperience(world.StarterBonus(faction));
+            player.Ship = world.StationOf(faction).StarterShip;
             SendFaction();
             SendExperience();
+            SendShip();
             OrderScene(Transition.None);
             return true;
         }
@@ -241,6 +244,27 @@ namespace GameServer
             MessageWriter w = new MessageWriter(Protocol.Player, (ushort)PlayerReply.Level);
             w.Write(level);
             Send(w, "Level " + level);
+        }
+
+        // The hangar's one ship at full durability, made the active one.
+        private void SendShip()
+        {
+            if (player.Ship == 0)
+            {
+                return;
+            }
+            MessageWriter add = new MessageWriter(Protocol.Player, (ushort)PlayerReply.AddShip);
+            add.Write(Player.HangarShipId);
+            add.Write(player.Ship);
+            Send(add, "AddShip " + Player.HangarShipId + " card " + player.Ship);
+            float durability = world.ShipDurability[player.Ship];
+            MessageWriter info = new MessageWriter(Protocol.Player, (ushort)PlayerReply.ShipInfo);
+            info.Write(Player.HangarShipId);
+            info.Write(durability);
+            Send(info, "ShipInfo " + Player.HangarShipId + " durability " + durability);
+            MessageWriter active = new MessageWriter(Protocol.Player, (ushort)PlayerReply.ActiveShip);
+            active.Write(Player.HangarShipId);
+            Send(active, "ActiveShip " + Player.HangarShipId);
         }
 
         private void SendSaved(SettingReply reply, byte[] saved)

@@ -55,6 +55,9 @@ namespace GameServer
         public enum PlayerReply : ushort
         {
             Reset = 1,
+            ShipInfo = 11,
+            AddShip = 15,
+            ActiveShip = 17,
             ID = 22,
             Name = 23,
             Faction = 24,
@@ -138,8 +141,16 @@ namespace GameServer
         {
             GUI = 1,
             World = 4,
+            Ship = 9,
             Room = 12,
-            Reward = 14
+            Reward = 14,
+            Camera = 26,
+            Price = 19
         }
+
+        // The client's ShopCategory and ShipRole values this server sends.
+        public const byte ShopCategoryShip = 6;
+
+        public const byte ShipRoleFighter = 1;
     }
 }

@@ -5,6 +5,8 @@ namespace GameServer
 {
     public class Player
     {
+        public const ushort HangarShipId = 1;
+
         public Player(uint id, string name)
         {
             Id = id;
@@ -22,6 +24,10 @@ namespace GameServer
         public uint Experience { get; set; }
 
         public uint SpentExperience { get; private set; }
+
+        // The card of the one ship in the player's hangar, 0 while he has none; its id there is
+        // HangarShipId.
+        public uint Ship { get; set; }
 
         // The settings and key bindings as the client last saved them (its UserSettings and
         // InputBinder layouts), handed back at the next login; null until saved.

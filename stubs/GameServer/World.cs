@@ -1,6 +1,7 @@
 // Stands in for the game server: the small world it keeps in memory - one player, one faction's
-// starting sector and station room, that faction's start bonus, and the cards these reference.
-// Card layouts follow the client cards' Read: GUICard, RewardCard, RoomCard, WorldCard.
+// starting sector, station room and ship, that faction's start bonus, and the cards these reference.
+// Card layouts follow the client cards' Read: GUICard, RewardCard, RoomCard, WorldCard, ShipCard,
+// ShopItemCard, CameraCard.
 using System;
 using System.Collections.Generic;
 using static GameServer.Messages;
@@ -21,7 +22,7 @@ namespace GameServer
         {
             Player = new Player(1001, "Recruit");
 
-            Station colonial = new Station(Faction.Colonial, 10, 3001);
+            Station colonial = new Station(Faction.Colonial, 10, 3001, 4001);
             stations[colonial.Faction] = colonial;
             AddGuiCard(colonial.SectorId, "sector", "Home Sector", "The colonial fleet's starting sector.");
             AddGuiCard(colonial.RoomCard, "room", "Hangar Deck", "The station's hangar deck.");
@@ -30,23 +31,16 @@ namespace GameServer
                 w.Write("colonial_station_music");
                 w.Write((ushort)0);
             });
-            AddCard(colonial.RoomCard, CardView.World, w =>
-            {
-                w.Write("colonial_station_room");
-                w.Write(1);
-                w.Write((ushort)0);
-                w.Write(50f);
-                w.Write(-1);
-                w.Write(string.Empty);
-                w.Write(false);
-                w.Write(false);
-                w.Write(false);
-            });
+            AddWorldCard(colonial.RoomCard, "colonial_station_room", 50f);
 
+            AddShip(colonial.StarterShip, Faction.Colonial, "Viper Mk II", "A light fighter, the first ship of every colonial pilot.", "viper_mk2", 1200f);
             AddStarterBonus(Faction.Colonial, 2001, 150, "Colonial start bonus", "150 experience to start with.%br%A berth on the home sector's station.");
         }
 
         public Player Player { get; private set; }
+
+        // Full durability of each ship card, the value a new ship starts with.
+        public Dictionary<uint, float> ShipDurability { get; } = new Dictionary<uint, float>();
 
         public Station StationOf(Faction faction)
         {
@@ -101,6 +95,72 @@ namespace GameServer
         public static uint LevelEnd(byte level)
         {
             return LevelExperience[Math.Min(level, LevelExperience.Length - 1)];
+        }
+
+        // A ship's cards as HangarShip fetches them: GUI, Ship, World, Price and Camera under its GUID.
+        // The ship stats (ObjectStats) go as an empty list; no slots, no upgrade, nothing to pay.
+        private void AddShip(uint guid, Faction faction, string name, string description, string prefab, float durability)
+        {
+            ShipDurability[guid] = durability;
+            AddGuiCard(guid, "ship", name, description);
+            AddCard(guid, CardView.Ship, w =>
+            {
+                w.Write((ushort)1);
+                w.Write((ushort)0);
+                w.Write((ushort)0);
+                w.Write((byte)1);
+                w.Write((byte)1);
+                w.Write((byte)faction);
+                w.Write(durability);
+                w.Write(false);
+                w.Write(false);
+                w.Write((byte)1);
+                w.Write(0u);
+                w.Write(guid);
+                w.Write((ushort)1);
+                w.Write(ShipRoleFighter);
+                w.Write((byte)ShipRoleFighter);
+                w.Write(prefab);
+                w.Write((ushort)0);
+                w.Write((ushort)0);
+                w.Write((ushort)0);
+            });
+            AddWorldCard(guid, prefab, 10f);
+            AddCard(guid, CardView.Price, w =>
+            {
+                w.Write(ShopCategoryShip);
+                w.Write((byte)0);
+                w.Write((byte)faction);
+                w.Write(false);
+                w.Write((ushort)0);
+                w.Write((ushort)0);
+                w.Write((ushort)0);
+                w.Write((ushort)0);
+            });
+            AddCard(guid, CardView.Camera, w =>
+            {
+                w.Write(5f);
+                w.Write(50f);
+                w.Write(15f);
+                w.Write(1f);
+                w.Write(3f);
+            });
+        }
+
+        private void AddWorldCard(uint guid, string prefab, float radius)
+        {
+            AddCard(guid, CardView.World, w =>
+            {
+                w.Write(prefab);
+                w.Write(1);
+                w.Write((ushort)0);
+                w.Write(radius);
+                w.Write(-1);
+                w.Write(string.Empty);
+                w.Write(false);
+                w.Write(false);
+                w.Write(false);
+            });
         }
 
         private void AddStarterBonus(Faction faction, uint guid, int experience, string name, string description)
