@@ -191,7 +191,7 @@ namespace GameServer
                     return true;
                 case SceneRequest.Disconnect:
                 case SceneRequest.QuitLogin:
-                    Send(new MessageWriter(Protocol.Scene, (ushort)SceneReply.Disconnect), "Disconnect (" + request + ")");
+                    Send(new MessageWriter(Protocol.Scene, (ushort)SceneReply.Disconnect), "Disconnect, as asked (" + request + ")");
                     return false;
                 default:
                     return null;

@@ -79,7 +79,6 @@ namespace GameServer
 
         public enum RoomRequest : ushort
         {
-            Talk = 0,
             Enter = 6
         }
 
@@ -144,8 +143,8 @@ namespace GameServer
             Ship = 9,
             Room = 12,
             Reward = 14,
-            Camera = 26,
-            Price = 19
+            Price = 19,
+            Camera = 26
         }
 
         // The client's ShopCategory and ShipRole values this server sends.
