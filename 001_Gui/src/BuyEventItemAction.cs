@@ -6,9 +6,9 @@ using Bigpoint.Core.Mvc.Messaging;
 /// Buys an event shop item. When the hangar lacks the required resources, it first buys the missing
 /// ones from the same shop.
 /// </summary>
-public class BuyEventItemAction : Action<BgoProtocol.Message>
+public class BuyEventItemAction : Action<Message>
 {
-    public override void Execute(IMessage<BgoProtocol.Message> message)
+    public override void Execute(IMessage<Message> message)
     {
         var shopDataProvider = (ShopDataProvider)OwnerFacade.FetchDataProvider("ShopDataProvider");
         EventShop eventShop = shopDataProvider.EventShop;

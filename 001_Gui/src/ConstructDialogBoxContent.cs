@@ -90,6 +90,6 @@ public class ConstructDialogBoxContent : DialogBoxContent
         messageLabel.text = Gui.BsgoLocalization.Get("bgo.event_shop.dialog.construction_completed");
 
         buttonBar.gameObject.SetActive(true);
-        buttonBar.SetButtonDelegate(null, BgoProtocol.Message.HideDialogBox);
+        buttonBar.SetButtonDelegate(null, Message.HideDialogBox);
     }
 }

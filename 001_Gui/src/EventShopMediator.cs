@@ -1,7 +1,6 @@
 using Bigpoint.Core.Mvc.Controller;
 using Bigpoint.Core.Mvc.Messaging;
 using Bigpoint.Core.Mvc.View;
-using BgoProtocol;
 using Bigpoint.Core.Mvc.Log;
 using UnityEngine;
 
@@ -9,7 +8,7 @@ using UnityEngine;
 /// Owns the trade-in window and shows or hides the event shop button based on availability
 /// messages.
 /// </summary>
-public class EventShopMediator : View<BgoProtocol.Message>
+public class EventShopMediator : View<Message>
 {
     public const string NAME = "EventShopMediator";
 
@@ -32,7 +31,7 @@ public class EventShopMediator : View<BgoProtocol.Message>
         this.AddMessageInterest(Message.LoadNewLevel);
     }
 
-    public override void ReceiveMessage(IMessage<BgoProtocol.Message> message)
+    public override void ReceiveMessage(IMessage<Message> message)
     {
 
         switch (message.Id)

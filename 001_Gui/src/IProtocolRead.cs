@@ -1,0 +1,4 @@
+public interface IProtocolRead
+{
+    void Read(BgoProtocolReader r);
+}

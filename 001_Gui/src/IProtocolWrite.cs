@@ -1,0 +1,4 @@
+public interface IProtocolWrite
+{
+    void Write(BgoProtocolWriter w);
+}
