@@ -1,0 +1,24 @@
+public enum ChatProtocolParserType
+{
+    LoginOk,
+    LoginFailureAuthenticationFail,
+    LoginFailureBanIp,
+    LoginFailureBanLogin,
+    LoginFailureWrongChatVersion,
+    Text,
+    TextFromModerator,
+    TextClanTagged,
+    TextYouWhisper,
+    TextWhisperToYou,
+    TextFailureBan,
+    TextFailureKick,
+    TextFailureCannotWhisperSelf,
+    TextFailureFlood,
+    TextFailureUserNotExists,
+    FleetChannelUpdate,
+    SystemOpenChannelsUpdate,
+    DynamicRoomCreateOk,
+    DynamicRoomClosed,
+    KickUserWithReason,
+    BannUserWithReason
+}
