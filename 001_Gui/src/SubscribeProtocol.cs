@@ -12,7 +12,8 @@ public class SubscribeProtocol : BgoProtocol
 
     public enum Reply : ushort
     {
-        PlayerInfo = 6
+        PlayerInfo = 6,
+        PlayerStats = 7
     }
 
     public SubscribeProtocol() : base(ProtocolID.Subscribe) { }
@@ -77,6 +78,9 @@ public class SubscribeProtocol : BgoProtocol
         {
             case Reply.PlayerInfo:
                 ReadPlayerInfo(br);
+                break;
+            case Reply.PlayerStats:
+                Game.Players.GetPlayer(br.ReadUInt32()).Stats.Read(br);
                 break;
             default:
                 DebugUtility.LogError("Unknown MessageType in Subscribe protocol: " + reply);
