@@ -31,6 +31,17 @@ namespace Network
 
         public string Host { get; private set; }
 
+        public bool IsConnected
+        {
+            get
+            {
+                lock (received)
+                {
+                    return client != null;
+                }
+            }
+        }
+
         public void Connect(string host, int port, string session)
         {
             Host = host;
