@@ -43,11 +43,6 @@ public class BgoProtocolWriter : BinaryWriter
         value.Write(this);
     }
 
-    public void Write(IContainerID value)
-    {
-        ((IProtocolWrite)value).Write(this);
-    }
-
     public byte[] GetBytes()
     {
         Flush();
