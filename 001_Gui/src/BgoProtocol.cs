@@ -72,13 +72,10 @@ public abstract class BgoProtocol
 
     protected void DebugAddMsg(Enum msg)
     {
-        lock (DebugMessages)
+        if (DebugMessages.Count == DebugMessageCount)
         {
-            if (DebugMessages.Count == DebugMessageCount)
-            {
-                DebugMessages.RemoveAt(0);
-            }
-            DebugMessages.Add(DateTime.Now.ToString("HH:mm:ss") + " " + ID + "." + msg);
+            DebugMessages.RemoveAt(0);
         }
+        DebugMessages.Add(DateTime.Now.ToString("HH:mm:ss") + " " + ID + "." + msg);
     }
 }

@@ -14,12 +14,9 @@ public class DebugProtocolView : DebugBehaviour<DebugProtocolView>
     protected override void WindowFunc()
     {
         scroll = GUILayout.BeginScrollView(scroll);
-        lock (BgoProtocol.DebugMessages)
+        foreach (string line in BgoProtocol.DebugMessages)
         {
-            foreach (string line in BgoProtocol.DebugMessages)
-            {
-                GUILayout.Label(line);
-            }
+            GUILayout.Label(line);
         }
         GUILayout.EndScrollView();
     }
