@@ -8,11 +8,6 @@ using UnityEngine;
 // a date is UTC milliseconds since 1970 as Int64; a card GUID is a UInt32.
 public class BgoProtocolReader : BinaryReader
 {
-    public BgoProtocolReader(byte[] data)
-        : base(new MemoryStream(data))
-    {
-    }
-
     public BgoProtocolReader(byte[] data, int index, int count)
         : base(new MemoryStream(data, index, count))
     {
