@@ -1,0 +1,6 @@
+// What a zone's info panel shows.
+public enum ZoneInfoType : byte
+{
+    None = 0,
+    Scavenger = 1
+}
