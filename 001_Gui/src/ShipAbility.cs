@@ -1,3 +1,4 @@
+using Bigpoint.Core.Mvc.Messaging;
 using UnityEngine;
 
 /// <summary>
@@ -32,6 +33,21 @@ public class ShipAbility : ShipAbstractAbility
     public uint ConsumableCount
     {
         get { return consumableGuid == 0 ? 0 : Game.Me.Hold.GetCountByGUID(consumableGuid); }
+    }
+
+    // A running ability that changes target tells the HUD, which marks multi-target selections.
+    public override SpaceObject Target
+    {
+        get { return base.Target; }
+        set
+        {
+            SpaceObject old = base.Target;
+            base.Target = value;
+            if (old != value && card.Auto)
+            {
+                FacadeFactory.GetInstance().SendMessage(Message.AutoAbilityTargetChanged, new AbilityTargetChangedData(this, old, value));
+            }
+        }
     }
 
     // Switching sends the request only for abilities that run until switched off.

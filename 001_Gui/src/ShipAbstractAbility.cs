@@ -16,7 +16,7 @@ public class ShipAbstractAbility
         this.card = card;
     }
 
-    public SpaceObject Target
+    public virtual SpaceObject Target
     {
         get { return validation.Target; }
         set { validation.Target = value; }

@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// A zone players enter from the zone browser: its level range, rewards and the plugins it runs.
+/// A zone players enter from the zone browser: its level cap, rewards and the plugins it runs.
 /// </summary>
 public class ZoneCard : Card
 {
-    public byte MinLevel;
     public byte MaxLevel;
-    public bool HasRewards;
+    // Null for a zone without rewards.
+    public RewardCard Rewards;
     public ZoneInfoType ZoneInfoType;
     private List<string> plugins = new List<string>();
 
@@ -16,17 +16,22 @@ public class ZoneCard : Card
     {
     }
 
+    public bool HasRewards
+    {
+        get { return Rewards != null; }
+    }
+
     public bool HasPlugin(string plugin)
     {
         return plugins.Contains(plugin);
     }
 
-    // Wire order: MinLevel, MaxLevel, HasRewards, ZoneInfoType, plugin names.
+    // Wire order: MaxLevel, reward card GUID (0 = none), ZoneInfoType, plugin names.
     public override void Read(BgoProtocolReader r)
     {
-        MinLevel = r.ReadByte();
         MaxLevel = r.ReadByte();
-        HasRewards = r.ReadBoolean();
+        uint rewardGuid = r.ReadGUID();
+        Rewards = rewardGuid == 0 ? null : (RewardCard)Game.Catalogue.FetchCard(rewardGuid, CardView.Reward);
         ZoneInfoType = (ZoneInfoType)r.ReadByte();
         plugins = new List<string>(r.ReadStringArray());
     }
