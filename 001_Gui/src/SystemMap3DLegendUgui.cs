@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class SystemMap3DLegendUgui : Gui.Window
+public class SystemMap3DLegendUgui : Window
 {
     [SerializeField]
     private Text headerLabel;

@@ -32,7 +32,7 @@ namespace BsgoEditor.GUI
 		{
 			if (style != null)
 			{
-				Size textSize = BsgoEditor.GUI.TextUtility.CalcTextSize(str, style.font, style.fontSize);
+				Size textSize = TextUtility.CalcTextSize(str, style.font, style.fontSize);
 				Size textSizeFloat2 = new Size(textSize.width + 6, textSize.height + 6);
 				SetSize(textSizeFloat2);
 			}

@@ -1,0 +1,4 @@
+namespace Gui
+{
+	public delegate void AnonymousDelegate();
+}

@@ -1,0 +1,4 @@
+public interface IGUIRenderable
+{
+    bool IsRendered { get; set; }
+}
