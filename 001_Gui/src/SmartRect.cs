@@ -16,6 +16,11 @@ public class SmartRect
     {
     }
 
+    public SmartRect(Rect rect, float2 position)
+        : this(rect, position, null)
+    {
+    }
+
     public SmartRect(Rect rect, float2 position, SmartRect parent)
     {
         this.parent = parent;

@@ -7,6 +7,9 @@ namespace BsgoEditor.GUIEditor {
 	using Json;
 	
 	using UnityEngine;
+	using Label = global::GUILabel;
+	using Button = global::GUIButton;
+	using Image = global::GUIImage;
 
 	/// <summary>
 	/// Converts window layouts between JSON and editor elements. Loads from a file under
