@@ -1,0 +1,6 @@
+public enum HudIndicatorColorSchemeMode
+{
+    FriendOrFoeColors,
+    FactionColors,
+    CombatColors
+}

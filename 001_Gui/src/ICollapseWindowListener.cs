@@ -1,0 +1,4 @@
+public interface ICollapseWindowListener
+{
+    void OnCollapseEvent(bool isCollapsed);
+}

@@ -1,0 +1,6 @@
+public interface IDialog
+{
+    string NpcName();
+
+    void ReceiveAction(DialogAction action);
+}

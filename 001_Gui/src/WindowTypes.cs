@@ -1,0 +1,6 @@
+public enum WindowTypes
+{
+    OptionsWindow,
+    WoFWindow,
+    TournamentRanking
+}
