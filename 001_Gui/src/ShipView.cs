@@ -62,7 +62,7 @@ public class ShipView : GuiPanel
 		
 		// Hides the avatar layer from the main camera, so the shop model is drawn only by this
 		// panel's camera.
-		Camera.main.cullingMask &= ~(1 << Common.AvatarView.layer);
+		Camera.main.cullingMask &= ~(1 << Gui.Common.AvatarView.layer);
 
  		// Maps the new camera's viewport onto the panel rectangle straight away.
  		Reposition();
@@ -78,7 +78,7 @@ public class ShipView : GuiPanel
 		cameraCamera.farClipPlane = 50000;
 		cameraCamera.depth = 3;
 		cameraCamera.fieldOfView = 60;
-		cameraCamera.cullingMask = Common.AvatarView.GetCullingMask();
+		cameraCamera.cullingMask = Gui.Common.AvatarView.GetCullingMask();
 		// Clears only depth, so the ship is drawn over the GUI already on screen instead of over a
 		// solid background.
 		cameraCamera.clearFlags = CameraClearFlags.Depth;
@@ -90,7 +90,7 @@ public class ShipView : GuiPanel
 		Light light = cameraGo.AddComponent<Light>();
 		light.type = LightType.Directional;
 		light.intensity = 1;
-		light.cullingMask = Common.AvatarView.GetCullingMask();
+		light.cullingMask = Gui.Common.AvatarView.GetCullingMask();
 
 		return cameraGo;
 	}
@@ -303,7 +303,7 @@ public class ShipView : GuiPanel
 		// Rust is hidden when the advanced skin is chosen.
 		SetSkin(skinName, !ShowRust);
 		
-		SetLayerToAll(obj, Common.AvatarView.layer);
+		SetLayerToAll(obj, Gui.Common.AvatarView.layer);
 
 		if (shipSkin != null)
 		{
