@@ -45,6 +45,14 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; internal set; }
 
+        // The folder Resources.Load reads; by default UNITY_RESOURCES or the first 001_Gui/Resources
+        // (or Resources) found walking up from the program's folder.
+        public static string ResourcesPath
+        {
+            get { return Resources.Root; }
+            set { Resources.Root = value; }
+        }
+
         internal static void BuildScene(string name)
         {
             if (scenes.TryGetValue(name, out Action build))
@@ -85,7 +93,7 @@ namespace UnityEngine
     {
         public static bool isDebugBuild
         {
-            get { return true; }
+            get { return false; }
         }
 
         public static void Log(object message)
@@ -184,8 +192,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; set; } = 1280;
-        public static int height { get; set; } = 720;
+        public static int width { get; internal set; } = 1280;
+        public static int height { get; internal set; } = 720;
         public static bool fullScreen { get; set; }
     }
 
