@@ -1,0 +1,46 @@
+using UnityEngine;
+
+/// <summary>
+/// Character creation: hosts the creation window and counts as started once its avatar is loaded.
+/// The server sends the next scene when the character is made.
+/// </summary>
+public class AvatarLevel : GameLevel
+{
+    private const string WINDOW_PREFAB = "CharacterMenu/CharacterCreationWindow";
+
+    private CharacterCreationWindow window;
+
+    public override GameLevelType LevelType
+    {
+        get { return GameLevelType.AvatarLevel; }
+    }
+
+    protected override void AddLoadingScreenDependencies()
+    {
+        if (window != null)
+        {
+            IsStarted.Depend(window);
+        }
+    }
+
+    public override void Initialize(LevelProfile levelProfile)
+    {
+        // The window must exist before base.Initialize adds the loading-screen dependencies.
+        GameObject prefab = Resources.Load(WINDOW_PREFAB) as GameObject;
+        if (prefab != null)
+        {
+            window = ((GameObject)Instantiate(prefab)).GetComponent<CharacterCreationWindow>();
+        }
+        else
+        {
+            Debug.LogError("Character creation window missing: " + WINDOW_PREFAB);
+        }
+
+        base.Initialize(levelProfile);
+
+        Game.Funnel.ReportActivity(Activity.CharacterCreationStarted);
+        // CharacterCreationMediator picks the window up on this message.
+        FacadeFactory.GetInstance().SendMessage(Message.CharacterCreationStarted);
+        SceneProtocol.GetProtocol().NotifySceneLoaded();
+    }
+}

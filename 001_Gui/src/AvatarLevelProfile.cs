@@ -1,0 +1,6 @@
+public class AvatarLevelProfile : LevelProfile
+{
+    public AvatarLevelProfile() : base("AvatarScene")
+    {
+    }
+}

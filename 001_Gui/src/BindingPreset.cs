@@ -1,0 +1,4 @@
+public enum BindingPreset
+{
+    Default = 0
+}

@@ -1,0 +1,10 @@
+public enum GameLevelType
+{
+    LoginLevel,
+    AvatarLevel,
+    StarterLevel,
+    RoomLevel,
+    SpaceLevel,
+    TransScene,
+    DisconnectLevel
+}

@@ -1,0 +1,111 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Turns the engine's input state into events once a frame: mouse moves, buttons and wheel, then
+/// the keys of the player's bindings, each handed to the InputDispatcher.
+/// </summary>
+public class InputManager
+{
+    private static readonly KeyCode[] mouseButtons = { KeyCode.Mouse0, KeyCode.Mouse1, KeyCode.Mouse2 };
+
+    private readonly InputDispatcher inputDispatcher = new InputDispatcher();
+    private float2 lastMousePosition = new float2(-1f, -1f);
+
+    public InputDispatcher InputDispatcher
+    {
+        get { return inputDispatcher; }
+    }
+
+    public void UpdateInputs()
+    {
+        UpdateMouse();
+        SettingsDataProvider settings = FacadeFactory.GetInstance().FetchDataProvider("SettingsDataProvider") as SettingsDataProvider;
+        if (settings != null && settings.InputBinder != null)
+        {
+            UpdateKeys(settings.InputBinder.InputBindings);
+        }
+    }
+
+    private void UpdateMouse()
+    {
+        float2 position = MouseSetup.MousePositionGui;
+        Gui.Tooltips.GuiAdvancedTooltipManager tooltips = Game.TooltipManager;
+        if (position.x != lastMousePosition.x || position.y != lastMousePosition.y)
+        {
+            lastMousePosition = position;
+            if (tooltips != null)
+            {
+                tooltips.MouseMove(position);
+            }
+            inputDispatcher.OnMouseMove(position);
+        }
+        for (int i = 0; i < mouseButtons.Length; i++)
+        {
+            if (Input.GetMouseButtonDown(i))
+            {
+                if (tooltips != null)
+                {
+                    tooltips.MouseDown(position, mouseButtons[i]);
+                }
+                inputDispatcher.OnMouseDown(position, mouseButtons[i]);
+            }
+            if (Input.GetMouseButtonUp(i))
+            {
+                if (tooltips != null)
+                {
+                    tooltips.MouseUp(position, mouseButtons[i]);
+                }
+                inputDispatcher.OnMouseUp(position, mouseButtons[i]);
+            }
+        }
+        float scroll = Input.GetAxis("Mouse ScrollWheel");
+        if (scroll > 0f)
+        {
+            inputDispatcher.OnMouseScrollUp();
+        }
+        else if (scroll < 0f)
+        {
+            inputDispatcher.OnMouseScrollDown();
+        }
+    }
+
+    private void UpdateKeys(List<IInputBinding> bindings)
+    {
+        // A copy, since a listener may change the bindings (the options window does).
+        foreach (IInputBinding binding in bindings.ToArray())
+        {
+            KeyBinding key = binding as KeyBinding;
+            if (key == null)
+            {
+                continue;
+            }
+            if (Input.GetKeyDown(key.Trigger) && key.IsModifierHeld && !IsShadowed(key, bindings))
+            {
+                inputDispatcher.OnKeyDown(key.Trigger, key.Action);
+            }
+            else if (Input.GetKeyUp(key.Trigger))
+            {
+                inputDispatcher.OnKeyUp(key.Trigger, key.Action);
+            }
+        }
+    }
+
+    // A plain key gives way to a binding of the same key whose modifier is held (R vs. SHIFT + R).
+    private static bool IsShadowed(KeyBinding key, List<IInputBinding> bindings)
+    {
+        if (key.Modifier != KeyCode.None)
+        {
+            return false;
+        }
+        foreach (IInputBinding binding in bindings)
+        {
+            KeyBinding other = binding as KeyBinding;
+            if (other != null && other.Trigger == key.Trigger && other.Modifier != KeyCode.None && other.IsModifierHeld)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+}

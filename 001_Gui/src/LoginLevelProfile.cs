@@ -1,0 +1,6 @@
+public class LoginLevelProfile : LevelProfile
+{
+    public LoginLevelProfile() : base("LoginScene")
+    {
+    }
+}

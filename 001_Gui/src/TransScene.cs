@@ -1,0 +1,42 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// The scene between two levels: keeps the screen covered for a frame while the old level's
+/// objects are gone, then loads the level the server asked for.
+/// </summary>
+public class TransScene : GameLevel
+{
+    // Set by RoomStateLoad once a room's scene prefab is in.
+    public static bool roomPrefabLoaded;
+
+    private LevelProfile nextLevelProfile;
+
+    public override GameLevelType LevelType
+    {
+        get { return GameLevelType.TransScene; }
+    }
+
+    protected override void AddLoadingScreenDependencies()
+    {
+    }
+
+    public override void Initialize(LevelProfile levelProfile)
+    {
+        base.Initialize(levelProfile);
+        TransLevelProfile profile = (TransLevelProfile)levelProfile;
+        nextLevelProfile = profile.NextLevelProfile;
+        if (nextLevelProfile is RoomLevelProfile)
+        {
+            roomPrefabLoaded = false;
+        }
+        gameObject.AddComponent<CutsceneLoadingScreen>();
+        StartCoroutine(LoadNextLevel());
+    }
+
+    private IEnumerator LoadNextLevel()
+    {
+        yield return null;
+        Game.LoadLevel(nextLevelProfile);
+    }
+}
