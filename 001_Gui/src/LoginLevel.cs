@@ -9,6 +9,8 @@ using UnityEngine;
 /// </summary>
 public class LoginLevel : GameLevel
 {
+    private const int DEFAULT_PORT = 27050;
+
     private string prompt = string.Empty;
 
     public override GameLevelType LevelType
@@ -32,17 +34,46 @@ public class LoginLevel : GameLevel
             Game.Language = language;
         }
 
-        string host;
+        string server;
         string session;
-        if (!arguments.TryGetValue("+gameServer", out host) || !arguments.TryGetValue("+session", out session))
+        if (!arguments.TryGetValue("+gameServer", out server) || !arguments.TryGetValue("+session", out session))
         {
-            Game.OnDisconnect("No game server given: start the client with +gameServer <host> +session <session>");
+            Game.OnDisconnect("No game server given: start the client with +gameServer <host>[:port] +session <session>");
             return;
         }
+        // The launcher passes the address alone; a port may follow it after a colon.
+        int port;
+        int colon = server.LastIndexOf(':');
+        if (colon < 0 || !int.TryParse(server.Substring(colon + 1), out port))
+        {
+            port = DEFAULT_PORT;
+            colon = server.Length;
+        }
+        string host = server.Substring(0, colon);
 
+        RegisterSessionProtocols();
         prompt = Gui.Tools.ParseMessage("%$bgo.cutscenes.loading_screen.loading%");
         Game.Funnel.ReportActivity(Activity.GameclientConnectsToServer);
-        Game.ProtocolManager.Connect(host, session);
+        Game.ProtocolManager.Connect(host, port, session);
+    }
+
+    // The protocols no other service registers; the server's first reply already needs SceneProtocol.
+    private static void RegisterSessionProtocols()
+    {
+        BgoProtocol[] protocols =
+        {
+            new SceneProtocol(), new PlayerProtocol(), new GameProtocol(), new RoomProtocol(), new ShopProtocol(),
+            new SettingProtocol(), new RankingProtocol(), new ArenaProtocol(), new NotificationProtocol(),
+            new StoryProtocol(), new CommunityProtocol(), new FeedbackProtocol(), new SubscribeProtocol(),
+            new WofProtocol(), new ZoneProtocol(), new DebugProtocol()
+        };
+        foreach (BgoProtocol protocol in protocols)
+        {
+            if (Game.ProtocolManager.GetProtocol(protocol.ID) == null)
+            {
+                Game.ProtocolManager.RegisterProtocol(protocol);
+            }
+        }
     }
 
     // "+name value" pairs; a name without a value maps to an empty string.

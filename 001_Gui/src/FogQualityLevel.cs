@@ -1,0 +1,6 @@
+public enum FogQualityLevel
+{
+    Low,
+    Medium,
+    High
+}

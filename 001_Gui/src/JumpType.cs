@@ -1,0 +1,5 @@
+public enum JumpType
+{
+    JumpIn,
+    JumpOut
+}
