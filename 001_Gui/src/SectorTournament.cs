@@ -1,0 +1,4 @@
+// The session's tournament state (Game.Tournament); the leader travels in Game.TournamentLeader.
+public class SectorTournament
+{
+}
