@@ -1,0 +1,7 @@
+public class CutsceneSequenceDockingBasestarTier2 : CutsceneSequenceBase
+{
+    protected override string SceneName
+    {
+        get { return "cutscene_docking_basestar_tier2"; }
+    }
+}
