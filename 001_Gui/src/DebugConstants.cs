@@ -30,5 +30,6 @@ public class DebugConstants
 	public const int DebugSlots = 23;
 	public const int DebugModels = 24;
 	public const int DebugSubstances = 25;
+	public const int DebugSectorEvents = 26;
 
 }

@@ -35,7 +35,7 @@ public class DisconnectLevel : GameLevel
         base.OnGUI();
         Rect area = new Rect(Screen.width / 2f - 200f, Screen.height / 2f - 40f, 400f, 80f);
         GUI.Label(new Rect(area.x, area.y, area.width, 40f), message);
-        if (GUI.Button(new Rect(area.x + 150f, area.y + 50f, 100f, 30f), "OK"))
+        if (GUI.Button(new Rect(area.x + 150f, area.y + 50f, 100f, 30f), Gui.BsgoLocalization.Get("%$bgo.common.ok%")))
         {
             Game.QuitLogout();
         }
