@@ -292,7 +292,7 @@ public abstract class HudIndicatorBaseUgui : HudIndicatorBase
 			this.transform.SetAsLastSibling();
 		}
 	}
-	public override void SetMultiSelected(bool isMultiSelected, Apollo.Input.EditorMode.ShipAbility ability)
+	public override void SetMultiSelected(bool isMultiSelected, ShipAbility ability)
 	{
 		// Stored before the base call so anything the base triggers sees the new state.
 		this.isMultiSelected = isMultiSelected;
