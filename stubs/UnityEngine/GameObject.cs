@@ -331,7 +331,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour && Scheduler.HasMessage(c, methodName))
                 {
                     received = true;
-                    Scheduler.Message(c, methodName, value);
+                    Scheduler.Message(c, methodName, value, true);
                 }
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
@@ -351,7 +351,7 @@ namespace UnityEngine
             {
                 if (Scheduler.HasMessage(c, methodName))
                 {
-                    Scheduler.Message(c, methodName, value);
+                    Scheduler.Message(c, methodName, value, true);
                 }
             }
         }
@@ -467,6 +467,10 @@ namespace UnityEngine
         {
             var copy = new GameObject(name);
             copy.m_activeSelf = false;
+            if (m_transform.GetType() != typeof(Transform))
+            {
+                copy.ReplaceTransform(m_transform.GetType());
+            }
             copy.layer = layer;
             copy.tag = tag;
             map[this] = copy;
