@@ -25,7 +25,7 @@ public class AvatarLevel : GameLevel
 
     public override void Initialize(LevelProfile levelProfile)
     {
-        // The window must exist before base.Initialize adds the loading-screen dependencies.
+        // The level counts as started once the window's avatar is loaded (AddLoadingScreenDependencies).
         GameObject prefab = Resources.Load(WINDOW_PREFAB) as GameObject;
         if (prefab != null)
         {

@@ -93,10 +93,6 @@ public abstract class GameLevel : MonoBehaviour, ILoadable
         tooltipManager = new Gui.Tooltips.GuiAdvancedTooltipManager();
         cutsceneManager = global::CutsceneManager.Instance;
         UpdateInputManager = true;
-
-        AddLoadingScreenDependencies();
-        IsStarted.AddHandler(OnLevelStarted);
-        IsStarted.Set();
     }
 
     private void OnLevelStarted()
@@ -104,8 +100,12 @@ public abstract class GameLevel : MonoBehaviour, ILoadable
         FacadeFactory.GetInstance().SendMessage(Message.LevelStarted, this);
     }
 
+    // Runs after Initialize, so the dependencies a level creates there (SpaceLevel's preloader) exist.
     protected virtual void Start()
     {
+        AddLoadingScreenDependencies();
+        IsStarted.AddHandler(OnLevelStarted);
+        IsStarted.Set();
         if (Camera.main != null)
         {
             Camera.main.nearClipPlane = NearClipPlane;
