@@ -165,7 +165,7 @@ public abstract class GameLevel : MonoBehaviour, ILoadable
         return IsIngameLevel && zones != null && zones.HasZones;
     }
 
-    public ItemList GetCountableListForShip(byte tier)
+    public ItemList GetCountableListForShip(int tier)
     {
         if (shop == null)
         {
