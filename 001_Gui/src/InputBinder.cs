@@ -52,9 +52,16 @@ public class InputBinder
             }
             string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
             Action action = (Action)Enum.Parse(typeof(Action), words[0]);
-            KeyCode trigger = (KeyCode)Enum.Parse(typeof(KeyCode), words[1]);
-            KeyCode modifier = words.Length > 2 ? (KeyCode)Enum.Parse(typeof(KeyCode), words[2]) : KeyCode.None;
-            inputBindings.Add(new KeyBinding(action, trigger, modifier));
+            string modifier = words.Length > 2 ? words[2] : "None";
+            JoystickButtonCode joystickInput;
+            if (Enum.TryParse(words[1], out joystickInput))
+            {
+                inputBindings.Add(new JoystickBinding(action, joystickInput, (JoystickButtonCode)Enum.Parse(typeof(JoystickButtonCode), modifier)));
+            }
+            else
+            {
+                inputBindings.Add(new KeyBinding(action, (KeyCode)Enum.Parse(typeof(KeyCode), words[1]), (KeyCode)Enum.Parse(typeof(KeyCode), modifier)));
+            }
         }
     }
 
@@ -102,10 +109,9 @@ public class InputBinder
             InputDevice device = (InputDevice)br.ReadByte();
             ushort trigger = br.ReadUInt16();
             ushort modifier = br.ReadUInt16();
-            if (device != InputDevice.Joystick)
-            {
-                received.Add(new KeyBinding(action, (KeyCode)trigger, (KeyCode)modifier));
-            }
+            received.Add(device == InputDevice.Joystick
+                ? (IInputBinding)new JoystickBinding(action, (JoystickButtonCode)trigger, (JoystickButtonCode)modifier)
+                : new KeyBinding(action, (KeyCode)trigger, (KeyCode)modifier));
         }
         MergeWith(received);
     }

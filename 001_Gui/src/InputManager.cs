@@ -11,6 +11,7 @@ public class InputManager
 
     private readonly InputDispatcher inputDispatcher = new InputDispatcher();
     private float2 lastMousePosition = new float2(-1f, -1f);
+    private readonly Dictionary<JoystickBinding, float> lastAxisMagnitudes = new Dictionary<JoystickBinding, float>();
 
     public InputDispatcher InputDispatcher
     {
@@ -24,6 +25,31 @@ public class InputManager
         if (settings != null && settings.InputBinder != null)
         {
             UpdateKeys(settings.InputBinder.InputBindings);
+            if (JoystickSetup.Enabled)
+            {
+                UpdateJoystickAxes(settings.InputBinder.InputBindings);
+            }
+        }
+    }
+
+    // An axis half is reported while it is off its rest position, and once more when it returns.
+    private void UpdateJoystickAxes(List<IInputBinding> bindings)
+    {
+        foreach (IInputBinding binding in bindings.ToArray())
+        {
+            JoystickBinding axis = binding as JoystickBinding;
+            if (axis == null || !axis.IsAxis)
+            {
+                continue;
+            }
+            float magnitude = axis.ReadMagnitude();
+            float last;
+            lastAxisMagnitudes.TryGetValue(axis, out last);
+            if (magnitude != 0f || last != 0f)
+            {
+                inputDispatcher.OnJoystickAxesInput(axis.Trigger, axis.Modifier, axis.Action, magnitude, magnitude - last, false);
+            }
+            lastAxisMagnitudes[axis] = magnitude;
         }
     }
 
