@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// The binding list of an options tab: a row per action of the tab's device, with the input bound
 /// to it. Clicking a row's button waits for the next key (with shift, ctrl or alt held as its
-/// modifier) and asks for that binding (Message.ChangeInputBinding).
+/// modifier), or on the joystick tab the next axis moved, and asks for that binding
+/// (Message.ChangeInputBinding).
 /// </summary>
 public class InputBindingUi : MonoBehaviour
 {
@@ -68,12 +69,32 @@ public class InputBindingUi : MonoBehaviour
         {
             return;
         }
+        if (device == InputDevice.Joystick)
+        {
+            WaitForAxis();
+            return;
+        }
         KeyCode modifier = Array.Find(modifiers, key => Input.GetKey(key));
         foreach (KeyCode key in Enum.GetValues(typeof(KeyCode)))
         {
             if (key != KeyCode.None && Array.IndexOf(modifiers, key) < 0 && Input.GetKeyDown(key))
             {
                 IInputBinding binding = new KeyBinding(waitingForKey.Action, key, modifier);
+                waitingForKey = null;
+                FacadeFactory.GetInstance().SendMessage(new InputBindingChangeMessage(binding));
+                return;
+            }
+        }
+    }
+
+    // The first axis half moved past half way becomes the binding.
+    private void WaitForAxis()
+    {
+        for (JoystickButtonCode code = JoystickButtonCode.Axis1Positive; code <= JoystickButtonCode.Axis6Negative; code++)
+        {
+            JoystickBinding binding = new JoystickBinding(waitingForKey.Action, code, JoystickButtonCode.None);
+            if (binding.ReadMagnitude() > 0.5f)
+            {
                 waitingForKey = null;
                 FacadeFactory.GetInstance().SendMessage(new InputBindingChangeMessage(binding));
                 return;
