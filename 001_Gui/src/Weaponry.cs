@@ -451,7 +451,7 @@ public class Weaponry : MultiLODListener
 			weapon = weaponGO.GetComponent<Weapon>();
 			// Uses the prefab name so the instance is named without the clone suffix.
 			weapon.name = WeaponResource.name;
-                weapon.WeaponLocationId = weaponLocationId;
+                weapon.WeaponLocationId = (WeaponLocationId)weaponLocationId;
 
                 // Mounted before the sound player is set; mounting resets position, rotation and
                 // scale to the slot's.

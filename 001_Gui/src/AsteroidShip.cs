@@ -1,0 +1,6 @@
+public class AsteroidShip : Ship
+{
+    public AsteroidShip(uint objectID) : base(objectID)
+    {
+    }
+}

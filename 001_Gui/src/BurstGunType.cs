@@ -1,0 +1,5 @@
+public enum BurstGunType
+{
+    Standard,
+    MachineGun
+}

@@ -1,0 +1,6 @@
+public class CruiserShip : Ship
+{
+    public CruiserShip(uint objectID) : base(objectID)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class FighterShip : Ship
+{
+    public FighterShip(uint objectID) : base(objectID)
+    {
+    }
+}

@@ -1,0 +1,4 @@
+public interface ICombatInfo
+{
+    void OnCombatInfo(AbstractCombatInfo combatInfo);
+}

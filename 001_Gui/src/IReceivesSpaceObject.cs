@@ -1,0 +1,4 @@
+public interface IReceivesSpaceObject
+{
+    void OnSpaceObjectInjection(SpaceObject spaceObject);
+}

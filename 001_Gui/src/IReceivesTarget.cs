@@ -1,0 +1,4 @@
+public interface IReceivesTarget
+{
+    void OnTargetInjection(ISpaceEntity target);
+}

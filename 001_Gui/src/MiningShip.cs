@@ -1,0 +1,6 @@
+public class MiningShip : Ship
+{
+    public MiningShip(uint objectID) : base(objectID)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class OutpostShip : CruiserShip
+{
+    public OutpostShip(uint objectID) : base(objectID)
+    {
+    }
+}

@@ -1,0 +1,5 @@
+public class ShipExplosionArgs
+{
+    public Faction Faction;
+    public int Tier;
+}

@@ -1,0 +1,6 @@
+public enum TargetType
+{
+    SpaceObject,
+    SpacePosition,
+    Flagship
+}
