@@ -1,0 +1,6 @@
+// How the player's ship is flown: Cams for dogfight ships, Bams for all others.
+public enum FlightMode
+{
+    Bams,
+    Cams
+}
