@@ -48,7 +48,7 @@ public class MovingNebulaConstructor
             renderer.material.color = desc.color;
         }
 
-        holder.AddComponent<MovingNebula>();
+        cloud.AddComponent<MovingNebula>();
         return holder;
     }
 }
