@@ -362,7 +362,7 @@ public class EditorLevel : MonoBehaviour
 		// collect decoration types
 		if (decorationsTypes == null)
 		{
-			decorationsTypes = new Dictionary<string, BsgoEditor.Loaders.JWorldCard>();
+			decorationsTypes = new Dictionary<string, Loaders.JWorldCard>();
 
 			var files = ContentDB.GetFiles("decoration_*");
 
@@ -389,7 +389,7 @@ public class EditorLevel : MonoBehaviour
 		if (eventObjectTypes == null)
 		{
 			// parse by id
-			eventObjectTypes = new Dictionary<string, BsgoEditor.Loaders.JWorldCard>();
+			eventObjectTypes = new Dictionary<string, Loaders.JWorldCard>();
 			var files = ContentDB.GetFiles("global_bonus*");
 			foreach (var file in files)
 			{
@@ -418,11 +418,11 @@ public class EditorLevel : MonoBehaviour
 		if (eventVolumeTypes == null)
 		{
             // parse by id
-            eventVolumeTypes = new Dictionary<string, BsgoEditor.Loaders.JWorldCard>();
+            eventVolumeTypes = new Dictionary<string, Loaders.JWorldCard>();
             var files = ContentDB.GetFiles("sector_volume*");
             foreach (var file in files)
             {
-                BsgoEditor.Loaders.JWorldCard document = ContentDB.GetDocument<Loaders.JWorldCard>(file);
+                Loaders.JWorldCard document = ContentDB.GetDocument<Loaders.JWorldCard>(file);
                 if (document.category != "volume")
                     continue;
 
