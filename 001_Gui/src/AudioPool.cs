@@ -1,8 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// A fixed number of audio sources on one object, handed out so overlapping sounds do not cut each other off.
-/// </summary>
+// A fixed number of audio sources on one object, handed out so overlapping sounds do not cut each
+// other off.
 public class AudioPool
 {
     private readonly AudioSource[] sources;

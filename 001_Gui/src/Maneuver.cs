@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// A course the server sets for an object: from the frame it starts at, the object keeps the given
-/// linear and turning speeds until the next maneuver.
-/// </summary>
+// A course the server sets for an object: from the frame it starts at, the object keeps the given
+// linear and turning speeds until the next maneuver.
 public class Maneuver : IProtocolRead
 {
     public Vector3 LinearSpeed;

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Where an object is at one server tick and how fast it moves and turns from there.
-/// </summary>
+// Where an object is at one server tick and how fast it moves and turns from there.
 public class MovementFrame : IProtocolRead
 {
     public static readonly MovementFrame Invalid = new MovementFrame { valid = false };

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// One engine flare or glow of a ship model; its size follows the engine state the gearbox sets.
-/// </summary>
+// One engine flare or glow of a ship model; its size follows the engine state the gearbox sets.
 public class ShipEngine : MonoBehaviour
 {
     public enum EngineState

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Colours of the older bracket and map views, a little darker than <see cref="TargetColors"/>.
-/// </summary>
+// Colours of the older bracket and map views, a little darker than TargetColors.
 public static class TargetColorsLegacyBrackets
 {
     public static readonly Color colonialColor = ColorUtility.MakeColorFrom0To255(180, 40, 60);

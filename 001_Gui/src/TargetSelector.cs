@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Picks the player's target: on request from the HUD and the protocol, and for the nearest-missile,
-/// nearest-mine and screen-centre key actions.
-/// </summary>
+// Picks the player's target: on request from the HUD and the protocol, and for the nearest-missile,
+// nearest-mine and screen-centre key actions.
 public class TargetSelector : InputListener
 {
     // How far from the view's centre line an object may lie to be picked by the screen-centre key.

@@ -4,11 +4,9 @@ using UnityEngine;
 
 namespace Unity5AssetHandling
 {
-    /// <summary>
-    /// Loads assets by their catalogue name ("name.prefab", "name.mat", ...) from Resources. The asset
-    /// map, a text resource of "name path" lines, says where a name lives; a name that is not in the
-    /// map is looked up under its own name without extension.
-    /// </summary>
+    // Loads assets by their catalogue name ("name.prefab", "name.mat", ...) from Resources. The
+    // asset map, a text resource of "name path" lines, says where a name lives; a name that is not
+    // in the map is looked up under its own name without extension.
     public class AssetCatalogue
     {
         private const string DefaultMapName = "AssetMap";
