@@ -1,8 +1,8 @@
+using Json;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Bigpoint.Core.Mvc.Message;
 using Bigpoint.Core.Mvc.View;
 using Com.Json.Serialization;
 
