@@ -1,5 +1,4 @@
 using System;
-using Com.Json.Serialization;
 using Gui;
 using Json;
 using UnityEngine;

@@ -1,3 +1,4 @@
+using Json;
 using UnityEngine;
 
 // A planet placed in the sector editor. The JSON loader fills the holder's transform and the prefab

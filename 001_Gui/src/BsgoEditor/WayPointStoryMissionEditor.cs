@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Json;
 using UnityEngine;
 
 namespace BsgoEditor
