@@ -1,11 +1,10 @@
-using System;
 using System.Collections.Generic;
 
 namespace Unity5AssetHandling
 {
     public class AssetRequest
     {
-        private readonly List<Action> doneHandlers = new List<Action>();
+        private readonly List<System.Action> doneHandlers = new List<System.Action>();
 
         public AssetRequest(string assetName)
         {
@@ -18,7 +17,7 @@ namespace Unity5AssetHandling
 
         public bool IsDone { get; private set; }
 
-        public void OnDone(Action handler)
+        public void OnDone(System.Action handler)
         {
             if (IsDone)
             {
@@ -32,7 +31,7 @@ namespace Unity5AssetHandling
         {
             Asset = asset;
             IsDone = true;
-            foreach (Action handler in doneHandlers)
+            foreach (System.Action handler in doneHandlers)
             {
                 handler();
             }
