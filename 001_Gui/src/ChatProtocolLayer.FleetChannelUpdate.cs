@@ -91,7 +91,7 @@ class ChatFleetChannelUpdate : ChatProtocolParser
 
         room.name = input[1];
 
-        if (!Rentelio.Console.ParseBool(input[6], out room.global))
+        if (!Console.ParseBool(input[6], out room.global))
         {
             return false;
         }

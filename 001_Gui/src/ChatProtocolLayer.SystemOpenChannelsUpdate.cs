@@ -105,7 +105,7 @@ class ChatSystemOpenChannelsUpdate : ChatProtocolParser
 
         room.name = input[2];
 
-        if (!Rentelio.Console.ParseBool(input[5], out room.global))
+        if (!Console.ParseBool(input[5], out room.global))
         {
             return false;
         }

@@ -1,0 +1,8 @@
+/// <summary>
+/// Read and written as a uint.
+/// </summary>
+public enum CharacterServiceId : uint
+{
+    FactionSwitch = 1,
+    NameChange = 2,
+}

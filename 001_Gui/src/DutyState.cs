@@ -1,0 +1,6 @@
+public enum DutyState
+{
+    Available,
+    Active,
+    Researching,
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Calls into the page that hosts the client.
+/// </summary>
+public static class ExternalApi
+{
+    public static void EvalJs(string script)
+    {
+        Application.ExternalEval(script);
+    }
+
+    public static void CallJs(string functionName, object[] args)
+    {
+        Application.ExternalCall(functionName, args);
+    }
+}

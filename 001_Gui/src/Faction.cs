@@ -1,0 +1,15 @@
+/// <summary>
+/// Sent as one byte; the values match the two top bits of a space object's id (see
+/// SpaceObject.ExtractFaction).
+/// </summary>
+public enum Faction : byte
+{
+    Neutral = 0,
+    Colonial = 1,
+    Cylon = 2,
+    Ancient = 3,
+
+    // An item card without a faction is offered to every faction.
+    None = Neutral,
+    Faction_neutral = Neutral,
+}

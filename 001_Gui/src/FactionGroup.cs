@@ -1,0 +1,8 @@
+/// <summary>
+/// Bit 29 of a space object's id (see SpaceObject.ExtractFactionGroup).
+/// </summary>
+public enum FactionGroup : byte
+{
+    Group0 = 0,
+    Group1 = 1,
+}

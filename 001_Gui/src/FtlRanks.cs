@@ -1,0 +1,10 @@
+/// <summary>
+/// Read as a uint from the FTL mission result.
+/// </summary>
+public enum FtlRanks : uint
+{
+    Bronze = 0,
+    Silver = 1,
+    Gold = 2,
+    Platinum = 3,
+}

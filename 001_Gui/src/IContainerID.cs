@@ -1,0 +1,8 @@
+/// <summary>
+/// Names an item container in a move request; writing it puts the container's tag (and id) on
+/// the wire.
+/// </summary>
+public interface IContainerID : IProtocolWrite
+{
+    ContainerType GetContainerType();
+}

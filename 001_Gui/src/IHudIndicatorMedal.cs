@@ -1,0 +1,4 @@
+public interface IHudIndicatorMedal
+{
+    void UpdateMedals();
+}

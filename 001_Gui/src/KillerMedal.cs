@@ -1,0 +1,7 @@
+public enum KillerMedal : byte
+{
+    None = 0,
+    GoldMedal = 1,
+    SilverMedal = 2,
+    BronzeMedal = 3,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Flags: a player can carry several indicators at once (Player.AddTournamentIndicator).
+/// </summary>
+[System.Flags]
+public enum TournamentIndicator
+{
+    NONE = 0,
+    TopFive = 1 << 0,
+    KillingSpree = 1 << 1,
+}
