@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The character scene's menu: the character's name, faction and level beside its portrait. It
+/// registers itself with CharacterMediator when the scene starts.
+/// </summary>
+public class CharacterMenu : MonoBehaviour, IGUIRenderable
+{
+    [SerializeField] private Text nameLabel;
+    [SerializeField] private Text factionLabel;
+    [SerializeField] private Text levelLabel;
+    [SerializeField] private RawImage portrait;
+
+    private void Start()
+    {
+        FacadeFactory.GetInstance().SendMessage(Message.RegisterCharacterMenu, this);
+    }
+
+    public bool IsRendered
+    {
+        get { return gameObject.activeInHierarchy; }
+        set { gameObject.SetActive(value); }
+    }
+
+    public bool IsBigWindow
+    {
+        get { return true; }
+    }
+
+    public void SetCharacterInfo(string name, Faction faction, byte level)
+    {
+        nameLabel.text = name;
+        factionLabel.text = Gui.BsgoLocalization.Get("bgo.common." + faction.ToString().ToLowerInvariant());
+        levelLabel.text = level.ToString();
+    }
+
+    public void OnAvatarLoaded()
+    {
+        AvatarSnapshot.RequestCharacterPortrait(snapshot => portrait.texture = snapshot);
+    }
+}

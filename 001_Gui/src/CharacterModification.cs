@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// The avatar change panel of the character scene; it stays in the scene and is only shown and
+/// hidden.
+/// </summary>
+public class CharacterModification : MonoBehaviour
+{
+    public void Show()
+    {
+        gameObject.SetActive(true);
+    }
+
+    public void Hide()
+    {
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The character services the server last offered, for the character menu's dialogs.
+/// </summary>
+public class CharacterServiceDataProvider : IDataProvider
+{
+    public const string NAME = "CharacterServiceDataProvider";
+
+    public List<CharacterService> CharacterServices { get; set; }
+}

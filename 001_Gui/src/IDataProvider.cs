@@ -1,0 +1,6 @@
+/// <summary>
+/// Data a facade keeps under a name for its views and actions (Facade.FetchDataProvider).
+/// </summary>
+public interface IDataProvider
+{
+}
