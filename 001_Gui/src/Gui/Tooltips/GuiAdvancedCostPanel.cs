@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using ExchangeType = Gui.GuiCostPanel.ExchangeType;
 
 namespace Gui.Tooltips
 {

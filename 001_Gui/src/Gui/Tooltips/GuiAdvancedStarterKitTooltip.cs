@@ -1,4 +1,5 @@
 using UnityEngine;
+using ExchangeType = Gui.GuiCostPanel.ExchangeType;
 
 namespace Gui.Tooltips
 {
