@@ -1,0 +1,15 @@
+/// <summary>
+/// The width and height a text or element needs.
+/// </summary>
+public class Size
+{
+    public Size(float width, float height)
+    {
+        this.width = width;
+        this.height = height;
+    }
+
+    public readonly float width;
+
+    public readonly float height;
+}
