@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ExchangeType = Gui.GuiCostPanel.ExchangeType;
+using ExchangeType = Gui.GameItem.GuiCostPanel.ExchangeType;
 
 namespace Gui.Tooltips
 {

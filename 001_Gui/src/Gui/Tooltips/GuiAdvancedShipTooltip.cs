@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ExchangeType = Gui.GuiCostPanel.ExchangeType;
+using ExchangeType = Gui.GameItem.GuiCostPanel.ExchangeType;
 
 namespace Gui.Tooltips
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using ExchangeType = Gui.GuiCostPanel.ExchangeType;
+using ExchangeType = Gui.GameItem.GuiCostPanel.ExchangeType;
 
 namespace Gui.Tooltips
 {
