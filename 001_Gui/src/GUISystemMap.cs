@@ -436,7 +436,7 @@ public class GUISystemMap : GUIPanel
 		{
 			// Any object with a marker type also gets a waypoint icon, in addition to the icon its
 			// own type may add below.
-			if(spaceObject.MarkerType != MarkerType.None)
+			if(spaceObject.MarkerType != SpaceObject.MarkObjectType.None)
 			{
 				MapIcon element = new MapIcon();
 				element.atlasEntry = atlasCache.GetCachedEntryBy(spaceObject.WorldCard.SystemMapTexture, ATLAS_WAYPOINT_MARKER_ID);

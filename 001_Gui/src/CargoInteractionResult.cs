@@ -1,0 +1,10 @@
+/// <summary>
+/// The server's answer to picking up or dropping off cargo (one byte).
+/// </summary>
+public enum CargoInteractionResult : byte
+{
+    Success = 0,
+    Wait = 1,
+    Pickup = 2,
+    Dropoff = 3,
+}

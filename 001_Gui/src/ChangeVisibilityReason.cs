@@ -1,0 +1,10 @@
+/// <summary>
+/// Why the server shows or hides a player's ship (one byte).
+/// </summary>
+public enum ChangeVisibilityReason : byte
+{
+    Default = 0,
+    Anchor = 1,
+    Death = 2,
+    Jump = 3,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// How a space object came into the sector (one byte): None for objects already there.
+/// </summary>
+public enum CreatingCause : byte
+{
+    None = 0,
+    Default = 1,
+    JumpIn = 2,
+}

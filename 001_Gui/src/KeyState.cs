@@ -1,0 +1,5 @@
+public enum KeyState
+{
+    Up,
+    Down,
+}
