@@ -1,0 +1,17 @@
+/// <summary>
+/// An area a faction captures by holding it.
+/// </summary>
+public class CaptureTrigger : SpaceObject
+{
+    public CaptureTrigger(uint objectID) : base(objectID)
+    {
+        HideStats = true;
+    }
+
+    public override void Read(BgoProtocolReader r)
+    {
+        base.Read(r);
+        Position = r.ReadVector3();
+        Rotation = r.ReadQuaternion();
+    }
+}

@@ -1,0 +1,35 @@
+/// <summary>
+/// A cargo point in space: a parcel to pick up, loot, or a faction's drop-off point; the player
+/// interacts with it from within its range.
+/// </summary>
+public class CargoObject : SpaceObject
+{
+    // Sent to the server as one byte with the interaction request.
+    public enum Interaction : byte
+    {
+        None = 0,
+        Pickup = 1,
+        Dropoff = 2,
+        Loot = 3,
+    }
+
+    public CargoObject(uint objectID) : base(objectID)
+    {
+    }
+
+    public Interaction Action { get; private set; }
+
+    public float Range { get; private set; }
+
+    /// <summary>
+    /// Field order after the base fields: position, rotation, interaction, range.
+    /// </summary>
+    public override void Read(BgoProtocolReader r)
+    {
+        base.Read(r);
+        Position = r.ReadVector3();
+        Rotation = r.ReadQuaternion();
+        Action = (Interaction)r.ReadByte();
+        Range = r.ReadSingle();
+    }
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// An object the sector editor places for a sector event: the events that activate it and the box
+/// it spawns in.
+/// </summary>
+public class EventObject : SpaceObject
+{
+    public List<string> EventActivation;
+
+    public Vector3 SpawnBox = Vector3.one;
+
+    public EventObject(uint objectID) : base(objectID)
+    {
+        Root.gameObject.AddComponent<EventObjectRenderer>().eventObject = this;
+    }
+}
