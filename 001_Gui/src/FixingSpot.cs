@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// A point on a ship model that weapons, modules or firing arcs are fixed to.
+/// </summary>
+public class FixingSpot : Spot
+{
+    public FixingSpot(SpotDesc spotDesc, GameObject gameObject) : base(spotDesc, gameObject)
+    {
+    }
+}
