@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using BsgoEditor;
+using UnityEngine;
+
+/// <summary>
+/// A named route of points that mobs follow (a spawner names it in path_name). Its points are the
+/// child objects of its GameObject, in order.
+/// </summary>
+[JsonClassInstantiationAttribute(mode = JsonClassInstantiationAttribute.Modes.Manual)]
+[JsonClassDescAttribute("gameObject/name", JsonName = "name")]
+public class WayPointPath
+{
+    public GameObject gameObject;
+
+    [JsonFieldAttribute(JsonName = "points")]
+    public List<ConvoyPoint> Points = new List<ConvoyPoint>();
+
+    public WayPointPath()
+    {
+        gameObject = new GameObject("WayPointPath");
+
+        var editorItemScript = gameObject.AddComponent<EditorRootScript>();
+        editorItemScript.EditorObject = this;
+    }
+
+    /// <summary>
+    /// Reparents the loaded points under the path so child order matches the Points list.
+    /// </summary>
+    public void InitAfterAutoConstruct()
+    {
+        foreach (ConvoyPoint point in Points)
+        {
+            point.gameObject.transform.parent = gameObject.transform;
+        }
+    }
+}
