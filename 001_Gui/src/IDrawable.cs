@@ -1,0 +1,7 @@
+/// <summary>
+/// Something that draws itself where it is placed (e.g. a label over an image).
+/// </summary>
+public interface IDrawable
+{
+    void Draw();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Keeps the GUI element last clicked, for the GUI debug tools to show.
+/// </summary>
+public static class Inspector2
+{
+    public static Gui.GuiElementBase Selected { get; set; }
+}

@@ -1,0 +1,22 @@
+using Bigpoint.Core.Mvc.Facade;
+using UnityEngine;
+
+/// <summary>
+/// The root of the NGUI windows: it gives them the session's facade and keeps their window
+/// manager.
+/// </summary>
+public class NguiMvcRoot : MonoBehaviour
+{
+    public NguiWindowManager WindowManager { get; private set; }
+
+    public Facade<Message> Facade
+    {
+        get { return FacadeFactory.GetInstance(); }
+    }
+
+    private void Awake()
+    {
+        WindowManager = new NguiWindowManager();
+        WindowManager.BindMvcRoot(this);
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// What a level's preload coroutine reports to the loading screen: a line of text and the
+/// progress from 0 to 1.
+/// </summary>
+public class PreloaderState
+{
+    public string Prompt = string.Empty;
+
+    public float Progress;
+}

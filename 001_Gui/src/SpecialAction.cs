@@ -1,0 +1,8 @@
+/// <summary>
+/// A special event the server reports with a loot message (a ushort); its banner text is
+/// "bgo.special_action." plus the lower-cased name.
+/// </summary>
+public enum SpecialAction : ushort
+{
+    None = 0,
+}
