@@ -1,4 +1,5 @@
 using UnityEngine;
+using ExchangeType = Gui.GameItem.GuiCostPanel.ExchangeType;
 
 namespace Gui.Tooltips
 {
