@@ -40,9 +40,17 @@ public abstract class BgoProtocol
 
     internal ProtocolManager Manager { get; set; }
 
+    // A disabled protocol is skipped by the manager: its replies are dropped, its batches not sent.
+    public bool Enabled { get; private set; } = true;
+
     protected BgoProtocol(ProtocolID id)
     {
         ID = id;
+    }
+
+    public void SetEnabled(bool enabled)
+    {
+        Enabled = enabled;
     }
 
     protected BgoProtocolWriter NewMessage()

@@ -159,7 +159,10 @@ namespace Network
         {
             foreach (BgoProtocol protocol in new List<BgoProtocol>(protocols.Values))
             {
-                protocol.UpdateMessage();
+                if (protocol.Enabled)
+                {
+                    protocol.UpdateMessage();
+                }
             }
         }
 
@@ -201,6 +204,10 @@ namespace Network
             if (protocol == null)
             {
                 Debug.LogError("No protocol registered for " + (BgoProtocol.ProtocolID)frame[0]);
+                return;
+            }
+            if (!protocol.Enabled)
+            {
                 return;
             }
             BgoProtocolReader br = new BgoProtocolReader(frame, 1, frame.Length - 1);
