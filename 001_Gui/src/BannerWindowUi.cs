@@ -1,4 +1,3 @@
-using Services.Web.Json;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Gui.Util;
 
 	public class DialogEntity : MonoBehaviour
 	{

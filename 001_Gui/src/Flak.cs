@@ -1,5 +1,3 @@
-using Ixmedor.HVZ;
-using Gui.Common.ParticleSystem;
 using UnityEngine;
 
 /// <summary>

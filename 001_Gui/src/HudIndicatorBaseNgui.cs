@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Buffered;
 
 /// <summary>
 /// Provide NGUI combat guis with common functionality.

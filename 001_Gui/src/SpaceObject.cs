@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Bigpoint.Core.Mvc.View;
-using Com.Json.Serialization;
 
 /// <summary>
 /// A <see cref="SpaceObject"/> is a basic element of a <see cref="SpaceLevel"/>, represented in the scene by a root <see cref="GameObject"/>.

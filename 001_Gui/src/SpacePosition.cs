@@ -1,4 +1,3 @@
-using Currency = HellDorado.Core.Currency;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,7 +8,6 @@ using System.Xml.Serialization;
 using UnityEngine;
 using Bigpoint.Core.Mvc.Messaging;
 using Object = UnityEngine.Object;   // To disambiguate from Mvc.Messaging.Object...
-using GameDataDatabase;
 
 /// <summary>
 /// Base for fixed points in space that are not server objects; each instance owns one Root

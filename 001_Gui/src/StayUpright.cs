@@ -1,6 +1,5 @@
 using UnityEngine;
 using Bigpoint.Core.Mvc.Messaging;
-using GameDataDatabase;
 
 public class StayUpright : MonoBehaviour
 {

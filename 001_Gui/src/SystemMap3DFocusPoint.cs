@@ -1,9 +1,6 @@
-using HellDorado.Core;
 using UnityEngine;
-using Bigpoint.Core.Events;
 using Bigpoint.Core.Mvc.Controller;
 using Bigpoint.Core.Mvc.Messaging;
-using GameDataDatabase;
 
 public class SystemMap3DFocusPoint : SpacePosition
 {

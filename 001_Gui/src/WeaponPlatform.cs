@@ -1,5 +1,4 @@
 using UnityEngine;
-using Bigpoint.Core.Exceptions;
 
 /// <summary>
 /// Server just assigns a cruiser as the weapon platform.  This doesn't have to be a class, but

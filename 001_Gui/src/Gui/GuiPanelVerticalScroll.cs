@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using Gui.Core;
-using Gui.Management;
 
 namespace Gui
 {

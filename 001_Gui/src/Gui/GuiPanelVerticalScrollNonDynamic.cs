@@ -1,6 +1,5 @@
 using UnityEngine;
 using Gui.Core;
-using Gui.Management;
 
 
 namespace Gui

@@ -1,6 +1,5 @@
 using Debug = UnityEngine.Debug;
 using UnityEngine;
-using Common.Constants;
 
 
 namespace Gui

@@ -1,6 +1,5 @@
 using UnityEngine;
 using BsgoEditor.GUIEditor;
-using BsgoEditor.GUIEditor.Serialization;
 
 namespace Gui
 {

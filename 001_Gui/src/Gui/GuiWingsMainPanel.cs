@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BsgoEditor.GUIEditor;
-using BsgoEditor.GUIEditor.Serialization;
 using UnityEngine;
 
 namespace Gui

@@ -1,4 +1,3 @@
-using Gui.Hud;
 using UnityEngine;
 
 namespace Gui.DamageWindow

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Gui.Equipment;
 using Gui.GameItem;
 using BsgoEditor.GUIEditor;
 
