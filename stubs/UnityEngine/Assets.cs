@@ -204,6 +204,12 @@ namespace UnityEngine
             set { SetColor("_Color", value); }
         }
 
+        public Texture mainTexture
+        {
+            get { return GetTexture("_MainTex"); }
+            set { SetTexture("_MainTex", value); }
+        }
+
         public Vector2 mainTextureScale
         {
             get { return GetTextureScale("_MainTex"); }

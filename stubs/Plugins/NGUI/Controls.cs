@@ -117,6 +117,7 @@ public class UISlider : UIProgressBar
 
 public class UIPopupList : MonoBehaviour
 {
+    public List<string> items = new List<string>();
     public List<EventDelegate> onChange = new List<EventDelegate>();
     private string mSelectedItem;
 
