@@ -8,23 +8,11 @@ using System.IO;
 
 namespace UnityEngine
 {
+    // The client reads its arguments with Environment.GetCommandLineArgs(), as under the engine, so
+    // the host is started with the client's command line.
     public static class EngineHost
     {
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        private static string[] commandLine = Environment.GetCommandLineArgs();
-
-        // The command line as the client sees it; the first entry is the program's path.
-        public static string[] GetCommandLineArgs()
-        {
-            return (string[])commandLine.Clone();
-        }
-
-        public static void SetCommandLine(params string[] args)
-        {
-            var all = new List<string> { commandLine.Length > 0 ? commandLine[0] : "client" };
-            all.AddRange(args);
-            commandLine = all.ToArray();
-        }
 
         // What a scene holds: the action builds the scene's objects when the scene is loaded.
         public static void RegisterScene(string name, Action build)
