@@ -1,71 +1,32 @@
 using UnityEngine;
 
-/// <summary>
-/// A rect placed by its centre relative to the centre of a parent rect (relative to the screen's
-/// top-left corner when there is no parent). The absolute position is kept from the last
-/// RecalculateAbsCoords; changing this rect recalculates it, a moved parent needs the call.
-/// </summary>
+// The rect of the panel GUI. Position is the centre, relative to the parent's centre (to the screen
+// for a root); the absolute rect is cached and rebuilt by RecalculateAbsCoords, which the panels
+// call down their tree after a layout change.
 public class SmartRect
 {
-    // Top-left corner and size in the parent's space, whose origin is the parent's centre.
-    private Rect rect;
     private SmartRect parent;
+    private float2 position;
+    private float2 size;
     private float2 absPosition;
+    private Rect absRect;
 
-    public SmartRect(SmartRect parent) : this(new Rect(), float2.zero, parent)
+    public SmartRect(SmartRect parent)
+        : this(new Rect(), float2.zero, parent)
+    {
+    }
+
+    public SmartRect(Rect rect, float2 position)
+        : this(rect, position, null)
     {
     }
 
     public SmartRect(Rect rect, float2 position, SmartRect parent)
     {
-        this.rect = rect;
         this.parent = parent;
-        Position = position;
-    }
-
-    public Rect Rect
-    {
-        get { return rect; }
-        set
-        {
-            rect = value;
-            RecalculateAbsCoords();
-        }
-    }
-
-    public float2 Position
-    {
-        get { return new float2(rect.x + rect.width / 2f, rect.y + rect.height / 2f); }
-        set
-        {
-            rect.x = value.x - rect.width / 2f;
-            rect.y = value.y - rect.height / 2f;
-            RecalculateAbsCoords();
-        }
-    }
-
-    public float2 Size
-    {
-        get { return new float2(rect.width, rect.height); }
-        set
-        {
-            float2 center = Position;
-            rect.width = value.x;
-            rect.height = value.y;
-            Position = center;
-        }
-    }
-
-    public float Width
-    {
-        get { return rect.width; }
-        set { Size = new float2(value, rect.height); }
-    }
-
-    public float Height
-    {
-        get { return rect.height; }
-        set { Size = new float2(rect.width, value); }
+        this.position = position;
+        size = new float2(rect.width, rect.height);
+        RecalculateAbsCoords();
     }
 
     public SmartRect Parent
@@ -78,6 +39,51 @@ public class SmartRect
         }
     }
 
+    public float2 Position
+    {
+        get { return position; }
+        set
+        {
+            position = value;
+            RecalculateAbsCoords();
+        }
+    }
+
+    public float2 Size
+    {
+        get { return size; }
+        set
+        {
+            size = value;
+            RecalculateAbsCoords();
+        }
+    }
+
+    public float Width
+    {
+        get { return size.x; }
+        set { Size = new float2(value, size.y); }
+    }
+
+    public float Height
+    {
+        get { return size.y; }
+        set { Size = new float2(size.x, value); }
+    }
+
+    // The local rect: its corner is the top left relative to the parent's centre, so changing the
+    // width through it keeps the left edge in place.
+    public Rect Rect
+    {
+        get { return new Rect(position.x - size.x / 2f, position.y - size.y / 2f, size.x, size.y); }
+        set
+        {
+            size = new float2(value.width, value.height);
+            position = new float2(value.x + value.width / 2f, value.y + value.height / 2f);
+            RecalculateAbsCoords();
+        }
+    }
+
     public float2 AbsPosition
     {
         get { return absPosition; }
@@ -85,11 +91,12 @@ public class SmartRect
 
     public Rect AbsRect
     {
-        get { return new Rect(absPosition.x - rect.width / 2f, absPosition.y - rect.height / 2f, rect.width, rect.height); }
+        get { return absRect; }
     }
 
     public void RecalculateAbsCoords()
     {
-        absPosition = parent != null ? parent.AbsPosition + Position : Position;
+        absPosition = parent == null ? position : parent.AbsPosition + position;
+        absRect = new Rect(absPosition.x - size.x / 2f, absPosition.y - size.y / 2f, size.x, size.y);
     }
 }

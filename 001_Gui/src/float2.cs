@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// A 2D vector in GUI space, where y grows downwards (so up is (0, -1)).
-/// </summary>
+// A 2D value in GUI space (y grows downward), shared by both GUI toolkits and the layout files.
 public struct float2
 {
     public float x;
@@ -19,6 +17,7 @@ public struct float2
         get { return new float2(0f, 0f); }
     }
 
+    // Screen up in GUI space, where y grows downward.
     public static float2 up
     {
         get { return new float2(0f, -1f); }
@@ -34,21 +33,22 @@ public struct float2
         get
         {
             float length = magnitude;
-            return length > 1E-05f ? this / length : zero;
+            return length > 0f ? new float2(x / length, y / length) : zero;
         }
     }
 
-    /// <summary>
-    /// The unsigned angle to other in degrees, 0 to 180.
-    /// </summary>
+    // Unsigned angle in degrees.
     public float Angle(float2 other)
     {
-        return Vector2.Angle(ToV2(), other.ToV2());
+        float lengths = magnitude * other.magnitude;
+        if (lengths <= 0f)
+        {
+            return 0f;
+        }
+        float cos = Mathf.Clamp((x * other.x + y * other.y) / lengths, -1f, 1f);
+        return Mathf.Acos(cos) * Mathf.Rad2Deg;
     }
 
-    /// <summary>
-    /// The z of the 3D cross product; positive when other lies clockwise on screen.
-    /// </summary>
     public float Cross(float2 other)
     {
         return x * other.y - y * other.x;
@@ -61,17 +61,17 @@ public struct float2
 
     public static Vector2 ToV2(float2 value)
     {
-        return value.ToV2();
-    }
-
-    public static float2 FromV2(Vector2 value)
-    {
-        return new float2(value.x, value.y);
+        return new Vector2(value.x, value.y);
     }
 
     public Vector3 ToV3XZ()
     {
         return new Vector3(x, 0f, y);
+    }
+
+    public static float2 FromV2(Vector2 value)
+    {
+        return new float2(value.x, value.y);
     }
 
     public static float2 FromV3XZ(Vector3 value)
@@ -89,24 +89,14 @@ public struct float2
         return new float2(a.x - b.x, a.y - b.y);
     }
 
-    public static float2 operator -(float2 a)
+    public static float2 operator *(float2 a, float d)
     {
-        return new float2(-a.x, -a.y);
+        return new float2(a.x * d, a.y * d);
     }
 
-    public static float2 operator *(float2 a, float factor)
+    public static float2 operator *(float d, float2 a)
     {
-        return new float2(a.x * factor, a.y * factor);
-    }
-
-    public static float2 operator *(float factor, float2 a)
-    {
-        return a * factor;
-    }
-
-    public static float2 operator /(float2 a, float divisor)
-    {
-        return new float2(a.x / divisor, a.y / divisor);
+        return new float2(a.x * d, a.y * d);
     }
 
     public override string ToString()
