@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// A chat button; a tab with unread lines blinks by showing its pressed look every other half
+/// second.
+/// </summary>
+public class GUIChatButton : GUIButtonNew
+{
+    private const float BlinkPeriod = 1f;
+
+    public GUIChatButton(BsgoEditor.GUIEditor.JButton desc) : base(desc)
+    {
+    }
+
+    public GUIChatButton(GUIButtonNew toCopy) : base(toCopy)
+    {
+    }
+
+    public bool IsBlinking { get; set; }
+
+    public override void Draw()
+    {
+        if (IsBlinking && !IsPressed && Mathf.Repeat(Time.time, BlinkPeriod) < BlinkPeriod / 2f)
+        {
+            Texture2D normal = NormalTexture;
+            NormalTexture = PressedTexture;
+            base.Draw();
+            NormalTexture = normal;
+            return;
+        }
+        base.Draw();
+    }
+}
