@@ -875,6 +875,10 @@ public enum ShopInventoryContainer
     Store,
     Hold,
     Locker,
+    // The tooltips' contexts: the shop's items and ships, a ship's own slots, the player buying.
+    ItemsAndShips,
+    Ship,
+    player,
 }
 
 public enum ShipConsumableSortingKey : byte
