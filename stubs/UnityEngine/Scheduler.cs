@@ -18,7 +18,7 @@ namespace UnityEngine
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
         private static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
-        private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         private static readonly Queue<KeyValuePair<string, bool>> levelLoads = new Queue<KeyValuePair<string, bool>>();
 
         private class PendingInvoke
@@ -102,7 +102,7 @@ namespace UnityEngine
         // Engine messages take no argument; SendMessage may pass one.
         private static MethodInfo Find(Type type, string name, bool withArgument)
         {
-            string key = type.AssemblyQualifiedName + ":" + name + ":" + withArgument;
+            var key = (type, name, withArgument);
             if (!methods.TryGetValue(key, out MethodInfo m))
             {
                 for (Type t = type; t != null && m == null; t = t.BaseType)
