@@ -7,17 +7,16 @@ namespace DigitalRuby.ThunderAndLightning
 {
     public class LightningBoltPrefabScriptBase : MonoBehaviour
     {
-        [Tooltip("Seconds between bolts, random between x and y.")]
-        public Vector2 IntervalRange = new Vector2(0.05f, 0.1f);
-
-        [Tooltip("How long each bolt lasts in seconds.")]
-        public float LifeTime = 0.5f;
+        // Seconds between bolts (random in this range) and the life of each bolt.
+        private const float MinInterval = 0.05f;
+        private const float MaxInterval = 0.1f;
+        private const float LifeTime = 0.5f;
 
         private float nextBolt;
 
         protected virtual void Start()
         {
-            nextBolt = Random.Range(IntervalRange.x, IntervalRange.y);
+            nextBolt = Random.Range(MinInterval, MaxInterval);
         }
 
         protected virtual void Update()
@@ -25,7 +24,7 @@ namespace DigitalRuby.ThunderAndLightning
             nextBolt -= Time.deltaTime;
             if (nextBolt <= 0f)
             {
-                nextBolt = Random.Range(IntervalRange.x, IntervalRange.y);
+                nextBolt = Random.Range(MinInterval, MaxInterval);
                 CreateLightningBolt(new LightningBoltParameters { LifeTime = LifeTime, Random = new System.Random() });
             }
         }
