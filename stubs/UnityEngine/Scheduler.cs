@@ -18,7 +18,7 @@ namespace UnityEngine
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
         private static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
-        private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         private static readonly Queue<KeyValuePair<string, bool>> levelLoads = new Queue<KeyValuePair<string, bool>>();
 
         private class PendingInvoke
@@ -66,19 +66,6 @@ namespace UnityEngine
             }
         }
 
-        internal static Type FindType(string name)
-        {
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type t = a.GetType(name);
-                if (t != null)
-                {
-                    return t;
-                }
-            }
-            return null;
-        }
-
         // Called when a component's object becomes active: Awake the first time, then OnEnable.
         internal static void Wake(Component c)
         {
@@ -115,7 +102,7 @@ namespace UnityEngine
         // Engine messages take no argument; SendMessage may pass one.
         private static MethodInfo Find(Type type, string name, bool withArgument)
         {
-            string key = type.AssemblyQualifiedName + ":" + name + ":" + withArgument;
+            var key = (type, name, withArgument);
             if (!methods.TryGetValue(key, out MethodInfo m))
             {
                 for (Type t = type; t != null && m == null; t = t.BaseType)
@@ -253,10 +240,6 @@ namespace UnityEngine
             {
                 return other.finished;
             }
-            if (w is AsyncOperation op)
-            {
-                return op.isDone;
-            }
             return true;
         }
 
@@ -286,11 +269,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
             invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Exists(i => i.owner == owner && i.method == method);
         }
 
         private static void RunInvokes()
@@ -416,30 +394,5 @@ namespace UnityEngine
                 }
             }
         }
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public void Reset()
-        {
-        }
-    }
-
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; } = true;
-        public float progress { get { return isDone ? 1f : 0f; } }
     }
 }
