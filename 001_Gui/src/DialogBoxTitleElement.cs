@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// The title strip of an NGUI dialog box; Init sets its caption from a text key.
+/// </summary>
+public class DialogBoxTitleElement : MonoBehaviour
+{
+    [SerializeField]
+    private UILabel titleLabel;
+
+    public void Init(string titleKey)
+    {
+        titleLabel.text = Gui.BsgoLocalization.Get(titleKey);
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A sound player for sounds that repeat while an action lasts, such as a gun's burst; the
+/// repeating comes from its sound set.
+/// </summary>
+public class LoopSoundPlayer : SoundPlayer
+{
+}
