@@ -1,0 +1,113 @@
+using Gui;
+using UnityEngine;
+
+/// <summary>
+/// The player's own window with one tab each for the pilot log, the inventory (hold and locker),
+/// skills, mail and friend invites, plus the restock tab while in space. Closing runs HandlerClose
+/// when one is set (a room dialog waiting for the window), else hides the window.
+/// </summary>
+public class GUICharacterStatusWindow : GuiPanel
+{
+    private readonly bool inSpace;
+    private readonly GuiTabs tabs = new GuiTabs();
+    private readonly GuiPanel pilotLog = new GuiPanel();
+    private readonly Gui.DamageWindow.DWWindow inventory = new Gui.DamageWindow.DWWindow();
+    private readonly SkillBuyPanel skills = new SkillBuyPanel();
+    private readonly GuiMail mail = new GuiMail();
+    private readonly GuiFriendInvites friendInvite = new GuiFriendInvites();
+    private PlayerInfo playerInfo;
+
+    public AnonymousDelegate HandlerClose;
+
+    public GUICharacterStatusWindow(bool inSpace)
+    {
+        this.inSpace = inSpace;
+        IsRendered = false;
+        Align = Align.MiddleCenter;
+
+        inventory.IsRendered = true;
+        tabs.AddTab("%$bgo.character_status.pilot_log%", pilotLog);
+        tabs.AddTab("%$bgo.character_status.inventory%", inventory);
+        tabs.AddTab("%$bgo.character_status.skills%", skills);
+        tabs.AddTab("%$bgo.character_status.mail%", mail);
+        tabs.AddTab("%$bgo.character_status.friends%", friendInvite);
+        AddChild(tabs);
+
+        GuiButton close = new GuiButton("%$bgo.common.close%");
+        close.Pressed = Close;
+        AddChild(close, Align.DownRight);
+    }
+
+    public override bool IsBigWindow
+    {
+        get { return true; }
+    }
+
+    public void OpenPilotLog()
+    {
+        Player me = Game.Players.GetPlayer(Game.Me.ServerID);
+        if (playerInfo == null && me != null)
+        {
+            playerInfo = new PlayerInfo(me);
+            playerInfo.OnClose = Close;
+            pilotLog.AddChild(playerInfo);
+        }
+        Open(pilotLog);
+    }
+
+    public void OpenInventory()
+    {
+        Open(inventory);
+    }
+
+    // The hold is restocked from the same inventory view; only possible in flight.
+    public void OpenRestock()
+    {
+        if (!inSpace)
+        {
+            Debug.LogWarning("Restock is only available in space");
+            return;
+        }
+        Open(inventory);
+    }
+
+    public void OpenMail()
+    {
+        Open(mail);
+    }
+
+    public void OpenFriendInvite()
+    {
+        Open(friendInvite);
+    }
+
+    public void UpdateAvatar(AvatarDescription description)
+    {
+        // The pilot log builds its avatar view once, so a new look needs a new log.
+        if (playerInfo != null)
+        {
+            pilotLog.RemoveChild(playerInfo);
+            playerInfo = null;
+            if (IsRendered && tabs.GetSelectedContent() == pilotLog)
+            {
+                OpenPilotLog();
+            }
+        }
+    }
+
+    private void Open(GuiElementBase content)
+    {
+        tabs.SelectByContent(content);
+        IsRendered = true;
+    }
+
+    private void Close()
+    {
+        if (HandlerClose != null)
+        {
+            HandlerClose();
+            return;
+        }
+        IsRendered = false;
+    }
+}
