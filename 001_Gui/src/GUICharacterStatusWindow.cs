@@ -65,7 +65,7 @@ public class GUICharacterStatusWindow : GuiPanel
     {
         if (!inSpace)
         {
-            Debug.LogWarning("Restock is only available in space");
+            UnityEngine.Debug.LogWarning("Restock is only available in space");
             return;
         }
         Open(inventory);
