@@ -32,9 +32,9 @@ public class QueueHorizontal : GuiPanel
             {
                 continue;
             }
-            child.PositionX = x;
-            x += child.SizeX;
-            height = Mathf.Max(height, child.SizeY);
+            child.PositionX = x + child.ElementPadding.Left;
+            x += child.ElementWithPaddingSizeX;
+            height = Mathf.Max(height, child.ElementWithPaddingSizeY);
         }
         if (ContainerAutoSize)
         {

@@ -86,9 +86,9 @@ public class QueueVertical : GuiPanel, ISelectableContainer
             {
                 child.SizeX = SizeX;
             }
-            child.PositionY = y;
-            y += child.SizeY;
-            width = Mathf.Max(width, child.SizeX);
+            child.PositionY = y + child.ElementPadding.Top;
+            y += child.ElementWithPaddingSizeY;
+            width = Mathf.Max(width, child.ElementWithPaddingSizeX);
         }
         if (ContainerAutoSize)
         {
