@@ -7,7 +7,7 @@ using Bigpoint.Core.Mvc.Messaging;
 /// Help popup for tutorial tips, with no timer or cancel button and a toggle that turns off general
 /// tips.
 /// </summary>
-public class HelpPopup : HelpPopupUi
+public class HelpPopup : DialogBoxUi
 {
 
     [SerializeField]

@@ -1,0 +1,5 @@
+public enum UITableWidgetLayout
+{
+    Horizontal,
+    Vertical
+}

@@ -1,0 +1,4 @@
+// The close button in an NGUI window's title bar.
+public class WindowCloseButtonWidget : ButtonWidget
+{
+}
