@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Marks the object of the NGUI hierarchy that level elements (undock, abandon mission) are attached to.
+public class GuiHookPoint : MonoBehaviour
+{
+}

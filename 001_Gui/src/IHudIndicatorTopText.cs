@@ -1,0 +1,5 @@
+// The text line above an indicator (name, wing, title), rebuilt when what it shows changes.
+public interface IHudIndicatorTopText
+{
+    void UpdateLabelText();
+}

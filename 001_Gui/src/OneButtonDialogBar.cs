@@ -1,0 +1,4 @@
+// The one-button bar at the bottom of a dialog box.
+public class OneButtonDialogBar : OneButtonBar
+{
+}
