@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using ExchangeType = Gui.GameItem.GuiCostPanel.ExchangeType;
 
 namespace Gui.Tooltips
 {
