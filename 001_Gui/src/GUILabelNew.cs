@@ -5,7 +5,7 @@ using UnityEngine;
 /// rect follows the text size. The drawn colour follows the hover state between NormalColor and
 /// OverColor.
 /// </summary>
-public class GUILabelNew : GUIPanel
+public class GUILabelNew : GUIPanel, IDrawable
 {
     private string text = string.Empty;
     private GUIStyle style = new GUIStyle();

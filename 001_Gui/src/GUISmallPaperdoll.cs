@@ -102,7 +102,7 @@ public class GUISmallPaperdoll : GUIPanel
 
         // Counts, count strings and validity are refreshed every 0.3 s rather than every frame;
         // Draw reads these cached values.
-        AddPanel(new Gui.Timer(0.3f, UpdateControls));
+        AddPanel(new Timer(0.3f, UpdateControls));
 
         IsRendered = true;
         float toolbarHeight = Game.GUIManager.Find<GUIAbilityToolbar>().background.Height;

@@ -59,7 +59,7 @@ public class GuiUpgrading : GuiDialog
 
 		// Every 0.3 s the bar gains 0.1, so ten ticks (about 3 s) take it to full and reveal the
 		// result. The exact float equality relies on the bar reaching exactly 1.
-		AddChild (new Timer (0.3f, () => {
+		AddChild (new Gui.Timer (0.3f, () => {
 			progress.Progress += 0.1f;
 			if(progress.Progress == 1f)
 			{

@@ -12,13 +12,21 @@ public class RadioButtonGroupWidget : NguiWidget
 
     public Gui.AnonymousDelegate OnValueChanged;
 
-    public override void Start()
+    // A click flips the clicked button on; the group then turns the others off. The active button
+    // cannot be clicked off.
+    private void Update()
     {
-        base.Start();
         for (int i = 0; i < buttons.Length; i++)
         {
-            int index = i;
-            UIEventListener.Get(buttons[i].gameObject).onClick = delegate { SetActiveButton(index); };
+            if (i != activeIndex && buttons[i].IsActive)
+            {
+                SetActiveButton(i);
+                return;
+            }
+        }
+        if (activeIndex < buttons.Length && !buttons[activeIndex].IsActive)
+        {
+            buttons[activeIndex].IsActive = true;
         }
     }
 

@@ -28,6 +28,11 @@ public struct float2
         get { return Mathf.Sqrt(x * x + y * y); }
     }
 
+    public float sqrMagnitude
+    {
+        get { return x * x + y * y; }
+    }
+
     public float2 normalized
     {
         get
@@ -89,6 +94,11 @@ public struct float2
         return new float2(a.x - b.x, a.y - b.y);
     }
 
+    public static float2 operator -(float2 a)
+    {
+        return new float2(-a.x, -a.y);
+    }
+
     public static float2 operator *(float2 a, float d)
     {
         return new float2(a.x * d, a.y * d);
@@ -97,6 +107,11 @@ public struct float2
     public static float2 operator *(float d, float2 a)
     {
         return new float2(a.x * d, a.y * d);
+    }
+
+    public static float2 operator /(float2 a, float d)
+    {
+        return new float2(a.x / d, a.y / d);
     }
 
     public override string ToString()
