@@ -9,7 +9,7 @@ namespace BsgoEditor.GUIEditor
 	public class JLabel : JElementBase
 	{
 		public string text = string.Empty;
-		public string fontPath;
+		public string fontPath = "GUI/Fonts/BGM BT";
 		public int fontSize;
 		public TextAnchor textAlignment = TextAnchor.MiddleCenter;
 		public bool useWordWrap;
