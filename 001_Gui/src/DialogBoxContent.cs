@@ -23,7 +23,7 @@ public class DialogBoxContent : MonoBehaviour
 
     private static void Answer(Gui.AnonymousDelegate action)
     {
-        FacadeFactory.GetInstance().SendMessage(Message.HideDialogBox);
+        ((GuiMediator)FacadeFactory.GetInstance().FetchView("GuiMediator")).Manager.HideDialogBox();
         if (action != null)
         {
             action();

@@ -3,7 +3,7 @@ using Gui;
 
 /// <summary>
 /// Builds the NGUI dialog boxes: the content prefab is instantiated and filled here and handed
-/// to the dialog box with Message.ShowDialogBox.
+/// to the dialog box of the window manager.
 /// </summary>
 public static class DialogBoxFactoryNgui
 {
@@ -24,7 +24,8 @@ public static class DialogBoxFactoryNgui
 
     private static void Show(GameObject content, bool hideBackgrounds)
     {
-        FacadeFactory.GetInstance().SendMessage(Message.ShowDialogBox, new DialogBoxData
+        GuiMediator mediator = (GuiMediator)FacadeFactory.GetInstance().FetchView("GuiMediator");
+        mediator.Manager.ShowDialogBox(new DialogBoxData
         {
             contentData = content,
             hideDialogBoxBackgrounds = hideBackgrounds
