@@ -20,6 +20,11 @@ public abstract class DialogBoxUi : MessageBoxBase
         ShowTimer( true );
     }
 
+    public void SetContent( OnMessageBoxClose onPressed, string titleText, string mainText )
+    {
+        SetContent( onPressed, titleText, mainText, 0 );
+    }
+
     public void SetContent( OnMessageBoxClose onPressed, string titleText, string mainText, uint timeToLive )
     {
         SetContent( onPressed, titleText, mainText, "%$bgo.common.ok%", "%$bgo.common.cancel%", timeToLive );
