@@ -14,7 +14,7 @@ public class GuiHudStrikesMouseMovementArrows
 	{
 		indicatorTex = (Texture2D)ResourceLoader.Load("GUI/StrikeControlHudElements/MouseMovementIndicator");
 		
-		indicatorTex = GuiUtils.TintTexture(indicatorTex, Gui.GuiElementBase.Options.StrikeHudElementsColor);
+		indicatorTex = GuiUtils.TintTexture(indicatorTex, Gui.Options.StrikeHudElementsColor);
 	}
 
 	private bool active = false;

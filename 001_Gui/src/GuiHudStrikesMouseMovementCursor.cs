@@ -11,7 +11,7 @@ public class GuiHudStrikesMouseMovementCursor
 	{
 		crosshair = (Texture2D)(ResourceLoader.Load("GUI/StrikeControlHudElements/MouseMovementCursor"));
 		
-		crosshair = GuiUtils.TintTexture(crosshair, Gui.GuiElementBase.Options.StrikeHudElementsColor);
+		crosshair = GuiUtils.TintTexture(crosshair, Gui.Options.StrikeHudElementsColor);
 	}
 	
 	private UnityEngine.GameObject mouseCursorResetterObj;

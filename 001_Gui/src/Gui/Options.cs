@@ -15,6 +15,7 @@ namespace Gui
 		public static Color BackgroundColor = ColorUtility.MakeColorFrom0To255(94, 94, 94);
 		public static Color ProgressBarColor = ColorUtility.MakeColorFrom0To255(61, 191, 153);
 		public static Color ColorDarkened = ColorUtility.MakeColorFrom0To255(120, 140, 150);
+		public static Color StrikeHudElementsColor = ColorUtility.MakeColorFrom0To255(61, 191, 153);
 
 		public static Font FontBGM_BT
 		{
