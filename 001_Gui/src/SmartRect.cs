@@ -1,15 +1,18 @@
 using UnityEngine;
 
 // The rect of the panel GUI. Position is the centre, relative to the parent's centre (to the screen
-// for a root); the absolute rect is cached and rebuilt by RecalculateAbsCoords, which the panels
-// call down their tree after a layout change.
+// for a root). The absolute values are cached; any change to any rect makes every cache stale, and
+// a stale one is rebuilt from the parent chain when it is read.
 public class SmartRect
 {
+    private static int layoutVersion;
+
     private SmartRect parent;
     private float2 position;
     private float2 size;
     private float2 absPosition;
     private Rect absRect;
+    private int cachedVersion = -1;
 
     public SmartRect(SmartRect parent)
         : this(new Rect(), float2.zero, parent)
@@ -26,7 +29,7 @@ public class SmartRect
         this.parent = parent;
         this.position = position;
         size = new float2(rect.width, rect.height);
-        RecalculateAbsCoords();
+        layoutVersion++;
     }
 
     public SmartRect Parent
@@ -35,7 +38,7 @@ public class SmartRect
         set
         {
             parent = value;
-            RecalculateAbsCoords();
+            layoutVersion++;
         }
     }
 
@@ -45,7 +48,7 @@ public class SmartRect
         set
         {
             position = value;
-            RecalculateAbsCoords();
+            layoutVersion++;
         }
     }
 
@@ -55,7 +58,7 @@ public class SmartRect
         set
         {
             size = value;
-            RecalculateAbsCoords();
+            layoutVersion++;
         }
     }
 
@@ -80,23 +83,38 @@ public class SmartRect
         {
             size = new float2(value.width, value.height);
             position = new float2(value.x + value.width / 2f, value.y + value.height / 2f);
-            RecalculateAbsCoords();
+            layoutVersion++;
         }
     }
 
     public float2 AbsPosition
     {
-        get { return absPosition; }
+        get
+        {
+            if (cachedVersion != layoutVersion)
+            {
+                RecalculateAbsCoords();
+            }
+            return absPosition;
+        }
     }
 
     public Rect AbsRect
     {
-        get { return absRect; }
+        get
+        {
+            if (cachedVersion != layoutVersion)
+            {
+                RecalculateAbsCoords();
+            }
+            return absRect;
+        }
     }
 
     public void RecalculateAbsCoords()
     {
         absPosition = parent == null ? position : parent.AbsPosition + position;
         absRect = new Rect(absPosition.x - size.x / 2f, absPosition.y - size.y / 2f, size.x, size.y);
+        cachedVersion = layoutVersion;
     }
 }
