@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using BsgoEditor;
+using Json;
 using UnityEngine;
 
 /// <summary>
