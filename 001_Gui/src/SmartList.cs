@@ -1,11 +1,12 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
 /// Server items keyed by their ServerID, kept in step with the server's add and remove replies;
 /// every change calls Changed once.
 /// </summary>
-public class SmartList<T> where T : IServerItem
+public class SmartList<T> : IEnumerable<T> where T : IServerItem
 {
     protected List<T> items;
 
@@ -26,6 +27,16 @@ public class SmartList<T> where T : IServerItem
     public T this[int index]
     {
         get { return items[index]; }
+    }
+
+    public IEnumerator<T> GetEnumerator()
+    {
+        return items.GetEnumerator();
+    }
+
+    IEnumerator IEnumerable.GetEnumerator()
+    {
+        return GetEnumerator();
     }
 
     public T GetByID(ushort serverID)
