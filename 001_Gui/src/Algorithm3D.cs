@@ -2,18 +2,14 @@ using UnityEngine;
 
 public static class Algorithm3D
 {
-    /// <summary>
-    /// The point at t (0 to 1) of the cubic Bezier curve from p0 to p3 with control points p1 and p2.
-    /// </summary>
+    // The point at t (0 to 1) of the cubic Bezier curve from p0 to p3 with control points p1 and p2.
     public static Vector3 CubicBezierCurves(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t)
     {
         float u = 1f - t;
         return u * u * u * p0 + 3f * u * u * t * p1 + 3f * u * t * t * p2 + t * t * t * p3;
     }
 
-    /// <summary>
-    /// The distance between the segments p0-p1 and p2-p3, with p and q the closest points on them.
-    /// </summary>
+    // The distance between the segments p0-p1 and p2-p3, with p and q the closest points on them.
     public static float Distance(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, out Vector3 p, out Vector3 q)
     {
         Vector3 d1 = p1 - p0;
@@ -65,9 +61,7 @@ public static class Algorithm3D
         return (p - q).magnitude;
     }
 
-    /// <summary>
-    /// The Euler angles equal to angles (modulo 360 per axis) that lie within 180 degrees of norm.
-    /// </summary>
+    // The Euler angles equal to angles (modulo 360 per axis) that lie within 180 degrees of norm.
     public static Vector3 NormalizeEuler(Vector3 norm, Vector3 angles)
     {
         return new Vector3(norm.x + Mathf.DeltaAngle(norm.x, angles.x),

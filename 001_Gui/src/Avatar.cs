@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// A character model of a race and sex dressed by its properties (items, materials, textures).
-/// Property changes made between Lock and Unlock are applied together; assets they need are
-/// applied on Update once all of them have arrived.
-/// </summary>
+// A character model of a race and sex dressed by its properties (items, materials, textures).
+// Property changes made between Lock and Unlock are applied together; assets they need are
+// applied on Update once all of them have arrived.
 public class Avatar
 {
     private const string ModelFolder = "Avatars/";
@@ -42,9 +40,7 @@ public class Avatar
         get { return obj != null && lockCount == 0 && !propertyManager.HaveLoadProperties; }
     }
 
-    /// <summary>
-    /// The model of a race and sex, loaded once and kept (loading it early saves the wait later).
-    /// </summary>
+    // The model of a race and sex, loaded once and kept (loading it early saves the wait later).
     public static GameObject LoadObj(string race, string sex)
     {
         string name = race + "_" + sex;
@@ -121,10 +117,8 @@ public class Avatar
         current[property.name] = property.value;
     }
 
-    /// <summary>
-    /// Whether a part that is not the chosen one of its property stays visible because another
-    /// property chose it.
-    /// </summary>
+    // Whether a part that is not the chosen one of its property stays visible because another
+    // property chose it.
     public bool AdditionalObject(string objectName, AvatarProperty property)
     {
         foreach (KeyValuePair<string, string> chosen in current)

@@ -1,9 +1,7 @@
 using UnityEngine;
 using Unity5AssetHandling;
 
-/// <summary>
-/// Waits for an avatar asset request on a helper object, hands the asset over and removes itself.
-/// </summary>
+// Waits for an avatar asset request on a helper object, hands the asset over and removes itself.
 public class AvatarAssetWaiter : MonoBehaviour
 {
     private AssetRequest request;

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// The colour and material variant chosen for each part of the cylon being created. A style is an
-/// item with one of its material variants, so stepping past the last variant moves to the next
-/// item. The choices are applied to the renderers of the cylon model in the scene.
-/// </summary>
+// The colour and material variant chosen for each part of the cylon being created. A style is an
+// item with one of its material variants, so stepping past the last variant moves to the next
+// item. The choices are applied to the renderers of the cylon model in the scene.
 public static class AvatarCylonCustomizer
 {
     private const int MaterialsPerItem = 2;
@@ -24,9 +22,7 @@ public static class AvatarCylonCustomizer
     private static readonly Dictionary<string, int> colorIndex = new Dictionary<string, int>();
     private static List<Renderer> renderers;
 
-    /// <summary>
-    /// Steps the part's material variant; true when it wrapped, i.e. the item has to change too.
-    /// </summary>
+    // Steps the part's material variant; true when it wrapped, i.e. the item has to change too.
     public static bool NextItemMaterial(string part, bool next)
     {
         int index = Get(materialIndex, part) + (next ? 1 : -1);

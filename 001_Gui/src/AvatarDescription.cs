@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// An avatar's look as the server stores it: the value chosen for each avatar item.
-/// </summary>
+// An avatar's look as the server stores it: the value chosen for each avatar item.
 public class AvatarDescription : AvatarItems, IProtocolRead, IProtocolWrite
 {
     // The avatar property each item sets; race and sex choose the model instead.
@@ -33,9 +31,7 @@ public class AvatarDescription : AvatarItems, IProtocolRead, IProtocolWrite
         get { return items.Count == 0; }
     }
 
-    /// <summary>
-    /// The items of a race, each with the avatar property it sets.
-    /// </summary>
+    // The items of a race, each with the avatar property it sets.
     public static IEnumerable<KeyValuePair<AvatarItem, string>> PropertiesOf(string race)
     {
         string prefix = race == "cylon" ? "Cylon" : "Human";
@@ -53,9 +49,7 @@ public class AvatarDescription : AvatarItems, IProtocolRead, IProtocolWrite
         items[item] = value;
     }
 
-    /// <summary>
-    /// A count (byte), then per item its id (byte) and value.
-    /// </summary>
+    // A count (byte), then per item its id (byte) and value.
     public void Read(BgoProtocolReader r)
     {
         items.Clear();

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// The choices the avatar catalogue offers for one property of one race and sex, e.g. the hair
-/// models of human males. A material's choices depend on the item it goes on, named by Key; items
-/// and textures have an empty key.
-/// </summary>
+// The choices the avatar catalogue offers for one property of one race and sex, e.g. the hair
+// models of human males. A material's choices depend on the item it goes on, named by Key; items
+// and textures have an empty key.
 public class AvatarIndex : IProtocolRead
 {
     public string Race { get; private set; }

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Builds avatars and answers what the avatar catalogue (StaticCards.Avatar) offers for each
-/// property of a race and sex.
-/// </summary>
+// Builds avatars and answers what the avatar catalogue (StaticCards.Avatar) offers for each
+// property of a race and sex.
 public static class AvatarSelector
 {
     public static Avatar Create(string race, string sex)
@@ -22,9 +20,7 @@ public static class AvatarSelector
         return Create(description, Vector3.zero, Quaternion.identity);
     }
 
-    /// <summary>
-    /// Null for a description without race or sex.
-    /// </summary>
+    // Null for a description without race or sex.
     public static Avatar Create(AvatarItems description, Vector3 position, Quaternion rotation)
     {
         string race = description.GetItem(AvatarItem.Race);
@@ -47,10 +43,8 @@ public static class AvatarSelector
         return avatar;
     }
 
-    /// <summary>
-    /// Gives every item that has no value yet the catalogue's first choice, then applies the whole
-    /// set again, so only the chosen parts of the model stay visible.
-    /// </summary>
+    // Gives every item that has no value yet the catalogue's first choice, then applies the whole
+    // set again, so only the chosen parts of the model stay visible.
     public static void ClearAvatar(Avatar avatar)
     {
         avatar.Lock();
@@ -68,10 +62,8 @@ public static class AvatarSelector
         return index != null ? index.Values.Count : 0;
     }
 
-    /// <summary>
-    /// The choice at position index; a material's choices are those for the item value key.
-    /// Empty when the catalogue has none.
-    /// </summary>
+    // The choice at position index; a material's choices are those for the item value key.
+    // Empty when the catalogue has none.
     public static string GetProperty(string race, string sex, string property, string key, int index)
     {
         AvatarIndex found = Find(race, sex, property, key);
@@ -82,9 +74,7 @@ public static class AvatarSelector
         return found.Values[Mathf.Clamp(index, 0, found.Values.Count - 1)];
     }
 
-    /// <summary>
-    /// The position of value among the property's choices; 0 when it is not one of them.
-    /// </summary>
+    // The position of value among the property's choices; 0 when it is not one of them.
     public static int GetPropertyIndex(string race, string sex, string property, string value)
     {
         foreach (AvatarIndex index in StaticCards.Avatar.AvatarIndexes)
@@ -101,9 +91,7 @@ public static class AvatarSelector
         return 0;
     }
 
-    /// <summary>
-    /// The first choice of every item, material and texture of the faction's default body.
-    /// </summary>
+    // The first choice of every item, material and texture of the faction's default body.
     public static AvatarDescription GetDefault(Faction faction)
     {
         string race = faction == Faction.Cylon ? "cylon" : "human";

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Builds one layer of the sector's sky: a holder named goName (the editor finds the layer by it)
-/// with the layer's prefab as its first child, tinted with the layer's colour.
-/// </summary>
+// Builds one layer of the sector's sky: a holder named goName (the editor finds the layer by it)
+// with the layer's prefab as its first child, tinted with the layer's colour.
 public class BackgroundConstructor
 {
     private readonly BackgroundDesc desc;

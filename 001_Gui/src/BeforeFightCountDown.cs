@@ -1,6 +1,4 @@
-/// <summary>
-/// Counts down on the ticker to the start of the arena fight (Game.Me.Arena.TimeBegin).
-/// </summary>
+// Counts down on the ticker to the start of the arena fight (Game.Me.Arena.TimeBegin).
 public static class BeforeFightCountDown
 {
     private static GuiTicker.IMessage countdown;

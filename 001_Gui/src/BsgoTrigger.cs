@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// A story trigger area in space; while it is the active waypoint its model is shown.
-/// </summary>
+// A story trigger area in space; while it is the active waypoint its model is shown.
 public class BsgoTrigger : SpaceObject
 {
     private bool isActiveWaypoint;

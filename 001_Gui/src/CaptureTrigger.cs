@@ -1,6 +1,4 @@
-/// <summary>
-/// An area a faction captures by holding it.
-/// </summary>
+// An area a faction captures by holding it.
 public class CaptureTrigger : SpaceObject
 {
     public CaptureTrigger(uint objectID) : base(objectID)

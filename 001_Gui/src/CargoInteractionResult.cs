@@ -1,6 +1,4 @@
-/// <summary>
-/// The server's answer to picking up or dropping off cargo (one byte).
-/// </summary>
+// The server's answer to picking up or dropping off cargo (one byte).
 public enum CargoInteractionResult : byte
 {
     Success = 0,

@@ -1,7 +1,5 @@
-/// <summary>
-/// A cargo point in space: a parcel to pick up, loot, or a faction's drop-off point; the player
-/// interacts with it from within its range.
-/// </summary>
+// A cargo point in space: a parcel to pick up, loot, or a faction's drop-off point; the player
+// interacts with it from within its range.
 public class CargoObject : SpaceObject
 {
     // Sent to the server as one byte with the interaction request.
@@ -21,9 +19,7 @@ public class CargoObject : SpaceObject
 
     public float Range { get; private set; }
 
-    /// <summary>
-    /// Field order after the base fields: position, rotation, interaction, range.
-    /// </summary>
+    // Field order after the base fields: position, rotation, interaction, range.
     public override void Read(BgoProtocolReader r)
     {
         base.Read(r);

@@ -1,6 +1,4 @@
-/// <summary>
-/// Why the server shows or hides a player's ship (one byte).
-/// </summary>
+// Why the server shows or hides a player's ship (one byte).
 public enum ChangeVisibilityReason : byte
 {
     Default = 0,

@@ -1,10 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// The character scene's menu: the character's name, faction and level beside its portrait. It
-/// registers itself with CharacterMediator when the scene starts.
-/// </summary>
+// The character scene's menu: the character's name, faction and level beside its portrait. It
+// registers itself with CharacterMediator when the scene starts.
 public class CharacterMenu : MonoBehaviour, IGUIRenderable
 {
     [SerializeField] private Text nameLabel;

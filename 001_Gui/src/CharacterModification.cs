@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// The avatar change panel of the character scene; it stays in the scene and is only shown and
-/// hidden.
-/// </summary>
+// The avatar change panel of the character scene; it stays in the scene and is only shown and
+// hidden.
 public class CharacterModification : MonoBehaviour
 {
     public void Show()

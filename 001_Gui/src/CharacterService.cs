@@ -1,7 +1,5 @@
-/// <summary>
-/// A paid change to the character (faction switch, name change) with its prices, its cooldown in
-/// seconds and whether the black-market price applies.
-/// </summary>
+// A paid change to the character (faction switch, name change) with its prices, its cooldown in
+// seconds and whether the black-market price applies.
 public class CharacterService
 {
     public CharacterService(CharacterServiceId id, long price, long marketPrice, int cooldown, bool blackMarket)

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// The character services the server last offered, for the character menu's dialogs.
-/// </summary>
+// The character services the server last offered, for the character menu's dialogs.
 public class CharacterServiceDataProvider : IDataProvider
 {
     public const string NAME = "CharacterServiceDataProvider";

@@ -1,10 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Base of the character menu's service dialogs: a title, a message, confirm and cancel. The
-/// texts come from "bgo.character_menu.&lt;service&gt;.*".
-/// </summary>
+// Base of the character menu's service dialogs: a title, a message, confirm and cancel. The
+// texts come from "bgo.character_menu.<service>.*".
 public class CharacterServiceDialog : MonoBehaviour
 {
     [SerializeField] public Text titleLabel;

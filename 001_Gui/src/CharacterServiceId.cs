@@ -1,6 +1,4 @@
-/// <summary>
-/// Read and written as a uint.
-/// </summary>
+// Read and written as a uint.
 public enum CharacterServiceId : uint
 {
     FactionSwitch = 1,

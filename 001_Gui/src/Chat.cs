@@ -1,14 +1,10 @@
 using UnityEngine;
 
-/// <summary>
-/// The chat's channels, the colours its lines are drawn in and the slash commands typed into it.
-/// </summary>
+// The chat's channels, the colours its lines are drawn in and the slash commands typed into it.
 public class Chat
 {
-    /// <summary>
-    /// One channel of the chat server; the channels are compared by reference, so only the static
-    /// instances (and the placeholder a lookup starts from) exist.
-    /// </summary>
+    // One channel of the chat server; the channels are compared by reference, so only the static
+    // instances (and the placeholder a lookup starts from) exist.
     public class ChannelName
     {
         public static readonly ChannelName OpenLocal = new ChannelName(0, "open");
@@ -98,10 +94,8 @@ public class Chat
         }
     }
 
-    /// <summary>
-    /// Every command has a short form and most an extended one; the channel commands also pick the
-    /// channel's prefix shown before its lines.
-    /// </summary>
+    // Every command has a short form and most an extended one; the channel commands also pick the
+    // channel's prefix shown before its lines.
     public static class Commands
     {
         public const string Help = "/h";
@@ -130,10 +124,8 @@ public class Chat
         public const string HidePrefixExtended = "/hideprefix";
         public const string DoNotDisturb = "/dnd";
 
-        /// <summary>
-        /// The short command of a channel, e.g. "/fl" for local fleet; empty for channels that
-        /// have none.
-        /// </summary>
+        // The short command of a channel, e.g. "/fl" for local fleet; empty for channels that
+        // have none.
         public static string Get(ChannelName channel)
         {
             if (channel == ChannelName.OpenLocal) return "/ol";

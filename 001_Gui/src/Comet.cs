@@ -1,6 +1,4 @@
-/// <summary>
-/// A comet crossing the sector; it moves along the course the server gives it.
-/// </summary>
+// A comet crossing the sector; it moves along the course the server gives it.
 public class Comet : SpaceObject
 {
     public Comet(uint objectID) : base(objectID)

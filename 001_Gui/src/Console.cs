@@ -1,12 +1,8 @@
-/// <summary>
-/// The in-game console panel; its commands take their arguments as words.
-/// </summary>
+// The in-game console panel; its commands take their arguments as words.
 public class Console : GUIPanel
 {
-    /// <summary>
-    /// Accepts 1/0, true/false, on/off and yes/no in any case; anything else fails and leaves
-    /// value false.
-    /// </summary>
+    // Accepts 1/0, true/false, on/off and yes/no in any case; anything else fails and leaves
+    // value false.
     public static bool ParseBool(string word, out bool value)
     {
         switch (word.ToLowerInvariant())

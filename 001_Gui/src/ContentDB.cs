@@ -4,10 +4,8 @@ using System.IO;
 using CouchDB;
 using Json;
 
-/// <summary>
-/// The editor's content documents: one JSON file per document, named after it, anywhere under the
-/// folder BSGOConfig names. New documents go to the folder's root unless a folder is given.
-/// </summary>
+// The editor's content documents: one JSON file per document, named after it, anywhere under the
+// folder BSGOConfig names. New documents go to the folder's root unless a folder is given.
 public static class ContentDB
 {
     private const string Extension = ".json";
@@ -17,9 +15,7 @@ public static class ContentDB
         get { return BSGOConfig.ContentDBPath; }
     }
 
-    /// <summary>
-    /// The names of the documents matching a file pattern such as "asteroid_*".
-    /// </summary>
+    // The names of the documents matching a file pattern such as "asteroid_*".
     public static string[] GetFiles(string pattern)
     {
         if (!Directory.Exists(ContentDBPath))
@@ -72,17 +68,13 @@ public static class ContentDB
         Write(Path.Combine(folder, name + Extension), JsonSerializator.Serialize(document));
     }
 
-    /// <summary>
-    /// Writes the whole document, in place when it exists.
-    /// </summary>
+    // Writes the whole document, in place when it exists.
     public static void ReplaceDocument(object document, string name)
     {
         UpdateDocumentRaw(name, JsonSerializator.Serialize(document));
     }
 
-    /// <summary>
-    /// Puts value at the slash path of the document; "/" replaces the whole document.
-    /// </summary>
+    // Puts value at the slash path of the document; "/" replaces the whole document.
     public static void UpdateDocument(string name, string path, object value)
     {
         UpdateDocumentJson(name, path, JsonSerializator.Serialize(value));

@@ -1,6 +1,4 @@
-/// <summary>
-/// How a space object came into the sector (one byte): None for objects already there.
-/// </summary>
+// How a space object came into the sector (one byte): None for objects already there.
 public enum CreatingCause : byte
 {
     None = 0,

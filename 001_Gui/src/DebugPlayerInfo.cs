@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Debug window with the local player's state: ids, faction, level and experience, location and
-/// social state.
-/// </summary>
+// Debug window with the local player's state: ids, faction, level and experience, location and
+// social state.
 public class DebugPlayerInfo : DebugBehaviour<DebugPlayerInfo>
 {
     private Vector2 scroll = new Vector2();

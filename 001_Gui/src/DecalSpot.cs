@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// A sticker place on a ship model: the renderer at the spot shows the sticker's texture.
-/// </summary>
+// A sticker place on a ship model: the renderer at the spot shows the sticker's texture.
 public class DecalSpot : Spot
 {
     private readonly Renderer renderer;

@@ -1,6 +1,4 @@
-/// <summary>
-/// The decoration a cutscene spawns; PrefabNames gives its prefab.
-/// </summary>
+// The decoration a cutscene spawns; PrefabNames gives its prefab.
 public enum DecorationType
 {
     None,

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// The title strip of an NGUI dialog box; Init sets its caption from a text key.
-/// </summary>
+// The title strip of an NGUI dialog box; Init sets its caption from a text key.
 public class DialogBoxTitleElement : MonoBehaviour
 {
     [SerializeField]

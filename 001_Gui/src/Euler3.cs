@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// A rotation as pitch, yaw and roll in degrees (Unity's x, y and z Euler angles).
-/// </summary>
+// A rotation as pitch, yaw and roll in degrees (Unity's x, y and z Euler angles).
 public class Euler3
 {
     public float pitch;
@@ -16,10 +14,8 @@ public class Euler3
         this.roll = roll;
     }
 
-    /// <summary>
-    /// The rotation that turns the forward axis onto direction without rolling, e.g. (1, 0, 0)
-    /// gives yaw 90 and (0, 1, 0) gives pitch -90.
-    /// </summary>
+    // The rotation that turns the forward axis onto direction without rolling, e.g. (1, 0, 0)
+    // gives yaw 90 and (0, 1, 0) gives pitch -90.
     public static Euler3 Direction(Vector3 direction)
     {
         float horizontal = Mathf.Sqrt(direction.x * direction.x + direction.z * direction.z);

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// An object the sector editor places for a sector event: the events that activate it and the box
-/// it spawns in.
-/// </summary>
+// An object the sector editor places for a sector event: the events that activate it and the box
+// it spawns in.
 public class EventObject : SpaceObject
 {
     public List<string> EventActivation;

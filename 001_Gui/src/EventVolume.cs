@@ -1,6 +1,4 @@
-/// <summary>
-/// A sector volume that belongs to a faction; the sector editor places and recolours it.
-/// </summary>
+// A sector volume that belongs to a faction; the sector editor places and recolours it.
 public class EventVolume : SpaceObject
 {
     public EventVolume(uint objectID) : base(objectID)

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Calls into the page that hosts the client.
-/// </summary>
+// Calls into the page that hosts the client.
 public static class ExternalApi
 {
     public static void EvalJs(string script)

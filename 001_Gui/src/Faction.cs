@@ -1,7 +1,5 @@
-/// <summary>
-/// Sent as one byte; the values match the two top bits of a space object's id (see
-/// SpaceObject.ExtractFaction).
-/// </summary>
+// Sent as one byte; the values match the two top bits of a space object's id (see
+// SpaceObject.ExtractFaction).
 public enum Faction : byte
 {
     Neutral = 0,

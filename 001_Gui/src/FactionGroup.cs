@@ -1,6 +1,4 @@
-/// <summary>
-/// Bit 29 of a space object's id (see SpaceObject.ExtractFactionGroup).
-/// </summary>
+// Bit 29 of a space object's id (see SpaceObject.ExtractFactionGroup).
 public enum FactionGroup : byte
 {
     Group0 = 0,

@@ -1,7 +1,5 @@
-/// <summary>
-/// A timed modifier on the player (e.g. an experience boost): its value and the server time it
-/// ends at.
-/// </summary>
+// A timed modifier on the player (e.g. an experience boost): its value and the server time it
+// ends at.
 public class Factor : IServerItem, IProtocolRead
 {
     public ushort ServerID { get; private set; }

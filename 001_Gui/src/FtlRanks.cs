@@ -1,6 +1,4 @@
-/// <summary>
-/// Read as a uint from the FTL mission result.
-/// </summary>
+// Read as a uint from the FTL mission result.
 public enum FtlRanks : uint
 {
     Bronze = 0,

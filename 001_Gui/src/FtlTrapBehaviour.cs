@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// The FTL trap of the cutscenes: its open and close animations, the pulse effect and the loading
-/// light, which is off, pulsing or fully lit.
-/// </summary>
+// The FTL trap of the cutscenes: its open and close animations, the pulse effect and the loading
+// light, which is off, pulsing or fully lit.
 public class FtlTrapBehaviour : MonoBehaviour
 {
     [SerializeField] private Animation trapAnimation;

@@ -1,9 +1,7 @@
 using System.Collections;
 
-/// <summary>
-/// Reports the player's steps through the game's start (connect, login, faction choice, ...) to
-/// the tracking event stream.
-/// </summary>
+// Reports the player's steps through the game's start (connect, login, faction choice, ...) to
+// the tracking event stream.
 public class Funnel
 {
     public void ReportActivity(Activity activity)

@@ -1,11 +1,9 @@
 using Gui;
 using UnityEngine;
 
-/// <summary>
-/// The player's own window with one tab each for the pilot log, the inventory (hold and locker),
-/// skills, mail and friend invites, plus the restock tab while in space. Closing runs HandlerClose
-/// when one is set (a room dialog waiting for the window), else hides the window.
-/// </summary>
+// The player's own window with one tab each for the pilot log, the inventory (hold and locker),
+// skills, mail and friend invites, plus the restock tab while in space. Closing runs HandlerClose
+// when one is set (a room dialog waiting for the window), else hides the window.
 public class GUICharacterStatusWindow : GuiPanel
 {
     private readonly bool inSpace;

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// A chat button; a tab with unread lines blinks by showing its pressed look every other half
-/// second.
-/// </summary>
+// A chat button; a tab with unread lines blinks by showing its pressed look every other half
+// second.
 public class GUIChatButton : GUIButtonNew
 {
     private const float BlinkPeriod = 1f;

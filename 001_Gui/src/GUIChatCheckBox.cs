@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// A chat button that stays pressed or released: each click flips it, then its handler runs.
-/// </summary>
+// A chat button that stays pressed or released: each click flips it, then its handler runs.
 public class GUIChatCheckBox : GUIButtonNew
 {
     public GUIChatCheckBox(BsgoEditor.GUIEditor.JButton desc) : base(desc)

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// Chooses which open/fleet/system lines the chat shows: those of the sector (local), those of the
-/// player's language (global), or both. The global button shows the language's flag.
-/// </summary>
+// Chooses which open/fleet/system lines the chat shows: those of the sector (local), those of the
+// player's language (global), or both. The global button shows the language's flag.
 public class GUIChatCulturePanel : GUIPanel
 {
     private const string TexturePath = "GUI/Chat/Culture/button_";

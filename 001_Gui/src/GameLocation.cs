@@ -1,7 +1,5 @@
-/// <summary>
-/// Where a player is, as the server sends it (one byte) when it orders the next scene or reports a
-/// player's whereabouts.
-/// </summary>
+// Where a player is, as the server sends it (one byte) when it orders the next scene or reports a
+// player's whereabouts.
 public enum GameLocation : byte
 {
     Unknown = 0,

@@ -1,6 +1,4 @@
-/// <summary>
-/// The ship's speed gear; None while no ship is flown.
-/// </summary>
+// The ship's speed gear; None while no ship is flown.
 public enum Gear : byte
 {
     None = 0,

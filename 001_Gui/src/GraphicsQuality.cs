@@ -1,7 +1,5 @@
-/// <summary>
-/// Ordered from lowest to highest so levels compare with &lt; and &gt;=; the options radio buttons
-/// follow this order and Custom comes last.
-/// </summary>
+// Ordered from lowest to highest so levels compare with < and >=; the options radio buttons
+// follow this order and Custom comes last.
 public enum GraphicsQuality
 {
     Lowest,

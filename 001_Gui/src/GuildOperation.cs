@@ -1,6 +1,4 @@
-/// <summary>
-/// Numbered from 1 without gaps: operation n is bit n-1 of a rank's permission mask.
-/// </summary>
+// Numbered from 1 without gaps: operation n is bit n-1 of a rank's permission mask.
 public enum GuildOperation : ushort
 {
     ChangePermissions = 1,

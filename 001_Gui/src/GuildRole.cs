@@ -1,7 +1,5 @@
-/// <summary>
-/// Ordered by rank: a higher value outranks a lower one, and every value above Recruit has a name
-/// the wing can change.
-/// </summary>
+// Ordered by rank: a higher value outranks a lower one, and every value above Recruit has a name
+// the wing can change.
 public enum GuildRole : byte
 {
     Recruit = 0,

@@ -1,6 +1,4 @@
-/// <summary>
-/// The help screens the message box manager can show.
-/// </summary>
+// The help screens the message box manager can show.
 public enum HelpScreenType
 {
     First,

@@ -1,7 +1,5 @@
-/// <summary>
-/// Names an item container in a move request; writing it puts the container's tag (and id) on
-/// the wire.
-/// </summary>
+// Names an item container in a move request; writing it puts the container's tag (and id) on
+// the wire.
 public interface IContainerID : IProtocolWrite
 {
     ContainerType GetContainerType();

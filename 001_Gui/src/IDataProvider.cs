@@ -1,6 +1,4 @@
-/// <summary>
-/// Data a facade keeps under a name for its views and actions (Facade.FetchDataProvider).
-/// </summary>
+// Data a facade keeps under a name for its views and actions (Facade.FetchDataProvider).
 public interface IDataProvider
 {
 }

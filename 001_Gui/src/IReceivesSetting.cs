@@ -1,6 +1,4 @@
-/// <summary>
-/// A HUD indicator part that follows an options setting.
-/// </summary>
+// A HUD indicator part that follows an options setting.
 public interface IReceivesSetting
 {
     void ApplyOptionsSetting(UserSetting userSetting, object data);

@@ -1,6 +1,4 @@
-/// <summary>
-/// A HUD indicator part its indicator updates after the cameras have moved.
-/// </summary>
+// A HUD indicator part its indicator updates after the cameras have moved.
 public interface IRequiresLateUpdate
 {
     void RemoteLateUpdate();

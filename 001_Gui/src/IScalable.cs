@@ -1,6 +1,4 @@
-/// <summary>
-/// A GUI editor element whose size is saved with its layout.
-/// </summary>
+// A GUI editor element whose size is saved with its layout.
 public interface IScalable
 {
     float2 Size { get; }

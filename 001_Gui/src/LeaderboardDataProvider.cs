@@ -1,7 +1,5 @@
-/// <summary>
-/// Receives the leaderboards the ranking protocol reads and hands them to the windows that show
-/// them.
-/// </summary>
+// Receives the leaderboards the ranking protocol reads and hands them to the windows that show
+// them.
 public class LeaderboardDataProvider : IDataProvider
 {
     public const string NAME = "TournamentDataProvider";
@@ -11,9 +9,7 @@ public class LeaderboardDataProvider : IDataProvider
         FacadeFactory.GetInstance().SendMessage(Message.RankingCounterUpdate, data);
     }
 
-    /// <summary>
-    /// The local player's own row, for a counter board as well as a tournament board.
-    /// </summary>
+    // The local player's own row, for a counter board as well as a tournament board.
     public void ReceiveRankingCounterPlayer(RankDescription ownRank)
     {
         FacadeFactory.GetInstance().SendMessage(Message.RankingCounterPlayerUpdate, ownRank);

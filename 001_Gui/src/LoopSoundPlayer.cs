@@ -1,7 +1,5 @@
-/// <summary>
-/// A sound player for sounds that repeat while an action lasts, such as a gun's burst; the
-/// repeating comes from its sound set.
-/// </summary>
+// A sound player for sounds that repeat while an action lasts, such as a gun's burst; the
+// repeating comes from its sound set.
 public class LoopSoundPlayer : SoundPlayer
 {
 }

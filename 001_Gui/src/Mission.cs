@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// A mission in the player's mission book: its cards, the sector it is bound to (if any), its
-/// state and the counters that track its objectives.
-/// </summary>
+// A mission in the player's mission book: its cards, the sector it is bound to (if any), its
+// state and the counters that track its objectives.
 public class Mission : IServerItem, IProtocolRead
 {
     public enum State : byte
@@ -37,10 +35,8 @@ public class Mission : IServerItem, IProtocolRead
         get { return sectorCard != null ? sectorCard.GUICard.Name : string.Empty; }
     }
 
-    /// <summary>
-    /// Wire order: server id, mission card GUID, sector card GUID (0 when the mission is not bound
-    /// to a sector), state, counters.
-    /// </summary>
+    // Wire order: server id, mission card GUID, sector card GUID (0 when the mission is not bound
+    // to a sector), state, counters.
     public void Read(BgoProtocolReader r)
     {
         ServerID = r.ReadUInt16();

@@ -1,6 +1,4 @@
-/// <summary>
-/// One objective of a mission: the counter it watches and how far it has come.
-/// </summary>
+// One objective of a mission: the counter it watches and how far it has come.
 public class MissionCountable : IProtocolRead
 {
     public CounterCard Counter { get; private set; }

@@ -1,10 +1,8 @@
 using Bigpoint.Core.Mvc.Facade;
 using UnityEngine;
 
-/// <summary>
-/// The root of the NGUI windows: it gives them the session's facade and keeps their window
-/// manager.
-/// </summary>
+// The root of the NGUI windows: it gives them the session's facade and keeps their window
+// manager.
 public class NguiMvcRoot : MonoBehaviour
 {
     public NguiWindowManager WindowManager { get; private set; }

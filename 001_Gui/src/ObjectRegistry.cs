@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 
-/// <summary>
-/// The space objects of the sector by their ids. Maneuvers that arrive for an object the registry
-/// does not know yet, or whose movement is not set up yet, wait and are handed over on the next
-/// tick.
-/// </summary>
+// The space objects of the sector by their ids. Maneuvers that arrive for an object the registry
+// does not know yet, or whose movement is not set up yet, wait and are handed over on the next
+// tick.
 public class ObjectRegistry
 {
     private class PendingManeuver
@@ -52,9 +50,7 @@ public class ObjectRegistry
         return loaded;
     }
 
-    /// <summary>
-    /// Reads the object's description from the reply; an object already known is read again.
-    /// </summary>
+    // Reads the object's description from the reply; an object already known is read again.
     public SpaceObject CreateSpaceObject(uint objectID, BgoProtocolReader r)
     {
         SpaceObject spaceObject = Get(objectID);
@@ -99,10 +95,8 @@ public class ObjectRegistry
         waiting.Add(new PendingManeuver { Maneuver = maneuver, Tick = tick, Frame = frame });
     }
 
-    /// <summary>
-    /// Called once per new tick: hands waiting maneuvers, in arrival order, to the objects that can
-    /// take them now.
-    /// </summary>
+    // Called once per new tick: hands waiting maneuvers, in arrival order, to the objects that can
+    // take them now.
     public void Advance()
     {
         foreach (uint objectID in new List<uint>(pending.Keys))

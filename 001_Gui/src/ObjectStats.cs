@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// Stat values keyed by ObjectStat, as a card or the server sends them; a stat that was not sent
-/// reads as 0.
-/// </summary>
+// Stat values keyed by ObjectStat, as a card or the server sends them; a stat that was not sent
+// reads as 0.
 public class ObjectStats : IProtocolRead
 {
     private readonly Dictionary<ObjectStat, float> values = new Dictionary<ObjectStat, float>();
@@ -14,9 +12,7 @@ public class ObjectStats : IProtocolRead
         get { return propList.Count > 0; }
     }
 
-    /// <summary>
-    /// The stats that have a value, in the order they arrived.
-    /// </summary>
+    // The stats that have a value, in the order they arrived.
     public List<ObjectStat> PropList
     {
         get { return propList; }
@@ -38,9 +34,7 @@ public class ObjectStats : IProtocolRead
     public float DetectionOuterRadius { get { return GetObfuscatedFloat(ObjectStat.DetectionOuterRadius); } }
     public float DetectionVisualRadius { get { return GetObfuscatedFloat(ObjectStat.DetectionVisualRadius); } }
 
-    /// <summary>
-    /// The mean damage of one shot per second of cooldown; 0 without a cooldown.
-    /// </summary>
+    // The mean damage of one shot per second of cooldown; 0 without a cooldown.
     public float DPS
     {
         get { return Cooldown > 0f ? (DamageLow + DamageHigh) / 2f / Cooldown : 0f; }
@@ -61,9 +55,7 @@ public class ObjectStats : IProtocolRead
         values[stat] = value;
     }
 
-    /// <summary>
-    /// Each stat with its localized name, for the tooltips.
-    /// </summary>
+    // Each stat with its localized name, for the tooltips.
     public List<Tuple<string, float>> ToPrintableList()
     {
         var list = new List<Tuple<string, float>>();
@@ -75,9 +67,7 @@ public class ObjectStats : IProtocolRead
         return list;
     }
 
-    /// <summary>
-    /// A length, then per stat its id (ushort) and value (float).
-    /// </summary>
+    // A length, then per stat its id (ushort) and value (float).
     public virtual void Read(BgoProtocolReader r)
     {
         int count = r.ReadLength();

@@ -1,6 +1,4 @@
-/// <summary>
-/// Resource folders, relative to Resources, that the uGUI views load their prefabs and images from.
-/// </summary>
+// Resource folders, relative to Resources, that the uGUI views load their prefabs and images from.
 public static class Paths
 {
     public static class Ui

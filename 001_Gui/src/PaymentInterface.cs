@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Bridge to the hosting page's shop. Billing is not part of this client: until Available is
-/// turned on, every purchase is answered unpaid and no package price is known.
-/// </summary>
+// Bridge to the hosting page's shop. Billing is not part of this client: until Available is
+// turned on, every purchase is answered unpaid and no package price is known.
 public class PaymentInterface : MonoBehaviour
 {
     private readonly Dictionary<string, string> prices = new Dictionary<string, string>();
@@ -28,10 +26,8 @@ public class PaymentInterface : MonoBehaviour
         return CallShop("openPaymentCampaignWindow", campaignGuid);
     }
 
-    /// <summary>
-    /// The handler gets the price as a string, at once when it is known, else when the page
-    /// sends it.
-    /// </summary>
+    // The handler gets the price as a string, at once when it is known, else when the page
+    // sends it.
     public void QueryPackagePrice(string package, Action<object> handler)
     {
         Action<object> handlers;
@@ -66,9 +62,7 @@ public class PaymentInterface : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Sent back by the page as "package|price".
-    /// </summary>
+    // Sent back by the page as "package|price".
     public void ReceivePackagePrice(string packageAndPrice)
     {
         int separator = packageAndPrice.IndexOf('|');

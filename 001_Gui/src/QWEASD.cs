@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// The six flight keys: Q/E roll, W/S pitch (or slide up/down), A/D turn (or slide sideways). The
-/// pressed keys are sent to the server as one bit each, Q in bit 0 to D in bit 5.
-/// </summary>
+// The six flight keys: Q/E roll, W/S pitch (or slide up/down), A/D turn (or slide sideways). The
+// pressed keys are sent to the server as one bit each, Q in bit 0 to D in bit 5.
 public class QWEASD
 {
     private const int Q = 1 << 0;
@@ -21,9 +19,7 @@ public class QWEASD
         get { return bitmask; }
     }
 
-    /// <summary>
-    /// Whether the pressed keys changed since the last Flush.
-    /// </summary>
+    // Whether the pressed keys changed since the last Flush.
     public bool InputChanged
     {
         get { return inputChanged; }
@@ -35,10 +31,8 @@ public class QWEASD
         get { return (IsPressed(Q) ? 1f : 0f) - (IsPressed(E) ? 1f : 0f); }
     }
 
-    /// <summary>
-    /// Presses or releases the key bound to the action; false when the action is not a flight
-    /// key.
-    /// </summary>
+    // Presses or releases the key bound to the action; false when the action is not a flight
+    // key.
     public bool TryToggleAction(Action action, bool pressed)
     {
         int key = KeyOf(action);
@@ -57,9 +51,7 @@ public class QWEASD
         return bitmask != 0;
     }
 
-    /// <summary>
-    /// Sideways (D right, A left) and up/down (W up, S down), each -1, 0 or 1.
-    /// </summary>
+    // Sideways (D right, A left) and up/down (W up, S down), each -1, 0 or 1.
     public Vector2 DeriveDirectionVectorFromPressedKeys()
     {
         float x = (IsPressed(D) ? 1f : 0f) - (IsPressed(A) ? 1f : 0f);

@@ -1,10 +1,8 @@
 using Gui;
 using UnityEngine;
 
-/// <summary>
-/// Lays its rendered children out left to right in the order they were added; their vertical
-/// place comes from their own alignment. With ContainerAutoSize it takes the size of the row.
-/// </summary>
+// Lays its rendered children out left to right in the order they were added; their vertical
+// place comes from their own alignment. With ContainerAutoSize it takes the size of the row.
 public class QueueHorizontal : GuiPanel
 {
     public bool ContainerAutoSize;

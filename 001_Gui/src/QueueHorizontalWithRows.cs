@@ -1,10 +1,8 @@
 using Gui;
 using UnityEngine;
 
-/// <summary>
-/// Lays its rendered children out left to right and starts a new row when the next child would
-/// not fit in its width.
-/// </summary>
+// Lays its rendered children out left to right and starts a new row when the next child would
+// not fit in its width.
 public class QueueHorizontalWithRows : GuiPanel
 {
     public override void AddChild(GuiElementBase ch)

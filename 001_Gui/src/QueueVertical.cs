@@ -3,10 +3,8 @@ using Gui;
 using Gui.Core;
 using UnityEngine;
 
-/// <summary>
-/// Lays its rendered children out top to bottom, Space apart, optionally with a delimiter line
-/// between them. It holds the selection of its selectable children.
-/// </summary>
+// Lays its rendered children out top to bottom, Space apart, optionally with a delimiter line
+// between them. It holds the selection of its selectable children.
 public class QueueVertical : GuiPanel, ISelectableContainer
 {
     public bool ContainerAutoSize;

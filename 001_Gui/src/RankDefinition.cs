@@ -1,7 +1,5 @@
-/// <summary>
-/// A wing rank: the name the wing gave it and the mask of operations it may perform (bit n-1 for
-/// operation n).
-/// </summary>
+// A wing rank: the name the wing gave it and the mask of operations it may perform (bit n-1 for
+// operation n).
 public class RankDefinition : IProtocolRead
 {
     public GuildRole Id { get; private set; }

@@ -1,7 +1,5 @@
-/// <summary>
-/// One row of a leaderboard as the server sends it; the player's own row is filled from the
-/// player's data.
-/// </summary>
+// One row of a leaderboard as the server sends it; the player's own row is filled from the
+// player's data.
 public class RankDescription : IProtocolRead
 {
     public uint rank;
@@ -13,10 +11,8 @@ public class RankDescription : IProtocolRead
     public string name;
     public Faction faction;
 
-    /// <summary>
-    /// Wire order: rank, position and the three scores as in the player's own reply, then the
-    /// player's id, name and faction.
-    /// </summary>
+    // Wire order: rank, position and the three scores as in the player's own reply, then the
+    // player's id, name and faction.
     public void Read(BgoProtocolReader r)
     {
         rank = r.ReadUInt32();

@@ -1,7 +1,5 @@
-/// <summary>
-/// A row of the tournament ranking window: points are the first score, kills and deaths the
-/// second and third.
-/// </summary>
+// A row of the tournament ranking window: points are the first score, kills and deaths the
+// second and third.
 public class RankEntry
 {
     public RankEntry(RankDescription description)

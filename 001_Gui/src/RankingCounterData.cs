@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-/// <summary>
-/// A page of a counter leaderboard: which board, its rows, how many players it ranks and when the
-/// server last computed it.
-/// </summary>
+// A page of a counter leaderboard: which board, its rows, how many players it ranks and when the
+// server last computed it.
 public class RankingCounterData
 {
     public RankingCounterData(RankingGroup group, RankingType type, List<RankDescription> ranks, uint rankAmount, DateTime lastRefresh)

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-/// <summary>
-/// A page of a tournament leaderboard in one bracket.
-/// </summary>
+// A page of a tournament leaderboard in one bracket.
 public class RankingTournamentData
 {
     public RankingTournamentData(TournamentRankingGroup group, TournamentRankingType type, ushort bracketId, List<RankDescription> ranks, uint rankAmount, DateTime lastRefresh)

@@ -1,7 +1,5 @@
-/// <summary>
-/// A character standing in a room: the name of its object under the room's "NPCs" root and the
-/// card with its name and description.
-/// </summary>
+// A character standing in a room: the name of its object under the room's "NPCs" root and the
+// card with its name and description.
 public class RoomNPC : IProtocolRead
 {
     public string NPC { get; private set; }

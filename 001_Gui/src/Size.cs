@@ -1,6 +1,4 @@
-/// <summary>
-/// The width and height a text or element needs.
-/// </summary>
+// The width and height a text or element needs.
 public class Size
 {
     public Size(float width, float height)

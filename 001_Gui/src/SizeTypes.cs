@@ -1,6 +1,4 @@
-/// <summary>
-/// How an editor element stretches with its parent: horizontally, vertically or both.
-/// </summary>
+// How an editor element stretches with its parent: horizontally, vertically or both.
 public enum SizeTypes
 {
     None,

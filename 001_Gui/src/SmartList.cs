@@ -2,10 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-/// <summary>
-/// Server items keyed by their ServerID, kept in step with the server's add and remove replies;
-/// every change calls Changed once.
-/// </summary>
+// Server items keyed by their ServerID, kept in step with the server's add and remove replies;
+// every change calls Changed once.
 public class SmartList<T> : IEnumerable<T> where T : IServerItem
 {
     protected List<T> items;
@@ -49,9 +47,7 @@ public class SmartList<T> : IEnumerable<T> where T : IServerItem
         return items.Find(match);
     }
 
-    /// <summary>
-    /// An item whose ServerID is already listed replaces the listed one in place.
-    /// </summary>
+    // An item whose ServerID is already listed replaces the listed one in place.
     public void _AddItems(IEnumerable<T> newItems)
     {
         foreach (T item in newItems)

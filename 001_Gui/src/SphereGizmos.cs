@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Shows a volume's extent in the sector editor as a sphere; the editor toggles all of them at
-/// once.
-/// </summary>
+// Shows a volume's extent in the sector editor as a sphere; the editor toggles all of them at
+// once.
 public class SphereGizmos : MonoBehaviour
 {
     public static bool ENABLED = true;

@@ -1,7 +1,5 @@
-/// <summary>
-/// The kind of a point on a ship model, named after the model's locator prefix (lower-cased in
-/// ObjectPoints).
-/// </summary>
+// The kind of a point on a ship model, named after the model's locator prefix (lower-cased in
+// ObjectPoints).
 public enum SpotType
 {
     Weapon,

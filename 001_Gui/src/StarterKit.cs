@@ -1,6 +1,4 @@
-/// <summary>
-/// A shop bundle of items sold together; its card lists the items and gives the kit's icon.
-/// </summary>
+// A shop bundle of items sold together; its card lists the items and gives the kit's icon.
 public class StarterKit : ShipItem
 {
     public StarterKitCard Card;

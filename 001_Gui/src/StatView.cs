@@ -1,6 +1,4 @@
-/// <summary>
-/// The stats a ship system's card lists in its tooltip, each shown as one line.
-/// </summary>
+// The stats a ship system's card lists in its tooltip, each shown as one line.
 public enum StatView
 {
     Accuracy,

@@ -1,7 +1,5 @@
-/// <summary>
-/// A sticker a faction can put on its ships: its id and the resource path of its texture. The
-/// empty sticker (no texture) takes a sticker off.
-/// </summary>
+// A sticker a faction can put on its ships: its id and the resource path of its texture. The
+// empty sticker (no texture) takes a sticker off.
 public class Sticker : IProtocolRead
 {
     public uint ID { get; private set; }

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Places a sun from its description: the sun prefab named by the description, with its colours.
-/// </summary>
+// Places a sun from its description: the sun prefab named by the description, with its colours.
 public class SunConstructor
 {
     private readonly SunDesc desc;

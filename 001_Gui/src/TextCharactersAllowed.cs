@@ -1,7 +1,5 @@
-/// <summary>
-/// Flags of the character classes an input box accepts; Letters is set whenever UpperCase or
-/// LowerCase is.
-/// </summary>
+// Flags of the character classes an input box accepts; Letters is set whenever UpperCase or
+// LowerCase is.
 [System.Flags]
 public enum TextCharactersAllowed
 {

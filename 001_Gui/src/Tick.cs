@@ -1,9 +1,7 @@
 using System;
 
-/// <summary>
-/// A step of the server's movement simulation: tick n starts at sector time n * Duration. The
-/// static part follows the level's clock (Reset, then Update every frame).
-/// </summary>
+// A step of the server's movement simulation: tick n starts at sector time n * Duration. The
+// static part follows the level's clock (Reset, then Update every frame).
 public struct Tick
 {
     public const double Duration = 0.1;
@@ -28,9 +26,7 @@ public struct Tick
         get { return current; }
     }
 
-    /// <summary>
-    /// The tick running at the given time, i.e. the last one started at or before it.
-    /// </summary>
+    // The tick running at the given time, i.e. the last one started at or before it.
     public static Tick Previous(double time)
     {
         return new Tick((int)Math.Floor(time / Duration));
@@ -49,9 +45,7 @@ public struct Tick
         current = tick;
     }
 
-    /// <summary>
-    /// Whether the last Update moved to another tick.
-    /// </summary>
+    // Whether the last Update moved to another tick.
     public static bool IsNewTick()
     {
         return isNewTick;

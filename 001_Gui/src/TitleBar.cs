@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// The title strip of a content window; the window sets its caption.
-/// </summary>
+// The title strip of a content window; the window sets its caption.
 public class TitleBar : MonoBehaviour
 {
     [SerializeField] public UILabel TitleLabel;

@@ -1,6 +1,4 @@
-/// <summary>
-/// Flags: a player can carry several indicators at once (Player.AddTournamentIndicator).
-/// </summary>
+// Flags: a player can carry several indicators at once (Player.AddTournamentIndicator).
 [System.Flags]
 public enum TournamentIndicator
 {

@@ -1,6 +1,4 @@
-/// <summary>
-/// Sent and read as a ushort.
-/// </summary>
+// Sent and read as a ushort.
 public enum TournamentRankingGroup : ushort
 {
     Total = 0,

@@ -1,9 +1,7 @@
 using Json;
 using UnityEngine;
 
-/// <summary>
-/// A sector editor marker for a position trigger: a yellow sphere of the trigger's radius.
-/// </summary>
+// A sector editor marker for a position trigger: a yellow sphere of the trigger's radius.
 [JsonClassInstantiationAttribute(mode = JsonClassInstantiationAttribute.Modes.Manual)]
 [JsonClassDescAttribute("gameObject/name", JsonName = "name")]
 [JsonClassDescAttribute("gameObject/transform/position", JsonName = "position")]

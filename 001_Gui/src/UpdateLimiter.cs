@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Lets work run at most the given number of times per second.
-/// </summary>
+// Lets work run at most the given number of times per second.
 public class UpdateLimiter
 {
     private readonly float interval;

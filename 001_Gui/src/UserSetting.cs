@@ -1,6 +1,4 @@
-/// <summary>
-/// The player's options; each is saved under its name and, where the server keeps it, its value.
-/// </summary>
+// The player's options; each is saved under its name and, where the server keeps it, its value.
 public enum UserSetting
 {
     AdvancedFlightControls,

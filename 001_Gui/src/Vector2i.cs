@@ -1,6 +1,4 @@
-/// <summary>
-/// A whole-number 2D size or position, e.g. a texture's width and height.
-/// </summary>
+// A whole-number 2D size or position, e.g. a texture's width and height.
 public struct Vector2i
 {
     public readonly int x;

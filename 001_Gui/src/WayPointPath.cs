@@ -3,10 +3,8 @@ using BsgoEditor;
 using Json;
 using UnityEngine;
 
-/// <summary>
-/// A named route of points that mobs follow (a spawner names it in path_name). Its points are the
-/// child objects of its GameObject, in order.
-/// </summary>
+// A named route of points that mobs follow (a spawner names it in path_name). Its points are the
+// child objects of its GameObject, in order.
 [JsonClassInstantiationAttribute(mode = JsonClassInstantiationAttribute.Modes.Manual)]
 [JsonClassDescAttribute("gameObject/name", JsonName = "name")]
 public class WayPointPath
@@ -24,9 +22,7 @@ public class WayPointPath
         editorItemScript.EditorObject = this;
     }
 
-    /// <summary>
-    /// Reparents the loaded points under the path so child order matches the Points list.
-    /// </summary>
+    // Reparents the loaded points under the path so child order matches the Points list.
     public void InitAfterAutoConstruct()
     {
         foreach (ConvoyPoint point in Points)

@@ -3,10 +3,8 @@ using BsgoEditor.GUIEditor;
 
 namespace Gui
 {
-    /// <summary>
-    /// The roster tab of the wing window: one line per wing member with name, rank, level and
-    /// whether the member is online, refreshed every periodic update.
-    /// </summary>
+    // The roster tab of the wing window: one line per wing member with name, rank, level and
+    // whether the member is online, refreshed every periodic update.
     public class GuiWingsRosterPanel : GuiPanel
     {
         private readonly GuiPanelVerticalScroll list = new GuiPanelVerticalScroll();

@@ -1,9 +1,7 @@
 namespace Gui.Common
 {
-    /// <summary>
-    /// The "get cubits" button of the shop windows: it opens the hosting page's shop, as the
-    /// shop window's own button does.
-    /// </summary>
+    // The "get cubits" button of the shop windows: it opens the hosting page's shop, as the
+    // shop window's own button does.
     public class GetCubits : GuiButton
     {
         public GetCubits() : base("%$bgo.common.get_cubits%")

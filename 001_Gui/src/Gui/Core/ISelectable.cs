@@ -1,8 +1,6 @@
 namespace Gui.Core
 {
-    /// <summary>
-    /// An element a selectable container (a list) can select.
-    /// </summary>
+    // An element a selectable container (a list) can select.
     public interface ISelectable
     {
         void OnSelected();

@@ -1,8 +1,6 @@
 namespace Gui.Core
 {
-    /// <summary>
-    /// A container holding one selected element; its elements find it with FindParent.
-    /// </summary>
+    // A container holding one selected element; its elements find it with FindParent.
     public interface ISelectableContainer
     {
         ISelectable Selected { get; set; }
