@@ -10,7 +10,7 @@ namespace Gui.Common
     public class AvatarView : GuiPanel
     {
         private static readonly Vector3 offset = new Vector3(0f, -50000f, 0f);
-        private readonly AvatarDesc avatarDesc;
+        private readonly AvatarDescription avatarDesc;
         private Avatar avatar;
         private Camera camera;
 
@@ -24,7 +24,7 @@ namespace Gui.Common
             return 1 << layer;
         }
 
-        public AvatarView(AvatarDesc avatarDesc)
+        public AvatarView(AvatarDescription avatarDesc)
         {
             this.avatarDesc = avatarDesc;
             GameObject cameraGo = new GameObject("AvatarViewCamera");
