@@ -5,8 +5,7 @@ using UnityEngine;
 
 using Gui;
 
-using Zenlevel.Core.Mvc.Messaging;
-using Zenlevel.Core.Mvc.Signal.Core;
+using Bigpoint.Core.Mvc.Messaging;
 
 
 /// <summary>
