@@ -5,6 +5,11 @@ public class ConsumableAttribute : IProtocolRead
 {
     public string Attribute = string.Empty;
 
+    public static explicit operator string(ConsumableAttribute attribute)
+    {
+        return attribute.Attribute;
+    }
+
     public void Read(BgoProtocolReader r)
     {
         Attribute = r.ReadString();

@@ -4,7 +4,7 @@
 public class ItemCountable : ShipItem
 {
     public ShipConsumableCard Card;
-    public uint Count;
+    public ushort Count;
     // Set by the consumable panels for shop entries that must not be offered for buying.
     public bool disableBuying;
 
@@ -27,7 +27,7 @@ public class ItemCountable : ShipItem
     public override void Read(BgoProtocolReader r)
     {
         base.Read(r);
-        Count = r.ReadUInt32();
+        Count = r.ReadUInt16();
         Card = (ShipConsumableCard)Game.Catalogue.FetchCard(CardGUID, CardView.ShipConsumable);
         IsLoaded.Depend(Card);
     }

@@ -101,7 +101,7 @@ public class ItemList : IEnumerable<ShipItem>
             if (item.CardGUID == cardGUID)
             {
                 ItemCountable countable = item as ItemCountable;
-                count += countable != null ? countable.Count : 1;
+                count += countable != null ? countable.Count : 1u;
             }
         }
         return count;
@@ -135,9 +135,9 @@ public class ItemList : IEnumerable<ShipItem>
     /// <summary>
     /// Stacks an ability can load: countable items that are no resource.
     /// </summary>
-    public List<ShipItem> Consumables
+    public ItemList Consumables
     {
-        get { return items.FindAll(item => item is ItemCountable && !((ItemCountable)item).IsResource); }
+        get { return Filter(item => item is ItemCountable && !((ItemCountable)item).IsResource); }
     }
 
     public void MoveAll(ItemList to)

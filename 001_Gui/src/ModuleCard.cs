@@ -1,13 +1,21 @@
 using System;
 
+/// <summary>
+/// A module fitted onto a ship's spot: the model each faction sees for it.
+/// </summary>
 public class ModuleCard : Card
 {
+    public string CylonPrefab = string.Empty;
+    public string ColonialPrefab = string.Empty;
+
     public ModuleCard(UInt32 cardGUID) : base(cardGUID)
     {
     }
 
-    // The client reads nothing of this card yet: loading it only marks it known.
+    // Wire order: CylonPrefab, ColonialPrefab.
     public override void Read(BgoProtocolReader r)
     {
+        CylonPrefab = r.ReadString();
+        ColonialPrefab = r.ReadString();
     }
 }

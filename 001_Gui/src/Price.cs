@@ -5,23 +5,21 @@ using System.Collections.Generic;
 /// An amount of each currency (a resource card) to pay. Checks against the hold apply the item's
 /// shop discount first.
 /// </summary>
-public class Price
+public class Price : IProtocolRead
 {
     public Dictionary<ShipConsumableCard, float> items = new Dictionary<ShipConsumableCard, float>();
 
     // Wire layout: a length, then per currency its card GUID and the amount as a float. The
-    // currency cards load through the catalogue and hold the owner back until they have.
-    public static Price Read(BgoProtocolReader r, Flag owner)
+    // currency cards load through the catalogue.
+    public void Read(BgoProtocolReader r)
     {
-        Price price = new Price();
+        items.Clear();
         int count = r.ReadLength();
         for (int i = 0; i < count; i++)
         {
             ShipConsumableCard card = (ShipConsumableCard)Game.Catalogue.FetchCard(r.ReadGUID(), CardView.ShipConsumable);
-            price.items[card] = r.ReadSingle();
-            owner.Depend(card);
+            items[card] = r.ReadSingle();
         }
-        return price;
     }
 
     public bool UsesMerits

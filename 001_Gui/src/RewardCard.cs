@@ -12,7 +12,7 @@ public class RewardCard : Card
     public int Experience;
     public string Package = string.Empty;
     public uint ItemGroup;
-    public uint PackagedCubits;
+    public ushort PackagedCubits;
 
     public RewardCard(UInt32 cardGUID) : base(cardGUID)
     {
@@ -24,7 +24,7 @@ public class RewardCard : Card
         Experience = r.ReadInt32();
         Package = r.ReadString();
         ItemGroup = r.ReadUInt32();
-        PackagedCubits = r.ReadUInt32();
+        PackagedCubits = r.ReadUInt16();
         Items = ItemFactory.ReadList<ShipItem>(r);
         GUICard = (GUICard)Game.Catalogue.FetchCard(CardGUID, CardView.GUI);
         IsLoaded.Depend(GUICard);

@@ -37,7 +37,7 @@ public class SectorCard : Card
     }
 
     // Wire order: Width, Length, Height, AmbientColor, FogColor, FogDensity, DustColor,
-    // GlobalFogDesc, CameraFxDesc, the four backgrounds (nebula, stars, stars multiply, stars
+    // GlobalFogDesc, CameraFxDesc (its ForceDisableBloom), the four backgrounds (nebula, stars, stars multiply, stars
     // variance), SunDescs, MovingNebulaDescs, LightDescs, regulation card GUID. The GUI card shares
     // the sector's GUID.
     public override void Read(BgoProtocolReader r)
@@ -50,7 +50,8 @@ public class SectorCard : Card
         FogDensity = r.ReadInt32();
         DustColor = r.ReadColor();
         GlobalFogDesc = r.ReadDesc<JGlobalFog>();
-        CameraFxDesc = r.ReadDesc<JCameraFx>();
+        CameraFxDesc = new JCameraFx();
+        CameraFxDesc.ForceDisableBloom = r.ReadBoolean();
         NebulaDesc = r.ReadDesc<BackgroundDesc>();
         StarsDesc = r.ReadDesc<BackgroundDesc>();
         StarsMultDesc = r.ReadDesc<BackgroundDesc>();

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 /// <summary>
 /// A dynamic event in a sector: its name, icon, reach and per-faction description.
@@ -6,7 +7,7 @@ using System;
 public class SectorEventCard : Card
 {
     public string Name = string.Empty;
-    public string Icon = string.Empty;
+    private string iconPath = string.Empty;
     public float Radius;
     public string DescriptionColonial = string.Empty;
     public string DescriptionCylon = string.Empty;
@@ -15,11 +16,16 @@ public class SectorEventCard : Card
     {
     }
 
-    // Wire order: Name, Icon, Radius, DescriptionColonial, DescriptionCylon.
+    public Texture2D Icon
+    {
+        get { return ResourceLoader.Load<Texture2D>(iconPath); }
+    }
+
+    // Wire order: Name, icon path, Radius, DescriptionColonial, DescriptionCylon.
     public override void Read(BgoProtocolReader r)
     {
         Name = r.ReadString();
-        Icon = r.ReadString();
+        iconPath = r.ReadString();
         Radius = r.ReadSingle();
         DescriptionColonial = r.ReadString();
         DescriptionCylon = r.ReadString();

@@ -33,8 +33,16 @@ public class ShopItemCard : Card
         Faction = (Faction)r.ReadByte();
         CanBeSold = r.ReadBoolean();
         SortingKeys = r.ReadStringArray();
-        BuyPrice = Price.Read(r, IsLoaded);
-        SellPrice = Price.Read(r, IsLoaded);
-        UpgradePrice = Price.Read(r, IsLoaded);
+        BuyPrice = r.ReadDesc<Price>();
+        SellPrice = r.ReadDesc<Price>();
+        UpgradePrice = r.ReadDesc<Price>();
+        // The card is loaded once every currency card it names is.
+        foreach (Price price in new Price[] { BuyPrice, SellPrice, UpgradePrice })
+        {
+            foreach (ShipConsumableCard currency in price.items.Keys)
+            {
+                IsLoaded.Depend(currency);
+            }
+        }
     }
 }

@@ -8,6 +8,7 @@ public class SkillCard : Card
 {
     public GUICard GUICard;
     public uint Hash;
+    public SkillGroup Group;
     public byte Level;
     public int Cost;
     // Seconds.
@@ -20,11 +21,12 @@ public class SkillCard : Card
     {
     }
 
-    // Wire order: Hash, Level, Cost, TrainingTime, RequireSkillHash, RequireSkillLevel, next
+    // Wire order: Hash, Group, Level, Cost, TrainingTime, RequireSkillHash, RequireSkillLevel, next
     // level's GUID (0 = none). The GUI card shares the skill's GUID.
     public override void Read(BgoProtocolReader r)
     {
         Hash = r.ReadUInt32();
+        Group = (SkillGroup)r.ReadByte();
         Level = r.ReadByte();
         Cost = r.ReadInt32();
         TrainingTime = r.ReadSingle();
