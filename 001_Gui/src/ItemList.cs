@@ -42,8 +42,10 @@ public class ItemList : IEnumerable<ShipItem>
         return GetEnumerator();
     }
 
+    // Server ids of entries that left are free again, so a new stack under one is used again too.
     protected virtual void Changed()
     {
+        autoUsed.RemoveWhere(id => !items.Exists(item => item.ServerID == id));
     }
 
     /// <summary>

@@ -64,9 +64,24 @@ public class ShipSlot : ItemList
         }
     }
 
+    // A slot is listed once per ship level it exists at; the lowest of them is where it opens.
     public ShipSlotCard Card
     {
-        get { return Ship.Card == null || Ship.Card.SlotCards == null ? null : Ship.Card.SlotCards.Find(slot => slot.SlotId == ServerID); }
+        get
+        {
+            ShipSlotCard card = null;
+            if (Ship.Card != null && Ship.Card.SlotCards != null)
+            {
+                foreach (ShipSlotCard slot in Ship.Card.SlotCards)
+                {
+                    if (slot.SlotId == ServerID && (card == null || slot.Level < card.Level))
+                    {
+                        card = slot;
+                    }
+                }
+            }
+            return card;
+        }
     }
 
     public static bool IsWeaponSlot(ShipSlotType slotType)
