@@ -88,14 +88,29 @@ namespace UnityEngine
             Console.WriteLine(message);
         }
 
+        public static void Log(object message, Object context)
+        {
+            Log(message);
+        }
+
         public static void LogWarning(object message)
         {
             Console.WriteLine("Warning: " + message);
         }
 
+        public static void LogWarning(object message, Object context)
+        {
+            LogWarning(message);
+        }
+
         public static void LogError(object message)
         {
             Console.Error.WriteLine("Error: " + message);
+        }
+
+        public static void LogError(object message, Object context)
+        {
+            LogError(message);
         }
 
         public static void LogException(Exception exception)
