@@ -10,7 +10,7 @@ public class ZoneCard : Card
     // Null for a zone without rewards.
     public RewardCard Rewards;
     public ZoneInfoType ZoneInfoType;
-    private List<string> plugins = new List<string>();
+    private List<ZonePlugin> plugins = new List<ZonePlugin>();
 
     public ZoneCard(UInt32 cardGUID) : base(cardGUID)
     {
@@ -21,18 +21,23 @@ public class ZoneCard : Card
         get { return Rewards != null; }
     }
 
-    public bool HasPlugin(string plugin)
+    public bool HasPlugin(ZonePlugin plugin)
     {
         return plugins.Contains(plugin);
     }
 
-    // Wire order: MaxLevel, reward card GUID (0 = none), ZoneInfoType, plugin names.
+    // Wire order: MaxLevel, reward card GUID (0 = none), ZoneInfoType, plugins (length + bytes).
     public override void Read(BgoProtocolReader r)
     {
         MaxLevel = r.ReadByte();
         uint rewardGuid = r.ReadGUID();
         Rewards = rewardGuid == 0 ? null : (RewardCard)Game.Catalogue.FetchCard(rewardGuid, CardView.Reward);
         ZoneInfoType = (ZoneInfoType)r.ReadByte();
-        plugins = new List<string>(r.ReadStringArray());
+        plugins = new List<ZonePlugin>();
+        int count = r.ReadLength();
+        for (int i = 0; i < count; i++)
+        {
+            plugins.Add((ZonePlugin)r.ReadByte());
+        }
     }
 }
