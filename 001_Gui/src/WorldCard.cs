@@ -10,7 +10,7 @@ public class WorldCard : Card
     public SpotDesc[] Spots = new SpotDesc[0];
     public float Radius;
     // Frame in the system map atlas; negative for objects without a map icon.
-    public int FrameIndex = -1;
+    public sbyte FrameIndex = -1;
     public string SystemMapTexture = string.Empty;
     public bool Targetable;
     public bool ForceShowOnMap;
@@ -28,7 +28,7 @@ public class WorldCard : Card
         LODCount = r.ReadInt32();
         Spots = r.ReadDescArray<SpotDesc>();
         Radius = r.ReadSingle();
-        FrameIndex = r.ReadInt32();
+        FrameIndex = r.ReadSByte();
         SystemMapTexture = r.ReadString();
         Targetable = r.ReadBoolean();
         ForceShowOnMap = r.ReadBoolean();
