@@ -33,6 +33,8 @@ namespace Tests.Cards
             try
             {
                 manager.RegisterProtocol(protocol);
+                // Requests other code left pending go out (and are dropped) before the connection.
+                protocol.UpdateMessage();
                 manager.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, "s");
                 using TcpClient server = listener.AcceptTcpClient();
                 NetworkStream stream = server.GetStream();
@@ -63,7 +65,7 @@ namespace Tests.Cards
                 reply.Write(900001u);
                 reply.Write((ushort)CardView.Title);
                 reply.Write("Commander");
-                protocol.ParseMessage((ushort)CatalogueProtocol.Reply.Card, new BgoProtocolReader(reply.GetBytes()));
+                protocol.ParseMessage((ushort)CatalogueProtocol.Reply.Card, new BgoProtocolReader(reply.GetBytes(), 0, reply.GetBytes().Length));
 
                 Assert.True((bool)title.IsLoaded);
                 Assert.Equal("Commander", ((TitleCard)title).Name);

@@ -41,7 +41,7 @@ namespace Tests.Cards
             sales.Write(3600);
             sales.Write((ushort)1);
             sales.Write(item);
-            new ShopProtocol().ParseMessage((ushort)ShopProtocol.Reply.Sales, new BgoProtocolReader(sales.GetBytes()));
+            new ShopProtocol().ParseMessage((ushort)ShopProtocol.Reply.Sales, new BgoProtocolReader(sales.GetBytes(), 0, sales.GetBytes().Length));
 
             Assert.Equal(50, Shop.FindItemDiscount(item).Percentage);
             Assert.True(price.IsEnoughInHangar(card, 6));
