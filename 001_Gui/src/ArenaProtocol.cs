@@ -179,7 +179,7 @@ public class ArenaProtocol : BgoProtocol
                 DialogBoxUi dialogBox = MessageBoxFactory.CreateDialogBox(BsgoCanvas.Windows);
                 dialogBox.SetContent(delegate(MessageBoxActionType actionType)
                 {
-                    if (actionType == MessageBoxActionType.YesOk)
+                    if (actionType == MessageBoxActionType.Ok)
                     {
                         RequestArenaInviteOk();
                     }

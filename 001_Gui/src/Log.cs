@@ -23,7 +23,7 @@ public static class Log
     }
 
     // Only development builds write these.
-    public static void DebugInfo(string message)
+    public static void DebugInfo(object message)
     {
         if (Debug.isDebugBuild)
         {
