@@ -123,7 +123,7 @@ namespace Gui.Hangar
         {
             base.PeriodicUpdate();
             ShipListCard shipList = StaticCards.Instance.ShipListCard;
-            if (!shipList.IsLoaded || Game.Me.Hangar.ShipCount == builtForShips)
+            if (!shipList.IsLoaded || Game.Me.ActiveShip == null || Game.Me.Hangar.ShipCount == builtForShips)
             {
                 return;
             }
