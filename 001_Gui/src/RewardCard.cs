@@ -18,13 +18,13 @@ public class RewardCard : Card
     {
     }
 
-    // Wire order: Experience, Package, ItemGroup, PackagedCubits, the items (ItemFactory list).
+    // Wire order: Experience, Package, ItemGroup, PackagedCubits (a uint), the items (ItemFactory list).
     public override void Read(BgoProtocolReader r)
     {
         Experience = r.ReadInt32();
         Package = r.ReadString();
         ItemGroup = r.ReadUInt32();
-        PackagedCubits = r.ReadUInt16();
+        PackagedCubits = (ushort)r.ReadUInt32();
         Items = ItemFactory.ReadList<ShipItem>(r);
         GUICard = (GUICard)Game.Catalogue.FetchCard(CardGUID, CardView.GUI);
         IsLoaded.Depend(GUICard);

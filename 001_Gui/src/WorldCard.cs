@@ -20,7 +20,7 @@ public class WorldCard : Card
     {
     }
 
-    // Wire order: PrefabName, LODCount, Spots, Radius, FrameIndex, SystemMapTexture, Targetable,
+    // Wire order: PrefabName, LODCount, Spots, Radius, FrameIndex (an int), SystemMapTexture, Targetable,
     // ForceShowOnMap, ShowBracketWhenInRange.
     public override void Read(BgoProtocolReader r)
     {
@@ -28,7 +28,7 @@ public class WorldCard : Card
         LODCount = r.ReadInt32();
         Spots = r.ReadDescArray<SpotDesc>();
         Radius = r.ReadSingle();
-        FrameIndex = r.ReadSByte();
+        FrameIndex = (sbyte)r.ReadInt32();
         SystemMapTexture = r.ReadString();
         Targetable = r.ReadBoolean();
         ForceShowOnMap = r.ReadBoolean();
