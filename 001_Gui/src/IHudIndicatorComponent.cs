@@ -2,6 +2,8 @@
 // state changes.
 public interface IHudIndicatorComponent
 {
+    void SetHudIndicator(HudIndicatorBase hudIndicator);
+
     void ResetStates();
 
     void OnSelectionChange(bool targetIsSelected);

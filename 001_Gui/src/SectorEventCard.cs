@@ -6,20 +6,25 @@ using System;
 public class SectorEventCard : Card
 {
     public string Name = string.Empty;
-    public string Icon = string.Empty;
+    public string IconPath = string.Empty;
     public float Radius;
     public string DescriptionColonial = string.Empty;
     public string DescriptionCylon = string.Empty;
+
+    public UnityEngine.Texture2D Icon
+    {
+        get { return ResourceLoader.Load<UnityEngine.Texture2D>(IconPath); }
+    }
 
     public SectorEventCard(UInt32 cardGUID) : base(cardGUID)
     {
     }
 
-    // Wire order: Name, Icon, Radius, DescriptionColonial, DescriptionCylon.
+    // Wire order: Name, IconPath, Radius, DescriptionColonial, DescriptionCylon.
     public override void Read(BgoProtocolReader r)
     {
         Name = r.ReadString();
-        Icon = r.ReadString();
+        IconPath = r.ReadString();
         Radius = r.ReadSingle();
         DescriptionColonial = r.ReadString();
         DescriptionCylon = r.ReadString();

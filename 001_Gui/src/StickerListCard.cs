@@ -22,7 +22,7 @@ public class StickerListCard : Card
     public Texture2D GetTexture(uint stickerID, Faction faction)
     {
         Sticker sticker = GetStickers(faction).Find(s => s.ID == stickerID);
-        return sticker != null ? sticker.Texture : null;
+        return sticker != null && !sticker.IsEmpty ? (Texture2D)ResourceLoader.Load(sticker.Texture) : null;
     }
 
     // Wire order: a length, then per faction its number (byte) and its stickers as Sticker reads

@@ -42,6 +42,8 @@ public class UserSettings
     public bool JoystickGamepadEnabled { get { return (bool)Get(UserSetting.JoystickGamepadEnabled); } }
     public SpaceCameraBase.CameraMode CameraMode { get { return (SpaceCameraBase.CameraMode)Get(UserSetting.CameraMode); } }
     public HudIndicatorColorSchemeMode HudIndicatorColorScheme { get { return (HudIndicatorColorSchemeMode)Get(UserSetting.HudIndicatorColorScheme); } }
+    public float SoundVolume { get { return (float)Get(UserSetting.SoundVolume); } }
+    public float MusicVolume { get { return (float)Get(UserSetting.MusicVolume); } }
 
     public object Get(UserSetting setting)
     {

@@ -21,9 +21,9 @@ public class ZoneCard : Card
         get { return Rewards != null; }
     }
 
-    public bool HasPlugin(string plugin)
+    public bool HasPlugin(ZonePlugin plugin)
     {
-        return plugins.Contains(plugin);
+        return plugins.Contains(plugin.ToString());
     }
 
     // Wire order: MaxLevel, reward card GUID (0 = none), ZoneInfoType, plugin names.
