@@ -5,6 +5,12 @@ public class ConsumableAttribute : IProtocolRead
 {
     public string Attribute = string.Empty;
 
+    // The consumable panel groups its rows by (string)attribute.
+    public static explicit operator string(ConsumableAttribute attribute)
+    {
+        return attribute.Attribute;
+    }
+
     public void Read(BgoProtocolReader r)
     {
         Attribute = r.ReadString();

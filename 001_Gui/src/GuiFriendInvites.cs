@@ -148,12 +148,12 @@ public class GuiFriendInvites : GuiDialog {
 				itemsInStackCount[item.ItemGUICard.FrameIndex]++;
 				// Each item is cast to ItemCountable; an item of another type makes the cast null
 				// and Count throws.
-				itemsInStackCount[item.ItemGUICard.FrameIndex] += (item as ItemCountable).Count;
+				itemsInStackCount[item.ItemGUICard.FrameIndex] += (int)(item as ItemCountable).Count;
 			}
 			else
 			{
 				itemsInStackCount.Add(item.ItemGUICard.FrameIndex, 0);
-				itemsInStackCount[item.ItemGUICard.FrameIndex] += (item as ItemCountable).Count;
+				itemsInStackCount[item.ItemGUICard.FrameIndex] += (int)(item as ItemCountable).Count;
 			}
 		}
 

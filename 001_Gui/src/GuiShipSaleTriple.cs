@@ -73,7 +73,7 @@ public class GuiShipSaleTriple : GuiShipSaleDialog
         private readonly GuiButton buyButton;
 
         public OfferPanel(RewardCard card)
-            : base(new Vector2(240, 280))
+            : base(new Vector2(240, 280), Vector2.zero)
         {
             this.image = new GuiImage(card.GUICard.GUITexture);
             AddChild(this.Image, Align.UpLeft, new Vector2(0, 40));

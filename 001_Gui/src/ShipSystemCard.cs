@@ -17,7 +17,7 @@ public class ShipSystemCard : Card
     public bool Unique;
     public bool ReplaceableOnly;
     public byte MaxCountPerShip;
-    public List<uint> SkillHashes = new List<uint>();
+    public uint[] SkillHashes = new uint[0];
     public List<uint> ShipObjectKeyRestrictions = new List<uint>();
     public List<ShipRole> ShipRoleRestrictions = new List<ShipRole>();
     public List<ShipCard> ShipRestrictions = new List<ShipCard>();
@@ -60,7 +60,7 @@ public class ShipSystemCard : Card
         Unique = r.ReadBoolean();
         ReplaceableOnly = r.ReadBoolean();
         MaxCountPerShip = r.ReadByte();
-        SkillHashes = r.ReadUInt32List();
+        SkillHashes = r.ReadUInt32List().ToArray();
         ShipObjectKeyRestrictions = r.ReadUInt32List();
         ShipRoleRestrictions = new List<ShipRole>();
         int roles = r.ReadLength();

@@ -19,7 +19,7 @@ public class SpaceSubscribeInfo : ObjectStats
     public float HullPoints { get; private set; }
     public float PowerPoints { get; private set; }
     // The object id of the target; 0 for none.
-    public uint Target { get; private set; }
+    private uint targetID;
     public bool FirstStatUpdateReceived { get; private set; }
 
     public float MaxHullPoints
@@ -35,6 +35,12 @@ public class SpaceSubscribeInfo : ObjectStats
     public int MaxCargo
     {
         get { return (int)GetObfuscatedFloat(ObjectStat.CargoHoldVolume); }
+    }
+
+    // The targeted object, null for none or one not in this sector.
+    public SpaceObject Target
+    {
+        get { return targetID == 0 || SpaceLevel.GetLevel() == null ? null : SpaceLevel.GetLevel().GetObjectRegistry().Get(targetID); }
     }
 
     public List<ShipBuff> DisplayedShipBuffs
@@ -53,7 +59,7 @@ public class SpaceSubscribeInfo : ObjectStats
         }
         HullPoints = r.ReadSingle();
         PowerPoints = r.ReadSingle();
-        Target = r.ReadUInt32();
+        targetID = r.ReadUInt32();
 
         displayedShipBuffs.Clear();
         int buffs = r.ReadLength();
@@ -74,6 +80,6 @@ public class SpaceSubscribeInfo : ObjectStats
 
     public override string ToString()
     {
-        return "Object " + objectID + ": hull " + HullPoints + "/" + MaxHullPoints + ", power " + PowerPoints + "/" + MaxPowerPoints + ", target " + Target;
+        return "Object " + objectID + ": hull " + HullPoints + "/" + MaxHullPoints + ", power " + PowerPoints + "/" + MaxPowerPoints + ", target " + targetID;
     }
 }
