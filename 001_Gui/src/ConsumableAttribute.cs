@@ -5,7 +5,6 @@ public class ConsumableAttribute : IProtocolRead
 {
     public string Attribute = string.Empty;
 
-    // The consumable panel groups its rows by (string)attribute.
     public static explicit operator string(ConsumableAttribute attribute)
     {
         return attribute.Attribute;

@@ -1,23 +1,36 @@
 using UnityEngine;
 
-// Debug window with the active ship's abilities and their current values.
 public class DebugAbility : DebugBehaviour<DebugAbility>
 {
     private Vector2 scroll = new Vector2();
 
-    private void Start()
+    void Start()
     {
         windowID = DebugConstants.DebugAbility;
-        SetSize(500, 400);
+        SetSize(400, 400);
     }
 
     protected override void WindowFunc()
     {
         scroll = GUILayout.BeginScrollView(scroll);
-        foreach (ShipAbility ability in Game.Me.ActiveShip.AbilityToolbar)
+        HangarShip ship = Game.Me.ActiveShip;
+        if (ship != null)
         {
-            GUILayout.Label(ability.guiCard.Name + (ability.On ? " (on)" : string.Empty) + (ability.IsCooling ? " cooling " + ability.GetCoolingProgress().ToString("0.00") : string.Empty));
-            GUILayout.Label("  cooldown " + ability.GetAbilityCooldown() + ", range " + ability.GetAbilityMinRange() + "-" + ability.GetAbilityMaxRange() + ", power " + ability.GetAbilityPPcost());
+            foreach (ShipSlot slot in ship.Slots)
+            {
+                ShipAbility ability = slot.Ability;
+                if (ability == null)
+                {
+                    continue;
+                }
+                GUILayout.BeginHorizontal();
+                GUILayout.Label(slot.ServerID + ": " + ability.guiCard.Name + (ability.On ? " on" : string.Empty) + (ability.IsCooling ? " cooling " + ability.GetCooldown().ToString("0.0") : string.Empty));
+                if (GUILayout.Button("Touch", new GUILayoutOption[] { GUILayout.Width(60) }))
+                {
+                    ability.Touch();
+                }
+                GUILayout.EndHorizontal();
+            }
         }
         GUILayout.EndScrollView();
     }

@@ -1,11 +1,10 @@
 using UnityEngine;
 
-// Debug window with the items in the hold and in the locker.
 public class DebugItems : DebugBehaviour<DebugItems>
 {
     private Vector2 scroll = new Vector2();
 
-    private void Start()
+    void Start()
     {
         windowID = DebugConstants.DebugItems;
         SetSize(400, 400);
@@ -14,18 +13,20 @@ public class DebugItems : DebugBehaviour<DebugItems>
     protected override void WindowFunc()
     {
         scroll = GUILayout.BeginScrollView(scroll);
-        ShowItems("Hold", Game.Me.Hold);
-        ShowItems("Locker", Game.Me.Locker);
+        ShowList("Hold", Game.Me.Hold);
+        ShowList("Locker", Game.Me.Locker);
         GUILayout.EndScrollView();
     }
 
-    private static void ShowItems(string title, ItemList items)
+    // One line per entry: server id, card GUID, count (stacks) and name once loaded.
+    private static void ShowList(string title, ItemList list)
     {
-        GUILayout.Label(title + " (" + items.Count + ")");
-        foreach (ShipItem item in items)
+        GUILayout.Label(title + " (" + list.Count + ")");
+        foreach (ShipItem item in list)
         {
             ItemCountable countable = item as ItemCountable;
-            GUILayout.Label("  " + item.ServerID + ": " + item.ItemGUICard.Name + (countable != null ? " x" + countable.Count : string.Empty));
+            string name = item.IsLoaded ? item.ItemGUICard.Name : "loading";
+            GUILayout.Label("  " + item.ServerID + " [" + item.CardGUID + "] " + (countable != null ? countable.Count + "x " : string.Empty) + name);
         }
     }
 }

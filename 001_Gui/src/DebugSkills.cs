@@ -1,11 +1,10 @@
 using UnityEngine;
 
-// Debug window with the skill book: each skill's level and the one in training.
 public class DebugSkills : DebugBehaviour<DebugSkills>
 {
     private Vector2 scroll = new Vector2();
 
-    private void Start()
+    void Start()
     {
         windowID = DebugConstants.DebugSkills;
         SetSize(400, 400);
@@ -13,13 +12,13 @@ public class DebugSkills : DebugBehaviour<DebugSkills>
 
     protected override void WindowFunc()
     {
-        SkillList skills = Game.Me.SkillBook;
         scroll = GUILayout.BeginScrollView(scroll);
+        SkillList skills = Game.Me.SkillBook;
         PlayerSkill training = skills.CurrentTrainingSkill;
-        GUILayout.Label("Training: " + (training == null ? "none" : training.Name + " until " + skills.TrainingEndTime));
+        GUILayout.Label(training == null || !training.IsLoaded ? "No training" : "Training: " + training.Name + " ends in " + (int)(skills.TrainingEndTime - Time.time) + " s");
         foreach (PlayerSkill skill in skills)
         {
-            GUILayout.Label(skill.Name + ": " + skill.Level + (skill.IsMaxLevel ? " (max)" : string.Empty));
+            GUILayout.Label(skill.ServerID + ": " + (skill.IsLoaded ? skill.Name + " " + skill.Level + (skill.IsAvailable ? " (next " + skill.Cost + " xp)" : string.Empty) : "loading"));
         }
         GUILayout.EndScrollView();
     }

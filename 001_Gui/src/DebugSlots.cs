@@ -1,11 +1,10 @@
 using UnityEngine;
 
-// Debug window with the active ship's slots and the system installed in each.
 public class DebugSlots : DebugBehaviour<DebugSlots>
 {
     private Vector2 scroll = new Vector2();
 
-    private void Start()
+    void Start()
     {
         windowID = DebugConstants.DebugSlots;
         SetSize(400, 400);
@@ -13,13 +12,16 @@ public class DebugSlots : DebugBehaviour<DebugSlots>
 
     protected override void WindowFunc()
     {
-        HangarShip ship = Game.Me.ActiveShip;
         scroll = GUILayout.BeginScrollView(scroll);
-        GUILayout.Label("Ship: " + ship.Name);
-        foreach (ShipSlot slot in ship.Slots)
+        HangarShip ship = Game.Me.ActiveShip;
+        if (ship != null)
         {
-            ShipSystem system = slot.System;
-            GUILayout.Label(slot.ServerID + ": " + (system == null ? "empty" : system.ItemGUICard.Name + " L" + system.Card.Level + " (" + system.Card.SlotType + ", durability " + system.Durability + ")"));
+            foreach (ShipSlot slot in ship.Slots)
+            {
+                ShipSystem system = slot.System;
+                string content = system == null ? "empty" : system.IsLoaded ? system.ItemGUICard.Name + " L" + system.Card.Level + " " + (int)system.Durability + "/" + (int)system.Card.Durability : "loading";
+                GUILayout.Label(slot.ServerID + (slot.Inoperable ? " (closed)" : string.Empty) + ": " + content);
+            }
         }
         GUILayout.EndScrollView();
     }

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 /// <summary>
 /// A dynamic event in a sector: its name, icon, reach and per-faction description.
@@ -6,25 +7,25 @@ using System;
 public class SectorEventCard : Card
 {
     public string Name = string.Empty;
-    public string IconPath = string.Empty;
+    private string iconPath = string.Empty;
     public float Radius;
     public string DescriptionColonial = string.Empty;
     public string DescriptionCylon = string.Empty;
-
-    public UnityEngine.Texture2D Icon
-    {
-        get { return ResourceLoader.Load<UnityEngine.Texture2D>(IconPath); }
-    }
 
     public SectorEventCard(UInt32 cardGUID) : base(cardGUID)
     {
     }
 
-    // Wire order: Name, IconPath, Radius, DescriptionColonial, DescriptionCylon.
+    public Texture2D Icon
+    {
+        get { return ResourceLoader.Load<Texture2D>(iconPath); }
+    }
+
+    // Wire order: Name, icon path, Radius, DescriptionColonial, DescriptionCylon.
     public override void Read(BgoProtocolReader r)
     {
         Name = r.ReadString();
-        IconPath = r.ReadString();
+        iconPath = r.ReadString();
         Radius = r.ReadSingle();
         DescriptionColonial = r.ReadString();
         DescriptionCylon = r.ReadString();
