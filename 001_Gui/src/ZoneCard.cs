@@ -23,7 +23,7 @@ public class ZoneCard : Card
 
     public bool HasPlugin(ZonePlugin plugin)
     {
-        return plugins.Contains(plugin.ToString());
+        return plugins.Contains(plugin);
     }
 
     // Wire order: MaxLevel, reward card GUID (0 = none), ZoneInfoType, plugins (length + bytes).
