@@ -1,7 +1,6 @@
 using Bigpoint.Core.Mvc.View;
 using UnityEngine;
 using UnityEngine.UI;
-using Apollo.Modules;
 using TMPro;
 
 /// <VectorComponents>
