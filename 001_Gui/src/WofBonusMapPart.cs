@@ -1,19 +1,19 @@
 using System.Collections.Generic;
 
-// One part of a wheel-of-fortune bonus map: whether it is uncovered, its id, the draws that
-// uncovered it, and the card that describes it.
+// One part of a wheel-of-fortune bonus map: whether it is the jackpot, its id, the draws that
+// uncovered it, and the card that shows it.
 public class WofBonusMapPart
 {
-    public WofBonusMapPart(bool uncovered, int id, List<int> draws, GUICard card)
+    public WofBonusMapPart(bool jackpotItem, int id, List<int> draws, GUICard guicard)
     {
-        Uncovered = uncovered;
+        JackpotItem = jackpotItem;
         Id = id;
         Draws = draws;
-        Card = card;
+        Guicard = guicard;
     }
 
-    public bool Uncovered { get; private set; }
+    public bool JackpotItem { get; private set; }
     public int Id { get; private set; }
     public List<int> Draws { get; private set; }
-    public GUICard Card { get; private set; }
+    public GUICard Guicard { get; private set; }
 }

@@ -1,6 +1,6 @@
-// Features a zone card may switch on (ZoneCard.HasPlugin).
-public enum ZonePlugin
+// Names of the features a zone card may run (ZoneCard.HasPlugin), as the card lists them.
+public static class ZonePlugin
 {
-    ScoreBoard,
-    FfaScoring
+    public const string ScoreBoard = "scoreboard";
+    public const string FfaScoring = "ffa_scoring";
 }
