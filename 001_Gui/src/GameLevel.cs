@@ -93,6 +93,13 @@ public abstract class GameLevel : MonoBehaviour, ILoadable
         tooltipManager = new Gui.Tooltips.GuiAdvancedTooltipManager();
         cutsceneManager = global::CutsceneManager.Instance;
         UpdateInputManager = true;
+
+        // The views that serve an in-game level's own windows live as long as the level; the
+        // session's views are attached once by FacadeFactory.
+        if (IsIngameLevel)
+        {
+            FacadeFactory.GetInstance().AttachView(new ShopMediator());
+        }
     }
 
     private void OnLevelStarted()
@@ -181,6 +188,10 @@ public abstract class GameLevel : MonoBehaviour, ILoadable
 
     public virtual void OnQuit()
     {
+        if (IsIngameLevel)
+        {
+            FacadeFactory.GetInstance().DetachView(ShopMediator.NAME);
+        }
         if (instance == this)
         {
             instance = null;
