@@ -37,7 +37,7 @@ public class DisconnectLevel : GameLevel
         GUI.Label(new Rect(area.x, area.y, area.width, 40f), message);
         if (GUI.Button(new Rect(area.x + 150f, area.y + 50f, 100f, 30f), Gui.BsgoLocalization.Get("%$bgo.common.ok%")))
         {
-            Game.QuitLogout();
+            Application.Quit();
         }
     }
 }
