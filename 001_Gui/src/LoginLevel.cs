@@ -26,7 +26,13 @@ public class LoginLevel : GameLevel
     {
         base.Initialize(levelProfile);
         Game.Funnel.ReportActivity(Activity.GameclientStarted);
+    }
 
+    // Connecting waits for Start: a disconnect reported within Initialize would load the next
+    // level before Game.InstantiateLevel is done with this one.
+    protected override void Start()
+    {
+        base.Start();
         Dictionary<string, string> arguments = ReadStartArguments(Environment.GetCommandLineArgs());
         string language;
         if (arguments.TryGetValue("+language", out language))

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 namespace Tests.Levels
@@ -14,6 +15,7 @@ namespace Tests.Levels
             Assert.IsType<LoginLevel>(GameLevel.Instance);
             Assert.False(GameLevel.Instance.IsIngameLevel);
 
+            EngineHost.RunFrame();
             Game.InstantiateLevel();
             Assert.IsType<DisconnectLevel>(GameLevel.Instance);
             Assert.Equal(GameLevelType.DisconnectLevel, GameLevel.Instance.LevelType);
