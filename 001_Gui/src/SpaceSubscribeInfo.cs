@@ -42,15 +42,11 @@ public class SpaceSubscribeInfo : ObjectStats
         get { return displayedShipBuffs; }
     }
 
-    // Stats changed since the last reply, hull and power, the target, then every buff shown now.
-    public virtual void Read(BgoProtocolReader r)
+    // Stats changed since the last reply (as ObjectStats reads them), hull and power, the target,
+    // then every buff shown now.
+    public override void Read(BgoProtocolReader r)
     {
-        int stats = r.ReadLength();
-        for (int i = 0; i < stats; i++)
-        {
-            ObjectStat stat = (ObjectStat)r.ReadUInt16();
-            SetObfuscatedFloat(stat, r.ReadSingle());
-        }
+        base.Read(r);
         HullPoints = r.ReadSingle();
         PowerPoints = r.ReadSingle();
         Target = r.ReadUInt32();
