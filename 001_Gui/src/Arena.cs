@@ -1,10 +1,8 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// The player's arena standing (Game.Me.Arena): queued, invited or fighting, which arena, and the
-/// match times the server sends.
-/// </summary>
+// The player's arena standing (Game.Me.Arena): queued, invited or fighting, which arena, and the
+// match times the server sends.
 public class Arena
 {
     // Logs every arena reply when switched on.

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Character creation: hosts the creation window and counts as started once its avatar is loaded.
-/// The server sends the next scene when the character is made.
-/// </summary>
+// Character creation: hosts the creation window and counts as started once its avatar is loaded.
+// The server sends the next scene when the character is made.
 public class AvatarLevel : GameLevel
 {
     private const string WINDOW_PREFAB = "CharacterMenu/CharacterCreationWindow";

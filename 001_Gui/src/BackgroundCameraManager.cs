@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Turns the level's background camera ("BgCamera", the far sky) with the camera the player looks
-/// through, so the sky stays behind whatever camera is active.
-/// </summary>
+// Turns the level's background camera ("BgCamera", the far sky) with the camera the player looks
+// through, so the sky stays behind whatever camera is active.
 public class BackgroundCameraManager : MonoBehaviour
 {
     private static BackgroundCameraManager instance;

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Knows the level's cameras: the main camera, the cameras that render with it (found by name, or
-/// added later, like the system map's) and which one the player currently looks through.
-/// </summary>
+// Knows the level's cameras: the main camera, the cameras that render with it (found by name, or
+// added later, like the system map's) and which one the player currently looks through.
 public class CameraSwitcher
 {
     private readonly Camera mainCamera;

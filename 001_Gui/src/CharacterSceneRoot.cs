@@ -1,10 +1,8 @@
 using UnityEngine;
 
-/// <summary>
-/// Root of the character scene that CharacterMediator loads on top of the room. The menu stays
-/// hidden until the server has said which character services are offered; showing it lets it
-/// register itself (RegisterCharacterMenu).
-/// </summary>
+// Root of the character scene that CharacterMediator loads on top of the room. The menu stays
+// hidden until the server has said which character services are offered; showing it lets it
+// register itself (RegisterCharacterMenu).
 public class CharacterSceneRoot : MonoBehaviour
 {
     public CharacterMenu characterMenu;

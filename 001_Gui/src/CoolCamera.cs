@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Free-flying camera of the sector editor: the right mouse button held turns it, W/A/S/D move it,
-/// Q/E move it down and up, shift makes it fast.
-/// </summary>
+// Free-flying camera of the sector editor: the right mouse button held turns it, W/A/S/D move it,
+// Q/E move it down and up, shift makes it fast.
 public class CoolCamera : MonoBehaviour
 {
     private const float SPEED = 200f;

@@ -2,12 +2,10 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// One cutscene, played by the CutsceneManager from a component on its object: loads the cutscene
-/// scene, plays its root animation and ends when the animation's last event aborts it
-/// (CutsceneEvents.AbortCurrentCutscene) or the player skips. Ending removes the scene, hands the
-/// view back to the game camera and calls the finish functions.
-/// </summary>
+// One cutscene, played by the CutsceneManager from a component on its object: loads the cutscene
+// scene, plays its root animation and ends when the animation's last event aborts it
+// (CutsceneEvents.AbortCurrentCutscene) or the player skips. Ending removes the scene, hands the
+// view back to the game camera and calls the finish functions.
 public abstract class CutsceneSequenceBase : MonoBehaviour
 {
     private const float ABORT_DELAY = 1f;

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Shown after the connection is lost (Game.OnDisconnect): the reason and a button that leaves the
-/// game.
-/// </summary>
+// Shown after the connection is lost (Game.OnDisconnect): the reason and a button that leaves the
+// game.
 public class DisconnectLevel : GameLevel
 {
     private string message = string.Empty;

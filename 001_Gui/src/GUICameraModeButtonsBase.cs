@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using Gui;
 using UnityEngine;
 
-/// <summary>
-/// A row of buttons, one per camera mode the ship's camera supports (the subclass says which);
-/// a press asks for that mode, the active one stays pressed.
-/// </summary>
+// A row of buttons, one per camera mode the ship's camera supports (the subclass says which);
+// a press asks for that mode, the active one stays pressed.
 public abstract class GUICameraModeButtonsBase : GuiPanel
 {
     private readonly Dictionary<SpaceCameraBase.CameraMode, GuiButton> buttons = new Dictionary<SpaceCameraBase.CameraMode, GuiButton>();

@@ -1,10 +1,8 @@
 using Gui;
 using UnityEngine;
 
-/// <summary>
-/// One sector on the galaxy map: a button at its star's place, with the capital ship that is
-/// there while a capital ship event runs in it.
-/// </summary>
+// One sector on the galaxy map: a button at its star's place, with the capital ship that is
+// there while a capital ship event runs in it.
 public class GalaxyMapSector : GuiPanel
 {
     private readonly SectorDesc desc;

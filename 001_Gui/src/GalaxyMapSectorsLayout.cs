@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using Gui;
 using UnityEngine;
 
-/// <summary>
-/// The sectors of the galaxy map at their stars' places, and the info panel of the selected one.
-/// It is laid out once both the galaxy map card and the server's sector list are there.
-/// </summary>
+// The sectors of the galaxy map at their stars' places, and the info panel of the selected one.
+// It is laid out once both the galaxy map card and the server's sector list are there.
 public class GalaxyMapSectorsLayout : GuiPanel
 {
     private readonly List<GalaxyMapSector> sectors = new List<GalaxyMapSector>();

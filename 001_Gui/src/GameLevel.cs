@@ -1,10 +1,8 @@
 using UnityEngine;
 
-/// <summary>
-/// Base of every level script: Game.InstantiateLevel adds one to a new object per scene. It owns the
-/// level's GUI, input and tooltip managers and counts as loaded once its own loading-screen
-/// dependencies are.
-/// </summary>
+// Base of every level script: Game.InstantiateLevel adds one to a new object per scene. It owns the
+// level's GUI, input and tooltip managers and counts as loaded once its own loading-screen
+// dependencies are.
 public abstract class GameLevel : MonoBehaviour, ILoadable
 {
     private static GameLevel instance;

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// The list of actions bound to inputs. Defaults come from the preset files under
-/// Resources/InputBindings; the player's own bindings travel through SettingProtocol (Read/Write).
-/// </summary>
+// The list of actions bound to inputs. Defaults come from the preset files under
+// Resources/InputBindings; the player's own bindings travel through SettingProtocol (Read/Write).
 public class InputBinder
 {
     private const string PRESET_PATH = "InputBindings/";

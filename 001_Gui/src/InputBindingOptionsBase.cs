@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// The settings panel beside the binding list of an options tab: one option element per setting
-/// the tab covers, in the same order (the prefab holds the elements).
-/// </summary>
+// The settings panel beside the binding list of an options tab: one option element per setting
+// the tab covers, in the same order (the prefab holds the elements).
 public abstract class InputBindingOptionsBase : MonoBehaviour
 {
     [SerializeField] protected OptionsElement[] elements;

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// The binding list of an options tab: a row per action of the tab's device, with the input bound
-/// to it. Clicking a row's button waits for the next key (with shift, ctrl or alt held as its
-/// modifier), or on the joystick tab the next axis moved, and asks for that binding
-/// (Message.ChangeInputBinding).
-/// </summary>
+// The binding list of an options tab: a row per action of the tab's device, with the input bound
+// to it. Clicking a row's button waits for the next key (with shift, ctrl or alt held as its
+// modifier), or on the joystick tab the next axis moved, and asks for that binding
+// (Message.ChangeInputBinding).
 public class InputBindingUi : MonoBehaviour
 {
     private const string ROW_PREFAB = "GUI/gui_2013/ui_elements/keybinding/InputBindingRow";

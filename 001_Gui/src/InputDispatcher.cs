@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Hands each input event to the listeners front to back until one handles it. The focused
-/// listener, if any, is asked first. A listener is asked only for the kinds of input it handles.
-/// </summary>
+// Hands each input event to the listeners front to back until one handles it. The focused
+// listener, if any, is asked first. A listener is asked only for the kinds of input it handles.
 public class InputDispatcher
 {
     private readonly List<InputListener> listeners = new List<InputListener>();

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Receives what the InputDispatcher hands on. A handler returns true when it used the event, which
-/// stops it from reaching the listeners behind.
-/// </summary>
+// Receives what the InputDispatcher hands on. A handler returns true when it used the event, which
+// stops it from reaching the listeners behind.
 public interface InputListener
 {
     bool HandleMouseInput { get; }

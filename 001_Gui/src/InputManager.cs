@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Turns the engine's input state into events once a frame: mouse moves, buttons and wheel, then
-/// the keys of the player's bindings, each handed to the InputDispatcher.
-/// </summary>
+// Turns the engine's input state into events once a frame: mouse moves, buttons and wheel, then
+// the keys of the player's bindings, each handed to the InputDispatcher.
 public class InputManager
 {
     private static readonly KeyCode[] mouseButtons = { KeyCode.Mouse0, KeyCode.Mouse1, KeyCode.Mouse2 };

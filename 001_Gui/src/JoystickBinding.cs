@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// An action bound to one half of a joystick axis. Its magnitude runs from 0 at rest to 1 at the
-/// end of that half, so two actions on the two halves of an axis make one steering value.
-/// </summary>
+// An action bound to one half of a joystick axis. Its magnitude runs from 0 at rest to 1 at the
+// end of that half, so two actions on the two halves of an axis make one steering value.
 public class JoystickBinding : IInputBinding
 {
     private const JoystickButtonCode LAST_AXIS = JoystickButtonCode.Axis6Negative;

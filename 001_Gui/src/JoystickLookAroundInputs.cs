@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// The last value of each joystick look axis: left/right and up/down, each as the difference of
-/// its two half-axis actions.
-/// </summary>
+// The last value of each joystick look axis: left/right and up/down, each as the difference of
+// its two half-axis actions.
 public class JoystickLookAroundInputs
 {
     private float left;

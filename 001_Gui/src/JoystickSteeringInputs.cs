@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// The last value of each joystick steering action: turning (pitch, yaw, roll) and strafing.
-/// </summary>
+// The last value of each joystick steering action: turning (pitch, yaw, roll) and strafing.
 public class JoystickSteeringInputs
 {
     private readonly Dictionary<Action, float> magnitudes = new Dictionary<Action, float>();

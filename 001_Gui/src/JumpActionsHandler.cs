@@ -1,10 +1,8 @@
 using UnityEngine;
 
-/// <summary>
-/// Starts and stops FTL jumps: from the jump keys while in space, from the galaxy map, and when the
-/// server or the group leader calls a jump off. Stopping also clears the countdown and the group
-/// jump window.
-/// </summary>
+// Starts and stops FTL jumps: from the jump keys while in space, from the galaxy map, and when the
+// server or the group leader calls a jump off. Stopping also clears the countdown and the group
+// jump window.
 public class JumpActionsHandler : Gui.GuiPanel
 {
     public override bool KeyUp(KeyCode key, Action action)

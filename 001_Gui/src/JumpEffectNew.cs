@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// A ship model's FTL jump effect: the jump-in and jump-out effect prefabs for the ship's size,
-/// started where the model is. A running effect's controller tells when it is over.
-/// </summary>
+// A ship model's FTL jump effect: the jump-in and jump-out effect prefabs for the ship's size,
+// started where the model is. A running effect's controller tells when it is over.
 public class JumpEffectNew : ModelScript
 {
     public enum JumpEffectSize

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// An action bound to a key or mouse button, optionally pressed together with a modifier key.
-/// </summary>
+// An action bound to a key or mouse button, optionally pressed together with a modifier key.
 public class KeyBinding : IInputBinding
 {
     private readonly Action action;

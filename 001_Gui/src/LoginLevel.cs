@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// First level of every run: connects to the game server named in the start arguments (as the
-/// launcher passes them: +gameServer, +session, +language). The server's SceneProtocol reply then
-/// picks the next level.
-/// </summary>
+// First level of every run: connects to the game server named in the start arguments (as the
+// launcher passes them: +gameServer, +session, +language). The server's SceneProtocol reply then
+// picks the next level.
 public class LoginLevel : GameLevel
 {
     private const int DEFAULT_PORT = 27050;

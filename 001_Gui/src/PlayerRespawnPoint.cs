@@ -1,10 +1,8 @@
 using Json;
 using UnityEngine;
 
-/// <summary>
-/// A player starting point in the sector editor, coloured by the faction it belongs to. The
-/// sector file keeps its position.
-/// </summary>
+// A player starting point in the sector editor, coloured by the faction it belongs to. The
+// sector file keeps its position.
 [JsonClassInstantiation(mode = JsonClassInstantiationAttribute.Modes.Manual)]
 [JsonClassDesc("gameObject/transform/position", JsonName = "position")]
 public class PlayerRespawnPoint

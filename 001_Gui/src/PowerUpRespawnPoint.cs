@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using Json;
 using UnityEngine;
 
-/// <summary>
-/// A sector editor point where power-ups appear; the sector file keeps its position, box and the
-/// power-ups it may spawn.
-/// </summary>
+// A sector editor point where power-ups appear; the sector file keeps its position, box and the
+// power-ups it may spawn.
 [JsonClassInstantiation(mode = JsonClassInstantiationAttribute.Modes.Manual)]
 [JsonClassDesc("gameObject/transform/position", JsonName = "position")]
 [JsonClassDesc("gameObject/transform/localScale", JsonName = "box")]

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// How many players a sector takes: in all, per faction and per ship type, and how many are in.
-/// </summary>
+// How many players a sector takes: in all, per faction and per ship type, and how many are in.
 public class SectorCaps : IProtocolRead
 {
     private readonly Dictionary<GUICard, int> maxSlotsForShip = new Dictionary<GUICard, int>();

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// One sector of the galaxy map as the server describes it (UniverseProtocol's star list), with
-/// both factions' values; the MyFaction... members pick the player's side.
-/// </summary>
+// One sector of the galaxy map as the server describes it (UniverseProtocol's star list), with
+// both factions' values; the MyFaction... members pick the player's side.
 public class SectorDesc : IProtocolRead
 {
     private float colonialOutpostDelta;

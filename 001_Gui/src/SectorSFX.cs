@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// The sector's own sounds, hung under the audio listener: the FTL drive charging up before a jump
-/// and the warning that sounds while missiles are heading at the player.
-/// </summary>
+// The sector's own sounds, hung under the audio listener: the FTL drive charging up before a jump
+// and the warning that sounds while missiles are heading at the player.
 public class SectorSFX : MonoBehaviour
 {
     public AudioSource ftlChargingSound;

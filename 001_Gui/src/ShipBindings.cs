@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// What a ship wears: its paint (null for none), its stickers and its modules. Counts as loaded
-/// once the cards behind them are.
-/// </summary>
+// What a ship wears: its paint (null for none), its stickers and its modules. Counts as loaded
+// once the cards behind them are.
 public class ShipBindings : IProtocolRead
 {
     private readonly Flag areLoaded = new Flag();

@@ -1,6 +1,4 @@
-/// <summary>
-/// Kept in bits 24-28 of an object's server id, unshifted (see SectorFactory).
-/// </summary>
+// Kept in bits 24-28 of an object's server id, unshifted (see SectorFactory).
 public enum SpaceEntityType : uint
 {
     Player = 0x01000000,

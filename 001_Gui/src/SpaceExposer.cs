@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Holds the assets a sector needs at run time (firing arcs, sounds, prefabs); the space scene
-/// carries one with the references set. A scene without it gets an empty one.
-/// </summary>
+// Holds the assets a sector needs at run time (firing arcs, sounds, prefabs); the space scene
+// carries one with the references set. A scene without it gets an empty one.
 public class SpaceExposer : MonoBehaviour
 {
     private static SpaceExposer instance;

@@ -1,11 +1,9 @@
 using System.Collections;
 using UnityEngine;
 
-/// <summary>
-/// The sector's loading screen: runs the level's preload coroutine and covers the screen with its
-/// prompt and progress until it is done. It counts as loaded from then on, for as long as it
-/// lives with the level.
-/// </summary>
+// The sector's loading screen: runs the level's preload coroutine and covers the screen with its
+// prompt and progress until it is done. It counts as loaded from then on, for as long as it
+// lives with the level.
 public class SpaceLevelPreloaderScript : MonoBehaviour, ILoadable
 {
     private readonly Flag isLoaded = new Flag();

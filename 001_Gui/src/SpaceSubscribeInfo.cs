@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// What the server tells about a space object the client has subscribed to: its stats (kept by
-/// ObjectStats), current hull and power, its target and the buffs shown on it. An Info reply
-/// brings the changes only.
-/// </summary>
+// What the server tells about a space object the client has subscribed to: its stats (kept by
+// ObjectStats), current hull and power, its target and the buffs shown on it. An Info reply
+// brings the changes only.
 public class SpaceSubscribeInfo : ObjectStats
 {
     private readonly uint objectID;

@@ -2,10 +2,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-/// <summary>
-/// The frame of the 3D system map: the area the map camera takes its mouse input from, a message
-/// line that blinks for a while, and the warning shown while the player is in danger.
-/// </summary>
+// The frame of the 3D system map: the area the map camera takes its mouse input from, a message
+// line that blinks for a while, and the warning shown while the player is in danger.
 public class SystemMap3DWindowViewUi : MonoBehaviour, ISystemMap3DView
 {
     private const float BLINK_DURATION = 5f;

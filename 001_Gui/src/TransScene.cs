@@ -1,10 +1,8 @@
 using System.Collections;
 using UnityEngine;
 
-/// <summary>
-/// The scene between two levels: keeps the screen covered for a frame while the old level's
-/// objects are gone, then loads the level the server asked for.
-/// </summary>
+// The scene between two levels: keeps the screen covered for a frame while the old level's
+// objects are gone, then loads the level the server asked for.
 public class TransScene : GameLevel
 {
     // Set by RoomStateLoad once a room's scene prefab is in.

@@ -1,6 +1,4 @@
-/// <summary>
-/// Sent by the server as one byte with each LoadNextScene reply.
-/// </summary>
+// Sent by the server as one byte with each LoadNextScene reply.
 public enum TransSceneType : byte
 {
     None = 0,

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// The bonus map page of the wheel-of-fortune window: one map per level, of which the player's
-/// current level is shown if the server lets it be seen; the parts the player has found are
-/// uncovered.
-/// </summary>
+// The bonus map page of the wheel-of-fortune window: one map per level, of which the player's
+// current level is shown if the server lets it be seen; the parts the player has found are
+// uncovered.
 public class WofBonusMapPanel : MonoBehaviour
 {
     // Indexed by level and by map part id, as the prefab lays them out.

@@ -1,6 +1,4 @@
-/// <summary>
-/// A zone the zones browser lists: its card, and whether it runs now or is still to come.
-/// </summary>
+// A zone the zones browser lists: its card, and whether it runs now or is still to come.
 public abstract class ZoneData
 {
     private readonly ZoneCard zoneCard;

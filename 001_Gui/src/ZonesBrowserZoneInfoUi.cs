@@ -1,11 +1,9 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// One zone's card in the zones browser: its name, description and reward, and for a running zone
-/// the time until it ends, for a coming one the time until it starts. The look is up to the
-/// subclass.
-/// </summary>
+// One zone's card in the zones browser: its name, description and reward, and for a running zone
+// the time until it ends, for a coming one the time until it starts. The look is up to the
+// subclass.
 public abstract class ZonesBrowserZoneInfoUi : MonoBehaviour
 {
     private static readonly DateTime UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);

@@ -3,9 +3,7 @@ namespace BsgoEditor.GUIEditor
 	using Gui;
 	using UnityEngine;
 
-	/// <summary>
-	/// Serializable Gui.GuiInputTextBox: the box's look and what it accepts.
-	/// </summary>
+	// Serializable Gui.GuiInputTextBox: the box's look and what it accepts.
 	public class JInputTextBox : JElementBase
 	{
 		public JImage m_background;
