@@ -1,11 +1,10 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
-/// <summary>
-/// Server items keyed by their ServerID, kept in step with the server's add and remove replies;
-/// every change calls Changed once.
-/// </summary>
-public class SmartList<T> where T : IServerItem
+// Server items keyed by their ServerID, kept in step with the server's add and remove replies;
+// every change calls Changed once.
+public class SmartList<T> : IEnumerable<T> where T : IServerItem
 {
     protected List<T> items;
 
@@ -28,6 +27,16 @@ public class SmartList<T> where T : IServerItem
         get { return items[index]; }
     }
 
+    public IEnumerator<T> GetEnumerator()
+    {
+        return items.GetEnumerator();
+    }
+
+    IEnumerator IEnumerable.GetEnumerator()
+    {
+        return GetEnumerator();
+    }
+
     public T GetByID(ushort serverID)
     {
         return items.Find(item => item.ServerID == serverID);
@@ -38,9 +47,7 @@ public class SmartList<T> where T : IServerItem
         return items.Find(match);
     }
 
-    /// <summary>
-    /// An item whose ServerID is already listed replaces the listed one in place.
-    /// </summary>
+    // An item whose ServerID is already listed replaces the listed one in place.
     public void _AddItems(IEnumerable<T> newItems)
     {
         foreach (T item in newItems)
