@@ -22,6 +22,11 @@ public class InputManager
         SettingsDataProvider settings = FacadeFactory.GetInstance().FetchDataProvider("SettingsDataProvider") as SettingsDataProvider;
         if (settings != null && settings.InputBinder != null)
         {
+            // A player who never saved bindings plays with the defaults.
+            if (settings.InputBinder.InputBindings.Count == 0)
+            {
+                settings.InputBinder.ResetToDefaults((int)BindingPreset.Default);
+            }
             UpdateKeys(settings.InputBinder.InputBindings);
             if (JoystickSetup.Enabled)
             {
