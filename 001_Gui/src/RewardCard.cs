@@ -12,19 +12,19 @@ public class RewardCard : Card
     public int Experience;
     public string Package = string.Empty;
     public uint ItemGroup;
-    public uint PackagedCubits;
+    public ushort PackagedCubits;
 
     public RewardCard(UInt32 cardGUID) : base(cardGUID)
     {
     }
 
-    // Wire order: Experience, Package, ItemGroup, PackagedCubits, the items (ItemFactory list).
+    // Wire order: Experience, Package, ItemGroup, PackagedCubits (a uint), the items (ItemFactory list).
     public override void Read(BgoProtocolReader r)
     {
         Experience = r.ReadInt32();
         Package = r.ReadString();
         ItemGroup = r.ReadUInt32();
-        PackagedCubits = r.ReadUInt32();
+        PackagedCubits = (ushort)r.ReadUInt32();
         Items = ItemFactory.ReadList<ShipItem>(r);
         GUICard = (GUICard)Game.Catalogue.FetchCard(CardGUID, CardView.GUI);
         IsLoaded.Depend(GUICard);
