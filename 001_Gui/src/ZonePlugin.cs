@@ -1,6 +1,6 @@
-// Names of the features a zone card may run (ZoneCard.HasPlugin), as the card lists them.
-public static class ZonePlugin
+// Features a zone card may switch on (ZoneCard.HasPlugin); sent as a byte.
+public enum ZonePlugin : byte
 {
-    public const string ScoreBoard = "scoreboard";
-    public const string FfaScoring = "ffa_scoring";
+    ScoreBoard,
+    FfaScoring
 }
