@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Turns the engine's input state into events once a frame: mouse moves, buttons and wheel, then
-/// the keys of the player's bindings, each handed to the InputDispatcher.
-/// </summary>
+// Turns the engine's input state into events once a frame: mouse moves, buttons and wheel, then
+// the keys of the player's bindings, each handed to the InputDispatcher.
 public class InputManager
 {
     private static readonly KeyCode[] mouseButtons = { KeyCode.Mouse0, KeyCode.Mouse1, KeyCode.Mouse2 };
@@ -24,6 +22,11 @@ public class InputManager
         SettingsDataProvider settings = FacadeFactory.GetInstance().FetchDataProvider("SettingsDataProvider") as SettingsDataProvider;
         if (settings != null && settings.InputBinder != null)
         {
+            // A player who never saved bindings plays with the defaults.
+            if (settings.InputBinder.InputBindings.Count == 0)
+            {
+                settings.InputBinder.ResetToDefaults((int)BindingPreset.Default);
+            }
             UpdateKeys(settings.InputBinder.InputBindings);
             if (JoystickSetup.Enabled)
             {

@@ -1,5 +1,5 @@
-// Features a zone card may switch on (ZoneCard.HasPlugin).
-public enum ZonePlugin
+// Features a zone card may switch on (ZoneCard.HasPlugin); sent as a byte.
+public enum ZonePlugin : byte
 {
     ScoreBoard,
     FfaScoring
