@@ -20,4 +20,18 @@ public static class NGUIToolsExtension
             .Replace("<highlight>", "[" + hexRGB + "]")
             .Replace("</highlight>", "[-]");
     }
+
+    // A new child sprite of go showing spriteName from the atlas; an empty name keeps the sprite's.
+    public static UISprite AddSprite(this GameObject go, UIAtlas atlas, string spriteName, bool makePixelPerfect, string name)
+    {
+        UISprite sprite = NGUITools.AddChild<UISprite>(go);
+        sprite.atlas = atlas;
+        sprite.spriteName = spriteName;
+        sprite.name = string.IsNullOrEmpty(name) ? spriteName : name;
+        if (makePixelPerfect)
+        {
+            sprite.MakePixelPerfect();
+        }
+        return sprite;
+    }
 }
