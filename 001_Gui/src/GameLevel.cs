@@ -1,10 +1,8 @@
 using UnityEngine;
 
-/// <summary>
-/// Base of every level script: Game.InstantiateLevel adds one to a new object per scene. It owns the
-/// level's GUI, input and tooltip managers and counts as loaded once its own loading-screen
-/// dependencies are.
-/// </summary>
+// Base of every level script: Game.InstantiateLevel adds one to a new object per scene. It owns the
+// level's GUI, input and tooltip managers and counts as loaded once its own loading-screen
+// dependencies are.
 public abstract class GameLevel : MonoBehaviour, ILoadable
 {
     private static GameLevel instance;
@@ -93,6 +91,13 @@ public abstract class GameLevel : MonoBehaviour, ILoadable
         tooltipManager = new Gui.Tooltips.GuiAdvancedTooltipManager();
         cutsceneManager = global::CutsceneManager.Instance;
         UpdateInputManager = true;
+
+        // The views that serve an in-game level's own windows live as long as the level; the
+        // session's views are attached once by FacadeFactory.
+        if (IsIngameLevel)
+        {
+            FacadeFactory.GetInstance().AttachView(new ShopMediator());
+        }
     }
 
     private void OnLevelStarted()
@@ -181,6 +186,10 @@ public abstract class GameLevel : MonoBehaviour, ILoadable
 
     public virtual void OnQuit()
     {
+        if (IsIngameLevel)
+        {
+            FacadeFactory.GetInstance().DetachView(ShopMediator.NAME);
+        }
         if (instance == this)
         {
             instance = null;

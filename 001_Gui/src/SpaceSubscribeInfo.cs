@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// What the server tells about a space object the client has subscribed to: its stats (kept by
-/// ObjectStats), current hull and power, its target and the buffs shown on it. An Info reply
-/// brings the changes only.
-/// </summary>
+// What the server tells about a space object the client has subscribed to: its stats (kept by
+// ObjectStats), current hull and power, its target and the buffs shown on it. An Info reply
+// brings the changes only.
 public class SpaceSubscribeInfo : ObjectStats
 {
     private readonly uint objectID;
@@ -19,7 +17,7 @@ public class SpaceSubscribeInfo : ObjectStats
     public float HullPoints { get; private set; }
     public float PowerPoints { get; private set; }
     // The object id of the target; 0 for none.
-    public uint Target { get; private set; }
+    private uint targetID;
     public bool FirstStatUpdateReceived { get; private set; }
 
     public float MaxHullPoints
@@ -37,23 +35,25 @@ public class SpaceSubscribeInfo : ObjectStats
         get { return (int)GetObfuscatedFloat(ObjectStat.CargoHoldVolume); }
     }
 
+    // The targeted object, null for none or one not in this sector.
+    public SpaceObject Target
+    {
+        get { return targetID == 0 || SpaceLevel.GetLevel() == null ? null : SpaceLevel.GetLevel().GetObjectRegistry().Get(targetID); }
+    }
+
     public List<ShipBuff> DisplayedShipBuffs
     {
         get { return displayedShipBuffs; }
     }
 
-    // Stats changed since the last reply, hull and power, the target, then every buff shown now.
-    public virtual void Read(BgoProtocolReader r)
+    // Stats changed since the last reply (as ObjectStats reads them), hull and power, the target,
+    // then every buff shown now.
+    public override void Read(BgoProtocolReader r)
     {
-        int stats = r.ReadLength();
-        for (int i = 0; i < stats; i++)
-        {
-            ObjectStat stat = (ObjectStat)r.ReadUInt16();
-            SetObfuscatedFloat(stat, r.ReadSingle());
-        }
+        base.Read(r);
         HullPoints = r.ReadSingle();
         PowerPoints = r.ReadSingle();
-        Target = r.ReadUInt32();
+        targetID = r.ReadUInt32();
 
         displayedShipBuffs.Clear();
         int buffs = r.ReadLength();
@@ -74,6 +74,6 @@ public class SpaceSubscribeInfo : ObjectStats
 
     public override string ToString()
     {
-        return "Object " + objectID + ": hull " + HullPoints + "/" + MaxHullPoints + ", power " + PowerPoints + "/" + MaxPowerPoints + ", target " + Target;
+        return "Object " + objectID + ": hull " + HullPoints + "/" + MaxHullPoints + ", power " + PowerPoints + "/" + MaxPowerPoints + ", target " + targetID;
     }
 }
