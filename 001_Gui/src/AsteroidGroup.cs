@@ -21,7 +21,7 @@ public class AsteroidGroup : SpacePosition
 
     protected override sbyte IconIndex
     {
-        get { return Representative != null ? Representative.WorldCard.FrameIndex : (sbyte)-1; }
+        get { return (sbyte)(Representative != null ? Representative.WorldCard.FrameIndex : -1); }
     }
 
     public bool Contains(Asteroid asteroid)

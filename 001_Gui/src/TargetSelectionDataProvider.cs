@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 // The player's selection: one main target, the targets of multi-target abilities and the waypoints.
 // Registered on the facade as "TargetSelectionProvider".
-public class TargetSelectionDataProvider
+public class TargetSelectionDataProvider : IDataProvider
 {
     public const string NAME = "TargetSelectionProvider";
 
