@@ -26,7 +26,7 @@ public static class FacadeFactory
         // The session's data; views fetch it by name, some already when they are attached.
         new SettingsDataProvider().Register(facade);
         facade.AddDataProvider(ShopDataProvider.NAME, new ShopDataProvider());
-        facade.AddDataProvider(TargetSelectionDataProvider.NAME, new TargetSelectionDataProvider());
+        new TargetSelectionDataProvider().Register(facade);
         facade.AddDataProvider(CharacterServiceDataProvider.NAME, new CharacterServiceDataProvider());
 
         facade.RegisterAction(Message.RequestAvatarChange, new AvatarChangeRequestAction());
