@@ -63,7 +63,7 @@ namespace Unity5AssetHandling
                 {
                     path = Path.ChangeExtension(assetName, null);
                 }
-                asset = Resources.Load(path);
+                asset = Resources.Load(path, GetAssetType(key));
             }
 
             // Kept assets are answered from memory next time; the others are dropped once handed out.
@@ -78,6 +78,28 @@ namespace Unity5AssetHandling
 
             request.Complete(asset);
             return request;
+        }
+
+        // The extension of a catalogue name tells what kind of asset it is.
+        private static System.Type GetAssetType(string assetName)
+        {
+            switch (Path.GetExtension(assetName))
+            {
+                case ".prefab":
+                    return typeof(GameObject);
+                case ".mat":
+                    return typeof(Material);
+                case ".wav":
+                case ".ogg":
+                case ".mp3":
+                    return typeof(AudioClip);
+                case ".png":
+                case ".jpg":
+                case ".tga":
+                    return typeof(Texture2D);
+                default:
+                    return typeof(Object);
+            }
         }
     }
 }
