@@ -1,15 +1,7 @@
-// A fixed beacon ships of its faction can jump to.
-public class JumpBeacon : SpaceObject
+// A beacon ships of its faction can jump to; the server keeps it as a ship that does not move.
+public class JumpBeacon : Ship
 {
     public JumpBeacon(uint objectID) : base(objectID)
     {
-        HideStats = true;
-    }
-
-    public override void Read(BgoProtocolReader r)
-    {
-        base.Read(r);
-        Position = r.ReadVector3();
-        Rotation = r.ReadQuaternion();
     }
 }

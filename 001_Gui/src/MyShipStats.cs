@@ -12,7 +12,7 @@ public class MyShipStats : SpaceSubscribeInfo
 
     public bool InCombat { get; private set; }
 
-    public new void Read(BgoProtocolReader r)
+    public override void Read(BgoProtocolReader r)
     {
         base.Read(r);
         InCombat = r.ReadBoolean();
