@@ -1,23 +1,29 @@
 using UnityEngine;
 
-// The flight test scene's panel on the right: sliders for the emulated ship's speeds.
+// Right-hand panel of the flight test scene: sliders for the emulated movement options.
 public class FlightSimDebugSelection : GUIPanel
 {
+    private const float PanelWidth = 220f;
+
     private readonly FlightSimGameProtocolEmulator.Options options;
 
     public FlightSimDebugSelection(FlightSimGameProtocolEmulator.Options options)
     {
         this.options = options;
-        Width = 220;
-        Height = 150;
-        Position = new float2(Screen.width - Width / 2 - 10, Height / 2 + 10);
+        Name = "FlightSimDebugSelection";
+        IsRendered = true;
+    }
+
+    public override bool Contains(float2 point)
+    {
+        return point.x >= Screen.width - PanelWidth;
     }
 
     public override void Draw()
     {
         base.Draw();
-        GUILayout.BeginArea(SmartRect.AbsRect);
-        options.Speed = Slider("Speed", options.Speed, 0f, 300f);
+        GUILayout.BeginArea(new Rect(Screen.width - PanelWidth, 0f, PanelWidth, Screen.height));
+        options.Speed = Slider("Speed", options.Speed, 0f, 200f);
         options.StrafeSpeed = Slider("Strafe speed", options.StrafeSpeed, 0f, 100f);
         options.TurnSpeed = Slider("Turn speed", options.TurnSpeed, 0f, 360f);
         GUILayout.EndArea();
