@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Shown after the connection is lost (Game.OnDisconnect): the reason and a button that leaves the
-/// game.
-/// </summary>
+// Shown after the connection is lost (Game.OnDisconnect): the reason and a button that leaves the
+// game.
 public class DisconnectLevel : GameLevel
 {
     private string message = string.Empty;
@@ -37,7 +35,7 @@ public class DisconnectLevel : GameLevel
         GUI.Label(new Rect(area.x, area.y, area.width, 40f), message);
         if (GUI.Button(new Rect(area.x + 150f, area.y + 50f, 100f, 30f), Gui.BsgoLocalization.Get("%$bgo.common.ok%")))
         {
-            Game.QuitLogout();
+            Application.Quit();
         }
     }
 }

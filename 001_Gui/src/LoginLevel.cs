@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// First level of every run: connects to the game server named in the start arguments (as the
-/// launcher passes them: +gameServer, +session, +language). The server's SceneProtocol reply then
-/// picks the next level.
-/// </summary>
+// First level of every run: connects to the game server named in the start arguments (as the
+// launcher passes them: +gameServer, +session, +language). The server's SceneProtocol reply then
+// picks the next level.
 public class LoginLevel : GameLevel
 {
     private const int DEFAULT_PORT = 27050;
@@ -26,7 +24,13 @@ public class LoginLevel : GameLevel
     {
         base.Initialize(levelProfile);
         Game.Funnel.ReportActivity(Activity.GameclientStarted);
+    }
 
+    // Connecting waits for Start: a disconnect reported within Initialize would load the next
+    // level before Game.InstantiateLevel is done with this one.
+    protected override void Start()
+    {
+        base.Start();
         Dictionary<string, string> arguments = ReadStartArguments(Environment.GetCommandLineArgs());
         string language;
         if (arguments.TryGetValue("+language", out language))

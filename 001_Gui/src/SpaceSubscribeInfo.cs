@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// What the server tells about a space object the client has subscribed to: its stats (kept by
-/// ObjectStats), current hull and power, its target and the buffs shown on it. An Info reply
-/// brings the changes only.
-/// </summary>
+// What the server tells about a space object the client has subscribed to: its stats (kept by
+// ObjectStats), current hull and power, its target and the buffs shown on it. An Info reply
+// brings the changes only.
 public class SpaceSubscribeInfo : ObjectStats
 {
     private readonly uint objectID;
@@ -48,15 +46,11 @@ public class SpaceSubscribeInfo : ObjectStats
         get { return displayedShipBuffs; }
     }
 
-    // Stats changed since the last reply, hull and power, the target, then every buff shown now.
-    public virtual void Read(BgoProtocolReader r)
+    // Stats changed since the last reply (as ObjectStats reads them), hull and power, the target,
+    // then every buff shown now.
+    public override void Read(BgoProtocolReader r)
     {
-        int stats = r.ReadLength();
-        for (int i = 0; i < stats; i++)
-        {
-            ObjectStat stat = (ObjectStat)r.ReadUInt16();
-            SetObfuscatedFloat(stat, r.ReadSingle());
-        }
+        base.Read(r);
         HullPoints = r.ReadSingle();
         PowerPoints = r.ReadSingle();
         targetID = r.ReadUInt32();
