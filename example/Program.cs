@@ -1,5 +1,5 @@
-// The host's part, as the engine's player does it for the client: every scene holds one object
-// with EntryPoint, the first scene is loaded, and frames run until the client quits. The client
+// The host's part, as the engine's player does it for the client: every scene holds a "Main Camera"
+// and one object with EntryPoint, the first scene is loaded, and frames run until the client quits. The client
 // reads this program's command line (+gameServer … +session … +language …) as it would the
 // player's.
 using System.Threading;
@@ -17,7 +17,11 @@ public static class Program
     {
         foreach (string scene in Scenes)
         {
-            EngineHost.RegisterScene(scene, () => new GameObject("EntryPoint").AddComponent<EntryPoint>());
+            EngineHost.RegisterScene(scene, () =>
+            {
+                new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+                new GameObject("EntryPoint").AddComponent<EntryPoint>();
+            });
         }
         EngineHost.LoadScene("LoginScene");
         while (!EngineHost.QuitRequested)
