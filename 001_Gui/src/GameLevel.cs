@@ -102,6 +102,7 @@ public abstract class GameLevel : MonoBehaviour, ILoadable
 
     private void OnLevelStarted()
     {
+        Log.Add("Level started: " + GetType().Name);
         FacadeFactory.GetInstance().SendMessage(Message.LevelStarted, this);
     }
 

@@ -59,6 +59,10 @@ public class LoginLevel : GameLevel
         prompt = Gui.Tools.ParseMessage("%$bgo.cutscenes.loading_screen.loading%");
         Game.Funnel.ReportActivity(Activity.GameclientConnectsToServer);
         Game.ProtocolManager.Connect(host, port, session);
+        if (Game.ProtocolManager.IsConnected)
+        {
+            Log.Add("Connected to " + host + ":" + port);
+        }
     }
 
     // The protocols no other service registers; the server's first reply already needs SceneProtocol.
