@@ -164,10 +164,13 @@ namespace UnityEngine
             return (T)FindObjectOfType(typeof(T));
         }
 
+        // As the engine's, the array is of the asked type, so callers may cast it to Body[] etc.
         public static Object[] FindObjectsOfType(Type type)
         {
             var list = new List<Object>(Scheduler.AllActiveObjects(type));
-            return list.ToArray();
+            var found = (Object[])Array.CreateInstance(type, list.Count);
+            list.CopyTo(found);
+            return found;
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
