@@ -1,8 +1,6 @@
 using UnityEngine;
 using Xunit;
 
-// Runs engine frames, so it must not share the engine with other tests running at the same time.
-[Collection("Engine")]
 public class ExplosionEffectTests
 {
     private static ExplosionEffectState MissileExplosion()
