@@ -1,7 +1,7 @@
-// The host's part, as the engine's player does it for the client: every scene holds a "Main Camera"
-// and one object with EntryPoint, the first scene is loaded, and frames run until the client quits. The client
-// reads this program's command line (+gameServer … +session … +language …) as it would the
-// player's.
+// The host's part, as the engine's player does it for the client: every scene holds a "Main
+// Camera" and one object with EntryPoint, the first scene is loaded, and frames run until the client
+// quits. The client reads this program's command line (+gameServer … +session … +language …) as it
+// would the player's.
 using System.Threading;
 using UnityEngine;
 

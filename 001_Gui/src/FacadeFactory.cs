@@ -23,11 +23,11 @@ public static class FacadeFactory
 
     private static void Register(Facade<Message> facade)
     {
-        // The session's data; views fetch it by name, some already when they are attached.
         // The NGUI root the windows are placed under lasts the session, like the facade.
         UnityEngine.GameObject uiRoot = new UnityEngine.GameObject("UI Root", typeof(UIRoot));
         UnityEngine.Object.DontDestroyOnLoad(uiRoot);
         facade.AddDataProvider(GuiDataProvider.NAME, new GuiDataProvider(uiRoot.AddComponent<NguiMvcRoot>(), uiRoot));
+        // The session's data; views fetch it by name, some already when they are attached.
         new SettingsDataProvider().Register(facade);
         facade.AddDataProvider(ShopDataProvider.NAME, new ShopDataProvider());
         new TargetSelectionDataProvider().Register(facade);
