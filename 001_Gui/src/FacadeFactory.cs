@@ -32,6 +32,7 @@ public static class FacadeFactory
         facade.AddDataProvider(ShopDataProvider.NAME, new ShopDataProvider());
         new TargetSelectionDataProvider().Register(facade);
         facade.AddDataProvider(CharacterServiceDataProvider.NAME, new CharacterServiceDataProvider());
+        facade.AddDataProvider(LeaderboardDataProvider.NAME, new LeaderboardDataProvider());
 
         facade.RegisterAction(Message.RequestAvatarChange, new AvatarChangeRequestAction());
         facade.RegisterAction(Message.RequestCharacterDeletion, new CharacterDeletionRequestAction());

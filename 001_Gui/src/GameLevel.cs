@@ -87,6 +87,8 @@ public abstract class GameLevel : MonoBehaviour, ILoadable
     public virtual void Initialize(LevelProfile levelProfile)
     {
         guiManager = new GUIManager();
+        // Every level has the console panel; Game.Console finds it here.
+        guiManager.AddPanel(new Console());
         inputManager = new InputManager();
         tooltipManager = new Gui.Tooltips.GuiAdvancedTooltipManager();
         cutsceneManager = global::CutsceneManager.Instance;
