@@ -24,6 +24,11 @@ public class LoginLevel : GameLevel
     {
         base.Initialize(levelProfile);
         Game.Funnel.ReportActivity(Activity.GameclientStarted);
+        // The session's asset lookups (cutscenes wait for it) start from the asset map.
+        if (!Unity5AssetHandling.AssetCatalogue.Instance.IsReady)
+        {
+            Unity5AssetHandling.AssetCatalogue.Instance.LoadAssetMap(string.Empty);
+        }
     }
 
     // Connecting waits for Start: a disconnect reported within Initialize would load the next
