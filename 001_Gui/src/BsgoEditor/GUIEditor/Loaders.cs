@@ -3,7 +3,6 @@ namespace BsgoEditor.GUIEditor {
 	using System.IO;
 	using System.Collections.Generic;
 	using Gui.GameItem;
-	using BsgoEditor.GUI;
 	
 	using Json;
 	
