@@ -1,11 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// Tells the player that the hold has no room for another entry.
+/// Tells the player that the hold has no room for another entry. Other one-line shop notices with
+/// an OK button are built the same way with their own text.
 /// </summary>
 public class GUIShopFilledHoldWindow : GUIPanel
 {
-    public GUIShopFilledHoldWindow(SmartRect parent) : base(parent)
+    public GUIShopFilledHoldWindow(SmartRect parent) : this(parent, "%$bgo.EquipBuyPanel.gui_filledhold_layout.text_label%")
+    {
+    }
+
+    protected GUIShopFilledHoldWindow(SmartRect parent, string textKey) : base(parent)
     {
         GUIImageNew background = new GUIImageNew(Gui.TextureCache.Get(Color.black), root);
         background.Size = new float2(360f, 140f);
@@ -13,7 +18,7 @@ public class GUIShopFilledHoldWindow : GUIPanel
         root.Height = background.Rect.height;
         AddPanel(background);
 
-        GUILabelNew text = new GUILabelNew("%$bgo.EquipBuyPanel.gui_filledhold_layout.text_label%", root);
+        GUILabelNew text = new GUILabelNew(textKey, root);
         text.Position = new float2(0f, -20f);
         text.Width = 320f;
         text.WordWrap = true;

@@ -1,42 +1,9 @@
-using UnityEngine;
-
 /// <summary>
 /// Tells the player that the system can only be swapped for another one, not taken out.
 /// </summary>
-public class GUIShopItemIsReplaceableOnlyWindow : GUIPanel
+public class GUIShopItemIsReplaceableOnlyWindow : GUIShopFilledHoldWindow
 {
-    public GUIShopItemIsReplaceableOnlyWindow(SmartRect parent) : base(parent)
+    public GUIShopItemIsReplaceableOnlyWindow(SmartRect parent) : base(parent, "%$bgo.EquipBuyPanel.gui_replaceableonly_layout.text_label%")
     {
-        GUIImageNew background = new GUIImageNew(Gui.TextureCache.Get(Color.black), root);
-        background.Size = new float2(360f, 140f);
-        root.Width = background.Rect.width;
-        root.Height = background.Rect.height;
-        AddPanel(background);
-
-        GUILabelNew text = new GUILabelNew("%$bgo.EquipBuyPanel.gui_replaceableonly_layout.text_label%", root);
-        text.Position = new float2(0f, -20f);
-        text.Width = 320f;
-        text.WordWrap = true;
-        text.Alignment = TextAnchor.MiddleCenter;
-        AddPanel(text);
-
-        GUIButtonNew ok = new GUIButtonNew("%$bgo.common.ok%");
-        ok.Position = new float2(0f, 40f);
-        ok.Handler = Hide;
-        AddPanel(ok);
-        IsRendered = false;
-    }
-
-    public override void Show()
-    {
-        IsRendered = true;
-        Game.InputDispatcher.Focused = this;
-        RecalculateAbsCoords();
-    }
-
-    public override void Hide()
-    {
-        IsRendered = false;
-        Game.InputDispatcher.Focused = null;
     }
 }

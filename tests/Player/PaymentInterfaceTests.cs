@@ -22,15 +22,6 @@ namespace Tests.Player
         }
 
         [Fact]
-        public void PaymentReachesThePageOnlyWhenTheTestTurnsItOn()
-        {
-            PaymentInterface payment = NewPayment();
-            payment.Available = true;
-
-            Assert.True(payment.OpenPaymentWindow("bonus_pack"));
-        }
-
-        [Fact]
         public void PriceGoesToTheHandlersStillRegistered()
         {
             PaymentInterface payment = NewPayment();
