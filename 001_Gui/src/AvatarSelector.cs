@@ -77,7 +77,7 @@ public static class AvatarSelector
     // The position of value among the property's choices; 0 when it is not one of them.
     public static int GetPropertyIndex(string race, string sex, string property, string value)
     {
-        foreach (AvatarIndex index in StaticCards.Avatar.AvatarIndexes)
+        foreach (AvatarIndex index in Indexes)
         {
             if (index.Race == race && index.Sex == sex && index.Property == property)
             {
@@ -111,10 +111,16 @@ public static class AvatarSelector
         return description;
     }
 
+    // None until the catalogue card's reply is read (the faction can come first).
+    private static List<AvatarIndex> Indexes
+    {
+        get { return StaticCards.Avatar.AvatarIndexes ?? new List<AvatarIndex>(); }
+    }
+
     // A null key matches any key.
     private static AvatarIndex Find(string race, string sex, string property, string key)
     {
-        foreach (AvatarIndex index in StaticCards.Avatar.AvatarIndexes)
+        foreach (AvatarIndex index in Indexes)
         {
             if (index.Race == race && index.Sex == sex && index.Property == property && (key == null || index.Key == key))
             {

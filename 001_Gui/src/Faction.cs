@@ -1,6 +1,6 @@
-// Sent as one byte; the values match the two top bits of a space object's id (see
+// Sent as one byte on the wire; the values match the two top bits of a space object's id (see
 // SpaceObject.ExtractFaction).
-public enum Faction : byte
+public enum Faction
 {
     Neutral = 0,
     Colonial = 1,

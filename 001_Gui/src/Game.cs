@@ -294,6 +294,7 @@ public class Game : MonoBehaviour
 		// A fresh flag drops dependencies left over from an earlier instance.
 		Game.isGameLevelStarted = new Flag();
 		this.protocolManager = new ProtocolManager();
+		LoginLevel.RegisterSessionProtocols();
 		this.timeSync = new TimeSync();
 		this.catalogue = new Catalogue();
 		// Must come after protocolManager, because the Galaxy constructor registers its protocol

@@ -1,5 +1,5 @@
 // The ship's speed gear; None while no ship is flown.
-public enum Gear : byte
+public enum Gear
 {
     None = 0,
     Regular = 1,

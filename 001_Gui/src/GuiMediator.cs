@@ -26,6 +26,7 @@ public class GuiMediator : View<Message>, InputListener
         switch (message.Id)
         {
             case Message.InitUi:
+                UguiTools.CreateCanvases();
                 GuiDataProvider guiDataProvider = (GuiDataProvider)OwnerFacade.FetchDataProvider("GuiDataProvider");
                 Manager = guiDataProvider.MvcRoot.WindowManager;
                 OwnerFacade.SendMessage(Message.UiCreated);

@@ -42,6 +42,7 @@ public class LoginLevel : GameLevel
         {
             Game.Language = language;
         }
+        FacadeFactory.GetInstance().SendMessage(Message.LocalizationReady);
 
         string server;
         string session;
@@ -60,7 +61,6 @@ public class LoginLevel : GameLevel
         }
         string host = server.Substring(0, colon);
 
-        RegisterSessionProtocols();
         prompt = Gui.Tools.ParseMessage("%$bgo.cutscenes.loading_screen.loading%");
         Game.Funnel.ReportActivity(Activity.GameclientConnectsToServer);
         Game.ProtocolManager.Connect(host, port, session);
@@ -71,7 +71,8 @@ public class LoginLevel : GameLevel
     }
 
     // The protocols no other service registers; the server's first reply already needs SceneProtocol.
-    private static void RegisterSessionProtocols()
+    // Game.Init registers them before it builds the services that keep a protocol (Me's Friends).
+    public static void RegisterSessionProtocols()
     {
         BgoProtocol[] protocols =
         {

@@ -54,6 +54,7 @@ public class Me {
 
 	public Me() {
 		Hangar = new PlayerHangar();
+		AvatarDesc = new AvatarDescription();
 		Friends = new Friends();
 		Party = new Party();
 		Guild = new Guild();

@@ -365,9 +365,21 @@ namespace UnityEngine
             set { root = value; }
         }
 
+        // Without a type the engine returns whatever asset the path holds; here only text files exist.
+        // A missing path under the GUI's art folders stands for art and comes back as a blank texture,
+        // which a caller that wants text or a prefab can't use; fonts, the faction variants (_cylon,
+        // _human) that loaders try before or after a path, and missing paths elsewhere come back as
+        // nothing.
         public static Object Load(string path)
         {
-            return Load(path, typeof(Object));
+            Object asset = Load(path, typeof(Object));
+            string art = path.Replace('\\', '/').TrimStart('/');
+            if (asset == null && (art.StartsWith("GUI/") || art.StartsWith("Ui/Images/")) && !art.StartsWith("GUI/Fonts/")
+                && !art.Contains("/_cylon/") && !art.Contains("/_human/"))
+            {
+                return Load(path, typeof(Texture2D));
+            }
+            return asset;
         }
 
         public static T Load<T>(string path) where T : Object

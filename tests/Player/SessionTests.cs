@@ -1,0 +1,133 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Bigpoint.Core.Mvc.Messaging;
+using Bigpoint.Core.Mvc.View;
+using Network;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Player
+{
+    // The session as Game.Create builds it: its protocols, Me and the mediators of the facade.
+    public class SessionTests
+    {
+        private class RecordingView : View<Message>
+        {
+            private readonly Message interest;
+            public readonly List<object> Received = new List<object>();
+
+            public RecordingView(Message interest) : base("RecordingView")
+            {
+                this.interest = interest;
+            }
+
+            public override void OnAfterAttach()
+            {
+                AddMessageInterest(interest);
+            }
+
+            public override void ReceiveMessage(IMessage<Message> message)
+            {
+                Received.Add(message.Data);
+            }
+        }
+
+        private static BgoProtocolReader Wire(System.Action<BgoProtocolWriter> write)
+        {
+            BgoProtocolWriter w = new BgoProtocolWriter();
+            write(w);
+            byte[] bytes = w.GetBytes();
+            return new BgoProtocolReader(bytes, 0, bytes.Length);
+        }
+
+        // The faction can come before any avatar: the empty description is filled with the faction's
+        // default and the reply goes on to the mediators.
+        [Fact]
+        public void TheFactionReplyReachesTheMediatorsBeforeAnyAvatar()
+        {
+            Game.Create();
+            RecordingView view = new RecordingView(Message.PlayerFactionReply);
+            FacadeFactory.GetInstance().AttachView(view);
+            try
+            {
+                PlayerProtocol protocol = (PlayerProtocol)Game.ProtocolManager.GetProtocol(BgoProtocol.ProtocolID.Player);
+                protocol.ParseMessage((ushort)PlayerProtocol.Reply.Faction, Wire(w => w.Write((byte)Faction.Cylon)));
+
+                Assert.Equal(new object[] { Faction.Cylon }, view.Received);
+                Assert.False(Game.Me.AvatarDesc.IsEmpty);
+            }
+            finally
+            {
+                FacadeFactory.GetInstance().DetachView(view.Name);
+            }
+        }
+
+        // Me's friends keep the community protocol they find when Game builds them.
+        [Fact]
+        public void AFriendRequestGoesOutThroughTheCommunityProtocol()
+        {
+            Game.Create();
+            BgoProtocol community = Game.ProtocolManager.GetProtocol(BgoProtocol.ProtocolID.Community);
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            ProtocolManager manager = new ProtocolManager();
+            try
+            {
+                manager.RegisterProtocol(community);
+                manager.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, "s");
+                using TcpClient server = listener.AcceptTcpClient();
+                BinaryReader r = new BinaryReader(server.GetStream());
+                server.GetStream().ReadTimeout = 5000;
+                r.ReadBytes((int)r.ReadUInt32());
+
+                Game.Me.Friends.AddFriend(Game.Players.GetPlayer(4242u));
+
+                byte[] frame = r.ReadBytes((int)r.ReadUInt32());
+                BgoProtocolReader request = new BgoProtocolReader(frame, 1, frame.Length - 1);
+                Assert.Equal(BgoProtocol.ProtocolID.Community, (BgoProtocol.ProtocolID)frame[0]);
+                Assert.Equal((ushort)CommunityProtocol.Request.AddFriend, request.ReadUInt16());
+                Assert.Equal(4242u, request.ReadUInt32());
+            }
+            finally
+            {
+                Game.ProtocolManager.RegisterProtocol(community);
+                listener.Stop();
+            }
+        }
+
+        // The boost key's message reaches the flown ship's controls, which boost while the hold has
+        // tylium.
+        [Fact]
+        public void TheBoostKeySetsTheGearOfTheFlownShip()
+        {
+            Game.Create();
+            PlayerProtocol player = (PlayerProtocol)Game.ProtocolManager.GetProtocol(BgoProtocol.ProtocolID.Player);
+            player.ParseMessage((ushort)PlayerProtocol.Reply.HoldItems, Wire(w =>
+            {
+                w.Write((ushort)1);
+                w.Write((byte)1);
+                w.Write((ushort)7);
+                w.Write((uint)ResourceType.Tylium);
+                w.Write((ushort)50);
+            }));
+            GameObject levelObject = new GameObject("SpaceLevel");
+            SpaceLevel level = levelObject.AddComponent<SpaceLevel>();
+            level.ShipControls = new ShipRoleSpecificsFactory(null).CreateShipSpecificControls();
+            try
+            {
+                Assert.True(level.ShipControls.OnKeyDown(KeyCode.Tab, Action.Boost));
+                Assert.Equal(Gear.Boost, level.ShipControls.GetActiveGear());
+
+                level.ShipControls.OnKeyUp(KeyCode.Tab, Action.Boost);
+                Assert.Equal(Gear.Regular, level.ShipControls.GetActiveGear());
+            }
+            finally
+            {
+                Object.DestroyImmediate(levelObject);
+                Game.Me.Hold._RemoveItems(new List<ushort> { 7 });
+            }
+        }
+    }
+}
