@@ -3,7 +3,8 @@ using UnityEngine;
 
 // The player's own window with one tab each for the pilot log, the inventory (hold and locker),
 // skills, mail and friend invites, plus the restock tab while in space. Closing runs HandlerClose
-// when one is set (a room dialog waiting for the window), else hides the window.
+// when one is set (a room dialog waiting for the window), else hides the window. The bound keys
+// of its tabs open the window on that tab, or close it when it shows that tab already.
 public class GUICharacterStatusWindow : GuiPanel
 {
     private readonly bool inSpace;
@@ -34,6 +35,11 @@ public class GUICharacterStatusWindow : GuiPanel
         GuiButton close = new GuiButton("%$bgo.common.close%");
         close.Pressed = Close;
         AddChild(close, Align.DownRight);
+
+        RegisterHotKey(Action.ToggleWindowPilotLog, () => Toggle(pilotLog, OpenPilotLog));
+        RegisterHotKey(Action.ToggleWindowInventory, () => Toggle(inventory, OpenInventory));
+        RegisterHotKey(Action.ToggleWindowSkills, () => Toggle(skills, () => Open(skills)));
+        RegisterHotKey(Action.ToggleWindowInFlightSupply, () => Toggle(inventory, OpenRestock));
     }
 
     public override bool IsBigWindow
@@ -91,6 +97,16 @@ public class GUICharacterStatusWindow : GuiPanel
                 OpenPilotLog();
             }
         }
+    }
+
+    private void Toggle(GuiElementBase content, AnonymousDelegate open)
+    {
+        if (IsRendered && tabs.GetSelectedContent() == content)
+        {
+            Close();
+            return;
+        }
+        open();
     }
 
     private void Open(GuiElementBase content)

@@ -1,14 +1,23 @@
+using System.Collections.Generic;
 using Bigpoint.Core.Mvc.Messaging;
 using Bigpoint.Core.Mvc.View;
 using UnityEngine;
 
 /// <summary>
 /// Answers Game's InitUi: takes the window manager of the GUI root and tells the other mediators
-/// that the UI exists. As an input listener it closes the focused window on Escape.
+/// that the UI exists. As an input listener it closes the focused window on Escape, and takes the
+/// keys of the system buttons: the windows opened by message and the fullscreen switch.
 /// </summary>
 public class GuiMediator : View<Message>, InputListener
 {
     public new const string NAME = "GuiMediator";
+
+    private static readonly Dictionary<Action, Message> windowToggles = new Dictionary<Action, Message>
+    {
+        { Action.ToggleWindowOptions, Message.ShowOptionsWindow },
+        { Action.ToggleWindowLeaderboard, Message.ShowLeaderboards },
+        { Action.ToggleWindowTutorial, Message.ShowHelpWindow }
+    };
 
     public GuiMediator() : base(NAME)
     {
@@ -65,17 +74,35 @@ public class GuiMediator : View<Message>, InputListener
 
     public bool OnKeyDown(KeyCode keyboardKey, Action action)
     {
-        return keyboardKey == KeyCode.Escape && Manager != null && Manager.FocusedWindow != null;
+        return ClosesFocusedWindow(keyboardKey) || windowToggles.ContainsKey(action) || action == Action.ToggleFullscreen;
     }
 
     public bool OnKeyUp(KeyCode keyboardKey, Action action)
     {
-        if (keyboardKey != KeyCode.Escape || Manager == null || Manager.FocusedWindow == null)
+        Message toggle;
+        if (ClosesFocusedWindow(keyboardKey))
+        {
+            Manager.FocusedWindow.Close();
+        }
+        else if (windowToggles.TryGetValue(action, out toggle))
+        {
+            OwnerFacade.SendMessage(toggle);
+        }
+        else if (action == Action.ToggleFullscreen)
+        {
+            SettingProtocol.GetProtocol().FullScreen();
+            OwnerFacade.SendMessage(Message.SetFullscreen, !Screen.fullScreen);
+        }
+        else
         {
             return false;
         }
-        Manager.FocusedWindow.Close();
         return true;
+    }
+
+    private bool ClosesFocusedWindow(KeyCode keyboardKey)
+    {
+        return keyboardKey == KeyCode.Escape && Manager != null && Manager.FocusedWindow != null;
     }
 
     public bool OnJoystickAxesInput(JoystickButtonCode triggerCode, JoystickButtonCode modifierCode, Action action, float magnitude, float delta, bool isAxisInverted)

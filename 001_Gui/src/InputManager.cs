@@ -22,10 +22,11 @@ public class InputManager
         SettingsDataProvider settings = FacadeFactory.GetInstance().FetchDataProvider("SettingsDataProvider") as SettingsDataProvider;
         if (settings != null && settings.InputBinder != null)
         {
-            // A player who never saved bindings plays with the defaults.
+            // A player who never saved bindings plays with the defaults; the binding tabs show them.
             if (settings.InputBinder.InputBindings.Count == 0)
             {
                 settings.InputBinder.ResetToDefaults((int)BindingPreset.Default);
+                FacadeFactory.GetInstance().SendMessage(Message.InitInputBindingData);
             }
             UpdateKeys(settings.InputBinder.InputBindings);
             if (JoystickSetup.Enabled)
@@ -35,7 +36,8 @@ public class InputManager
         }
     }
 
-    // An axis half is reported while it is off its rest position, and once more when it returns.
+    // An axis half is reported while it is off its rest position, and once more when it returns;
+    // its value is scaled by the sensitivity setting.
     private void UpdateJoystickAxes(List<IInputBinding> bindings)
     {
         foreach (IInputBinding binding in bindings.ToArray())
@@ -45,12 +47,13 @@ public class InputManager
             {
                 continue;
             }
-            float magnitude = axis.ReadMagnitude();
+            float magnitude = axis.ReadMagnitude() * JoystickSetup.Sensitivity;
             float last;
             lastAxisMagnitudes.TryGetValue(axis, out last);
             if (magnitude != 0f || last != 0f)
             {
-                inputDispatcher.OnJoystickAxesInput(axis.Trigger, axis.Modifier, axis.Action, magnitude, magnitude - last, false);
+                bool pitch = axis.Action == Action.JoystickTurnUp || axis.Action == Action.JoystickTurnDown;
+                inputDispatcher.OnJoystickAxesInput(axis.Trigger, axis.Modifier, axis.Action, magnitude, magnitude - last, pitch && JoystickSetup.InvertedVertical);
             }
             lastAxisMagnitudes[axis] = magnitude;
         }

@@ -34,7 +34,28 @@ public class SettingsDataProvider : IDataProvider
         { UserSetting.HighResModels, Message.SettingChangedHighResModels },
         { UserSetting.ShowFpsAndPing, Message.SettingChangedShowFps },
         { UserSetting.CombatText, Message.SettingChangedCombatText },
-        { UserSetting.ShowCutscenes, Message.SettingChangedShowCutscenes }
+        { UserSetting.ShowCutscenes, Message.SettingChangedShowCutscenes },
+        { UserSetting.JoystickGamepadEnabled, Message.ToggleJoystickGamepadEnabled },
+        { UserSetting.ShowWofConfirmation, Message.WofShowConfirmation }
+    };
+
+    // The settings whose readers take them from static switches.
+    private static readonly Dictionary<UserSetting, System.Action<object>> switches = new Dictionary<UserSetting, System.Action<object>>
+    {
+        { UserSetting.Fullscreen, value => Screen.fullScreen = (bool)value },
+        { UserSetting.ShowPopups, value => Game.PopupTipManager.ShowPopupTips = (bool)value },
+        { UserSetting.ShowExperienceMessages, value => OnScreenNotification.ShowExperienceMessages = (bool)value },
+        { UserSetting.ShowAssignmentMessages, value => OnScreenNotification.ShowAssignmentMessages = (bool)value },
+        { UserSetting.ShowOutpostMessages, value => OnScreenNotification.ShowOutpostMessages = (bool)value },
+        { UserSetting.ShowMiningShipMessages, value => OnScreenNotification.ShowMiningShipMessages = (bool)value },
+        { UserSetting.ShowHeavyFightingMessages, value => OnScreenNotification.ShowHeavyFightingMessages = (bool)value },
+        { UserSetting.ShowAugmentMessages, value => OnScreenNotification.ShowAugmentMessages = (bool)value },
+        { UserSetting.AdvancedFlightControls, value => ShipControlsBase.AdvancedFlightControls = SpaceCameraBase.AdvancedFlightControls = (bool)value },
+        { UserSetting.DeadZoneMouse, value => ShipControlsBase.DeadZoneMouseRadiusFactor = (float)value },
+        { UserSetting.MouseWheelBinding, value => ShipControlsBase.MouseWheelBinding = SpaceCameraBase.MouseWheel = (MouseWheelBinding)value },
+        { UserSetting.DeadZoneJoystick, value => JoystickSetup.DeadZone = (float)value },
+        { UserSetting.SensitivityJoystick, value => JoystickSetup.Sensitivity = (float)value },
+        { UserSetting.InvertedVertical, value => JoystickSetup.InvertedVertical = (bool)value }
     };
 
     private readonly List<ISettingsReceiver> receivers = new List<ISettingsReceiver>();
@@ -99,9 +120,10 @@ public class SettingsDataProvider : IDataProvider
 
     private void Propagate(UserSetting setting, object value)
     {
-        if (setting == UserSetting.Fullscreen)
+        System.Action<object> assign;
+        if (switches.TryGetValue(setting, out assign))
         {
-            Screen.fullScreen = (bool)value;
+            assign(value);
         }
         foreach (ISettingsReceiver receiver in receivers.ToArray())
         {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 // Picks the player's target: on request from the HUD and the protocol, and for the nearest-missile,
-// nearest-mine and screen-centre key actions.
+// nearest-mine and screen-centre key actions. The follow key follows the target.
 public class TargetSelector : InputListener
 {
     // How far from the view's centre line an object may lie to be picked by the screen-centre key.
@@ -101,6 +101,9 @@ public class TargetSelector : InputListener
         SpaceObject target;
         switch (action)
         {
+            case Action.Follow:
+                Game.Me.Follow();
+                return true;
             case Action.SelectNearestMissile:
                 target = FindNearest(level.GetObjectRegistry().GetAllLoaded(), level.GetPlayerPosition(),
                     obj => obj is Missile && obj.PlayerRelation == Relation.Enemy);

@@ -28,6 +28,13 @@ namespace Gui
             IsRendered = false;
         }
 
+        // The one instance lasts the session, with its queue and the player's setting; a level
+        // change would otherwise stop its Update.
+        void Awake()
+        {
+            DontDestroyOnLoad(gameObject);
+        }
+
         /// <summary>
         /// Only IDs 0 to 9 obey the player's hide-tips setting; higher IDs always show.
         /// </summary>

@@ -1,0 +1,33 @@
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Input
+{
+    public class BoundKeyTests
+    {
+        // A new player's default binding of the fullscreen key, dispatched by a level's input
+        // manager to the GUI mediator as the levels add it, switches the screen through the settings.
+        [Fact]
+        public void TheDefaultFullscreenKeyReachesTheScreenThroughTheGuiMediator()
+        {
+            Game.Create();
+            if (Game.ProtocolManager.GetProtocol(BgoProtocol.ProtocolID.Setting) == null)
+            {
+                Game.ProtocolManager.RegisterProtocol(new SettingProtocol());
+            }
+            SettingsDataProvider settings = (SettingsDataProvider)FacadeFactory.GetInstance().FetchDataProvider(SettingsDataProvider.NAME);
+            settings.InputBinder.InputBindings.Clear();
+            InputManager input = new InputManager();
+            input.UpdateInputs();
+            input.InputDispatcher.AddListener((GuiMediator)FacadeFactory.GetInstance().FetchView(GuiMediator.NAME));
+
+            KeyBinding key = (KeyBinding)settings.InputBinder.TryGetBinding(InputDevice.Keyboard, Action.ToggleFullscreen);
+            bool before = Screen.fullScreen;
+            Assert.True(input.InputDispatcher.OnKeyDown(key.Trigger, key.Action));
+            Assert.True(input.InputDispatcher.OnKeyUp(key.Trigger, key.Action));
+
+            Assert.Equal(!before, Screen.fullScreen);
+            Assert.Equal(!before, settings.CurrentSettings.Fullscreen);
+        }
+    }
+}
