@@ -45,7 +45,9 @@ public class CommunityProtocol : BgoProtocol
         GuildPlayerRemoved = 40,
         GuildRankName = 41,
         GuildRankPermissions = 42,
-        GuildInviteResult = 43
+        GuildInviteResult = 43,
+        // A party member anchored to a carrier, or released (carrier 0): player ids.
+        PartyAnchor = 44
     }
 
     public CommunityProtocol() : base(ProtocolID.Community) { }
@@ -259,6 +261,9 @@ public class CommunityProtocol : BgoProtocol
                 }
                 break;
             }
+            case Reply.PartyAnchor:
+                Game.Me.Party.SetAnchor(br.ReadUInt32(), br.ReadUInt32());
+                break;
             case Reply.GuildInfo:
             {
                 uint guildId = br.ReadUInt32();

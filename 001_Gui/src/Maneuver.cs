@@ -1,11 +1,13 @@
 using UnityEngine;
 
 // A course the server sets for an object: from the frame it starts at, the object keeps the given
-// linear and turning speeds until the next maneuver.
+// linear and turning speeds, in the gear it flies (as GameProtocol.SetGear asks), until the next
+// maneuver.
 public class Maneuver : IProtocolRead
 {
     public Vector3 LinearSpeed;
     public Vector3 AngularSpeed;
+    public Gear Gear;
 
     public MovementFrame NextFrame(MovementFrame previous, float time)
     {
@@ -21,5 +23,6 @@ public class Maneuver : IProtocolRead
     {
         LinearSpeed = r.ReadVector3();
         AngularSpeed = r.ReadVector3();
+        Gear = (Gear)r.ReadByte();
     }
 }

@@ -41,7 +41,7 @@ public class ManeuverController : IMovementController
 
     public Gear Gear
     {
-        get { return CurrentSpeed > 0f ? Gear.Regular : Gear.None; }
+        get { return CurrentSpeed > 0f ? maneuver.Gear : Gear.None; }
     }
 
     public void AddManeuver(Maneuver maneuver, Tick tick, MovementFrame frame)

@@ -10,7 +10,21 @@ public class MyShipStats : SpaceSubscribeInfo
         get { return GetObfuscatedFloat(ObjectStat.Speed); }
     }
 
-    public bool InCombat { get; private set; }
+    private bool inCombat;
+
+    // A change is told to the views as PlayerInThreat.
+    public bool InCombat
+    {
+        get { return inCombat; }
+        private set
+        {
+            if (inCombat != value)
+            {
+                inCombat = value;
+                FacadeFactory.GetInstance().SendMessage(Message.PlayerInThreat, value);
+            }
+        }
+    }
 
     public override void Read(BgoProtocolReader r)
     {

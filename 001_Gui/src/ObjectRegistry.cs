@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 
-// The space objects of the sector by their ids. Maneuvers that arrive for an object the registry
-// does not know yet, or whose movement is not set up yet, wait and are handed over on the next
-// tick.
+// The space objects of the sector by their ids; loaded and removed objects are announced to the
+// views (EntityLoaded, EntityRemoved). Maneuvers that arrive for an object the registry does not
+// know yet, or whose movement is not set up yet, wait and are handed over on the next tick.
 public class ObjectRegistry
 {
     private class PendingManeuver
@@ -67,6 +67,7 @@ public class ObjectRegistry
     public void ObjectLoaded(SpaceObject spaceObject)
     {
         Notify(spaceObject, SpaceObjectEvent.Loaded);
+        FacadeFactory.GetInstance().SendMessage(Message.EntityLoaded, spaceObject);
     }
 
     public void UpdateState(SpaceObjectState state)
@@ -125,6 +126,7 @@ public class ObjectRegistry
         objects.Remove(objectID);
         spaceObject.Remove(cause);
         Notify(spaceObject, SpaceObjectEvent.Removed);
+        FacadeFactory.GetInstance().SendMessage(Message.EntityRemoved, spaceObject);
     }
 
     public void Clear()

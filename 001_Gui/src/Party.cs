@@ -195,6 +195,24 @@ public class Party {
 		}
 	}
 	
+	// Puts the player under the party carrier it is anchored to, or back among the non-anchored
+	// members when the carrier is 0. A carrier that carries anyone may launch strikes.
+	public void SetAnchor(uint playerId, uint carrierId) {
+		bool wasAnchored = false;
+		foreach (List<uint> carried in Anchored.Values) {
+			wasAnchored |= carried.Remove(playerId);
+		}
+		if (carrierId != 0 && Anchored.ContainsKey(carrierId)) {
+			NonAnchored.Remove(playerId);
+			Anchored[carrierId].Add(playerId);
+		} else if (wasAnchored && playerId != Game.Me.ServerID) {
+			NonAnchored.Add(playerId);
+		}
+		if (Anchored.ContainsKey(Game.Me.ServerID)) {
+			FacadeFactory.GetInstance().SendMessage(Message.ShowLaunchStrikes, Anchored[Game.Me.ServerID].Count > 0);
+		}
+	}
+
 	/// <summary>
 	/// Unsubscribes and notifies each former member before emptying the anchor tables.
 	/// </summary>

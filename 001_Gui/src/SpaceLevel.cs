@@ -681,6 +681,10 @@ public class SpaceLevel : GameLevel
 			Game.InputDispatcher.AddListener(wingsManager);
 		}
 
+		GalaxyMapMain galaxyMap = new GalaxyMapMain();
+		Game.GUIManager.AddPanel(galaxyMap);
+		Game.InputDispatcher.AddListener(galaxyMap);
+
 		Game.GUIManager.AddPanel(systemMap);
 		Game.GUIManager.AddPanel(guiConsumable);
 		Game.GUIManager.AddPanel(jumpCountdown);

@@ -21,7 +21,9 @@ public class StoryProtocol : BgoProtocol
         MissionLogClose = 11,
         LookAtTrigger = 12,
         PictureMessage = 13,
-        PlayCutscene = 14
+        PlayCutscene = 14,
+        // The offer to continue the mission for its price, answered by Continue or Decline.
+        ContinueOffer = 15
     }
 
     // Weapon and ability slots are sent as their Action value (GUISmallPaperdoll casts it).
@@ -127,6 +129,9 @@ public class StoryProtocol : BgoProtocol
                 FacadeFactory.GetInstance().SendMessage(Message.CutscenePlayRequest, new CutscenePlayRequestData(cutscene, null, target));
                 break;
             }
+            case Reply.ContinueOffer:
+                SpaceLevel.GetLevel().PlayerDied(br.ReadDesc<Price>());
+                break;
             default:
                 DebugUtility.LogError("Unknown MessageType in Story protocol: " + reply);
                 break;

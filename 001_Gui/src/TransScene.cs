@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 // The scene between two levels: keeps the screen covered for a frame while the old level's
-// objects are gone, then loads the level the server asked for.
+// objects are gone, then loads the level the server asked for once the cards it starts with are in.
 public class TransScene : GameLevel
 {
     // Set by RoomStateLoad once a room's scene prefab is in.
@@ -35,6 +35,16 @@ public class TransScene : GameLevel
     private IEnumerator LoadNextLevel()
     {
         yield return null;
+        // The space level reads its sector card as soon as it starts.
+        SpaceLevelProfile spaceLevelProfile = nextLevelProfile as SpaceLevelProfile;
+        if (spaceLevelProfile != null)
+        {
+            Card sectorCard = Game.Catalogue.FetchCard(spaceLevelProfile.CardGuid, CardView.Sector);
+            while (!sectorCard.IsLoaded)
+            {
+                yield return null;
+            }
+        }
         Game.LoadLevel(nextLevelProfile);
     }
 }

@@ -1,4 +1,5 @@
-// Zone (tournament sector) requests: admission, the scoreboard and the FTL override.
+// Zone (tournament sector) requests: admission, the scoreboard and the FTL override, which the
+// emergency-jump dialog offers when the server refuses a jump.
 public class ZoneProtocol : BgoProtocol
 {
     public enum Request : ushort
@@ -11,7 +12,10 @@ public class ZoneProtocol : BgoProtocol
 
     public enum Reply : ushort
     {
-        Scoreboard = 5
+        Scoreboard = 5,
+        // A jump refused for a requirement the FTL override lifts: the requirement and the
+        // override's price in cubits.
+        FtlOverrideOffer = 6
     }
 
     public ZoneProtocol() : base(ProtocolID.Zone) { }
@@ -60,6 +64,15 @@ public class ZoneProtocol : BgoProtocol
             case Reply.Scoreboard:
                 FacadeFactory.GetInstance().SendMessage(Message.TournamentRankingList, br.ReadDescList<TournamentRankingData>());
                 break;
+            case Reply.FtlOverrideOffer:
+            {
+                string requirement = br.ReadString();
+                int cubitsPrice = br.ReadInt32();
+                Hold hold = Game.Me.Hold;
+                CicRecallBoxUi box = UguiTools.CreateChild<CicRecallBoxUi>("CicRecallBoxUgui", UguiTools.GetCanvas(BsgoCanvas.Windows).transform);
+                box.InjectData(requirement, (int)hold.Cubits, cubitsPrice, (int)hold.GetCountByGUID((uint)ResourceType.FtlOverride));
+                break;
+            }
             default:
                 DebugUtility.LogError("Unknown MessageType in Zone protocol: " + reply);
                 break;

@@ -39,6 +39,7 @@ public class MovementFrameTests
         BgoProtocolWriter w = new BgoProtocolWriter();
         w.Write(new Vector3(1f, 0f, 0f));
         w.Write(new Vector3(0f, 90f, 0f));
+        w.Write((byte)Gear.Boost);
         Maneuver maneuver = Reader(w).ReadManeuver();
         MovementFrame previous = new MovementFrame(new Vector3(0f, 0f, 100f), Quaternion.identity, Vector3.zero, Vector3.zero);
 
