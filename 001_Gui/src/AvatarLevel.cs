@@ -28,6 +28,7 @@ public class AvatarLevel : GameLevel
         if (prefab != null)
         {
             window = ((GameObject)Instantiate(prefab)).GetComponent<CharacterCreationWindow>();
+            window.OnRoomPrefabLoaded(Game.Me.Faction);
         }
         else
         {

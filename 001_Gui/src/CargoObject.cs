@@ -27,5 +27,7 @@ public class CargoObject : SpaceObject
         Rotation = r.ReadQuaternion();
         Action = (Interaction)r.ReadByte();
         Range = r.ReadSingle();
+        // CargoMediator makes the cargo counter when the first cargo point is seen.
+        FacadeFactory.GetInstance().SendMessage(Message.CargoObjectSighted, this);
     }
 }

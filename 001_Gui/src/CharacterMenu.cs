@@ -1,17 +1,24 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// The character scene's menu: the character's name, faction and level beside its portrait. It
-// registers itself with CharacterMediator when the scene starts.
+// The character scene's menu: the character's name, faction and level beside its portrait, the
+// services that have a dialog (avatar change, deletion) and the way back. It registers itself with
+// CharacterMediator when the scene starts.
 public class CharacterMenu : MonoBehaviour, IGUIRenderable
 {
     [SerializeField] private Text nameLabel;
     [SerializeField] private Text factionLabel;
     [SerializeField] private Text levelLabel;
     [SerializeField] private RawImage portrait;
+    [SerializeField] private Button avatarChangeButton;
+    [SerializeField] private Button deletionButton;
+    [SerializeField] private Button backButton;
 
     private void Start()
     {
+        avatarChangeButton.onClick.AddListener(() => FacadeFactory.GetInstance().SendMessage(Message.RequestAvatarChange));
+        deletionButton.onClick.AddListener(() => FacadeFactory.GetInstance().SendMessage(Message.RequestCharacterDeletion));
+        backButton.onClick.AddListener(() => FacadeFactory.GetInstance().SendMessage(Message.LeaveCharacterMenu));
         FacadeFactory.GetInstance().SendMessage(Message.RegisterCharacterMenu, this);
     }
 

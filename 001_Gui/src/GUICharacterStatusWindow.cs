@@ -34,6 +34,7 @@ public class GUICharacterStatusWindow : GuiPanel
         GuiButton close = new GuiButton("%$bgo.common.close%");
         close.Pressed = Close;
         AddChild(close, Align.DownRight);
+        AddChild(new Gui.Timer(1f));
     }
 
     public override bool IsBigWindow

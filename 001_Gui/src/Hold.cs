@@ -117,11 +117,12 @@ public class Hold : ItemList
 
 	protected override void Changed()
 	{
-		// Base change handling runs before auto-use, and the message goes out last with the hold
-		// as sent after that.
+		// Base change handling runs before auto-use, and the messages go out last with the hold
+		// as it is after that (the cubit count for the Wheel of Fortune).
 		base.Changed();
 		this.AutoUse();
 		FacadeFactory.GetInstance().SendMessage(Message.PlayerHoldChanged, this);
+		FacadeFactory.GetInstance().SendMessage(Message.PlayerCubitsHold, this.Cubits);
 	}
 
 	public bool ContainsJunk()

@@ -10,7 +10,8 @@ public static class ItemFactory
     {
         Countable = 1,
         System = 2,
-        StarterKit = 3
+        StarterKit = 3,
+        Ship = 4
     }
 
     public static ShipItem ReadItem(BgoProtocolReader r)
@@ -27,6 +28,9 @@ public static class ItemFactory
                 break;
             case ItemKind.StarterKit:
                 item = new StarterKit();
+                break;
+            case ItemKind.Ship:
+                item = new ItemShip();
                 break;
             default:
                 throw new Exception("Unknown item kind: " + kind);

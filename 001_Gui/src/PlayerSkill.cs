@@ -54,14 +54,14 @@ public class PlayerSkill : ILoadable, IProtocolRead
     }
 
     /// <summary>
-    /// The next level can be learned when there is one and its required skill is at the required
-    /// level.
+    /// The next level can be learned when there is one, no skill is training, the free experience
+    /// covers its cost and its required skill is at the required level.
     /// </summary>
     public bool IsAvailable
     {
         get
         {
-            if (IsMaxLevel)
+            if (IsMaxLevel || Game.Me.SkillBook.CurrentTrainingSkill != null || Game.Me.FreeExperience < Cost)
             {
                 return false;
             }

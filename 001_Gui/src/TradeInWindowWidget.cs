@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The event shop window: what the current event shop offers, listed in its grid, and how much of
-/// the event's resources the player has.
+/// The event shop window: what the current event shop offers, listed in its grid (clicking an
+/// entry buys one), and how much of the event's resources the player has.
 /// </summary>
 public class TradeInWindowWidget : ContentWindowWidget
 {
@@ -11,18 +11,25 @@ public class TradeInWindowWidget : ContentWindowWidget
     [SerializeField]
     private UIGrid itemGrid;
 
+    private EventShopCard shopCard;
+
     public void SetEventShopCard(EventShopCard card)
     {
+        shopCard = card;
         TitleBar.TitleLabel.text = Gui.Tools.ParseMessage(card.ShopName);
     }
 
+    // The event's resources as its card names them, with the count held of each.
     public void SetAvailableResources(ItemList resources)
     {
         string text = string.Empty;
-        foreach (ShipItem resource in resources)
+        if (shopCard != null)
         {
-            ItemCountable countable = resource as ItemCountable;
-            text += resource.ItemGUICard.Name + ": " + (countable != null ? countable.Count : 1) + "\n";
+            foreach (uint resource in shopCard.EventResources)
+            {
+                GUICard card = (GUICard)Game.Catalogue.FetchCard(resource, CardView.GUI);
+                text += card.Name + ": " + resources.GetCountByGUID(resource) + "\n";
+            }
         }
         resourcesLabel.text = text;
     }
@@ -37,7 +44,16 @@ public class TradeInWindowWidget : ContentWindowWidget
         {
             UILabel entry = NGUITools.AddChild<UILabel>(itemGrid.gameObject);
             entry.text = item.ItemGUICard.Name;
+            entry.gameObject.AddComponent<ButtonWidget>().handleClick = () => FacadeFactory.GetInstance().SendMessage(Message.EventShopBuy, new ItemAmountTupel(item, 1));
         }
         itemGrid.Reposition();
+    }
+
+    // The list is asked for on every opening; the reply comes back as EventShopInventory.
+    public override void OnWindowOpen()
+    {
+        base.OnWindowOpen();
+        SetAvailableResources(Game.Me.Hold);
+        ShopProtocol.GetProtocol().RequestEventShopItems();
     }
 }

@@ -132,10 +132,18 @@ namespace GameServer
                     Log("key bindings saved (" + player.Keys.Length + " bytes)");
                     return true;
                 case Protocol.Shop when type == (ushort)ShopRequest.Items:
-                    // The world's shop has nothing on sale: an empty item list.
+                    // The world's shop sells its ships and nothing else: per ship the item kind, a
+                    // shop server id and the ship card's GUID.
                     MessageWriter items = new MessageWriter(Protocol.Shop, (ushort)ShopReply.Items);
-                    items.Write((ushort)0);
-                    Send(items, "shop items: none");
+                    items.Write((ushort)world.ShipDurability.Count);
+                    ushort shopId = 1;
+                    foreach (uint ship in world.ShipDurability.Keys)
+                    {
+                        items.Write(ItemKindShip);
+                        items.Write(shopId++);
+                        items.Write(ship);
+                    }
+                    Send(items, "shop items: " + world.ShipDurability.Count + " ships");
                     return true;
                 case Protocol.Wof when type == (ushort)WofRequest.WofVisibleMaps || type == (ushort)WofRequest.MapInfo:
                     // The world has no bonus maps: an empty list.

@@ -147,8 +147,10 @@ namespace GameServer
             Camera = 26
         }
 
-        // The client's ShopCategory and ShipRole values this server sends.
+        // The client's ShopCategory, ShipRole and ItemFactory item kind values this server sends.
         public const byte ShopCategoryShip = 6;
+
+        public const byte ItemKindShip = 4;
 
         public const byte ShipRoleFighter = 1;
     }

@@ -52,6 +52,7 @@ namespace Gui.Hangar
                 }
             };
             AddChild(close, Align.DownRight, new Vector2(-15f, -15f));
+            AddChild(new Timer(0.5f));
             IsRendered = false;
         }
 

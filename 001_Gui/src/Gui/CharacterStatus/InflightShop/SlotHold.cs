@@ -3,8 +3,8 @@ using UnityEngine;
 namespace Gui.CharacterStatus.InflightShop
 {
     /// <summary>
-    /// One entry of the hold as the in-flight windows list it: the item at a position of the
-    /// hold's list, with buttons to use an augment and to scrap (sell) the item.
+    /// One entry of the hold (or the locker) as the in-flight windows list it: the item at a
+    /// position of the list, with buttons to use an augment and to scrap (sell) the item.
     /// </summary>
     public class SlotHold : GuiPanel
     {
@@ -49,10 +49,17 @@ namespace Gui.CharacterStatus.InflightShop
             AddChild(recycleButton, Align.UpRight, new Vector2(-5f, 28f));
         }
 
-        // The item at this entry's position of the hold, or null past its end.
+        // The list this entry shows a position of; the hold unless set (the repair window's locker).
+        public ItemList Items;
+
+        // The item at this entry's position of its list, or null past its end.
         public ShipItem Slot
         {
-            get { return index < Game.Me.Hold.Count ? Game.Me.Hold[index] : null; }
+            get
+            {
+                ItemList items = Items ?? Game.Me.Hold;
+                return index < items.Count ? items[index] : null;
+            }
         }
 
         public override void PeriodicUpdate()
