@@ -35,6 +35,7 @@ public class GUICharacterStatusWindow : GuiPanel
         GuiButton close = new GuiButton("%$bgo.common.close%");
         close.Pressed = Close;
         AddChild(close, Align.DownRight);
+        AddChild(new Gui.Timer(1f));
 
         RegisterHotKey(Action.ToggleWindowPilotLog, () => Toggle(pilotLog, OpenPilotLog));
         RegisterHotKey(Action.ToggleWindowInventory, () => Toggle(inventory, OpenInventory));
