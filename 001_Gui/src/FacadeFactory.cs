@@ -54,6 +54,7 @@ public static class FacadeFactory
         facade.AttachView(new GuiMediator());
         facade.AttachView(new AbandonMissionButtonMediator());
         facade.AttachView(new AccordeonSidebarRightMediator());
+        facade.AttachView(new AssignmentSummaryMediator());
         facade.AttachView(new CameraFxMediator());
         facade.AttachView(new CargoMediator());
         facade.AttachView(new CharacterCreationMediator());
