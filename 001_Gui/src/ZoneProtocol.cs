@@ -1,4 +1,5 @@
-// Zone (tournament sector) requests: admission, the scoreboard and the FTL override.
+// Zone (tournament sector) requests: admission, the scoreboard and the FTL override. Replies: the
+// scoreboard and the list of zones the zones browser offers.
 public class ZoneProtocol : BgoProtocol
 {
     public enum Request : ushort
@@ -11,7 +12,8 @@ public class ZoneProtocol : BgoProtocol
 
     public enum Reply : ushort
     {
-        Scoreboard = 5
+        Scoreboard = 5,
+        ZoneList = 6
     }
 
     public ZoneProtocol() : base(ProtocolID.Zone) { }
@@ -51,6 +53,22 @@ public class ZoneProtocol : BgoProtocol
         SendMessage(bw);
     }
 
+    // The whole list each time: count, then per zone its card GUID, ZoneDataType byte and Int64 Unix
+    // seconds (an active zone's end, 0 when it never ends; an upcoming zone's start).
+    private static void ReadZoneList(BgoProtocolReader br)
+    {
+        FacadeFactory.GetInstance().SendMessage(Message.ClearZoneData);
+        int count = br.ReadLength();
+        for (int i = 0; i < count; i++)
+        {
+            ZoneCard zoneCard = (ZoneCard)Game.Catalogue.FetchCard(br.ReadGUID(), CardView.Zone);
+            ZoneDataType type = (ZoneDataType)br.ReadByte();
+            long time = br.ReadInt64();
+            ZoneData zone = type == ZoneDataType.Active ? (ZoneData)new ZoneActive(zoneCard, time) : new ZoneUpcoming(zoneCard, time);
+            FacadeFactory.GetInstance().SendMessage(Message.AddZoneData, zone);
+        }
+    }
+
     public override void ParseMessage(ushort msgType, BgoProtocolReader br)
     {
         Reply reply = (Reply)msgType;
@@ -59,6 +77,9 @@ public class ZoneProtocol : BgoProtocol
         {
             case Reply.Scoreboard:
                 FacadeFactory.GetInstance().SendMessage(Message.TournamentRankingList, br.ReadDescList<TournamentRankingData>());
+                break;
+            case Reply.ZoneList:
+                ReadZoneList(br);
                 break;
             default:
                 DebugUtility.LogError("Unknown MessageType in Zone protocol: " + reply);

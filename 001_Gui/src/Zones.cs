@@ -1,13 +1,17 @@
+using System.Collections.Generic;
 using Bigpoint.Core.Mvc.Messaging;
 using Bigpoint.Core.Mvc.View;
 
 // The session's zones: keeps the zone list of the zones data provider as zone messages arrive and
-// tells the views (ZoneDataUpdated) after each change.
+// tells the views (ZoneDataUpdated) after each change. The zones browser is opened and closed here
+// with that list.
 public class Zones : View<Message>
 {
     public const string NAME = "Zones";
 
     private readonly ZonesDataProvider dataProvider = new ZonesDataProvider();
+
+    private ZonesBrowserUi browser;
 
     public Zones() : base(NAME)
     {
@@ -19,6 +23,7 @@ public class Zones : View<Message>
     {
         AddMessageInterest(Message.ClearZoneData);
         AddMessageInterest(Message.AddZoneData);
+        AddMessageInterest(Message.ToggleZonesBrowser);
     }
 
     public override void ReceiveMessage(IMessage<Message> message)
@@ -31,7 +36,23 @@ public class Zones : View<Message>
             case Message.AddZoneData:
                 dataProvider.Zones.Add((ZoneData)message.Data);
                 break;
+            case Message.ToggleZonesBrowser:
+                ToggleBrowser();
+                return;
         }
         SendMessage(Message.ZoneDataUpdated, dataProvider.Zones);
+    }
+
+    private void ToggleBrowser()
+    {
+        if (browser != null)
+        {
+            browser.DestroyWindow();
+            browser = null;
+            return;
+        }
+        browser = UguiTools.CreateChild<ZonesBrowserUi>("ZonesBrowser/ZonesBrowserUgui", UguiTools.GetCanvas(BsgoCanvas.Windows).transform);
+        // A copy: the browser sorts it and drops the zones below the player's level.
+        browser.InjectData(new List<ZoneData>(dataProvider.Zones));
     }
 }

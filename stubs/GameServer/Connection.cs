@@ -175,6 +175,7 @@ namespace GameServer
             SendShip();
             SendSaved(SettingReply.Settings, player.Settings);
             SendSaved(SettingReply.Keys, player.Keys);
+            SendZones();
             OrderScene(Transition.Login);
             return true;
         }
@@ -265,6 +266,20 @@ namespace GameServer
             MessageWriter active = new MessageWriter(Protocol.Player, (ushort)PlayerReply.ActiveShip);
             active.Write(Player.HangarShipId);
             Send(active, "ActiveShip " + Player.HangarShipId);
+        }
+
+        // The whole zone list: card GUID, type and end time (0, never ending) of each.
+        private void SendZones()
+        {
+            MessageWriter w = new MessageWriter(Protocol.Zone, (ushort)ZoneReply.ZoneList);
+            w.Write((ushort)world.Zones.Count);
+            foreach (uint zone in world.Zones)
+            {
+                w.Write(zone);
+                w.Write((byte)ZoneDataType.Active);
+                w.Write(0L);
+            }
+            Send(w, "ZoneList (" + world.Zones.Count + " zones)");
         }
 
         private void SendSaved(SettingReply reply, byte[] saved)

@@ -116,7 +116,13 @@ namespace GameServer
             MapInfo = 8
         }
 
-        // The client's TransSceneType, GameLocation, Faction and CardView values this server sends.
+        public enum ZoneReply : ushort
+        {
+            ZoneList = 6
+        }
+
+        // The client's TransSceneType, GameLocation, Faction, CardView and ZoneDataType values this
+        // server sends.
         public enum Transition : byte
         {
             None = 0,
@@ -144,7 +150,13 @@ namespace GameServer
             Room = 12,
             Reward = 14,
             Price = 19,
-            Camera = 26
+            Camera = 26,
+            Zone = 39
+        }
+
+        public enum ZoneDataType : byte
+        {
+            Active = 0
         }
 
         // The client's ShopCategory and ShipRole values this server sends.

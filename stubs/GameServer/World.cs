@@ -1,7 +1,7 @@
 // Stands in for the game server: the small world it keeps in memory - one player, one faction's
-// starting sector, station room and ship, that faction's start bonus, and the cards these reference.
-// Card layouts follow the client cards' Read: GUICard, RewardCard, RoomCard, WorldCard, ShipCard,
-// ShopItemCard, CameraCard.
+// starting sector, station room and ship, that faction's start bonus, a zone, and the cards these
+// reference. Card layouts follow the client cards' Read: GUICard, RewardCard, RoomCard, WorldCard,
+// ShipCard, ShopItemCard, CameraCard, ZoneCard.
 using System;
 using System.Collections.Generic;
 using static GameServer.Messages;
@@ -35,12 +35,16 @@ namespace GameServer
 
             AddShip(colonial.StarterShip, Faction.Colonial, "Viper Mk II", "A light fighter, the first ship of every colonial pilot.", "viper_mk2", 1200f);
             AddStarterBonus(Faction.Colonial, 2001, 150, "Colonial start bonus", "150 experience to start with.%br%A berth on the home sector's station.");
+            AddZone(5001, "Proving Grounds", "An open zone for pilots of every level.");
         }
 
         public Player Player { get; private set; }
 
         // Full durability of each ship card, the value a new ship starts with.
         public Dictionary<uint, float> ShipDurability { get; } = new Dictionary<uint, float>();
+
+        // Card GUIDs of the zones, all running and never ending.
+        public List<uint> Zones { get; } = new List<uint>();
 
         public Station StationOf(Faction faction)
         {
@@ -160,6 +164,20 @@ namespace GameServer
                 w.Write(false);
                 w.Write(false);
                 w.Write(false);
+            });
+        }
+
+        // No level cap below the top level, no rewards, no zone info, no plugins.
+        private void AddZone(uint guid, string name, string description)
+        {
+            Zones.Add(guid);
+            AddGuiCard(guid, "zone", name, description);
+            AddCard(guid, CardView.Zone, w =>
+            {
+                w.Write((byte)LevelExperience.Length);
+                w.Write(0u);
+                w.Write((byte)0);
+                w.Write((ushort)0);
             });
         }
 
