@@ -496,8 +496,8 @@ public class Game : MonoBehaviour
 	
 	public static bool LevelConsoleCommand(string[] messages)
 	{
-		// Passes on the first word only; an empty array throws.
-		return GameLevel.Instance.ConsoleCommand(messages[0]);
+		// The level reads the whole line (RoomLevel: "talk <name>").
+		return GameLevel.Instance.ConsoleCommand(string.Join(" ", messages));
 	}
 	
 	public static void DoLogoutEx( string Reason ) 
