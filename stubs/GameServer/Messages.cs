@@ -121,8 +121,7 @@ namespace GameServer
             ZoneList = 6
         }
 
-        // The client's TransSceneType, GameLocation, Faction, CardView and ZoneDataType values this
-        // server sends.
+        // The client's TransSceneType, GameLocation, Faction and CardView values this server sends.
         public enum Transition : byte
         {
             None = 0,
@@ -154,6 +153,7 @@ namespace GameServer
             Zone = 39
         }
 
+        // The client's ZoneDataType of the zones this server lists.
         public enum ZoneDataType : byte
         {
             Active = 0

@@ -1,7 +1,7 @@
 // Stands in for the game server: the small world it keeps in memory - one player, one faction's
-// starting sector, station room and ship, that faction's start bonus, a zone, and the cards these
-// reference. Card layouts follow the client cards' Read: GUICard, RewardCard, RoomCard, WorldCard,
-// ShipCard, ShopItemCard, CameraCard, ZoneCard.
+// starting sector, station room and ship, that faction's start bonus, and the cards these reference.
+// Card layouts follow the client cards' Read: GUICard, RewardCard, RoomCard, WorldCard, ShipCard,
+// ShopItemCard, CameraCard.
 using System;
 using System.Collections.Generic;
 using static GameServer.Messages;
@@ -167,7 +167,8 @@ namespace GameServer
             });
         }
 
-        // No level cap below the top level, no rewards, no zone info, no plugins.
+        // A zone the zones browser lists, and its cards (ZoneCard's Read: no level cap below the top
+        // level, no rewards, no zone info, no plugins).
         private void AddZone(uint guid, string name, string description)
         {
             Zones.Add(guid);
