@@ -1,5 +1,6 @@
 // Zone (tournament sector) requests: admission, the scoreboard and the FTL override, which the
-// emergency-jump dialog offers when the server refuses a jump.
+// emergency-jump dialog offers when the server refuses a jump. Replies: the scoreboard, the list of
+// zones the zones browser offers and the FTL override offer.
 public class ZoneProtocol : BgoProtocol
 {
     public enum Request : ushort
@@ -13,9 +14,10 @@ public class ZoneProtocol : BgoProtocol
     public enum Reply : ushort
     {
         Scoreboard = 5,
+        ZoneList = 6,
         // A jump refused for a requirement the FTL override lifts: the requirement and the
         // override's price in cubits.
-        FtlOverrideOffer = 6
+        FtlOverrideOffer = 7
     }
 
     public ZoneProtocol() : base(ProtocolID.Zone) { }
@@ -55,6 +57,22 @@ public class ZoneProtocol : BgoProtocol
         SendMessage(bw);
     }
 
+    // The whole list each time: count, then per zone its card GUID, ZoneDataType byte and Int64 Unix
+    // seconds (an active zone's end, 0 when it never ends; an upcoming zone's start).
+    private static void ReadZoneList(BgoProtocolReader br)
+    {
+        FacadeFactory.GetInstance().SendMessage(Message.ClearZoneData);
+        int count = br.ReadLength();
+        for (int i = 0; i < count; i++)
+        {
+            ZoneCard zoneCard = (ZoneCard)Game.Catalogue.FetchCard(br.ReadGUID(), CardView.Zone);
+            ZoneDataType type = (ZoneDataType)br.ReadByte();
+            long time = br.ReadInt64();
+            ZoneData zone = type == ZoneDataType.Active ? (ZoneData)new ZoneActive(zoneCard, time) : new ZoneUpcoming(zoneCard, time);
+            FacadeFactory.GetInstance().SendMessage(Message.AddZoneData, zone);
+        }
+    }
+
     public override void ParseMessage(ushort msgType, BgoProtocolReader br)
     {
         Reply reply = (Reply)msgType;
@@ -63,6 +81,9 @@ public class ZoneProtocol : BgoProtocol
         {
             case Reply.Scoreboard:
                 FacadeFactory.GetInstance().SendMessage(Message.TournamentRankingList, br.ReadDescList<TournamentRankingData>());
+                break;
+            case Reply.ZoneList:
+                ReadZoneList(br);
                 break;
             case Reply.FtlOverrideOffer:
             {

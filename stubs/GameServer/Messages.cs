@@ -116,6 +116,11 @@ namespace GameServer
             MapInfo = 8
         }
 
+        public enum ZoneReply : ushort
+        {
+            ZoneList = 6
+        }
+
         // The client's TransSceneType, GameLocation, Faction and CardView values this server sends.
         public enum Transition : byte
         {
@@ -144,7 +149,14 @@ namespace GameServer
             Room = 12,
             Reward = 14,
             Price = 19,
-            Camera = 26
+            Camera = 26,
+            Zone = 39
+        }
+
+        // The client's ZoneDataType of the zones this server lists.
+        public enum ZoneDataType : byte
+        {
+            Active = 0
         }
 
         // The client's ShopCategory, ShipRole and ItemFactory item kind values this server sends.
