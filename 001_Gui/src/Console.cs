@@ -76,7 +76,8 @@ public class Console : GUIPanel
         }
         else
         {
-            done = Game.LevelConsoleCommand(words);
+            // The level reads the whole line (RoomLevel: "talk <name>").
+            done = Game.LevelConsoleCommand(new[] { line });
         }
         if (!done)
         {

@@ -497,8 +497,8 @@ public class Game : MonoBehaviour
 	
 	public static bool LevelConsoleCommand(string[] messages)
 	{
-		// The level reads the whole line (RoomLevel: "talk <name>").
-		return GameLevel.Instance.ConsoleCommand(string.Join(" ", messages));
+		// Passes on the first word only; an empty array throws.
+		return GameLevel.Instance.ConsoleCommand(messages[0]);
 	}
 	
 	public static void DoLogoutEx( string Reason ) 
