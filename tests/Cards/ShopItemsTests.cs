@@ -38,7 +38,7 @@ namespace Tests.Cards
             }
             finally
             {
-                Object.Destroy(level.gameObject);
+                Object.DestroyImmediate(level.gameObject);
             }
         }
     }

@@ -27,7 +27,7 @@ namespace Tests.Gui
             }
             finally
             {
-                Object.Destroy(level.gameObject);
+                Object.DestroyImmediate(level.gameObject);
             }
         }
     }

@@ -38,7 +38,7 @@ public class CargoObjectTests
         finally
         {
             System.Console.SetError(console);
-            Object.Destroy(level.gameObject);
+            Object.DestroyImmediate(level.gameObject);
         }
 
         Assert.Equal(40f, cargo.Range);
