@@ -71,7 +71,9 @@ namespace Gui
 		/// the tooltip is copied into a new instance.
 		/// </summary>
 		public GuiElementBase(GuiElementBase copy)
-			: base(copy)
+			// The cast picks SRect's copy constructor: SRect(GuiElementBase parent) is the closer
+			// match, and with it the copy lost its name, place and size.
+			: base((SRect)copy)
 		{
 			SaveToLayout = copy.SaveToLayout;
 			enabled = copy.enabled;

@@ -9,7 +9,7 @@ namespace Gui
 	/// </summary>
 	public class GuiScrollPanel : GuiPanel
 	{
-		private readonly GuiPanel content = new GuiPanel();
+		private GuiPanel content = new GuiPanel();
 		private GuiScrollBarBase scrollBar;
 
 		public GuiScrollPanel(JScrollPanel json) : base(json)
@@ -25,6 +25,25 @@ namespace Gui
 				}
 			}
 			AddChildAt(content, 0);
+			FollowScrollBar();
+		}
+
+		// Panels that hold a scroll panel copy it, so the copy keeps its content (the first child).
+		public GuiScrollPanel(GuiScrollPanel copy) : base(copy)
+		{
+			StencilOn = true;
+			content = (GuiPanel)Children[0];
+			scrollBar = Find<GuiScrollBarBase>();
+			FollowScrollBar();
+		}
+
+		public override GuiElementBase CloneElement()
+		{
+			return new GuiScrollPanel(this);
+		}
+
+		private void FollowScrollBar()
+		{
 			if (scrollBar != null)
 			{
 				scrollBar.OnScroll = delegate { content.PositionY = -scrollBar.ScrollPosition; };

@@ -20,6 +20,9 @@ namespace BsgoEditor.GUIEditor
 		public bool matchParentWidth;
 		public bool matchParentHeight;
 
+		// For the deserializer, which first reads a layout's element lists as plain elements.
+		public JElementBase() {}
+
 		public JElementBase(string type)
 		{
 			this.type = type;
