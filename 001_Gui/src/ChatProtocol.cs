@@ -115,9 +115,10 @@ public class ChatProtocol
                 Log.Add("Chat url: " + Game.Me.ChatserverUrl);
             }
             // Parse accepts only a literal IP address; a host name throws and is reported by the
-            // catch below.
-            IPAddress ipAddress = IPAddress.Parse(Game.Me.ChatserverUrl);
-            s.Connect(ipAddress, 9338);
+            // catch below. A port may follow the address after a colon; 9338 otherwise.
+            string[] address = Game.Me.ChatserverUrl.Split(':');
+            IPAddress ipAddress = IPAddress.Parse(address[0]);
+            s.Connect(ipAddress, address.Length > 1 ? int.Parse(address[1]) : 9338);
             if (!s.Connected)
             {
                 Game.ChatStorage.Danger(BsgoLocalization.Get("%$bgo.chat.message_protocol_connection_failure%"));

@@ -60,6 +60,19 @@ public class LoginLevel : GameLevel
         }
         string host = server.Substring(0, colon);
 
+        // The chat's project and session as the launcher passes them; its server is the game
+        // server's host unless +chatServer host[:port] names another.
+        string value;
+        Game.Me.ChatserverUrl = arguments.TryGetValue("+chatServer", out value) ? value : host;
+        if (arguments.TryGetValue("+projectID", out value))
+        {
+            uint.TryParse(value, out Game.Me.ChatProjectID);
+        }
+        if (arguments.TryGetValue("+sessionID", out value))
+        {
+            Game.Me.ChatSessionId = value;
+        }
+
         RegisterSessionProtocols();
         prompt = Gui.Tools.ParseMessage("%$bgo.cutscenes.loading_screen.loading%");
         Game.Funnel.ReportActivity(Activity.GameclientConnectsToServer);

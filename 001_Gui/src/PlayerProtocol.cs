@@ -668,7 +668,14 @@ public class PlayerProtocol : BgoProtocol {
 					break;
 			case Reply.Faction:
 					Faction faction = (Faction)br.ReadByte();
+					bool sideChanged = faction != Game.Me.Faction;
 					Game.Me.Faction = faction;
+					// The chat's rooms are the side's: a chat that logged in before the player
+					// had this side logs in again.
+					if (sideChanged && Game.ChatProtocol != null) {
+						Game.CreateChat();
+						Game.ChatProtocol.Connect(Game.Me.Name, Game.Me.ServerID);
+					}
 
 					// Faction can arrive before any avatar. An empty description is replaced with
 					// the faction default, so later rendering has something to show.

@@ -179,6 +179,7 @@ public class RoomLevel : GameLevel
         Game.GUIManager.AddPanel(roomDetectionToolTip);
         Game.GUIManager.AddPanel(messageBoxManager);
         Game.GUIManager.AddPanel(roomBlackFading);
+        Game.GUIManager.AddPanel(new GUIChatNew());
         Game.GUIManager.NotifyAboutResolutionChanged();
 
         // The chat panel is removed here and added back further down, so it comes after the

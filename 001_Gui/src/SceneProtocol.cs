@@ -148,6 +148,13 @@ public class SceneProtocol : BgoProtocol {
 
                 Log.Info("Next scene " + profile.GetType());
 
+                // The first scene the server orders ends the login: the player's id and name are
+                // known, so the chat logs in with them.
+                if (Game.ChatProtocol == null) {
+                    Game.CreateChat();
+                    Game.ChatProtocol.Connect(Game.Me.Name, Game.Me.ServerID);
+                }
+
                 Game.LoadNextScene(profile, transition);
                 break;
 

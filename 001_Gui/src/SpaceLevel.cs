@@ -699,6 +699,10 @@ public class SpaceLevel : GameLevel
 		Game.GUIManager.AddPanel(console);
 		Game.GUIManager.AddPanel(notificationManager);
 		Game.GUIManager.AddPanel(guiShopCantbuy);
+		if (!IsArena)
+		{
+			Game.GUIManager.AddPanel(new GUIChatNew());
+		}
 		
 
 		// Removed here and added again further down, so the console and chat are not registered

@@ -33,6 +33,8 @@ namespace Tests.Start
 
             Assert.Equal("1001", id);
             Assert.Equal("Starter", scene);
+            // Logged in, the client logs in to the chat with the player the server named.
+            Assert.Equal("Recruit", WaitFor(server, @"chat \[\d+\]: (\w+) logged in \(id 1001"));
         }
 
         [Fact]
@@ -52,9 +54,11 @@ namespace Tests.Start
         // must show the same id in Game.Me and then that scene's level started.
         private void StartUntilTheOrderedLevel(out string id, out string scene)
         {
-            serverProcess = Run(Built("stubs/GameServer", "GameServer.dll"), "--port 0", server);
+            serverProcess = Run(Built("stubs/GameServer", "GameServer.dll"), "--port 0 --chat-port 0", server);
             string port = WaitFor(server, @"listening on 127\.0\.0\.1:(\d+)$");
-            Run(Built("example", "Example.dll"), "+gameServer 127.0.0.1:" + port + " +session s1 +language en", client);
+            string chatPort = WaitFor(server, @"chat server stand-in listening on 127\.0\.0\.1:(\d+)$");
+            Run(Built("example", "Example.dll"), "+gameServer 127.0.0.1:" + port + " +session s1 +language en"
+                + " +projectID 547 +sessionID 1 +chatServer 127.0.0.1:" + chatPort, client);
 
             WaitFor(client, @"^Connected to 127\.0\.0\.1:" + port + "$");
             id = WaitFor(server, @"sent Player\.ID (\d+)$");
