@@ -164,7 +164,7 @@ namespace GameServer
                 Log("no session given, refused");
                 return false;
             }
-            player = world.Player;
+            player = world.PlayerOf(session);
             Log("logged in as " + player.Name + " (id " + player.Id + ", faction " + player.Faction + ")");
 
             Send(new MessageWriter(Protocol.Player, (ushort)PlayerReply.Reset), "Reset");

@@ -1,4 +1,4 @@
-// Stands in for the game server: the one player of its world, as far as the start needs him.
+// Stands in for the game server: a player of its world, as far as the start needs him.
 using static GameServer.Messages;
 
 namespace GameServer

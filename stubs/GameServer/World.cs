@@ -1,5 +1,6 @@
-// Stands in for the game server: the small world it keeps in memory - one player, one faction's
-// starting sector, station room and ship, that faction's start bonus, and the cards these reference.
+// Stands in for the game server: the small world it keeps in memory - a player for each session,
+// one faction's starting sector, station room and ship, that faction's start bonus, and the cards
+// these reference.
 // Card layouts follow the client cards' Read: GUICard, RewardCard, RoomCard, WorldCard, ShipCard,
 // ShopItemCard, CameraCard.
 using System;
@@ -17,11 +18,10 @@ namespace GameServer
         private readonly Dictionary<Faction, uint> starterBonuses = new Dictionary<Faction, uint>();
         private readonly Dictionary<uint, int> bonusExperience = new Dictionary<uint, int>();
         private readonly Dictionary<long, Action<MessageWriter>> cards = new Dictionary<long, Action<MessageWriter>>();
+        private readonly Dictionary<string, Player> players = new Dictionary<string, Player>();
 
         public World()
         {
-            Player = new Player(1001, "Recruit");
-
             Station colonial = new Station(Faction.Colonial, 10, 3001, 4001);
             stations[colonial.Faction] = colonial;
             AddGuiCard(colonial.SectorId, "sector", "Home Sector", "The colonial fleet's starting sector.");
@@ -38,7 +38,18 @@ namespace GameServer
             AddZone(5001, "Proving Grounds", "An open zone for pilots of every level.");
         }
 
-        public Player Player { get; private set; }
+        // The session's player, made at its first login: Recruit (1001), then Recruit2 (1002)...
+        public Player PlayerOf(string session)
+        {
+            Player player;
+            if (!players.TryGetValue(session, out player))
+            {
+                int number = players.Count + 1;
+                player = new Player((uint)(1000 + number), number == 1 ? "Recruit" : "Recruit" + number);
+                players[session] = player;
+            }
+            return player;
+        }
 
         // Full durability of each ship card, the value a new ship starts with.
         public Dictionary<uint, float> ShipDurability { get; } = new Dictionary<uint, float>();
