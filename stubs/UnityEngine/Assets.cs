@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text;
 
 namespace UnityEngine
@@ -365,7 +366,7 @@ namespace UnityEngine
             set { root = value; }
         }
 
-        // Without a type the engine returns whatever asset the path holds; here only text files exist.
+        // Without a type the engine returns whatever asset the path holds; here text and prefab files exist.
         // A missing path under the GUI's art folders stands for art and comes back as a blank texture,
         // which a caller that wants text or a prefab can't use; fonts, the faction variants (_cylon,
         // _human) that loaders try before or after a path, and missing paths elsewhere come back as
@@ -391,6 +392,10 @@ namespace UnityEngine
         {
             string file = FindFile(path);
             string name = Path.GetFileName(path);
+            if (systemTypeInstance == typeof(GameObject) || systemTypeInstance.IsAssignableFrom(typeof(GameObject)) && file != null && file.EndsWith(".prefab"))
+            {
+                return LoadPrefab(path, file != null && file.EndsWith(".prefab") ? file : null, name);
+            }
             if (file != null && systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) && IsText(file))
             {
                 return new TextAsset(File.ReadAllBytes(file)) { name = name };
@@ -404,6 +409,50 @@ namespace UnityEngine
                 return Sprite.Create(new Texture2D(2, 2) { name = name }, new Rect(0f, 0f, 2f, 2f), new Vector2(0.5f, 0.5f));
             }
             return null;
+        }
+
+        private static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+
+        // A prefab that only carries components is a plain file, <path>.prefab, naming the root's
+        // component types one per line. A model or effect asked for as a GameObject that has no file
+        // is a blank object; window prefabs (under Ui/Prefabs/ and GUI/) stay missing.
+        private static GameObject LoadPrefab(string path, string file, string name)
+        {
+            string key = path.Replace('\\', '/').TrimStart('/');
+            if (prefabs.TryGetValue(key, out GameObject prefab))
+            {
+                return prefab;
+            }
+            if (file == null && (key.StartsWith("Ui/Prefabs/") || key.StartsWith("GUI/")))
+            {
+                return null;
+            }
+            prefab = new GameObject(name, true);
+            if (file != null)
+            {
+                foreach (string line in File.ReadAllLines(file))
+                {
+                    if (line.Trim().Length > 0)
+                    {
+                        prefab.AddComponent(FindType(line.Trim()));
+                    }
+                }
+            }
+            prefabs[key] = prefab;
+            return prefab;
+        }
+
+        private static Type FindType(string fullName)
+        {
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type type = assembly.GetType(fullName);
+                if (type != null)
+                {
+                    return type;
+                }
+            }
+            throw new TypeLoadException("Prefab component type not found: " + fullName);
         }
 
         private static string FindFile(string path)

@@ -10,6 +10,8 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool keptOnLoad;
+        // A prefab loaded from Resources: a template outside the scene, never woken; its copies are.
+        internal bool isPrefab;
         private bool m_activeSelf = true;
         private Transform m_transform;
 
@@ -24,9 +26,18 @@ namespace UnityEngine
         }
 
         public GameObject(string name, params Type[] components)
+            : this(name, false, components)
+        {
+        }
+
+        internal GameObject(string name, bool prefab, params Type[] components)
         {
             this.name = name;
-            Scheduler.Register(this);
+            isPrefab = prefab;
+            if (!prefab)
+            {
+                Scheduler.Register(this);
+            }
             AddComponent(typeof(Transform));
             foreach (Type type in components)
             {
@@ -57,7 +68,7 @@ namespace UnityEngine
         {
             get
             {
-                return m_activeSelf && !destroyed && (m_transform.parent == null || m_transform.parent.gameObject.activeInHierarchy);
+                return m_activeSelf && !destroyed && !isPrefab && (m_transform.parent == null || m_transform.parent.gameObject.activeInHierarchy);
             }
         }
 

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// The uGUI HUD indicator, the root of the "Ui/Prefabs/HudIndicators/HudIndicatorUgui" prefab: it
+/// follows its target's position and is shown while the target is alive.
+/// </summary>
+public class HudIndicatorUgui : HudIndicatorBaseUgui
+{
+	protected override Vector3 WorldPosition
+	{
+		get { return Target.Position; }
+	}
+
+	public override void UpdateVisibility()
+	{
+		gameObject.SetActive(Target != null && !Target.Dead);
+	}
+}
