@@ -17,7 +17,7 @@ public class GUIShopDragAndDrop : GUIPanel
 
     public GUIShopDragAndDrop(SmartRect parent) : base(parent)
     {
-        icon = new GUIImageNew(null, root);
+        icon = new GUIImageNew(new Texture2D(40, 35), root);
         icon.IsRendered = false;
         AddPanel(icon);
         IsRendered = true;

@@ -45,6 +45,7 @@ public class TradeInWindowWidget : ContentWindowWidget
             UILabel entry = NGUITools.AddChild<UILabel>(itemGrid.gameObject);
             entry.text = item.ItemGUICard.Name;
             entry.gameObject.AddComponent<ButtonWidget>().handleClick = () => FacadeFactory.GetInstance().SendMessage(Message.EventShopBuy, new ItemAmountTupel(item, 1));
+            NGUITools.AddWidgetCollider(entry.gameObject);
         }
         itemGrid.Reposition();
     }

@@ -228,6 +228,19 @@ public class UICamera : MonoBehaviour
     {
         get { return null; }
     }
+
+    // The host's click on an object: NGUI sends OnClick only to an active object whose collider
+    // the pointer hits, so an object without an enabled collider gets nothing.
+    public static bool Click(GameObject go)
+    {
+        Collider collider = go.GetComponent<Collider>();
+        if (collider == null || !collider.enabled || !go.activeInHierarchy)
+        {
+            return false;
+        }
+        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        return true;
+    }
 }
 
 public static class NGUITools

@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Bigpoint.Core.Mvc.Messaging;
+using Bigpoint.Core.Mvc.View;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Cards
+{
+    public class EventShopTests
+    {
+        private class RecordingView : View<Message>
+        {
+            public readonly List<object> Received = new List<object>();
+
+            public RecordingView() : base("RecordingView")
+            {
+            }
+
+            public override void OnAfterAttach()
+            {
+                AddMessageInterest(Message.EventShopBuy);
+            }
+
+            public override void ReceiveMessage(IMessage<Message> message)
+            {
+                Received.Add(message.Data);
+            }
+        }
+
+        // The event shop's list, as EventShopMediator hands it to the window that its prefab holds
+        // (a grid for the entries); a click on an entry, which NGUI sends only to a collider, buys
+        // one of its item.
+        [Fact]
+        public void AClickOnAnEventShopEntryBuysOneOfItsItem()
+        {
+            Game.Create();
+            GameObject go = new GameObject("TradeInWindow");
+            TradeInWindowWidget window = go.AddComponent<TradeInWindowWidget>();
+            UIGrid grid = new GameObject("Grid").AddComponent<UIGrid>();
+            grid.transform.SetParent(go.transform);
+            typeof(TradeInWindowWidget).GetField("itemGrid", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window, grid);
+            EventShopMediator mediator = (EventShopMediator)FacadeFactory.GetInstance().FetchView(EventShopMediator.NAME);
+            typeof(EventShopMediator).GetField("tradeInWindow", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(mediator, window);
+            RecordingView view = new RecordingView();
+            FacadeFactory.GetInstance().AttachView(view);
+            try
+            {
+                BgoProtocolWriter items = new BgoProtocolWriter();
+                items.Write((ushort)1);
+                items.Write((byte)4);
+                items.Write((ushort)7);
+                items.Write(4001u);
+                byte[] bytes = items.GetBytes();
+                FacadeFactory.GetInstance().SendMessage(Message.EventShopInventory, ItemFactory.ReadItemList(new BgoProtocolReader(bytes, 0, bytes.Length)));
+
+                Assert.True(UICamera.Click(grid.transform.GetChild(0).gameObject));
+                ItemAmountTupel bought = Assert.IsType<ItemAmountTupel>(Assert.Single(view.Received));
+                Assert.Equal(7, bought.Item.ServerID);
+                Assert.Equal(1u, bought.Amount);
+            }
+            finally
+            {
+                FacadeFactory.GetInstance().DetachView(view.Name);
+                Object.DestroyImmediate(go);
+            }
+        }
+    }
+}
