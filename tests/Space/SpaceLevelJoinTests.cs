@@ -98,6 +98,21 @@ public class SpaceLevelJoinTests : IDisposable
         }
     }
 
+    // A loaded ship gets its HUD indicator from the indicator prefab, whose root is the uGUI
+    // indicator, on the HUD indicator canvas that the start made.
+    [Fact]
+    public void ALoadedShipGetsAHudIndicator()
+    {
+        SpaceObject ship = Describe((uint)SpaceEntityType.BotFighter | 3u);
+        level.GetObjectRegistry().ObjectLoaded(ship);
+
+        HudIndicatorBase indicator;
+        Assert.True(HudIndicatorManagerUgui.CurrentManager.TryFindIndicator(ship, out indicator));
+        Assert.IsType<HudIndicatorUgui>(indicator);
+        Assert.True(indicator.gameObject.activeInHierarchy);
+        Assert.Same(UguiTools.GetCanvas(BsgoCanvas.HudIndicators).transform, indicator.transform.parent);
+    }
+
     // The engines (Gearbox) show what the course the server sets says: here boost.
     [Fact]
     public void AnObjectTheServerMovesInBoostReportsTheBoostGear()
