@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Bigpoint.Core.Mvc.Messaging;
+using Bigpoint.Core.Mvc.View;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Levels
+{
+    // The client and the game server stand-in in one process: the client connects as its login
+    // level does, and the levels the server orders are loaded from scenes as the host holds them.
+    public class RoomLevelTests
+    {
+        private class RecordingView : View<Message>
+        {
+            public readonly List<object> Received = new List<object>();
+
+            public RecordingView() : base("RoomLevelTests")
+            {
+            }
+
+            public override void OnAfterAttach()
+            {
+                AddMessageInterest(Message.LevelLoaded);
+            }
+
+            public override void ReceiveMessage(IMessage<Message> message)
+            {
+                Received.Add(message.Data);
+            }
+        }
+
+        private static void Pump(Func<bool> done)
+        {
+            DateTime deadline = DateTime.UtcNow + TimeSpan.FromSeconds(20);
+            while (!done())
+            {
+                Assert.True(DateTime.UtcNow < deadline, "timed out");
+                EngineHost.RunFrame();
+                Thread.Sleep(15);
+            }
+        }
+
+        // A new player takes a side in the starter level, as its faction window does; the server
+        // then orders his station's room, which loads its scene, builds its windows and enters.
+        [Fact]
+        public void AfterTheFactionChoiceTheRoomLevelLoadsAndEnters()
+        {
+            foreach (string scene in new[] { "StarterScene", "RoomScene", "TransScene" })
+            {
+                EngineHost.RegisterScene(scene, () =>
+                {
+                    new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+                    new GameObject("EntryPoint").AddComponent<EntryPoint>();
+                });
+            }
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            new Thread(() => new GameServer.Connection(listener.AcceptTcpClient(), new GameServer.World(), 1).Run()) { IsBackground = true }.Start();
+            TextWriter console = System.Console.Out;
+            StringWriter output = new StringWriter();
+            System.Console.SetOut(TextWriter.Synchronized(output));
+            Game.Create();
+            RecordingView view = new RecordingView();
+            FacadeFactory.GetInstance().AttachView(view);
+            try
+            {
+                Game.ProtocolManager.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, "room");
+                Pump(() => GameLevel.Instance is StarterLevel);
+
+                PlayerProtocol.GetProtocol().SelectFaction(Faction.Colonial);
+                Pump(() => view.Received.Exists(level => level is RoomLevel));
+
+                Pump(() => output.ToString().Contains("entered the station room"));
+                Assert.Equal(Faction.Colonial, Game.Me.Faction);
+            }
+            finally
+            {
+                FacadeFactory.GetInstance().DetachView(view.Name);
+                Game.ProtocolManager.Disconnect("test over");
+                System.Console.SetOut(console);
+                File.WriteAllText("/tmp/roomtest.log", output.ToString());
+                listener.Stop();
+            }
+        }
+    }
+}
