@@ -29,6 +29,18 @@ namespace UnityEngine
         public static void RunFrame()
         {
             Scheduler.RunFrame();
+            Input.EndFrame();
+        }
+
+        // The scripts see a key go down (or up) in the next frame, and held until it is released.
+        public static void PressKey(KeyCode key)
+        {
+            Input.SetKey(key, true);
+        }
+
+        public static void ReleaseKey(KeyCode key)
+        {
+            Input.SetKey(key, false);
         }
 
         public static bool QuitRequested { get; internal set; }

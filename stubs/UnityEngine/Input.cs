@@ -1,15 +1,37 @@
-// Stand-in for the Unity engine: Input (nothing is pressed), KeyCode, Event and Cursor.
+// Stand-in for the Unity engine: Input (the keys the host presses through EngineHost, no mouse),
+// KeyCode, Event and Cursor.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public static class Input
     {
+        // The keys held, and those pressed or released since the last frame ended.
+        private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
+
+        internal static void SetKey(KeyCode key, bool pressed)
+        {
+            if (pressed ? held.Add(key) : held.Remove(key))
+            {
+                (pressed ? down : up).Add(key);
+            }
+        }
+
+        internal static void EndFrame()
+        {
+            down.Clear();
+            up.Clear();
+        }
+
         public static Vector3 mousePosition { get { return Vector3.zero; } }
 
-        public static bool GetKey(KeyCode key) { return false; }
+        public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKey(string name) { return false; }
-        public static bool GetKeyDown(KeyCode key) { return false; }
+        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyDown(string name) { return false; }
-        public static bool GetKeyUp(KeyCode key) { return false; }
+        public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
         public static bool GetKeyUp(string name) { return false; }
         public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
