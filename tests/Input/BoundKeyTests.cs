@@ -29,5 +29,48 @@ namespace Tests.Input
             Assert.Equal(!before, Screen.fullScreen);
             Assert.Equal(!before, settings.CurrentSettings.Fullscreen);
         }
+
+        // Keys pressed in a level's frames: Return alone, as when a chat line is sent, leaves the
+        // screen and its saved setting; with Alt held it switches both.
+        [Fact]
+        public void OnlyAltReturnSwitchesTheScreen()
+        {
+            Game.Create();
+            if (Game.ProtocolManager.GetProtocol(BgoProtocol.ProtocolID.Setting) == null)
+            {
+                Game.ProtocolManager.RegisterProtocol(new SettingProtocol());
+            }
+            SettingsDataProvider settings = (SettingsDataProvider)FacadeFactory.GetInstance().FetchDataProvider(SettingsDataProvider.NAME);
+            settings.InputBinder.InputBindings.Clear();
+            DisconnectLevel level = Game.InstantiateScript<DisconnectLevel>();
+            level.Initialize(new DisconnectLevelProfile("keys"));
+            try
+            {
+                Game.InputDispatcher.AddListener((GuiMediator)FacadeFactory.GetInstance().FetchView(GuiMediator.NAME));
+                bool screen = Screen.fullScreen, saved = settings.CurrentSettings.Fullscreen;
+
+                Tap(KeyCode.Return);
+                Assert.Equal(screen, Screen.fullScreen);
+                Assert.Equal(saved, settings.CurrentSettings.Fullscreen);
+
+                EngineHost.PressKey(KeyCode.LeftAlt);
+                Tap(KeyCode.Return);
+                EngineHost.ReleaseKey(KeyCode.LeftAlt);
+                Assert.Equal(!screen, Screen.fullScreen);
+                Assert.Equal(!screen, settings.CurrentSettings.Fullscreen);
+            }
+            finally
+            {
+                Object.DestroyImmediate(level.gameObject);
+            }
+        }
+
+        private static void Tap(KeyCode key)
+        {
+            EngineHost.PressKey(key);
+            EngineHost.RunFrame();
+            EngineHost.ReleaseKey(key);
+            EngineHost.RunFrame();
+        }
     }
 }
