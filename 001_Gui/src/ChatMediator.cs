@@ -35,7 +35,7 @@ using Bigpoint.Core.Mvc.View;
 					Game.GUIManager.Find<GUIChatNew>().ViewLocal = (bool)message.Data;
 					break;
 				case Message.SettingChangedChatShowPrefix:
-					Game.GUIManager.Find<GUIChatNew>().ShowPrefix = (bool)message.Data;
+					GUIChatNew.ShowPrefix = (bool)message.Data;
 					break;
 				case Message.CombatLogNice:
 					Game.ChatStorage.NiceCombatLog((string)message.Data);

@@ -401,7 +401,8 @@ public class GUIChatNew : GUIPanel
         }
     }
 
-    public bool ShowPrefix
+    // Static, since the saved setting arrives at login, before any level has made the chat.
+    public static bool ShowPrefix
     {
         get;
         set;
@@ -592,6 +593,10 @@ public class GUIChatNew : GUIPanel
         set
         {
             textBox.IsFocused = value;
+            if (value || Game.InputDispatcher.Focused == this)
+            {
+                Game.InputDispatcher.Focused = value ? this : null;
+            }
         }
     }
     
