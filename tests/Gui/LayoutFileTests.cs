@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using BsgoEditor.GUIEditor;
 using Gui;
 using Gui.GameItem;
 using Gui.Tooltips;
+using UnityEngine;
 using Xunit;
 using LayoutLoaders = BsgoEditor.GUIEditor.Loaders;
 
@@ -109,6 +111,89 @@ namespace Tests.Gui
                 }
             }
             Assert.Empty(missing);
+        }
+
+        // The windows that load those layouts, each through its own constructor. Inside a level
+        // every texture path an element's constructor loads must be set (ResourceLoader's cache
+        // takes no null key).
+        private static readonly Dictionary<string, Func<object>> Windows = new Dictionary<string, Func<object>>
+        {
+            // RoomLevel.CreateGui
+            ["ShipCustomizationWindow"] = () => new ShipCustomizationWindow(),
+            ["ShipShop"] = () => new global::Gui.ShipShop.ShipShop(),
+            ["GuiWingsMainPanel"] = () => new GuiWingsMainPanel(),
+            ["GUICharacterStatusWindow"] = () => new GUICharacterStatusWindow(false),
+            ["GUIShopCantbuyWindow"] = () => new GUIShopCantbuyWindow(null),
+            ["GUIChatNew"] = () => new GUIChatNew(),
+            // SpaceLevel.CreateGUI
+            ["DradisManager"] = () => new DradisManager(new AtlasCache(new float2(23f, 23f))),
+            ["GUISmallPaperdoll"] = () => new GUISmallPaperdoll(new AtlasCache(new float2(40, 35))),
+            ["GUISlotManager"] = () => new GUISlotManager(),
+            ["GUISystemMap"] = () => new GUISystemMap(new AtlasCache(new float2(23f, 23f))),
+            ["GuiConsumablePanel"] = () => new GuiConsumablePanel(),
+            ["GuiDotAreaNotificationPanel"] = () => new GuiDotAreaNotificationPanel(),
+            // The others, as the code that shows them builds them (GuiLaunchShopPanel has no caller)
+            ["GUIShopInventorySlot"] = () => new GUIShopInventorySlot(GUIShopInventorySlot.InventoryPosition.First, null),
+            ["GUIRollOverDetailsWindow"] = () => new GUIRollOverDetailsWindow(null),
+            ["GUIShopPaperDollSlot"] = () => new GUIShopPaperDollSlot(null),
+            ["GUIShopConfirmWindow"] = () => new GUIShopConfirmWindow(null),
+            ["GUIShopInfoWindow"] = () => new GUIShopInfoWindow(null),
+            ["GUIShopLevelFilter"] = () => new GUIShopLevelFilter(null),
+            ["GUIShopUpgradeBar"] = () => new GUIShopUpgradeBar(null),
+            ["GUIShopUpgradeBarTooltip"] = () => new GUIShopUpgradeBarTooltip(null),
+            ["GUIResourcePanel"] = () => new GUIResourcePanel(null),
+            ["GuiShopCantBuyWindow"] = () => new GuiShopCantBuyWindow(),
+            ["RoomDetectionToolTip"] = () => new RoomDetectionToolTip(),
+            ["GuiMail.Item"] = () => new GuiMail.Item(),
+            ["GuiSkillBuyDialog"] = () => new GuiSkillBuyDialog(),
+            ["LogoutTimer"] = () => new LogoutTimer(),
+            ["BuyContinueDialog"] = () => Activator.CreateInstance(typeof(Game).Assembly.GetType("Gui.BuyContinueDialog"), 250u),
+            ["GuiDeathPopup"] = () => Activator.CreateInstance(typeof(Game).Assembly.GetType("GuiDeathPopup"), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { new GUICard(1u), new RewardCard(1u), 10u }, null),
+            ["GuiLaunchShopPanel"] = () => new GuiLaunchShopPanel(null, null, null, null),
+            ["GuiMenuItem"] = () => new GuiMenuItem(new AtlasCache(new float2(40, 35))),
+            ["GuiGameItemPanel"] = () => new GuiGameItemPanel(),
+            ["GuiItemListPanel"] = () => new GuiItemListPanel(),
+            ["GuiSaleBanner"] = () => new GuiSaleBanner(),
+            ["GuiAdvancedRewardTooltip"] = () => new GuiAdvancedRewardTooltip(),
+            ["GuiAdvancedBuffTooltip"] = () => new GuiAdvancedBuffTooltip(),
+            ["GuiShopRequirementsPanel"] = () => new GuiShopRequirementsPanel(),
+            ["GuiShopSlotInfoPanel"] = () => new GuiShopSlotInfoPanel(),
+            ["GuiShopStarterKitPanel"] = () => new GuiShopStarterKitPanel(),
+            ["GuiShopSalePanel"] = () => new GuiShopSalePanel(),
+            ["GuiScrollBarBase"] = () => new GuiScrollBarBase(),
+            ["GuiVerticalScrollBar"] = () => new GuiVerticalScrollBar(),
+            ["GuiVerticalScrollBar(oldStyle)"] = () => new GuiVerticalScrollBar(true),
+            ["GuiTabPanel"] = () => new GuiTabPanel(),
+            ["GuiWingsCreationPanel"] = () => new GuiWingsCreationPanel(),
+            ["GuiDropdownMenu"] = () => new GuiDropdownMenu(),
+            ["GuiContextMenu"] = () => new GuiContextMenu(),
+            ["DotAreaNotification"] = () => new DotAreaNotification(),
+        };
+
+        public static IEnumerable<object[]> WindowNames => Windows.Keys.Select(name => new object[] { name });
+
+        [Theory]
+        [MemberData(nameof(WindowNames))]
+        public void EachWindowIsBuiltInsideALevelFromItsLayouts(string window)
+        {
+            Game.Create();
+            // A level as Game.InstantiateLevel makes one, with the main camera and its switcher that
+            // the room and space levels set up before they build their windows.
+            DisconnectLevel level = Game.InstantiateScript<DisconnectLevel>();
+            level.Initialize(new DisconnectLevelProfile("layout test"));
+            GameObject camera = new GameObject("DefaultCamera");
+            camera.AddComponent<Camera>();
+            camera.tag = "MainCamera";
+            level.cameraSwitcher = new CameraSwitcher(Camera.main);
+            try
+            {
+                Assert.NotNull(Windows[window]());
+            }
+            finally
+            {
+                UnityEngine.Object.DestroyImmediate(level.gameObject);
+                UnityEngine.Object.DestroyImmediate(camera);
+            }
         }
 
         [Fact]
