@@ -16,5 +16,10 @@ public class NguiMvcRoot : MonoBehaviour
     {
         WindowManager = new NguiWindowManager();
         WindowManager.BindMvcRoot(this);
+        // The root's dialog box frame, closed until a dialog is shown; the manager needs it before
+        // any window comes or goes.
+        DialogBoxWidget dialogBox = NGUITools.AddChild<DialogBoxWidget>(gameObject);
+        dialogBox.gameObject.SetActive(false);
+        WindowManager.RegisterDialogBox(dialogBox);
     }
 }

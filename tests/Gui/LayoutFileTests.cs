@@ -123,6 +123,7 @@ namespace Tests.Gui
             ["ShipShop"] = () => new global::Gui.ShipShop.ShipShop(),
             ["GuiWingsMainPanel"] = () => new GuiWingsMainPanel(),
             ["GUICharacterStatusWindow"] = () => new GUICharacterStatusWindow(false),
+            ["ShopWindow"] = () => new ShopWindow(),
             ["GUIShopCantbuyWindow"] = () => new GUIShopCantbuyWindow(null),
             ["GUIChatNew"] = () => new GUIChatNew(),
             // SpaceLevel.CreateGUI

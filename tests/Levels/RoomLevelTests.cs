@@ -83,7 +83,6 @@ namespace Tests.Levels
                 FacadeFactory.GetInstance().DetachView(view.Name);
                 Game.ProtocolManager.Disconnect("test over");
                 System.Console.SetOut(console);
-                File.WriteAllText("/tmp/roomtest.log", output.ToString());
                 listener.Stop();
             }
         }
