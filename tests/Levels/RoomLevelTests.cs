@@ -82,8 +82,12 @@ namespace Tests.Levels
             {
                 FacadeFactory.GetInstance().DetachView(view.Name);
                 Game.ProtocolManager.Disconnect("test over");
+                EngineHost.RunFrame();
                 System.Console.SetOut(console);
                 listener.Stop();
+                // The next test starts a new session: no level profile, shop or level of this one.
+                ((ShopDataProvider)FacadeFactory.GetInstance().FetchDataProvider(ShopDataProvider.NAME)).Shop._Clear();
+                UnityEngine.Object.DestroyImmediate(UnityEngine.Object.FindObjectOfType<Game>().gameObject);
             }
         }
     }

@@ -13,14 +13,19 @@ public class SpaceLevelJoinTests : IDisposable
     {
         public readonly List<IMessage<Message>> Received = new List<IMessage<Message>>();
 
-        public RecordingView() : base("SpaceLevelJoinTests")
+        private readonly Message[] interests;
+
+        public RecordingView(params Message[] interests) : base("SpaceLevelJoinTests")
         {
+            this.interests = interests;
         }
 
         public override void OnAfterAttach()
         {
-            AddMessageInterest(Message.EntityLoaded);
-            AddMessageInterest(Message.EntityRemoved);
+            foreach (Message interest in interests)
+            {
+                AddMessageInterest(interest);
+            }
         }
 
         public override void ReceiveMessage(IMessage<Message> message)
@@ -71,7 +76,7 @@ public class SpaceLevelJoinTests : IDisposable
     [Fact]
     public void ASpaceObjectIsAnnouncedToTheViewsWhenLoadedAndWhenItLeaves()
     {
-        RecordingView view = new RecordingView();
+        RecordingView view = new RecordingView(Message.EntityLoaded, Message.EntityRemoved);
         FacadeFactory.GetInstance().AttachView(view);
         try
         {
@@ -111,6 +116,89 @@ public class SpaceLevelJoinTests : IDisposable
         Assert.IsType<HudIndicatorUgui>(indicator);
         Assert.True(indicator.gameObject.activeInHierarchy);
         Assert.Same(UguiTools.GetCanvas(BsgoCanvas.HudIndicators).transform, indicator.transform.parent);
+    }
+
+    // The sector as the catalogue sends it (its GUI, regulation and sector cards) and the space
+    // scene's camera with its fog and dust: the level builds its environment, its GUI and the
+    // engine tuner, and reports the scene loaded.
+    [Fact]
+    public void TheSpaceLevelInitializesWithItsSectorAndTellsTheSceneIsLoaded()
+    {
+        const uint sector = 6001u, regulation = 6002u;
+        CatalogueProtocol catalogue = new CatalogueProtocol(Game.Catalogue);
+        void Card(uint guid, CardView view, Action<BgoProtocolWriter> write)
+        {
+            BgoProtocolWriter w = new BgoProtocolWriter();
+            w.Write(guid);
+            w.Write((ushort)view);
+            write(w);
+            catalogue.ParseMessage((ushort)CatalogueProtocol.Reply.Card, Reader(w));
+        }
+        void Floats(BgoProtocolWriter w, params float[] values)
+        {
+            foreach (float f in values)
+            {
+                w.Write(f);
+            }
+        }
+        Card(sector, CardView.GUI, w =>
+        {
+            foreach (string text in new[] { "sector", "Home Sector", "", "" })
+            {
+                w.Write(text);
+            }
+            w.Write((byte)1);
+            w.Write((ushort)0);
+            foreach (string text in new[] { "", "", "", "" })
+            {
+                w.Write(text);
+            }
+        });
+        Card(regulation, CardView.Regulation, w =>
+        {
+            w.Write((byte)0);
+            w.Write(true);
+        });
+        Card(sector, CardView.Sector, w =>
+        {
+            Floats(w, 1000f, 1000f, 1000f, 0.2f, 0.2f, 0.2f, 1f, 0f, 0f, 0f, 1f);
+            w.Write(0);
+            Floats(w, 1f, 1f, 1f, 1f);
+            w.Write(false);
+            Floats(w, 0f, 0f, 0f, 0f, 0f, 0f);
+            w.Write(false);
+            foreach (string background in new[] { "nebula", "stars", "stars_mult", "stars_variance" })
+            {
+                w.Write(background);
+                Floats(w, 0f, 0f, 0f, 0f, 0f, 0f, 1f, 1f, 1f, 1f);
+                w.Write(background);
+                Floats(w, 1f, 1f, 1f, 1f);
+            }
+            for (int list = 0; list < 3; list++)
+            {
+                w.Write((ushort)0);
+            }
+            w.Write(regulation);
+        });
+        GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(StarFog2), typeof(Stardust)) { tag = "MainCamera" };
+        RecordingView view = new RecordingView(Message.LevelLoaded);
+        FacadeFactory.GetInstance().AttachView(view);
+        try
+        {
+            level.Initialize(new SpaceLevelProfile(10u, sector, GameLocation.Space, 0u));
+
+            Assert.Same(level, Assert.Single(view.Received).Data);
+        }
+        finally
+        {
+            FacadeFactory.GetInstance().DetachView(view.Name);
+            UnityEngine.Object.DestroyImmediate(camera);
+            // The level's loader and effects, which outlive it until the next scene.
+            UnityEngine.Object.DestroyImmediate(UnityEngine.Object.FindObjectOfType<SpaceLevelPreloaderScript>().gameObject);
+            UnityEngine.Object.DestroyImmediate(UnityEngine.Object.FindObjectOfType<FXManager>().gameObject);
+            // The sector's rules that the objects made meanwhile share.
+            typeof(SpaceObject).GetField("regulationCard", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        }
     }
 
     // The engines (Gearbox) show what the course the server sets says: here boost.
