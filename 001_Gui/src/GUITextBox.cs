@@ -1,15 +1,18 @@
+using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
 /// <summary>
-/// Panel text field. While focused and shown it takes every key: key downs are swallowed and each
-/// key up goes to Handler, and the typed text is read back from the field when it is drawn.
+/// Panel text field. While focused and shown it takes every key: key downs are swallowed and the
+/// key up of each key pressed while focused goes to Handler (not that of the key that gave it the
+/// focus), and the typed text is read back from the field when it is drawn.
 /// </summary>
 public class GUITextBox : GUIPanel
 {
     private string text;
     private readonly GUIStyle style;
     private bool isFocused;
+    private readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
 
     public bool DigitsOnly;
     public System.Action<KeyCode, Action> Handler;
@@ -49,6 +52,10 @@ public class GUITextBox : GUIPanel
 
     public override bool OnKeyDown(KeyCode keyboardKey, Action action)
     {
+        if (HandleKeyboardInput)
+        {
+            pressed.Add(keyboardKey);
+        }
         return HandleKeyboardInput;
     }
 
@@ -58,7 +65,7 @@ public class GUITextBox : GUIPanel
         {
             return false;
         }
-        if (Handler != null)
+        if (pressed.Remove(keyboardKey) && Handler != null)
         {
             Handler(keyboardKey, action);
         }

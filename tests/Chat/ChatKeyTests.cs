@@ -1,7 +1,6 @@
-using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
-using System.Runtime.CompilerServices;
+using Bigpoint.Core.Mvc.Messaging;
+using Bigpoint.Core.Mvc.View;
 using UnityEngine;
 using Xunit;
 
@@ -9,35 +8,59 @@ namespace Tests.Chat
 {
     public class ChatKeyTests
     {
-        // The chat behind the GUI mediator, as the levels add them. Its panel is not built here (its
-        // buttons need the Fx/GUISound prefab and the layout's message area has no texture yet), so
-        // the chat gets only its text field.
+        private class RecordingView : View<Message>
+        {
+            public int Received;
+
+            public RecordingView() : base("ChatKeyTests")
+            {
+            }
+
+            public override void OnAfterAttach()
+            {
+                AddMessageInterest(Message.ShowLeaderboards);
+            }
+
+            public override void ReceiveMessage(IMessage<Message> message)
+            {
+                Received++;
+            }
+        }
+
+        // The chat behind the GUI mediator, as the levels add them: Return focuses its field, and
+        // while it is focused a bound key is typed into it; once it loses focus the key is the hot
+        // key again.
         [Fact]
         public void AKeyTypedIntoTheFocusedChatGoesToTheChatNotToItsHotKey()
         {
             Game.Create();
             DisconnectLevel level = Game.InstantiateScript<DisconnectLevel>();
             level.Initialize(new DisconnectLevelProfile("chat keys"));
+            RecordingView leaderboard = new RecordingView();
+            FacadeFactory.GetInstance().AttachView(leaderboard);
             try
             {
-                GUIChatNew chat = (GUIChatNew)RuntimeHelpers.GetUninitializedObject(typeof(GUIChatNew));
-                GUITextBox field = new GUITextBox(null, string.Empty, null, Color.white, null);
-                typeof(GUIChatNew).GetField("textBox", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(chat, field);
-                List<KeyCode> typed = new List<KeyCode>();
-                field.Handler = (key, action) => typed.Add(key);
+                GUIChatNew chat = new GUIChatNew();
                 Game.InputDispatcher.AddListener((GuiMediator)FacadeFactory.GetInstance().FetchView(GuiMediator.NAME));
                 Game.InputDispatcher.AddListener(chat);
 
-                chat.IsFocused = true;
+                Assert.True(Game.InputDispatcher.OnKeyDown(KeyCode.Return, Action.FocusChat));
+                Game.InputDispatcher.OnKeyUp(KeyCode.Return, Action.FocusChat);
+                Assert.True(chat.IsFocused);
                 Assert.True(Game.InputDispatcher.OnKeyDown(KeyCode.O, Action.ToggleWindowLeaderboard));
                 Assert.True(Game.InputDispatcher.OnKeyUp(KeyCode.O, Action.ToggleWindowLeaderboard));
-                Assert.Equal(new[] { KeyCode.O }, typed);
+                Assert.Equal(0, leaderboard.Received);
+                Assert.True(chat.IsFocused);
 
                 chat.IsFocused = false;
                 Assert.Null(Game.InputDispatcher.Focused);
+                Game.InputDispatcher.OnKeyDown(KeyCode.O, Action.ToggleWindowLeaderboard);
+                Game.InputDispatcher.OnKeyUp(KeyCode.O, Action.ToggleWindowLeaderboard);
+                Assert.Equal(1, leaderboard.Received);
             }
             finally
             {
+                FacadeFactory.GetInstance().DetachView(leaderboard.Name);
                 Object.DestroyImmediate(level.gameObject);
             }
         }

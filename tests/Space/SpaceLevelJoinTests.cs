@@ -231,9 +231,9 @@ public class SpaceLevelJoinTests : IDisposable
 
         Exception opening = Record.Exception(() => new StoryProtocol().ParseMessage((ushort)StoryProtocol.Reply.ContinueOffer, Reader(offer)));
 
-        // PlayerDied opens the pay-to-continue dialog for a cubit price. Own-GUI dialogs can't be
-        // built here (their buttons read the Fx/GUISound prefab, an engine asset), so the dialog's
-        // constructor is as far as the offer gets.
+        // PlayerDied opens the pay-to-continue dialog for a cubit price. This level is not
+        // initialized and has no GUI manager, so the dialog's constructor is as far as the offer
+        // gets.
         Assert.NotNull(opening);
         Assert.Contains("SpaceLevel.PlayerDied", opening.StackTrace);
         Assert.Contains("BuyContinueDialog..ctor", opening.StackTrace);
