@@ -392,9 +392,10 @@ namespace UnityEngine
         {
             string file = FindFile(path);
             string name = Path.GetFileName(path);
-            if (systemTypeInstance == typeof(GameObject) || systemTypeInstance.IsAssignableFrom(typeof(GameObject)) && file != null && file.EndsWith(".prefab"))
+            bool prefabFile = file != null && file.EndsWith(".prefab");
+            if (systemTypeInstance == typeof(GameObject) || prefabFile && systemTypeInstance.IsAssignableFrom(typeof(GameObject)))
             {
-                return LoadPrefab(path, file != null && file.EndsWith(".prefab") ? file : null, name);
+                return LoadPrefab(path, prefabFile ? file : null, name);
             }
             if (file != null && systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) && IsText(file))
             {

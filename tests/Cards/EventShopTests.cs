@@ -1,7 +1,4 @@
-using System.Collections.Generic;
 using System.Reflection;
-using Bigpoint.Core.Mvc.Messaging;
-using Bigpoint.Core.Mvc.View;
 using UnityEngine;
 using Xunit;
 
@@ -9,25 +6,6 @@ namespace Tests.Cards
 {
     public class EventShopTests
     {
-        private class RecordingView : View<Message>
-        {
-            public readonly List<object> Received = new List<object>();
-
-            public RecordingView() : base("RecordingView")
-            {
-            }
-
-            public override void OnAfterAttach()
-            {
-                AddMessageInterest(Message.EventShopBuy);
-            }
-
-            public override void ReceiveMessage(IMessage<Message> message)
-            {
-                Received.Add(message.Data);
-            }
-        }
-
         // The event shop's list, as EventShopMediator hands it to the window that its prefab holds
         // (a grid for the entries); a click on an entry, which NGUI sends only to a collider, buys
         // one of its item.
@@ -42,7 +20,7 @@ namespace Tests.Cards
             typeof(TradeInWindowWidget).GetField("itemGrid", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window, grid);
             EventShopMediator mediator = (EventShopMediator)FacadeFactory.GetInstance().FetchView(EventShopMediator.NAME);
             typeof(EventShopMediator).GetField("tradeInWindow", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(mediator, window);
-            RecordingView view = new RecordingView();
+            RecordingView view = new RecordingView(Message.EventShopBuy);
             FacadeFactory.GetInstance().AttachView(view);
             try
             {
@@ -55,7 +33,7 @@ namespace Tests.Cards
                 FacadeFactory.GetInstance().SendMessage(Message.EventShopInventory, ItemFactory.ReadItemList(new BgoProtocolReader(bytes, 0, bytes.Length)));
 
                 Assert.True(UICamera.Click(grid.transform.GetChild(0).gameObject));
-                ItemAmountTupel bought = Assert.IsType<ItemAmountTupel>(Assert.Single(view.Received));
+                ItemAmountTupel bought = Assert.IsType<ItemAmountTupel>(Assert.Single(view.Received).Data);
                 Assert.Equal(7, bought.Item.ServerID);
                 Assert.Equal(1u, bought.Amount);
             }

@@ -1,6 +1,4 @@
 using System.IO;
-using Bigpoint.Core.Mvc.Messaging;
-using Bigpoint.Core.Mvc.View;
 using UnityEngine;
 using Xunit;
 
@@ -8,25 +6,6 @@ namespace Tests.Chat
 {
     public class ChatKeyTests
     {
-        private class RecordingView : View<Message>
-        {
-            public int Received;
-
-            public RecordingView() : base("ChatKeyTests")
-            {
-            }
-
-            public override void OnAfterAttach()
-            {
-                AddMessageInterest(Message.ShowLeaderboards);
-            }
-
-            public override void ReceiveMessage(IMessage<Message> message)
-            {
-                Received++;
-            }
-        }
-
         // The chat behind the GUI mediator, as the levels add them: Return focuses its field, and
         // while it is focused a bound key is typed into it; once it loses focus the key is the hot
         // key again.
@@ -36,7 +15,7 @@ namespace Tests.Chat
             Game.Create();
             DisconnectLevel level = Game.InstantiateScript<DisconnectLevel>();
             level.Initialize(new DisconnectLevelProfile("chat keys"));
-            RecordingView leaderboard = new RecordingView();
+            RecordingView leaderboard = new RecordingView(Message.ShowLeaderboards);
             FacadeFactory.GetInstance().AttachView(leaderboard);
             try
             {
@@ -49,14 +28,14 @@ namespace Tests.Chat
                 Assert.True(chat.IsFocused);
                 Assert.True(Game.InputDispatcher.OnKeyDown(KeyCode.O, Action.ToggleWindowLeaderboard));
                 Assert.True(Game.InputDispatcher.OnKeyUp(KeyCode.O, Action.ToggleWindowLeaderboard));
-                Assert.Equal(0, leaderboard.Received);
+                Assert.Empty(leaderboard.Received);
                 Assert.True(chat.IsFocused);
 
                 chat.IsFocused = false;
                 Assert.Null(Game.InputDispatcher.Focused);
                 Game.InputDispatcher.OnKeyDown(KeyCode.O, Action.ToggleWindowLeaderboard);
                 Game.InputDispatcher.OnKeyUp(KeyCode.O, Action.ToggleWindowLeaderboard);
-                Assert.Equal(1, leaderboard.Received);
+                Assert.Single(leaderboard.Received);
             }
             finally
             {

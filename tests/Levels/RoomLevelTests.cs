@@ -1,11 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using Bigpoint.Core.Mvc.Messaging;
-using Bigpoint.Core.Mvc.View;
 using UnityEngine;
 using Xunit;
 
@@ -15,25 +12,6 @@ namespace Tests.Levels
     // level does, and the levels the server orders are loaded from scenes as the host holds them.
     public class RoomLevelTests
     {
-        private class RecordingView : View<Message>
-        {
-            public readonly List<object> Received = new List<object>();
-
-            public RecordingView() : base("RoomLevelTests")
-            {
-            }
-
-            public override void OnAfterAttach()
-            {
-                AddMessageInterest(Message.LevelLoaded);
-            }
-
-            public override void ReceiveMessage(IMessage<Message> message)
-            {
-                Received.Add(message.Data);
-            }
-        }
-
         private static void Pump(Func<bool> done)
         {
             DateTime deadline = DateTime.UtcNow + TimeSpan.FromSeconds(20);
@@ -65,7 +43,7 @@ namespace Tests.Levels
             StringWriter output = new StringWriter();
             System.Console.SetOut(TextWriter.Synchronized(output));
             Game.Create();
-            RecordingView view = new RecordingView();
+            RecordingView view = new RecordingView(Message.LevelLoaded);
             FacadeFactory.GetInstance().AttachView(view);
             try
             {
@@ -73,7 +51,7 @@ namespace Tests.Levels
                 Pump(() => GameLevel.Instance is StarterLevel);
 
                 PlayerProtocol.GetProtocol().SelectFaction(Faction.Colonial);
-                Pump(() => view.Received.Exists(level => level is RoomLevel));
+                Pump(() => view.Received.Exists(m => m.Data is RoomLevel));
 
                 Pump(() => output.ToString().Contains("entered the station room"));
                 Assert.Equal(Faction.Colonial, Game.Me.Faction);

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using Bigpoint.Core.Mvc.Messaging;
-using Bigpoint.Core.Mvc.View;
 using Network;
 using UnityEngine;
 using Xunit;
@@ -13,27 +11,6 @@ namespace Tests.Player
     // The session as Game.Create builds it: its protocols, Me and the mediators of the facade.
     public class SessionTests
     {
-        private class RecordingView : View<Message>
-        {
-            private readonly Message interest;
-            public readonly List<object> Received = new List<object>();
-
-            public RecordingView(Message interest) : base("RecordingView")
-            {
-                this.interest = interest;
-            }
-
-            public override void OnAfterAttach()
-            {
-                AddMessageInterest(interest);
-            }
-
-            public override void ReceiveMessage(IMessage<Message> message)
-            {
-                Received.Add(message.Data);
-            }
-        }
-
         private static BgoProtocolReader Wire(System.Action<BgoProtocolWriter> write)
         {
             BgoProtocolWriter w = new BgoProtocolWriter();
@@ -55,7 +32,7 @@ namespace Tests.Player
                 PlayerProtocol protocol = (PlayerProtocol)Game.ProtocolManager.GetProtocol(BgoProtocol.ProtocolID.Player);
                 protocol.ParseMessage((ushort)PlayerProtocol.Reply.Faction, Wire(w => w.Write((byte)Faction.Cylon)));
 
-                Assert.Equal(new object[] { Faction.Cylon }, view.Received);
+                Assert.Equal(new object[] { Faction.Cylon }, view.Received.ConvertAll(m => m.Data));
                 Assert.False(Game.Me.AvatarDesc.IsEmpty);
             }
             finally

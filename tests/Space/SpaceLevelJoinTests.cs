@@ -1,39 +1,12 @@
 using System;
-using System.Collections.Generic;
-using Bigpoint.Core.Mvc.Messaging;
-using Bigpoint.Core.Mvc.View;
 using UnityEngine;
+using Tests;
 using Xunit;
 
 // The space level's replies as the server sends them, read by the client's own protocols while a
 // space level is the current level.
 public class SpaceLevelJoinTests : IDisposable
 {
-    private class RecordingView : View<Message>
-    {
-        public readonly List<IMessage<Message>> Received = new List<IMessage<Message>>();
-
-        private readonly Message[] interests;
-
-        public RecordingView(params Message[] interests) : base("SpaceLevelJoinTests")
-        {
-            this.interests = interests;
-        }
-
-        public override void OnAfterAttach()
-        {
-            foreach (Message interest in interests)
-            {
-                AddMessageInterest(interest);
-            }
-        }
-
-        public override void ReceiveMessage(IMessage<Message> message)
-        {
-            Received.Add(message);
-        }
-    }
-
     private readonly SpaceLevel level;
 
     private readonly GameProtocol protocol = new GameProtocol();
