@@ -21,6 +21,8 @@ public class SpaceLevelJoinTests : IDisposable
     public void Dispose()
     {
         UnityEngine.Object.DestroyImmediate(level.gameObject);
+        // The sector rules that space objects share, taken from a loaded sector.
+        typeof(SpaceObject).GetField("regulationCard", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
     }
 
     private static BgoProtocolReader Reader(BgoProtocolWriter w)
@@ -169,8 +171,6 @@ public class SpaceLevelJoinTests : IDisposable
             // The level's loader and effects, which outlive it until the next scene.
             UnityEngine.Object.DestroyImmediate(UnityEngine.Object.FindObjectOfType<SpaceLevelPreloaderScript>().gameObject);
             UnityEngine.Object.DestroyImmediate(UnityEngine.Object.FindObjectOfType<FXManager>().gameObject);
-            // The sector's rules that the objects made meanwhile share.
-            typeof(SpaceObject).GetField("regulationCard", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         }
     }
 
