@@ -13,6 +13,6 @@ public class HudIndicatorUgui : HudIndicatorBaseUgui
 
 	public override void UpdateVisibility()
 	{
-		gameObject.SetActive(Target != null && !Target.Dead);
+		gameObject.SetActive(!Target.Dead);
 	}
 }

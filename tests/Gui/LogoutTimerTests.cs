@@ -1,7 +1,3 @@
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using Network;
 using UnityEngine;
 using Xunit;
 
@@ -18,18 +14,9 @@ namespace Tests.Gui
             Game.Create();
             DisconnectLevel level = Game.InstantiateScript<DisconnectLevel>();
             level.Initialize(new DisconnectLevelProfile("logout timer"));
-            BgoProtocol scene = Game.ProtocolManager.GetProtocol(BgoProtocol.ProtocolID.Scene);
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            ProtocolManager manager = new ProtocolManager();
+            LoopbackServer server = new LoopbackServer(BgoProtocol.ProtocolID.Scene);
             try
             {
-                manager.RegisterProtocol(scene);
-                manager.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, "s");
-                using TcpClient server = listener.AcceptTcpClient();
-                BinaryReader r = new BinaryReader(server.GetStream());
-                server.GetStream().ReadTimeout = 5000;
-                r.ReadBytes((int)r.ReadUInt32());
                 LogoutTimer timer = new LogoutTimer();
                 timer.Delay = 10f;
                 timer.Show();
@@ -39,15 +26,14 @@ namespace Tests.Gui
                 Game.InputDispatcher.OnMouseDown(cancel, KeyCode.Mouse0);
                 Game.InputDispatcher.OnMouseUp(cancel, KeyCode.Mouse0);
 
-                byte[] frame = r.ReadBytes((int)r.ReadUInt32());
+                byte[] frame = server.ReadFrame();
                 Assert.Equal(BgoProtocol.ProtocolID.Scene, (BgoProtocol.ProtocolID)frame[0]);
                 Assert.Equal((ushort)SceneProtocol.Request.StopDisconnect, new BgoProtocolReader(frame, 1, frame.Length - 1).ReadUInt16());
                 Assert.False(timer.IsRendered);
             }
             finally
             {
-                Game.ProtocolManager.RegisterProtocol(scene);
-                listener.Stop();
+                server.Dispose();
                 Object.DestroyImmediate(level.gameObject);
             }
         }

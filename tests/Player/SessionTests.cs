@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using Network;
 using UnityEngine;
 using Xunit;
 
@@ -46,31 +42,15 @@ namespace Tests.Player
         public void AFriendRequestGoesOutThroughTheCommunityProtocol()
         {
             Game.Create();
-            BgoProtocol community = Game.ProtocolManager.GetProtocol(BgoProtocol.ProtocolID.Community);
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            ProtocolManager manager = new ProtocolManager();
-            try
+            using (LoopbackServer server = new LoopbackServer(BgoProtocol.ProtocolID.Community))
             {
-                manager.RegisterProtocol(community);
-                manager.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, "s");
-                using TcpClient server = listener.AcceptTcpClient();
-                BinaryReader r = new BinaryReader(server.GetStream());
-                server.GetStream().ReadTimeout = 5000;
-                r.ReadBytes((int)r.ReadUInt32());
-
                 Game.Me.Friends.AddFriend(Game.Players.GetPlayer(4242u));
 
-                byte[] frame = r.ReadBytes((int)r.ReadUInt32());
+                byte[] frame = server.ReadFrame();
                 BgoProtocolReader request = new BgoProtocolReader(frame, 1, frame.Length - 1);
                 Assert.Equal(BgoProtocol.ProtocolID.Community, (BgoProtocol.ProtocolID)frame[0]);
                 Assert.Equal((ushort)CommunityProtocol.Request.AddFriend, request.ReadUInt16());
                 Assert.Equal(4242u, request.ReadUInt32());
-            }
-            finally
-            {
-                Game.ProtocolManager.RegisterProtocol(community);
-                listener.Stop();
             }
         }
 
