@@ -4,15 +4,15 @@ using UnityEngine;
 
 /// <summary>
 /// Panel text field. While focused and shown it takes every key: key downs are swallowed and the
-/// key up of each key pressed while focused goes to Handler (not that of the key that gave it the
-/// focus), and the typed text is read back from the field when it is drawn.
+/// key up of each key and action pressed while focused goes to Handler (not that of the key that
+/// gave it the focus), and the typed text is read back from the field when it is drawn.
 /// </summary>
 public class GUITextBox : GUIPanel
 {
     private string text;
     private readonly GUIStyle style;
     private bool isFocused;
-    private readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
+    private readonly HashSet<KeyValuePair<KeyCode, Action>> pressed = new HashSet<KeyValuePair<KeyCode, Action>>();
 
     public bool DigitsOnly;
     public System.Action<KeyCode, Action> Handler;
@@ -54,7 +54,7 @@ public class GUITextBox : GUIPanel
     {
         if (HandleKeyboardInput)
         {
-            pressed.Add(keyboardKey);
+            pressed.Add(new KeyValuePair<KeyCode, Action>(keyboardKey, action));
         }
         return HandleKeyboardInput;
     }
@@ -65,7 +65,7 @@ public class GUITextBox : GUIPanel
         {
             return false;
         }
-        if (pressed.Remove(keyboardKey) && Handler != null)
+        if (pressed.Remove(new KeyValuePair<KeyCode, Action>(keyboardKey, action)) && Handler != null)
         {
             Handler(keyboardKey, action);
         }

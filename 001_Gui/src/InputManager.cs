@@ -116,7 +116,7 @@ public class InputManager
             {
                 inputDispatcher.OnKeyDown(key.Trigger, key.Action);
             }
-            else if (Input.GetKeyUp(key.Trigger) && key.IsModifierHeld)
+            else if (Input.GetKeyUp(key.Trigger) && key.IsModifierHeld && !IsShadowed(key, bindings))
             {
                 inputDispatcher.OnKeyUp(key.Trigger, key.Action);
             }

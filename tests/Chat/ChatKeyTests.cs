@@ -44,6 +44,31 @@ namespace Tests.Chat
             }
         }
 
+        // Keys pressed in a level's frames: Return focuses the chat, and Escape, bound to the
+        // options window before the chat's own unfocus, gives the focus back.
+        [Fact]
+        public void EscapeTakesTheFocusOffTheChat()
+        {
+            Game.Create();
+            DisconnectLevel level = Game.InstantiateScript<DisconnectLevel>();
+            level.Initialize(new DisconnectLevelProfile("chat escape"));
+            try
+            {
+                GUIChatNew chat = new GUIChatNew();
+                Game.InputDispatcher.AddListener(chat);
+
+                Tests.Input.BoundKeyTests.Tap(KeyCode.Return);
+                Assert.True(chat.IsFocused);
+                Tests.Input.BoundKeyTests.Tap(KeyCode.Escape);
+                Assert.False(chat.IsFocused);
+                Assert.Null(Game.InputDispatcher.Focused);
+            }
+            finally
+            {
+                Object.DestroyImmediate(level.gameObject);
+            }
+        }
+
         // The settings reply at login, before any level has made the chat, gives the chat a level
         // makes later the saved prefix setting.
         [Fact]

@@ -65,7 +65,34 @@ namespace Tests.Input
             }
         }
 
-        private static void Tap(KeyCode key)
+        // Releasing Shift+J in a level's frames reaches only the cancel binding, not plain J's jump.
+        [Fact]
+        public void AHeldModifierKeepsTheKeysReleaseFromThePlainBinding()
+        {
+            Game.Create();
+            DisconnectLevel level = Game.InstantiateScript<DisconnectLevel>();
+            level.Initialize(new DisconnectLevelProfile("modifier keys"));
+            global::Gui.GuiPanel panel = new global::Gui.GuiPanel();
+            System.Collections.Generic.List<Action> released = new System.Collections.Generic.List<Action>();
+            panel.RegisterHotKey(Action.Jump, delegate { released.Add(Action.Jump); });
+            panel.RegisterHotKey(Action.CancelJump, delegate { released.Add(Action.CancelJump); });
+            try
+            {
+                Game.InputDispatcher.AddListener(panel);
+                EngineHost.PressKey(KeyCode.LeftShift);
+                Tap(KeyCode.J);
+                EngineHost.ReleaseKey(KeyCode.LeftShift);
+                Assert.Equal(new[] { Action.CancelJump }, released);
+            }
+            finally
+            {
+                panel.UnregisterHotKey(Action.Jump);
+                panel.UnregisterHotKey(Action.CancelJump);
+                Object.DestroyImmediate(level.gameObject);
+            }
+        }
+
+        internal static void Tap(KeyCode key)
         {
             EngineHost.PressKey(key);
             EngineHost.RunFrame();
