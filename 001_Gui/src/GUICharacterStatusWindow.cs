@@ -32,6 +32,22 @@ public class GUICharacterStatusWindow : GuiPanel
         tabs.AddTab("%$bgo.character_status.friends%", friendInvite);
         AddChild(tabs);
 
+        // Sized as the inventory window is: the tab strip over the largest tab, each tab shown
+        // from the top left under the strip, and the pilot log as large as the others.
+        float width = 0f, height = 0f;
+        foreach (GuiElementBase content in new GuiElementBase[] { inventory, skills, mail, friendInvite })
+        {
+            width = Mathf.Max(width, content.SizeX);
+            height = Mathf.Max(height, content.SizeY);
+        }
+        pilotLog.Size = new Vector2(width, height);
+        tabs.PlacePanel = content =>
+        {
+            content.Align = Align.UpLeft;
+            content.Position = new Vector2(0f, tabs.SizeY + 10f);
+        };
+        Size = new Vector2(width, tabs.SizeY + 10f + height);
+
         GuiButton close = new GuiButton("%$bgo.common.close%");
         close.Pressed = Close;
         AddChild(close, Align.DownRight);

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The uGUI HUD indicator, the root of the "Ui/Prefabs/HudIndicators/HudIndicatorUgui" prefab: it
-/// follows its target's position and is shown while the target is alive.
+/// follows its target's position and is shown while the target is alive and, for a player ship,
+/// visible.
 /// </summary>
 public class HudIndicatorUgui : HudIndicatorBaseUgui
 {
@@ -13,6 +14,7 @@ public class HudIndicatorUgui : HudIndicatorBaseUgui
 
 	public override void UpdateVisibility()
 	{
-		gameObject.SetActive(!Target.Dead);
+		PlayerShip ship = Target as PlayerShip;
+		gameObject.SetActive(!Target.Dead && (ship == null || ship.IsVisible));
 	}
 }

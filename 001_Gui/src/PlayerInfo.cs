@@ -82,11 +82,18 @@ public class PlayerInfo : GuiDialog
         string wingRole = hasGuild ? Tools.FormatWingRole(player.GuildRole) : "%$bgo.pilot_log.none%";
 		Find<GuiLabel>("wingLabel").Text = "%$bgo.gui_playerInfo.wingLabel% %t%" + Tools.SubStr(wingName, 20);
         Find<GuiLabel>("wingPositionLabel").Text = "%$bgo.gui_playerInfo.wingPositionLabel% %t%" + wingRole;
-        Find<GuiLabel>("shipTypeLabel").Text = "%$bgo.gui_playerInfo.shipLabel% " + player.PlayerShip.GUICard.Name; 
+        Find<GuiLabel>("shipTypeLabel").Text = "%$bgo.gui_playerInfo.shipLabel% " + ShownShip.Name;
         Find<GuiLabel>("shipNameLabel").Text = "%$bgo.InfoJournal.infoJournalPanel.shipNameLabel% %t%" + player.ShipName;
 		CheckAvatar();
         CheckShipList();
 		base.PeriodicUpdate();
+	}
+
+	// The shown player's ship: one loaded in space, or for the player's own pilot log the active
+	// ship, which in the room is the only one there is.
+	private GUICard ShownShip
+	{
+		get { return player.IsMe ? Game.Me.ActiveShip.GUICard : player.PlayerShip.GUICard; }
 	}
 
 	public void CheckAvatar()
@@ -115,7 +122,7 @@ public class PlayerInfo : GuiDialog
         frame.PositionY -= 40;
         frame.SizeY *= 1.85f; 
         Log.Add(player.ShipCards == null ? "Null" : player.ShipCards.Length.ToString());
-        int num = findShipIndex(player.PlayerShip, player.ShipCards);
+        int num = findShipIndex(ShownShip, player.ShipCards);
 	    var area = new ShipsAreaPlayer(player.Faction, player.ShipCards, player.ShipCards[num])
 	    {
 	        isMe = false,
@@ -133,11 +140,11 @@ public class PlayerInfo : GuiDialog
     /// Falls back to index 0 when the active ship is not among the cards. The caller then indexes
     /// the array with it, which throws if the array is empty.
     /// </summary>
-    private int findShipIndex(PlayerShip ship, ShipCard[] cards)
+    private int findShipIndex(GUICard ship, ShipCard[] cards)
     {
         for (int i = 0; i < cards.Length; i++)
         {
-            if (cards[i].CardGUID == ship.GUICard.CardGUID)
+            if (cards[i].CardGUID == ship.CardGUID)
                 return i;
         }
         return 0;

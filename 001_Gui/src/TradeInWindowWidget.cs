@@ -42,7 +42,7 @@ public class TradeInWindowWidget : ContentWindowWidget
         }
         foreach (ShipItem item in items)
         {
-            UILabel entry = NGUITools.AddChild<UILabel>(itemGrid.gameObject);
+            UILabel entry = GuiWidgetsFactory.AddLabel(itemGrid.gameObject, new Vector2(itemGrid.cellWidth, 16f), ColorManager.currentColorScheme.Get(WidgetColorType.TEXT_EVENT), 5, 16, UIWidget.Pivot.TopLeft, UILabel.Overflow.ResizeHeight);
             entry.text = item.ItemGUICard.Name;
             entry.gameObject.AddComponent<ButtonWidget>().handleClick = () => FacadeFactory.GetInstance().SendMessage(Message.EventShopBuy, new ItemAmountTupel(item, 1));
             NGUITools.AddWidgetCollider(entry.gameObject);

@@ -28,7 +28,7 @@ namespace Tests.Cards
                 items.Write((ushort)1);
                 items.Write((byte)4);
                 items.Write((ushort)7);
-                items.Write(4001u);
+                items.Write(4901u);
                 byte[] bytes = items.GetBytes();
                 FacadeFactory.GetInstance().SendMessage(Message.EventShopInventory, ItemFactory.ReadItemList(new BgoProtocolReader(bytes, 0, bytes.Length)));
 

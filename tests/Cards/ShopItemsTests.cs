@@ -28,13 +28,13 @@ namespace Tests.Cards
                 reply.Write((ushort)1);
                 reply.Write((byte)4);
                 reply.Write((ushort)7);
-                reply.Write(4001u);
+                reply.Write(4901u);
                 byte[] bytes = reply.GetBytes();
                 ShopProtocol.GetProtocol().ParseMessage((ushort)ShopProtocol.Reply.Items, new BgoProtocolReader(bytes, 0, bytes.Length));
 
-                ItemShip ship = Assert.IsType<ItemShip>(GameLevel.Instance.Shop.GetByGUID(4001u));
+                ItemShip ship = Assert.IsType<ItemShip>(GameLevel.Instance.Shop.GetByGUID(4901u));
                 Assert.Equal(7, ship.ServerID);
-                Assert.Same(Game.Catalogue.FetchCard(4001u, CardView.Ship), ship.Card);
+                Assert.Same(Game.Catalogue.FetchCard(4901u, CardView.Ship), ship.Card);
             }
             finally
             {

@@ -148,6 +148,12 @@ namespace Tests.Gui
             ["GuiMail.Item"] = () => new GuiMail.Item(),
             ["GuiSkillBuyDialog"] = () => new GuiSkillBuyDialog(),
             ["LogoutTimer"] = () => new LogoutTimer(),
+            ["PlayerInfo"] = () =>
+            {
+                Game.Me.Hangar._AddShip(new HangarShip(1, 4901u));
+                Game.Me.Hangar._SetActiveShip(1);
+                return new PlayerInfo(Game.Players.GetPlayer(Game.Me.ServerID));
+            },
             ["BuyContinueDialog"] = () => Activator.CreateInstance(typeof(Game).Assembly.GetType("Gui.BuyContinueDialog"), 250u),
             ["GuiDeathPopup"] = () => Activator.CreateInstance(typeof(Game).Assembly.GetType("GuiDeathPopup"), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { new GUICard(1u), new RewardCard(1u), 10u }, null),
             ["GuiLaunchShopPanel"] = () => new GuiLaunchShopPanel(null, null, null, null),

@@ -25,6 +25,7 @@ namespace Tests.Levels
 
         // A new player takes a side in the starter level, as its faction window does; the server
         // then orders his station's room, which loads its scene, builds its windows and enters.
+        // There the pilot log opens as in space.
         [Fact]
         public void AfterTheFactionChoiceTheRoomLevelLoadsAndEnters()
         {
@@ -55,6 +56,13 @@ namespace Tests.Levels
 
                 Pump(() => output.ToString().Contains("entered the station room"));
                 Assert.Equal(Faction.Colonial, Game.Me.Faction);
+
+                // The pilot log, from its key as in space, names the player's ship.
+                Pump(() => Game.Me.ActiveShip != null && Game.Me.ActiveShip.IsLoaded);
+                Tests.Input.BoundKeyTests.Tap(KeyCode.L);
+                PlayerInfo pilotLog = ((global::Gui.GuiPanel)Game.GUIManager.Find<GUICharacterStatusWindow>().Find<global::Gui.GuiTabs>().GetSelectedContent()).Find<PlayerInfo>();
+                Assert.NotEmpty(Game.Me.ActiveShip.GUICard.Name);
+                Assert.EndsWith(" " + Game.Me.ActiveShip.GUICard.Name, pilotLog.Find<global::Gui.GuiLabel>("shipTypeLabel").Text);
             }
             finally
             {

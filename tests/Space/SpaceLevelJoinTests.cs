@@ -11,6 +11,8 @@ public class SpaceLevelJoinTests : IDisposable
 
     private readonly GameProtocol protocol = new GameProtocol();
 
+    private GameObject camera;
+
     public SpaceLevelJoinTests()
     {
         Game.Create();
@@ -21,6 +23,13 @@ public class SpaceLevelJoinTests : IDisposable
     public void Dispose()
     {
         UnityEngine.Object.DestroyImmediate(level.gameObject);
+        if (camera != null)
+        {
+            UnityEngine.Object.DestroyImmediate(camera);
+            // The initialized level's loader and effects, which outlive it until the next scene.
+            UnityEngine.Object.DestroyImmediate(UnityEngine.Object.FindObjectOfType<SpaceLevelPreloaderScript>().gameObject);
+            UnityEngine.Object.DestroyImmediate(UnityEngine.Object.FindObjectOfType<FXManager>().gameObject);
+        }
         // The sector rules that space objects share, taken from a loaded sector.
         typeof(SpaceObject).GetField("regulationCard", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
     }
@@ -93,11 +102,46 @@ public class SpaceLevelJoinTests : IDisposable
         Assert.Same(UguiTools.GetCanvas(BsgoCanvas.HudIndicators).transform, indicator.transform.parent);
     }
 
-    // The sector as the catalogue sends it (its GUI, regulation and sector cards) and the space
-    // scene's camera with its fog and dust: the level builds its environment, its GUI and the
-    // engine tuner, and reports the scene loaded.
+    // Another player's ship that the server hides (here, docked on a carrier) takes its HUD
+    // indicator off the screen.
     [Fact]
-    public void TheSpaceLevelInitializesWithItsSectorAndTellsTheSceneIsLoaded()
+    public void AHiddenPlayerShipHidesItsHudIndicator()
+    {
+        InitializeLevel();
+        const uint shipId = (uint)SpaceEntityType.Player | 5u;
+        // Its cards, no paint, stickers, modules or aspects, its player and roles, and shown.
+        BgoProtocolWriter whoIs = new BgoProtocolWriter();
+        whoIs.Write(shipId);
+        whoIs.Write((byte)CreatingCause.None);
+        whoIs.Write(7001u);
+        whoIs.Write(7002u);
+        whoIs.Write(0u);
+        for (int list = 0; list < 3; list++)
+        {
+            whoIs.Write((ushort)0);
+        }
+        whoIs.Write(1005u);
+        whoIs.Write(0u);
+        whoIs.Write(true);
+        protocol.ParseMessage((ushort)GameProtocol.Reply.WhoIs, Reader(whoIs));
+        SpaceObject ship = level.GetObjectRegistry().Get(shipId);
+        level.GetObjectRegistry().ObjectLoaded(ship);
+        HudIndicatorBase indicator;
+        Assert.True(HudIndicatorManagerUgui.CurrentManager.TryFindIndicator(ship, out indicator));
+        Assert.True(indicator.gameObject.activeSelf);
+
+        BgoProtocolWriter hide = new BgoProtocolWriter();
+        hide.Write(shipId);
+        hide.Write(false);
+        hide.Write((byte)ChangeVisibilityReason.Anchor);
+        protocol.ParseMessage((ushort)GameProtocol.Reply.ChangeVisibility, Reader(hide));
+
+        Assert.False(indicator.gameObject.activeSelf);
+    }
+
+    // The sector as the catalogue sends it (its GUI, regulation and sector cards) and the space
+    // scene's camera with its fog and dust; the level is initialized with them.
+    private void InitializeLevel()
     {
         const uint sector = 6001u, regulation = 6002u;
         CatalogueProtocol catalogue = new CatalogueProtocol(Game.Catalogue);
@@ -155,22 +199,25 @@ public class SpaceLevelJoinTests : IDisposable
             }
             w.Write(regulation);
         });
-        GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(StarFog2), typeof(Stardust)) { tag = "MainCamera" };
+        camera = new GameObject("Main Camera", typeof(Camera), typeof(StarFog2), typeof(Stardust)) { tag = "MainCamera" };
+        level.Initialize(new SpaceLevelProfile(10u, sector, GameLocation.Space, 0u));
+    }
+
+    // The level builds its environment, its GUI and the engine tuner, and reports the scene loaded.
+    [Fact]
+    public void TheSpaceLevelInitializesWithItsSectorAndTellsTheSceneIsLoaded()
+    {
         RecordingView view = new RecordingView(Message.LevelLoaded);
         FacadeFactory.GetInstance().AttachView(view);
         try
         {
-            level.Initialize(new SpaceLevelProfile(10u, sector, GameLocation.Space, 0u));
+            InitializeLevel();
 
             Assert.Same(level, Assert.Single(view.Received).Data);
         }
         finally
         {
             FacadeFactory.GetInstance().DetachView(view.Name);
-            UnityEngine.Object.DestroyImmediate(camera);
-            // The level's loader and effects, which outlive it until the next scene.
-            UnityEngine.Object.DestroyImmediate(UnityEngine.Object.FindObjectOfType<SpaceLevelPreloaderScript>().gameObject);
-            UnityEngine.Object.DestroyImmediate(UnityEngine.Object.FindObjectOfType<FXManager>().gameObject);
         }
     }
 
@@ -192,23 +239,21 @@ public class SpaceLevelJoinTests : IDisposable
         Assert.Equal(Gear.Boost, comet.MovementController.Gear);
     }
 
+    // The pay-to-continue offer, in cubits, opens the dialog in the space level with its price.
     [Fact]
-    public void TheContinueOfferReachesPlayerDiedWithItsCubitPrice()
+    public void TheContinueOfferOpensTheDialogWithItsCubitPrice()
     {
-        Game.Me.Hangar._AddShip(new HangarShip(1, 4001u));
+        InitializeLevel();
+        Game.Me.Hangar._AddShip(new HangarShip(1, 4901u));
         Game.Me.Hangar._SetActiveShip(1);
         BgoProtocolWriter offer = new BgoProtocolWriter();
         offer.Write((ushort)1);
         offer.Write((uint)ResourceType.Cubits);
         offer.Write(250f);
 
-        Exception opening = Record.Exception(() => new StoryProtocol().ParseMessage((ushort)StoryProtocol.Reply.ContinueOffer, Reader(offer)));
+        new StoryProtocol().ParseMessage((ushort)StoryProtocol.Reply.ContinueOffer, Reader(offer));
 
-        // PlayerDied opens the pay-to-continue dialog for a cubit price. This level is not
-        // initialized and has no GUI manager, so the dialog's constructor is as far as the offer
-        // gets.
-        Assert.NotNull(opening);
-        Assert.Contains("SpaceLevel.PlayerDied", opening.StackTrace);
-        Assert.Contains("BuyContinueDialog..ctor", opening.StackTrace);
+        global::Gui.GuiDialog dialog = System.Linq.Enumerable.Single(Game.GUIManager.FindAll<global::Gui.GuiDialog>(), d => d.GetType().Name == "BuyContinueDialog");
+        Assert.Contains("250", dialog.Find<global::Gui.GuiLabel>("text").Text);
     }
 }
