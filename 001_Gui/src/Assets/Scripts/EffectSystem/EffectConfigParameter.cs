@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
@@ -140,9 +141,9 @@ namespace Assets.Scripts.EffectSystem
             
             if (Value.GetType().IsPrimitive)
             {
-                // ToString uses the current culture, so a float may be written as "0,2" and then
-                // fail to parse back under XML rules.
-                writer.WriteString(Value.ToString());
+                // Written with the invariant culture so the text parses back under XML rules,
+                // e.g. "0.2" for a float.
+                writer.WriteString(Convert.ToString(Value, CultureInfo.InvariantCulture));
             } 
             else if (Value is string)
             {
