@@ -132,9 +132,9 @@ namespace Assets.Scripts.EffectSystem
             EffectConfig result = null;
             if (HasEffectForEventId(tEffectClass, eventId))
             {
-                // Single throws InvalidOperationException when two configs of the same class share
-                // this event id; index is never used.
-                result = Effects[eventId].Single(Config => tEffectClass == Config.EffectType);  
+                // When several configs of the same class share this event id, index picks one.
+                List<EffectConfig> matches = Effects[eventId].Where(Config => tEffectClass == Config.EffectType).ToList();
+                result = matches.Count > 1 ? matches[index] : matches[0];
                 Effects[eventId].Remove(result);
                 EffectList.Remove(result);
                 
@@ -158,10 +158,17 @@ namespace Assets.Scripts.EffectSystem
             EffectConfig result = null;
             if (index <= EffectList.Count-1 && index >= 0)
             {
-                // Removes only from EffectList; the event-id map still holds the config once
-                // built, so event lookups keep returning it.
+                // Removes from EffectList and, once built, from the event-id map.
                 result = EffectList[index];
                 EffectList.RemoveAt(index);
+                if (null != effectMap && null != result.EventId && effectMap.ContainsKey(result.EventId))
+                {
+                    effectMap[result.EventId].Remove(result);
+                    if (effectMap[result.EventId].Count < 1)
+                    {
+                        effectMap.Remove(result.EventId);
+                    }
+                }
             }
             return result;
         }
