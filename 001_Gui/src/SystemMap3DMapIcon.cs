@@ -410,7 +410,7 @@ public class SystemMap3DMapIcon : MonoBehaviour
                 therefore clipname is used as a static constant here
             */
             var clip = (AnimationClip)Resources.Load(Paths.Ui.Prefabs + "/SystemMap3D/Anims/UiMapIconFadeIn");
-            animation.AddClip(clip, fadeClipName);
+            if (clip != null) animation.AddClip(clip, fadeClipName);
         }
     }
 

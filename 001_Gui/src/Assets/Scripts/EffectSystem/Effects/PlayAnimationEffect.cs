@@ -73,11 +73,12 @@ namespace Assets.Scripts.EffectSystem.Effects
 		{			
 			foreach (GameObject target in targetObjects)
 			{    
-				// ?? tests for a C# null and skips Unity's overloaded equality, so a destroyed
-				// component counts as present.
-				animation = target.GetComponent<Animation>() ?? target.AddComponent<Animation>();
-				// Adds the clip under clipName each time the effect fires.
-				animation.AddClip(animationClip, clipName);
+				// Uses Unity's overloaded equality, so a destroyed or missing component
+				// counts as absent.
+				animation = target.GetComponent<Animation>();
+				if (animation == null) animation = target.AddComponent<Animation>();
+				// Adds the assigned clip, if any, under clipName each time the effect fires.
+				if (animationClip != null) animation.AddClip(animationClip, clipName);
 				// Plays on each target with the configured direction and enable/disable
 				// conditions.
 				ActiveAnimation.Play(animation, clipName, playDirection, ifDisabledOnPlay, disableWhenFinished);
