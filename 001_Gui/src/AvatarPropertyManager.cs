@@ -74,8 +74,10 @@ public class AvatarPropertyManager {
         foreach (string prop in deactive)
         {
             AvatarTypingProperty typing = FindProperty(prop);
-            // Rebuilds the load from the stored property; if the name is no longer in used, typing
-            // is null and the constructor throws.
+            // Rebuilds the load from the stored property; a name that is not in used has nothing
+            // to restore and is skipped.
+            if (typing == null)
+                continue;
             AvatarLoadProperty extProp = new AvatarLoadProperty(avatar, typing);
             load.Add(extProp);
         }
