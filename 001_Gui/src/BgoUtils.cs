@@ -168,8 +168,8 @@ public static class BgoUtils
         CleanupModelForCutscene(shipGameObject);
 
         // Correctly initialize original engine scale
-        ShipEngine[] engines = originalShipModel.GetComponentsInChildren<ShipEngine>();
-        ShipEngine[] engineCopies = shipGameObject.GetComponentsInChildren<ShipEngine>();
+        ShipEngine[] engines = originalShipModel.GetComponentsInChildren<ShipEngine>(true);
+        ShipEngine[] engineCopies = shipGameObject.GetComponentsInChildren<ShipEngine>(true);
         for (int i = 0; i < engines.Count(); ++i)
         {
             engineCopies[i].FlareOriginalScale = engines[i].FlareOriginalScale;
