@@ -88,6 +88,7 @@ public class Body : MultiLODListener
         {
             this.UpdateRendersAndChilderen(this.Renderers[this.Level], true);
             this.activeRenderer = this.Renderers[this.Level];
+            if (this.activeRenderer == null) return;
             // Set again after the helper so the root renderer stays enabled even if its child loop
             // also covers it.
             this.activeRenderer.enabled = true;

@@ -74,6 +74,7 @@ public class MultiBody : MultiLODListener
         // If we have too much LODs notify about it but not fail with exception.
         if (this.Level < this.Renderers.Length)
         {
+            if (this.Renderers[this.Level] == null) return;
             // The array is shared with Renderers, not copied.
             this.activeRenderers = this.Renderers[this.Level].Elements;
 
