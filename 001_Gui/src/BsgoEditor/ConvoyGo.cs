@@ -143,6 +143,7 @@ namespace BsgoEditor
 			}
 			else
 			{
+				this.Points.RemoveAll(p => p.gameObject == null);
 				for (int i = this.Points.Count; i > number; i--)
 				{
 					if (this.Points[i - 1].gameObject == null)
