@@ -27,7 +27,7 @@ namespace BsgoEditor.GUI
 				caption.SetText(value);
 				// Changing the caption's width moves the drop-down, so the layout has to be worked
 				// out again.
-				dropDown.MarkCrude();	// recalculate position and size
+				MarkCrude();	// recalculate position and size
 			}
 		}
 
