@@ -11,7 +11,7 @@ namespace BsgoEditor.GUI
 		public OnTextChanged onTextChanged;
 		
 		string text;
-		GUIStyle style = new GUIStyle();
+		GUIStyle style;
 		
 		public EditField()
 		{
