@@ -28,14 +28,14 @@ namespace BsgoEditor.GUI
         }
 
         /// <summary>
-        /// Each row is 20 high. The division is integer, so an unfinished last row adds no height:
-        /// 3 items at 3 per line give 20, and 4 items give 20 as well.
+        /// Each row is 20 high. The division rounds up, so an unfinished last row adds a full row:
+        /// 3 items at 3 per line give 20, and 4 items give 40.
         /// </summary>
         public void Add(string title, T value)
         {
             Items.Add(title);
             Values.Add(value);
-            Size = new float2(Size.x, Items.Count / ItemsPerLine * 20);
+            Size = new float2(Size.x, (Items.Count + ItemsPerLine - 1) / ItemsPerLine * 20);
         }
 
         /// <summary>
