@@ -15,6 +15,7 @@ public class SlotGui : ElementBase
          private Image image;
          private Label n;
          private ShipSlotType type;
+         private Label typeLabel;
          
          public SlotGui()
              : base(20f, 100f)
@@ -30,9 +31,8 @@ public class SlotGui : ElementBase
              AddChild(n);
              n.PositionFromParentCenter = new float2(0f, 0f);
 
-             // The type label is built once from the field's default value, so setting Type later
-             // does not change the text it shows.
-             Label typeLabel = new Label(type.ToString());
+             // The type label is built from the field's default value and updated when Type is set.
+             typeLabel = new Label(type.ToString());
              AddChild(typeLabel);
              // Placed to the right of the image at 30% of its height.
              typeLabel.Position = new float2(Size.x, Size.y*0.3f);
@@ -53,6 +53,7 @@ public class SlotGui : ElementBase
              set
              {
                  type = value;
+                 typeLabel.Text = type.ToString();
              }
          }
      }
