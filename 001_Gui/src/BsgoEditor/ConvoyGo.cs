@@ -212,6 +212,8 @@ namespace BsgoEditor
 			go.Type = this.Type;
 			go.Level = this.Level;
 			go.RevivalTime = this.RevivalTime;
+			go.DefenderRevivalTime = this.DefenderRevivalTime;
+			go.EventActivation = new List<String>(this.EventActivation);
 
 			// Syncs Points with the children first, so points added in the hierarchy are cloned
 			// too.

@@ -113,6 +113,8 @@ namespace BsgoEditor
 			mrp.gameObject.transform.localScale = this.gameObject.transform.localScale;
 			mrp.m_useCustomColor = this.m_useCustomColor;
 			mrp.m_spawner_color = this.m_spawner_color;
+			mrp.activation = new List<string>(this.activation);
+			mrp.path_name = this.path_name;
 
 			for (int i = 0; i < this.Mobs.Count; i++)
 			{
@@ -151,7 +153,10 @@ namespace BsgoEditor
 
 			for (int i = 0; i < this.Mobs.Count; i++)
 			{
-				this.Color = this.DefaultColor;
+				if (i == 0)
+				{
+					this.Color = this.DefaultColor;
+				}
 
 				if (this.Mobs[i].type.ToLower().Contains("colonial"))
 				{
