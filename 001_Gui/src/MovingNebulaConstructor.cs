@@ -26,7 +26,8 @@ public class MovingNebulaConstructor
 
         GameObject holder = new GameObject(goName);
         GameObject cloud = (GameObject)Object.Instantiate(prefab);
-        cloud.name = desc.modelName;
+        // The editor's save drops the last "_" and what follows, so the name carries the suffix.
+        cloud.name = desc.modelName + "_" + desc.matSuffix;
         cloud.transform.parent = holder.transform;
         cloud.transform.position = desc.position;
         cloud.transform.rotation = desc.rotation;

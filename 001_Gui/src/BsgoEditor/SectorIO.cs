@@ -636,6 +636,7 @@ namespace BsgoEditor
                 desc.position = go.transform.position;
                 desc.rotation = go.transform.rotation;
                 desc.scale = go.transform.lossyScale;
+                desc.modelName = go.name;
 
                 // Removes the last "_" and everything after it from the model name; "cloud_a_2"
                 // becomes "cloud_a".
