@@ -70,14 +70,14 @@ public class CapturedLoot {
 	}
 	
 	/// <summary>
-	/// Removing the last item removes the Current container, which may not be the one with this
-	/// lootID.
+	/// Removing the last item removes the container with this lootID.
 	/// </summary>
 	public void RemoveItems(ushort lootID, List<ushort> itemIDs) {
 		LootContainer container = GetContainer(lootID);
 		container._RemoveItems(itemIDs);
 		if (container.Count == 0) {
 			// After RemoveCurrent the cursor moves to the last entry, not to a neighbour.
+			current = lootList.IndexOf(lootID);
 			RemoveCurrent();
 		}
 	}
