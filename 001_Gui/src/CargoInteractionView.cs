@@ -323,6 +323,7 @@ public class CargoInteractionView : MonoBehaviour, IGUIRenderable
 	private void OnTweenDropoffFinished()
 	{
 		progressObject.SetActive(value: false);
+		checkmark.color = new Color(checkmark.color.r, checkmark.color.g, checkmark.color.b, 1f);
 		checkmark.gameObject.SetActive(value: true);
 		icon.gameObject.SetActive(value: false);
 		// The checkmark fades out over one second. Its id is stored so Hide can cancel the fade.
