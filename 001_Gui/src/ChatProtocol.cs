@@ -589,17 +589,17 @@ public class ChatProtocol
                 string roomNameShort = drco.roomName.Remove(drco.roomName.IndexOf('_'));
                 if (roomNameShort.Contains("squadron"))
                 {
-                    // Add throws if the channel already has a room, for example after a second
-                    // creation message without a close in between.
-                    id.Add(Chat.ChannelName.Squadron, drco.roomID);
+                    // A channel that already has a room is given the new room id, for example after
+                    // a second creation message without a close in between.
+                    id[Chat.ChannelName.Squadron] = drco.roomID;
                 }
                 else if (roomNameShort.Contains("officers"))
                 {
-                    id.Add(Chat.ChannelName.Officer, drco.roomID);
+                    id[Chat.ChannelName.Officer] = drco.roomID;
                 }
                 else if (roomNameShort.Contains("wing"))
                 {
-                    id.Add(Chat.ChannelName.Wing, drco.roomID);
+                    id[Chat.ChannelName.Wing] = drco.roomID;
                 }
                 else
                 {
