@@ -37,9 +37,8 @@ namespace CouchDB
 			MemberInfo member;
 			object memberValue, parentValue;
 			TraverseXPath(ObjType, MemberXPath, obj, out member, out memberValue, out parentValue);
-			// Sets the member on its direct parent; a struct parent is boxed, so the change does
-			// not reach the outer object.
-			MSetValue(parentValue, member, value);
+			// Sets the member on its direct parent; struct parents are written back up the path.
+			SetXPath(ObjType, MemberXPath, obj, value);
 		}
 
 		public object GetValue(object obj)
@@ -62,6 +61,24 @@ namespace CouchDB
 			// With a null object only types are followed, so no instance is needed.
 			TraverseXPath(ObjType, MemberXPath, null, out member, out memberValue, out parentValue);
 			return MGetType(member);
+		}
+
+		private void SetXPath(Type type, string propertyName, object obj, object value)
+		{
+			string[] parts = propertyName.Split(new char[] { '/' }, 2);
+			MemberInfo member;
+			object memberValue, parentValue;
+			TraverseXPath(type, parts[0], obj, out member, out memberValue, out parentValue);
+			if (parts.Length > 1)
+			{
+				SetXPath(MGetType(member), parts[1], memberValue, value);
+				if (!MGetType(member).IsValueType)
+				{
+					return;
+				}
+				value = memberValue;
+			}
+			MSetValue(obj, member, value);
 		}
 
 		private void TraverseXPath(Type type, string propertyName, object obj, out MemberInfo memberInfo, out object objValue, out object parentValue)
