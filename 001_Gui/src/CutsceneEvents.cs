@@ -1,4 +1,5 @@
 using Bigpoint.Core.Mvc.Messaging;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -151,7 +152,7 @@ public class CutsceneEvents : MonoBehaviour {
         try {
             cutsceneCamID = parameters[0]; 
             initOffset = StringVectorToVector3(parameters[1]);
-            transitionTime = float.Parse(parameters[2]);
+            transitionTime = float.Parse(parameters[2], CultureInfo.InvariantCulture);
             scaleDistanceWithShipLength = bool.Parse(parameters[3]);
         } catch (System.Exception ex) {
             Debug.LogError("MotionBlur(): Couldn't parse parameterString " + parameterString + ". Exception: " + ex.Message);
@@ -245,7 +246,7 @@ public class CutsceneEvents : MonoBehaviour {
             Debug.LogError("StringVectorToVector3(): Couldn't parse Vector String " + vectorString + " to Vector3.");
             return Vector3.zero;
         }
-        return new Vector3(float.Parse(vectorCoordinates[0]), float.Parse(vectorCoordinates[1]), float.Parse(vectorCoordinates[2]));
+        return new Vector3(float.Parse(vectorCoordinates[0], CultureInfo.InvariantCulture), float.Parse(vectorCoordinates[1], CultureInfo.InvariantCulture), float.Parse(vectorCoordinates[2], CultureInfo.InvariantCulture));
     }
     #endregion
     
