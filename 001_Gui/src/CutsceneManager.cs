@@ -139,7 +139,7 @@ public class CutsceneManager : MonoBehaviour
         // Removing it keeps GetComponent below from returning the wrong sequence.
         foreach (CutsceneSequenceBase zombie in cutsceneManagerObject.GetComponents<CutsceneSequenceBase>())
         {
-            Destroy(zombie);
+            DestroyImmediate(zombie);
             Debug.LogWarning("Dirty state - Destroyed Cutscene: " + zombie);
         }
 
@@ -151,6 +151,7 @@ public class CutsceneManager : MonoBehaviour
         CutscenePlayRequestData cutscenePlayRequestData = cutsceneQueue.Dequeue();
 
         bool count;
+        bool creationThrew = false;
         try
         {
             count = TryCreateCutscene(cutscenePlayRequestData);
@@ -158,6 +159,7 @@ public class CutsceneManager : MonoBehaviour
         catch (Exception e)
         {
             count = false;
+            creationThrew = true;
 
             // When creation throws on the last request, the protocol is still told, because no
             // finish callback will come.
@@ -189,6 +191,14 @@ public class CutsceneManager : MonoBehaviour
         else
         {
             Debug.LogWarning("No fitting cutscene found / Cutscene creation error");
+            if (cutsceneQueue.Count == 0)
+            {
+                if (!creationThrew)
+                {
+                    StoryProtocol.GetProtocol().CutsceneFinished();
+                }
+                AllCutscenesFinishedProcedure();
+            }
             // Skip calls Play, which calls PlayNext again, so failed requests are consumed one
             // after another until one plays or the queue is empty.
             Skip();
