@@ -15,6 +15,9 @@ public class DialogCharacterInfo : MonoBehaviour {
 	/// </summary>
 	public void ChangeCameraBox() {
 		DialogCameraBox cameraBox = FindCameraBox(characterName);
+		if(cameraBox == null) {
+			return;
+		}
 
 		Camera.main.fieldOfView = cameraBox.CameraFOV;
 		Camera.main.transform.position = cameraBox.transform.position;
@@ -26,6 +29,9 @@ public class DialogCharacterInfo : MonoBehaviour {
 	/// </summary>
 	public void ChangeCameraBoxToInit() {
 		DialogCameraBox cameraBox = FindCameraBox("init");
+		if(cameraBox == null) {
+			return;
+		}
 
 		Camera.main.fieldOfView = cameraBox.CameraFOV;
 		Camera.main.transform.position = cameraBox.transform.position;
@@ -39,7 +45,7 @@ public class DialogCharacterInfo : MonoBehaviour {
 		string cameraBoxName = "camerabox_" + cameraName;
 		DialogCameraBox[] cameraBoxes = (DialogCameraBox[])UnityEngine.Object.FindObjectsOfType(typeof(DialogCameraBox));
 		if(cameraBoxes == null) {
-			return new DialogCameraBox();
+			return null;
 		}
 
 		foreach(DialogCameraBox cb in cameraBoxes) {
@@ -48,6 +54,6 @@ public class DialogCharacterInfo : MonoBehaviour {
 			}
 		}
 
-		return new DialogCameraBox();
+		return null;
 	}
 }
