@@ -231,7 +231,7 @@ public class DialogManager : MonoBehaviour
 			{
 				usedDialogOptions[0].GetComponentInChildren<DialogEntity>().OnClick();
 			}
-			if (Input.GetKeyUp(KeyCode.Space) && virtualSelection > -1)
+			else if (Input.GetKeyUp(KeyCode.Space) && virtualSelection > -1)
 			{
 				usedDialogOptions[virtualSelection].GetComponentInChildren<DialogEntity>().OnClick();
 			}
