@@ -204,6 +204,7 @@ public class DockingButton : MonoBehaviourInputListener, IGUIRenderable
 			buttonLabel.text = Gui.BsgoLocalization.Get((!launchStrikesState) ? "%$bgo.RoomGUI.gui_undock_layout.label%" : "%$bgo.carrier.launch_all_strikes%").ToUpperInvariant();
 			if (!flag)
 			{
+				button.Enabled = true;
 				button.ClickHandler = delegate
 				{
 					// One click covers three cases: unanchor when anchored, launch strikes on a
