@@ -5,11 +5,13 @@ public class Draggable : MonoBehaviour, IDragHandler
 {
     public RectTransform target;
     private Vector3 startPosition;
+    private bool started;
 
     private void Start()
     {
         // The position seen at Start is the one the window returns to.
         startPosition = target.localPosition;
+        started = true;
     }
 
     public void OnDrag(PointerEventData eventData)
@@ -24,6 +26,7 @@ public class Draggable : MonoBehaviour, IDragHandler
     /// </summary>
     private void OnEnable()
     {
-        target.localPosition = startPosition;
+        if (started)
+            target.localPosition = startPosition;
     }
 }
