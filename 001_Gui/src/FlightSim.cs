@@ -113,7 +113,7 @@ public class FlightSim : MonoBehaviour
     {
         // Unregisters the game protocol first, so the emulator can take its protocol slot.
         Game.ProtocolManager.UnregisterProtocol(BgoProtocol.ProtocolID.Game);
-        Game.ProtocolManager.RegisterProtocol(new FlightSimGameProtocolEmulator());
+        Game.ProtocolManager.RegisterProtocol(flightSimGameProtocolEmulator);
     }
 
     private void SetupInput()
