@@ -11,6 +11,7 @@ public class GUICancelGroupJumpWindow : GuiPanel
         button.Size = new Vector2(220, 40);
 
         button.Pressed = JumpActionsHandler.CancelJumpSequence;
+        AddChild(button);
 
         Size = button.Size;
         Align = Align.MiddleCenter;
