@@ -806,9 +806,8 @@ public class GUIShopConfirmWindow : GUIPanel
                     // Zero-valued stats are skipped so unchanged stats are not listed.
                     if (value == 0) continue;
 
-                    // These keys are raw localization tags, while the removed system's static
-                    // buffs below use localized names, so the same stat can appear twice instead
-                    // of being subtracted.
+                    // These keys are raw localization tags, matching the keys used for the
+                    // removed system's static buffs below, so the same stat is subtracted.
                     addStatsValue.Add("%$bgo.statsdescription." + SystemsStatsGenerator.GetLocalizationTag(tempOb) + ".name%", value);
                 }
 
@@ -879,7 +878,7 @@ public class GUIShopConfirmWindow : GUIPanel
             {
                 foreach (ObjectStat tempOb in remSystem.Card.StaticBuffs.PropList)
                 {
-                    string nameRus = Gui.BsgoLocalization.Get("%$bgo.statsdescription." + SystemsStatsGenerator.GetLocalizationTag(tempOb) + ".name%");
+                    string nameRus = "%$bgo.statsdescription." + SystemsStatsGenerator.GetLocalizationTag(tempOb) + ".name%";
 
                     float value = remSystem.Card.StaticBuffs.GetObfuscatedFloat(tempOb);
                     if (value == 0) continue;
