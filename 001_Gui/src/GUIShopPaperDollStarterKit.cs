@@ -258,7 +258,7 @@ public class GUIShopPaperDollStarterKit : GUIPanel
     {
         for (int i = 0; i < slots.Length; i++)
         {
-            if (slots[i].Contains(fromPos))
+            if (slots[i].IsRendered && slots[i].Contains(fromPos))
             {
                 return i;
             }
@@ -292,12 +292,16 @@ public class GUIShopPaperDollStarterKit : GUIPanel
         scrollBox.MaxRange = starterKit.Card.Items.Count;
         for (int i = 0; i < slots.Length; i++)
         {
-            // Rows past the end of the item list are neither shown nor cleared here.
+            // Rows past the end of the item list are hidden.
             int j = i + viewFirst;
             if (j < starterKit.Card.Items.Count)
             {
                 slots[i].Show();
                 slots[i].UpdateData(starterKit.Card.Items[j]);
+            }
+            else
+            {
+                slots[i].IsRendered = false;
             }
         }
 
