@@ -25,7 +25,7 @@ public class GUIShopUpgradeBar : GUIPanel
     private ShipSystem system;
     
 
-    public GUIShopUpgradeBar(SmartRect parent)
+    public GUIShopUpgradeBar(SmartRect parent) : base(parent)
     {
         IsRendered = true;
 
