@@ -173,6 +173,7 @@ public class GUISlotWithBuffs : GUISlot
         for (int i = 0; i < buffs.Count; i++)
         {
             buffRect.Position = new float2(currentPivot.x + buffRect.Width * i, currentPivot.y);
+            buffRect.RecalculateAbsCoords();
             if (buffRect.AbsRect.Contains(mousePosition.ToV2()))
             {
                 SetTooltip(buffs[i]);
