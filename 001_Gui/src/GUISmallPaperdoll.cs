@@ -651,6 +651,8 @@ public class GUISmallPaperdoll : GUIPanel
     public override bool OnKeyUp(KeyCode keyboardKey, Action action)
     {
         if (action == Action.None) return false;
+        if (action == Action.ToggleGunsOnHold)
+            SetAllGunsAutofireState(false);
         if (!disabled)
         {
             foreach (GUISmallPaperdollShipSlots control in ShipSlots)
