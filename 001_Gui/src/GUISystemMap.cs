@@ -1037,7 +1037,7 @@ public class GUISystemMap : GUIPanel
 			float maxDist = playerShip.Player.Stats.DetectionVisualRadius;
 			// Compared with squared distances to avoid a square root; only carriers within their
 			// own visual detection radius of our ship get a marker.
-			if ((playerShip.Position - Game.Me.Ship.Position).sqrMagnitude >= maxDist * maxDist)
+			if (Game.Me.Ship == null || (playerShip.Position - Game.Me.Ship.Position).sqrMagnitude >= maxDist * maxDist)
 			{
 				continue;
 			}
