@@ -914,8 +914,9 @@ public class GameProtocol : BgoProtocol
                     DateTime endServerTime = br.ReadDateTime();
 
                     // The object is cast to Asteroid with "as", so any other object type or an
-                    // unknown id leaves asteroid null when this call is made.
-                    asteroid.InformBeingScanned(commonReward, success, price, endServerTime);
+                    // unknown id leaves asteroid null, and then no call is made.
+                    if (asteroid != null)
+                        asteroid.InformBeingScanned(commonReward, success, price, endServerTime);
 
                     break;
                 }
@@ -1157,6 +1158,8 @@ public class GameProtocol : BgoProtocol
                     var fg = (FactionGroup)(br.ReadBoolean() ? 1 : 0);
                     var objReg = SpaceLevel.GetLevel().GetObjectRegistry();
                     var obj = objReg.Get(objId);
+                    if (obj == null)
+                        break;
                     obj.FactionGroup = fg;
                     FacadeFactory.GetInstance().SendMessage(Message.FactionGroupChanged, obj);
                     break;
