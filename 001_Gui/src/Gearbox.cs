@@ -24,9 +24,9 @@ ShipEngine.EngineState lastEngineState;
         if (this.SpaceObject == null || this.SpaceObject.MovementControllerNoChecks == null) return;
 
         Gear newGear = this.SpaceObject.MovementController.Gear;
-        // Gear.None is re-evaluated every frame; other gears only when the gear changes, so a
-        // march speed change within Regular is not seen until the gear changes.
-        if (newGear == Gear.None || newGear != this.lastGear)
+        // Gear.None and Gear.Regular are re-evaluated every frame, so a march speed change within
+        // Regular is seen at once; other gears only when the gear changes.
+        if (newGear == Gear.None || newGear == Gear.Regular || newGear != this.lastGear)
         {
             lastGear = newGear;
             ShipEngine.EngineState state = ShipEngine.EngineState.Off;
