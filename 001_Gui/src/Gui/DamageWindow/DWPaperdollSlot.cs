@@ -39,7 +39,7 @@ namespace Gui.DamageWindow
             OnClick = delegate
             {
                 ShipSlot slot = GetSlot(shipSlotId);
-                if (slot.System != null && !slot.System.Card.Indestructible)
+                if (slot != null && slot.System != null && !slot.System.Card.Indestructible)
                     GetEnvironment<DWEnvironment>().baseDialog.ShowModalDialog(new RepairDialog(slot.System));
             };
 
