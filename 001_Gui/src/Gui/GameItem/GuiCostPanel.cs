@@ -242,7 +242,7 @@ namespace Gui.GameItem
 				{
 					if (!ship.IsUpgraded && !ship.HasParent)
 					{
-						m_currentExchange = ExchangeType.UPGRADE;
+						CurrentExchange = ExchangeType.UPGRADE;
 					}
 					else
 					{
@@ -251,7 +251,7 @@ namespace Gui.GameItem
 				}
 				else
 				{
-					m_currentExchange = ExchangeType.BUY;
+					CurrentExchange = ExchangeType.BUY;
 				}
 			}
 			
