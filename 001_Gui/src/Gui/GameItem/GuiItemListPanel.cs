@@ -81,8 +81,8 @@ namespace Gui.GameItem
 				
 				for (int i = 0; i < itemList.Count; i++)
 				{
-					// Only newly cloned rows are positioned; each is placed under the previous new
-					// row, starting at zero.
+					// Only newly cloned rows are positioned; each is placed under the previous
+					// row.
 					if (m_itemList.Count <= i)
 					{
 						
@@ -93,6 +93,10 @@ namespace Gui.GameItem
 						m_itemList[i].IsRendered = true;
 						m_itemList[i].Position = m_itemList[i].ElementPadding.TopLeft;
 						m_itemList[i].PositionY += yPosition;
+						yPosition = m_itemList[i].BottomRightCornerWithPadding.y;
+					}
+					else
+					{
 						yPosition = m_itemList[i].BottomRightCornerWithPadding.y;
 					}
 					
