@@ -33,12 +33,12 @@ namespace Gui.GameItem
 		
 		/// <summary>
 		/// The label starts at its original width and widens by 5 each time until its height is no
-		/// more than 250. This relies on SizeY falling as the width grows.
+		/// more than 250 or it is as wide as the screen.
 		/// </summary>
 		public void CalculatePanelWidth()
 		{
 			this.m_descriptionLabel.SizeX = this.m_originalWidth;
-			while (this.m_descriptionLabel.SizeY > this.m_maxLength)
+			while (this.m_descriptionLabel.SizeY > this.m_maxLength && this.m_descriptionLabel.SizeX < Screen.width)
 			{
 				this.m_descriptionLabel.SizeX += 5;
 			}
@@ -53,10 +53,13 @@ namespace Gui.GameItem
 			}
 			else
 			{
-				// This text is replaced by the short description in the call below.
+				IsRendered = this.SetProperties(item.ItemGUICard, Vector2.zero);
+				// This text replaces the short description set in the call above.
 				this.m_descriptionLabel.Text = condensedVersion ? item.ItemGUICard.ShortDescription : item.ItemGUICard.Description;
+				this.CalculatePanelWidth();
+				this.ResizePanel();
 			}
-			return this.SetProperties(item.ItemGUICard, Vector2.zero);
+			return IsRendered;
 		}
 
 		public override bool SetProperties(GUICard guiCard, Vector2 elementSize)
