@@ -60,10 +60,18 @@ namespace Gui.GameItem
 		public override bool SetProperties(GameItemCard item, bool condensedVersion)
 		{
 			this.m_itemImage.IsRendered = !condensedVersion;
-			// Ship cards never show a level. This flag can still be changed by SetLevel inside the
-			// call below.
-			this.m_levelLabel.IsRendered = !(item is ShipCard) && !condensedVersion;
-			return IsRendered = this.SetProperties(item.ItemGUICard, GuiItemPanelBase.ms_atlasSourceRectSmall);
+			// Ship cards never show a level. SetLevel inside the call below can change this flag,
+			// so it is applied again afterwards.
+			bool showLevel = !(item is ShipCard) && !condensedVersion;
+			this.m_levelLabel.IsRendered = showLevel;
+			IsRendered = this.SetProperties(item.ItemGUICard, GuiItemPanelBase.ms_atlasSourceRectSmall);
+			if (IsRendered)
+			{
+				this.m_itemImage.IsRendered = this.m_itemImage.IsRendered && !condensedVersion;
+				this.m_levelLabel.IsRendered = this.m_levelLabel.IsRendered && showLevel;
+				this.ResizePanel();
+			}
+			return IsRendered;
 		}
 
 		public override bool SetProperties(GUICard guiCard, Vector2 elementSize)
