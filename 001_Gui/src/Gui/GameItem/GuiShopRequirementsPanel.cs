@@ -45,6 +45,11 @@ namespace Gui.GameItem
                 }
             }
 
+            public override GuiElementBase CloneElement()
+            {
+                return new LabelAndList(this);
+            }
+
             public GuiLabel Label
             {
                 get { return m_label; }
@@ -128,6 +133,7 @@ namespace Gui.GameItem
             GuiLabel label = Find<GuiLabel>(mc_requirementsLabelName);
             RemoveChild(label);
             m_requirementsList = new LabelAndList(label);
+            m_requirementsList.Name = mc_requirementsLabelName;
             AddChild(m_requirementsList);
 
             // The skill and ammo lists are copies of the requirements list, so they share its
