@@ -53,9 +53,9 @@ namespace Gui.GameItem
 
             m_firingArcImage = Find<GuiImage>(mc_firingArcImageName);
 
-            // Unlike the main constructor, the copy takes a new row cloned from the source's row
-            // instead of finding one in its own children.
-            m_slotPanel = new GuiShopIconAndLabelPanel(copy.m_slotPanel);
+            // As in the main constructor, the copy finds the row among its own children,
+            // which were cloned from the source's children.
+            m_slotPanel = Find<GuiShopIconAndLabelPanel>("iconAndLabel");
 
             m_firingArcTextures[0] = (Texture2D)ResourceLoader.Load("GUI/Gui2/firing_arc_75");
             m_firingArcTextures[1] = (Texture2D)ResourceLoader.Load("GUI/Gui2/firing_arc_180");
