@@ -64,8 +64,8 @@ namespace Gui
 		public GuiButton(string text, Texture2D normal, Texture2D over, Texture2D pressed) : this(text, normal, over, pressed, Gui.Options.buttonInactive){}
 
 		/// <summary>
-		/// The null fallbacks apply to the fields, but image and Size use the normal argument
-		/// itself, so a null normal throws here.
+		/// The null fallbacks apply to the fields, and image and Size use the normal field, so a
+		/// null normal falls back to the default texture.
 		/// </summary>
 		public GuiButton(string text, Texture2D normal, Texture2D over, Texture2D pressed, Texture2D inactive, TextAnchor anchor = TextAnchor.MiddleCenter) 
 		{
@@ -74,13 +74,13 @@ namespace Gui
 			this.pressed = pressed ?? Gui.Options.buttonPressed;
 			this.inactive = inactive ?? Gui.Options.buttonInactive;
 			
-			image.SetTextureWithoutResize(normal);
+			image.SetTextureWithoutResize(this.normal);
 			image.NineSliceEdge = new Rect(6f, 6f, 6f, 6f);
 			image.Parent = this;
 					
 			// The button starts at the size of the normal texture. Later image size changes resize
 			// the button through WhenImageRectChanges.
-			Size = new Vector2(normal.width, normal.height);
+			Size = new Vector2(this.normal.width, this.normal.height);
 			
 			label.Text = text;
 			label.Parent = this;
@@ -552,8 +552,9 @@ namespace Gui
 			
 			// If the mouse leaves while pressed, this undoes the label offset added in MouseDown
 			// so it is not applied twice.
-			if (image.Texture == pressed) {
+			if (labelOffsetApplied) {
 				label.Position -= LabelOffset;
+				labelOffsetApplied = false;
 			}
 			image.SetTextureWithoutResize(isPressedManual ? pressed : normal);
 			image.Size = this.Size;
@@ -569,6 +570,7 @@ namespace Gui
 			// tell that a press began on this button.
 			if (key == KeyCode.Mouse0) {
 				label.Position += LabelOffset;
+				labelOffsetApplied = true;
 				image.SetTextureWithoutResize(pressed);
 				image.Size = this.Size;
 				return true;
@@ -588,7 +590,10 @@ namespace Gui
 				if (!isPressedManual) {
 					image.SetTextureWithoutResize(over);
 				}
-				label.Position -= LabelOffset;
+				if (labelOffsetApplied) {
+					label.Position -= LabelOffset;
+					labelOffsetApplied = false;
+				}
 				image.Size = this.Size;
 				
 				if (Pressed != null) {
@@ -637,6 +642,8 @@ namespace Gui
 
 		[HideInInspector]
 		private bool isActive = true;
+
+		private bool labelOffsetApplied = false;
 
 		protected GuiLabel label = new GuiLabel();
 		protected GuiImage image = new GuiImage();
