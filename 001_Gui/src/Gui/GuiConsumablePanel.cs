@@ -113,6 +113,11 @@ namespace Gui
                         // An item with several sorting attributes is cloned into each matching
                         // group, so it can appear more than once; items with no attributes appear
                         // in no group.
+                        if(menuItem.Consumable == null)
+                        {
+                            m_treePanel.AddSubPanel(menuItem);
+                            continue;
+                        }
                         var attributes = menuItem.Consumable.Card.sortingAttributes;
                         m_treePanel.ShowHeaderInfo = false;
                         for(int i = 0; i < attributes.Length; ++i)
@@ -270,6 +275,7 @@ namespace Gui
             if(m_ability.card.ConsumableOption == ShipConsumableOption.Optional)
             {
                 GuiMenuItem item = new GuiMenuItem(m_abilityIcon);
+                item.SetData(m_ability, null);
                 result.Add(item);
             }
             return result;
