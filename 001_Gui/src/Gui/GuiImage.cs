@@ -96,7 +96,7 @@ namespace Gui
 				Texture2D text = ResourceLoader.Load<Texture2D>(properties.texture);
 				if (text == null)
 				{
-					text = ResourceLoader.Load<Texture2D>("GUI/Editor/editor_default_image");
+					text = UnityEngine.Object.Instantiate(ResourceLoader.Load<Texture2D>("GUI/Editor/editor_default_image"));
 				}
 				// Loading keeps the size read from layout data instead of resizing to the texture.
 				SetTextureWithoutResize(text);
