@@ -86,10 +86,18 @@ namespace Gui
 		{
 			float dx = this.SizeX;
 			float dy = this.SizeY;
-			// A vertical line (dx of zero) gets angle 0, so it is drawn horizontally with length
-			// |dy|.
+			// A vertical line (dx of zero) gets angle 90 or 270 by the sign of dy; a zero-length
+			// line gets angle 0.
 			if (dx == 0)
 			{
+				if (dy > 0)
+				{
+					return 90.0f;
+				}
+				if (dy < 0)
+				{
+					return 270.0f;
+				}
 				return 0.0f;
 			}
 
