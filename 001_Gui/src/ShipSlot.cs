@@ -125,8 +125,9 @@ public class ShipSlot : ItemList
 
     public void SelectConsumable(ItemCountable consumable)
     {
-        consumableGuid = consumable.CardGUID;
-        PlayerProtocol.GetProtocol().SelectConsumable(Ship.ServerID, consumable.CardGUID, ServerID);
+        // The default entry has no consumable and selects none (guid 0).
+        consumableGuid = consumable == null ? 0 : consumable.CardGUID;
+        PlayerProtocol.GetProtocol().SelectConsumable(Ship.ServerID, consumableGuid, ServerID);
     }
 
     // Wire order: whether a system is fitted, the system (as ShipSystem.Read lays it out), the

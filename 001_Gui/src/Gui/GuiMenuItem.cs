@@ -139,14 +139,14 @@ namespace Gui
         }
 
         /// <summary>
-        /// Assumes m_consumable is set; a row filled with a null consumable fails here.
+        /// A row filled with a null consumable (the default entry) only refreshes its installed mark.
         /// </summary>
         public override void PeriodicUpdate()
         {
             base.PeriodicUpdate();
             // Count is refreshed from the hold; if the item is no longer there the last known
             // count stays.
-            var newConsumable = Game.Me.Hold.Consumables.GetByGUID(m_consumable.CardGUID) as ItemCountable;
+            var newConsumable = m_consumable == null ? null : Game.Me.Hold.Consumables.GetByGUID(m_consumable.CardGUID) as ItemCountable;
             if (newConsumable != null)
             {
                 m_consumable.Count = newConsumable.Count;
@@ -156,7 +156,7 @@ namespace Gui
             // changes made elsewhere.
             ShipSlot slot = Game.Me.ActiveShip.GetSlot(m_ability.slot.ServerID);
             m_ability = slot.Ability;
-            m_installed.IsRendered = (m_ability.consumableGuid == m_consumable.CardGUID);
+            m_installed.IsRendered = m_consumable == null ? (m_ability.consumableGuid == 0) : (m_ability.consumableGuid == m_consumable.CardGUID);
         }
 
         public override void Draw()
@@ -205,7 +205,7 @@ namespace Gui
                 m_installed.Draw();
             }
             // Buy button, its icon and batch count are hidden for items that cannot be bought.
-            if (!m_consumable.disableBuying)
+            if (m_consumable != null && !m_consumable.disableBuying)
             {
                 m_buyAmmo.Draw();
                 m_buyAmmoIcon.Draw();
@@ -297,7 +297,7 @@ namespace Gui
             {
                 // Buy is checked before switch-all and the row itself, since both buttons lie
                 // inside the row.
-                if (m_buyAmmo.Contains(mousePosition) && m_buyAmmo.MouseDown(mousePosition, mouseKey))
+                if (m_consumable != null && m_buyAmmo.Contains(mousePosition) && m_buyAmmo.MouseDown(mousePosition, mouseKey))
                 {
                     m_isMouseDown = false;
                     ConsumableInserted = true;
@@ -315,11 +315,10 @@ namespace Gui
                     else
                     {
                         m_ability.slot.SelectConsumable(m_consumable);
+                        m_consumable.MoveTo(Game.Me.Hold, m_consumable.Card.buyCount);
                     }
-                    // Runs after all three branches above, whatever their outcome.
-                    m_consumable.MoveTo(Game.Me.Hold, m_consumable.Card.buyCount);
                 }
-                else if (m_switchAll.Contains(mousePosition) && m_switchAll.MouseDown(mousePosition, mouseKey))
+                else if (m_consumable != null && m_switchAll.Contains(mousePosition) && m_switchAll.MouseDown(mousePosition, mouseKey))
                 {
                     m_isMouseDown = false;
                     ConsumableInserted = true;
