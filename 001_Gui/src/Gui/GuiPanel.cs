@@ -1066,7 +1066,7 @@ namespace Gui
 				// If this element is invisible for mouse, it'll react on it, only if there is at least one child, that wants the mouse
 				for (int i = 0; i < children.Count; ++i)
 				{
-					if (children[i].Contains(point))
+					if (children[i].IsRendered && children[i].Contains(point))
 						return true;
 				}
 				return false;
