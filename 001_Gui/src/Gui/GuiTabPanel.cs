@@ -301,6 +301,11 @@ namespace Gui
 				m_panelList.RemoveAt(index);
 				m_buttonList.RemoveAt(index);
 				
+				if(index < m_currentPanelIndex)
+				{
+					m_currentPanelIndex--;
+				}
+				
 				PositionButtons();
 			}
 		}
