@@ -147,7 +147,7 @@ namespace Gui
 			m_sliderDistance  = m_negativeScrollButton.PositionY + m_negativeScrollButton.SizeY	+ m_negativeScrollButton.ElementPadding.Bottom;
 			m_sliderDistance  = m_positiveScrollButton.PositionY - m_positiveScrollButton.ElementPadding.Top - m_sliderDistance;
 			
-			m_sliderDistance -= m_slideBar.ElementPadding.Top - m_slideBar.ElementPadding.Bottom;
+			m_sliderDistance -= m_slideBar.ElementPadding.Top + m_slideBar.ElementPadding.Bottom;
 			
 			if(m_scrollDistance > 0) 
 			     m_slideBar.SizeY = Mathf.Min(m_sliderDistance, m_sliderDistance * (SizeY/m_scrollDistance));
