@@ -133,7 +133,8 @@ namespace Gui
 				return BsgoLocalization.Get("%$bgo.etc.player_death_label%", string.Empty, "0.0");
 			}
             MapStarDesc to = StaticCards.GalaxyMap.Stars[sectorId];
-            MapStarDesc from = StaticCards.GalaxyMap.Stars[SpaceLevel.GetLevel().ServerID];
+            uint fromId = SpaceLevel.GetLevel().ServerID;
+            MapStarDesc from = StaticCards.GalaxyMap.Stars.ContainsKey(fromId) ? StaticCards.GalaxyMap.Stars[fromId] : null;
 			if (to == null || from == null)
 			{
 				return string.Empty;
