@@ -90,6 +90,7 @@ namespace Gui
             if (Game.IsLoadingLevel || Game.IsQuitting)
             {
                 IsRendered = false;
+                currentPopupTip = null;
                 return;
             }
             UpdatePopupList();
