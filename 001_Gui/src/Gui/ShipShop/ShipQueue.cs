@@ -101,7 +101,11 @@ namespace Gui.ShipShop
                 ships[i].Image.ColorOver = overColor;
                 ships[i].Image.OnClickAction = el =>
                 {
-                    selected = dic[el as GuiImageActive];
+                    // A slot no ship was placed in has no card to select.
+                    ShipCard clicked;
+                    if (!dic.TryGetValue(el as GuiImageActive, out clicked))
+                        return;
+                    selected = clicked;
 					if (onSelect != null)
 					{
 						onSelect(selected, ordered);
@@ -158,6 +162,7 @@ namespace Gui.ShipShop
                 // Places each card in its display slot; a hangar ID missing from shipOrder would
                 // give -1 here.
                 var index = shipOrder.FindIndex(id => (id == sc.HangarID));
+                if (index < 0 || index >= ships.Length) continue;
                 var item = ships[index].Image;
                 item.Texture = tex;
                 dic[item] = sc;
@@ -170,10 +175,11 @@ namespace Gui.ShipShop
             {
 
                 var tex = ships[i].Image;
-                if (tex != null)
+                if (tex.Texture != null)
                 {
                     tex.SizeX = ships[i].SizeX = tex.Texture.width;
                 }
+                if (!dic.ContainsKey(tex)) continue;
 
                 for (int j = 0; j < 3; j++)
                 {
