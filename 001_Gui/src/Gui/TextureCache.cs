@@ -9,14 +9,15 @@ namespace Gui
 	public class TextureCache
 	{
 		public Dictionary<UnityEngine.Color, UnityEngine.Texture2D> cache = new Dictionary<UnityEngine.Color, UnityEngine.Texture2D>();
+		private static readonly TextureCache fallbackCache = new TextureCache();
 		
 		public TextureCache()
 		{	
 		}
 		
 		/// <summary>
-		/// Without a running level and GUI manager, a throwaway cache is used, so every call
-		/// creates a new texture.
+		/// Without a running level and GUI manager, a shared fallback cache is used, so
+		/// textures are reused across calls.
 		/// </summary>
 		public static UnityEngine.Texture2D Get(UnityEngine.Color color)
 		{
@@ -24,7 +25,7 @@ namespace Gui
 			if (GameLevel.Instance != null && Game.GUIManager != null)
 			{ texCache = Game.GUIManager.TextureCache; }
 			else
-			{ texCache = new TextureCache(); }
+			{ texCache = fallbackCache; }
 			UnityEngine.Texture2D tex = null;
 			// A cached entry whose texture was destroyed compares equal to null and is rebuilt.
 			if (texCache.cache.TryGetValue(color, out tex) && tex != null )
