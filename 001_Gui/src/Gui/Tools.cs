@@ -714,7 +714,7 @@ namespace Gui
 			return mapPositions;
 		}
 		/// <summary>
-		/// The output grows only past each whole unit: exactly 60 s gives "00 SECOND", and 61 s
+		/// The output grows at each whole unit: exactly 60 s gives "01 MINUTE 00 SECOND", and 61 s
 		/// gives "01 MINUTE 01 SECOND". Each field is zero-padded to two digits.
 		/// </summary>
 		public static string SecondsToTimeString(uint seconds)
@@ -728,17 +728,17 @@ namespace Gui
 			
 			string result = string.Format("{0:D2} " + stringSecond, time.Seconds);
 			
-			if(seconds > 60)
+			if(seconds >= 60)
 			{
 				result = string.Format("{0:D2} " + stringMinute, time.Minutes) + " " + result;
 			}
 			
-			if(seconds > 3600)
+			if(seconds >= 3600)
 			{
 				result = string.Format("{0:D2} " + stringHours, time.Hours) + " " + result;
 			}
 			
-			if(seconds >  86400)
+			if(seconds >= 86400)
 			{
 				result = string.Format("{0:D2} " + stringDays, time.Days) + " " + result;
 			}
