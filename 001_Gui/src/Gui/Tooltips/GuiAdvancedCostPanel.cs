@@ -84,9 +84,11 @@ namespace Gui.Tooltips
 				float amount = costElement.Value*multiplier;
 
 				// For buys, a discount, if one applies, overwrites the amount and is computed from
-				// the unscaled cost, not the multiplied one.
-				if (exchangeType == ExchangeType.BUY && Shop.ApplyDiscount(out amount, shopItemCard.CardGUID, costElement.Value))
+				// the multiplied cost.
+				float discountedAmount;
+				if (exchangeType == ExchangeType.BUY && Shop.ApplyDiscount(out discountedAmount, shopItemCard.CardGUID, amount))
 				{
+					amount = discountedAmount;
 				}
 
 				CostElement element = new CostElement(costElement.Key, amount);
