@@ -95,7 +95,7 @@ namespace Gui.Tooltips
 				}
 				else
 				{
-					m_showPosition.x = -SizeX;
+					m_showPosition.x = Parent.Rect.x - SizeX;
 				}
 			}
 
