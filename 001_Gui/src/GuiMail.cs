@@ -81,6 +81,7 @@ public class GuiMail : GuiDialog
     {
         base.PeriodicUpdate();
         int newCount = Game.Me.MailBox.Count;
+        Mail prevMail = selectedMail == null ? null : selectedMail.mail;
         while (scroll.Children.Count > newCount)
         {
             scroll.RemoveChild(scroll.Children[scroll.Children.Count - 1]);
@@ -90,12 +91,21 @@ public class GuiMail : GuiDialog
             scroll.AddChild(new Item());
         }
         var i = 0;
+        selectedMail = null;
         foreach (var m in Game.Me.MailBox)
         {
             (scroll.Children[i] as Item).SetMail(m, i, newCount);
+            if (prevMail != null && m.ServerID == prevMail.ServerID)
+            {
+                selectedMail = scroll.Children[i] as Item;
+            }
             i++;
         }
-        SelectionChanged(selectedMail);
+        // The highlight follows the selected mail to its row; setting it reports the change.
+        if (scroll.Selected != selectedMail)
+            scroll.Selected = selectedMail;
+        else
+            SelectionChanged(selectedMail);
     }
 
     void SelectionChanged(Item item)
