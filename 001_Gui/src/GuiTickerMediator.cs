@@ -41,6 +41,9 @@ public class GuiTickerMediator : View<Message>
                 Game.GUIManager.AddPanel(view);
                 break;
             case Message.ShowTickerMessage:
+                if (view == null)
+                    return;
+
                 var tickerMessage = (GuiTickerMessage)message.Data;
                 view.AddPendingMessage(tickerMessage);
                 break;
