@@ -139,8 +139,8 @@ public class HudIndicatorDesignatorUgui : HudIndicatorBaseComponentUgui, IRequir
 		// sin(x) is +/- 1, so to get to 0-1	
 		float fLerpParam = (Mathf.Sin(t) + 1f) / 2f;
 		float fScale = mc_minTriDistanceFromCenter + (fLerpParam * (mc_maxTriDistanceFromCenter - mc_minTriDistanceFromCenter));
-		outerTriangleLeftTransform.localPosition = new Vector3(1f, -1f) * fScale + new Vector3(2.5f, 2f);
-		outerTriangleRightTransform.localPosition = new Vector3(-1f, -1f) * fScale + new Vector3(-1.5f, 2f);
+		outerTriangleLeftTransform.localPosition = new Vector3(-1f, -1f) * fScale + new Vector3(-1.5f, 2f);
+		outerTriangleRightTransform.localPosition = new Vector3(1f, -1f) * fScale + new Vector3(2.5f, 2f);
 		outerTriangleTopTransform.localPosition = new Vector3(0f, 1f) * fScale;
 	}
 	#endregion
