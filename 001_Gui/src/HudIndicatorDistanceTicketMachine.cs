@@ -10,6 +10,9 @@ public static class HudIndicatorDistanceTicketMachine
 	private static int lastCleanupFrame = 0;
 	private static readonly SortedList<HudIndicatorDistanceTextUgui, bool> updatingIndicators = new SortedList<HudIndicatorDistanceTextUgui, bool>(new DistanceTextComparer());
 	private static readonly List<HudIndicatorDistanceTextUgui> tempCleanupList = new List<HudIndicatorDistanceTextUgui>();
+	// Distance captured when the label was added, plus an insertion number to keep keys distinct.
+	private static readonly Dictionary<HudIndicatorDistanceTextUgui, KeyValuePair<IComparable, long>> sortKeys = new Dictionary<HudIndicatorDistanceTextUgui, KeyValuePair<IComparable, long>>();
+	private static long nextSequence = 0;
 
 	public static int RequestUpdateFrame(HudIndicatorDistanceTextUgui textField)
 	{
@@ -20,11 +23,12 @@ public static class HudIndicatorDistanceTicketMachine
 			RemoveExpiredIndicators();
 		}
 
-		if (updatingIndicators.ContainsKey(textField))
+		if (sortKeys.ContainsKey(textField))
 		{
 			return textField.UpdateFrame;
 		}
 
+		sortKeys[textField] = new KeyValuePair<IComparable, long>(textField.DisplayedDistance, nextSequence++);
 		updatingIndicators.Add(textField, true);
 
 		// Divisor is at least 5, so 5 labels per frame; with 100 labels it is 10, so index 37
@@ -48,6 +52,7 @@ public static class HudIndicatorDistanceTicketMachine
 		foreach (var indicator in tempCleanupList)
 		{
 			updatingIndicators.Remove(indicator);
+			sortKeys.Remove(indicator);
 		}
 	}
 
@@ -55,9 +60,12 @@ public static class HudIndicatorDistanceTicketMachine
 	{
 		public int Compare(HudIndicatorDistanceTextUgui x, HudIndicatorDistanceTextUgui y)
 		{
-			// Labels with equal displayed distance compare equal, so SortedList treats the second
-			// as a duplicate key and Add throws.
-			return x.DisplayedDistance.CompareTo(y.DisplayedDistance);
+			// Labels are ordered by the distance captured at insertion; equal distances fall back
+			// to insertion order so distinct labels never compare equal.
+			var a = sortKeys[x];
+			var b = sortKeys[y];
+			int result = a.Key.CompareTo(b.Key);
+			return result != 0 ? result : a.Value.CompareTo(b.Value);
 		}
 	}
 }
