@@ -390,7 +390,7 @@ public class HudIndicatorMediator : View<Message>
 
 	private void UpdatePlayersMedals(Player player)
 	{
-		HudIndicatorMedalsNgui indicatorMedalsComponent;
+		IHudIndicatorMedal indicatorMedalsComponent;
 		if (TryFindComponentForPlayer(player, out indicatorMedalsComponent))
 		{
 			indicatorMedalsComponent.UpdateMedals();
