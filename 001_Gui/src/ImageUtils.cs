@@ -134,8 +134,9 @@ public class ImageUtils
 		{
 			// When the caps alone overflow targetHeight, the top half comes from the first
 			// texture's top and the bottom half from the foot's bottom.
-			int topHalfHeight = targetHeight / 2;
-			int lowHalfHeight = targetHeight - topHalfHeight;
+			int topHalfHeight = Math.Min(targetHeight / 2, textureElement[0].height);
+			int lowHalfHeight = Math.Min(targetHeight - topHalfHeight, footElement.height);
+			topHalfHeight = targetHeight - lowHalfHeight;
 
 			Texture2D result = new Texture2D(textureElement[0].width, targetHeight);
 	
