@@ -171,6 +171,16 @@ namespace Json
 							Debug.LogError(e.Message);
 						}
 					}
+					else if (c == 'n')
+						c = '\n';
+					else if (c == 't')
+						c = '\t';
+					else if (c == 'r')
+						c = '\r';
+					else if (c == 'b')
+						c = '\b';
+					else if (c == 'f')
+						c = '\f';
 					t = (char)c;
 				}
 				sb.Append(t);
