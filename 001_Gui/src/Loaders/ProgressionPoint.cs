@@ -106,13 +106,12 @@ namespace Loaders
         }
 
         /// <summary>
-        /// Reads and writes the first child's material, so the cube needs a child with a Renderer,
-        /// or this throws.
+        /// Reads and writes the material of the Renderer on the cube itself.
         /// </summary>
         public Color Color
         {
-            get { return gameObject.transform.GetChild(0).gameObject.GetComponent<Renderer>().material.color; }
-            set { gameObject.transform.GetChild(0).gameObject.GetComponent<Renderer>().material.color = value; }
+            get { return gameObject.GetComponent<Renderer>().material.color; }
+            set { gameObject.GetComponent<Renderer>().material.color = value; }
         }
 
         /// <summary>
