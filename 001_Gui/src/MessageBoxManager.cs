@@ -110,12 +110,14 @@ public class MessageBoxManager : Gui.GuiPanel
                 pictureBox.SetContent(tmpOnCloseWindow, boxesTurn[0]);
 	            currentBoxNewUi = pictureBox;
                 break;
-	        // Help screens are shown elsewhere by message; no box is created, so the entry stays
-	        // at the front until something closes the queue.
+	        // Help screens are shown elsewhere by message; no box is created, so the entry is
+	        // removed and the queue moves on to the next box.
 	        case MessageBoxType.Help:
                 FacadeFactory.GetInstance().SendMessage(Message.ShowHelpScreen, boxesTurn[0].helpType);
                 onAction = null;
-                break;
+                boxesTurn.RemoveAt(0);
+                UpdateCurrentBox();
+                return;
 	        // Unknown types return before recalculating coordinates.
 	        default:
 	            return;
