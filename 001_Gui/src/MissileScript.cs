@@ -37,6 +37,7 @@ public class MissileScript : SingleLODListener
         missileAudio.loop = true;
         // Fully 3D so the loop is positioned with the missile.
         missileAudio.spatialBlend = 1;
+        missileAudio.Play();
     }
 
     public void Update()
