@@ -11,6 +11,7 @@ public class Modules : SingleLODListener
     Ship ship;
     readonly List<Renderer> renderers = new List<Renderer>();
     readonly List<GameObject> moduleInstances = new List<GameObject>();
+    bool isBuilding;
 
     public static bool ShowModules
     { get; set; }
@@ -46,8 +47,9 @@ public class Modules : SingleLODListener
 
     private IEnumerator BuildModules()
     {
-        // Stops a second build while modules exist; RemoveModules must clear them first.
-        if (moduleInstances.Count > 0) yield break;
+        // Stops a second build while modules exist or a build is running; RemoveModules must clear them first.
+        if (moduleInstances.Count > 0 || isBuilding) yield break;
+        isBuilding = true;
 
         // Might not yet be spawned
         while (this.ship is PlayerShip && !this.ship.SpawnedInSector)
@@ -99,8 +101,15 @@ public class Modules : SingleLODListener
             }
         }
 
+        isBuilding = false;
         // after all modules are back on, re-apply current LOD
         OnSwitched(Level == 0);
+    }
+
+    private void OnDisable()
+    {
+        // Deactivating the object ends a running build, so a later EnableModules may build again.
+        if (!gameObject.activeInHierarchy) isBuilding = false;
     }
 
     /// <summary>
