@@ -78,7 +78,7 @@ public class MusicBox : MonoBehaviour
                 mood = value;
                 if (mood == MusicBoxMood.Calm)
                 {
-                    silence = false;
+                    silence = true;
                     loopStartTime = float.NegativeInfinity;
                     loopDuration = 0;
                     return;
