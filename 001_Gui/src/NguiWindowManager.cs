@@ -122,6 +122,14 @@ public class NguiWindowManager
 
     public void RefreshContentWindowDepths()
     {
+        for (int i = 0; i < ContentWindows.Count; i++)
+        {
+            UIPanel panel = ContentWindows[i].GetComponent<UIPanel>();
+            if (panel != null)
+            {
+                panel.depth = i * DEPTH;
+            }
+        }
         // The last window in the list gets focus; an empty list clears focus.
         SetFocus(ContentWindows.Count > 0 ? ContentWindows[ContentWindows.Count - 1] : null);
         // The dialog panel depth is set back to 100 after every change.
