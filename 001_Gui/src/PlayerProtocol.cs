@@ -765,9 +765,12 @@ public class PlayerProtocol : BgoProtocol {
 						// The handler runs once the card has loaded, so ShortDescription is filled
 						// in by then.
 						var happyGuiCard = specialOfferGuid == 0 ? null : (GUICard)Game.Catalogue.FetchCard(specialOfferGuid, CardView.GUI);
-						happyGuiCard.IsLoaded.AddHandler(()=>  {
-							Game.Ticker.AddPendingCountdown(happyGuiCard.ShortDescription, time/1000);
-						});
+						if (happyGuiCard != null)
+						{
+							happyGuiCard.IsLoaded.AddHandler(()=>  {
+								Game.Ticker.AddPendingCountdown(happyGuiCard.ShortDescription, time/1000);
+							});
+						}
 						Game.SpecialOfferManager.UpdateHappyHour(true);
 
 						FacadeFactory.GetInstance().SendMessage(new LogToEventStreamMessage(
