@@ -266,9 +266,14 @@ public class PlayerShip : Ship
 		
 		// Skipped for jump-in creation, very low quality or anchored players, where the model
 		// stays inactive instead.
+		bool alreadyGhosted = usingGhostShader;
 		usingGhostShader = true;
 
 		Model.SetActive(true);
+		if(alreadyGhosted)
+		{
+			return;
+		}
 
 		// Materials are keys, so the originals must be cleared before re-adding or Add throws on
 		// duplicates.
@@ -291,6 +296,7 @@ public class PlayerShip : Ship
 		{
 			return;
 		}
+		usingGhostShader = false;
 
 		if(savedShaders.Count == 0)
 		{
