@@ -19,6 +19,7 @@ public class RadiationOverlay : MonoBehaviour, IGUIRenderable {
     private LTDescr tween;
 
     private AudioClip audioClip;
+    private string pendingSound;
 
     public void UpdatePoints(float current, float max) {
         // Fill is the used-up share, e.g. current 20 of max 100 gives 0.8; max of zero gives
@@ -40,6 +41,7 @@ public class RadiationOverlay : MonoBehaviour, IGUIRenderable {
 
         switch(level) {
             case RadiationLevel.None:
+                pendingSound = null;
                 FacadeFactory.GetInstance().SendMessage(Message.StopAmbientSound, audioClip);
                 break;
             case RadiationLevel.Low:
@@ -58,10 +60,14 @@ public class RadiationOverlay : MonoBehaviour, IGUIRenderable {
     }
 
     private void PlaySound(string soundName) {
+        pendingSound = soundName;
         var request = Unity5AssetHandling.AssetCatalogue.Instance.Request(soundName, false);
         // The loop is swapped only once the new clip has loaded, so the previous alarm keeps
         // playing until then.
         request.OnDone(() => {
+            if (pendingSound != soundName) {
+                return;
+            }
             FacadeFactory.GetInstance().SendMessage(Message.StopAmbientSound, audioClip);
             audioClip = request.Asset as AudioClip;
             if (audioClip == null) {
