@@ -273,6 +273,10 @@ public class RenderModelToImage
         if (request.Asset == null)
         {
             msg = "model not loaded!";
+            StillLoading = false;
+            deleteOnLoaded = false;
+            // Also empties prefabName, so the missing prefab is not requested again every frame.
+            DeleteModel();
         }
         else
         {
@@ -565,7 +569,7 @@ public class RenderModelToImage
     {
         // Does nothing until SetupCameraOnce has measured the model. The camera is then placed on
         // -z, radius times factor away.
-        if (fModelRadius > 0)
+        if (fModelRadius > 0 && cameraObj != null)
         {
             Vector3 cameraPos = fModelCenter;
             cameraPos.z -= fModelRadius * OutRadiusFactor;
