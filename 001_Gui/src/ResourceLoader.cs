@@ -72,9 +72,15 @@ using BsgoEditor.GUIEditor;
             if(Game.Me.Faction == Faction.Cylon) {
                 // Unity objects that fail to load compare unequal to null only through Unity's
                 // overload, which ?? does not use.
-                obj = Resources.Load(dir + "/_cylon/" + filename) ?? Resources.Load(file);
+                obj = Resources.Load(dir + "/_cylon/" + filename);
+                if(!obj) {
+                    obj = Resources.Load(file);
+                }
             } else {
-                obj = Resources.Load(file) ?? Resources.Load(dir + "/_human/" + filename);
+                obj = Resources.Load(file);
+                if(!obj) {
+                    obj = Resources.Load(dir + "/_human/" + filename);
+                }
             }
 
             if(!obj) {
