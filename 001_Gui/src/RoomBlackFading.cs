@@ -42,11 +42,12 @@ using UnityEngine;
                 IsRendered = false;
                 IsUpdated = false;
                 currentFadingAlpha = 0;
-                // The handler is cleared after calling so it runs only once per fade.
-                if(handlerFinish != null) {
-                    handlerFinish();
-                }
+                // The handler is cleared before calling so it runs only once per fade.
+                dHandler finish = handlerFinish;
                 handlerFinish = null;
+                if(finish != null) {
+                    finish();
+                }
             }
             base.Update();
         }
