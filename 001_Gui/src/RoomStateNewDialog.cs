@@ -155,7 +155,6 @@ public class RoomStateNewDialog : RoomState {
 		}
 
 		roomLevel.roomBlackFading.StartFading(OnFinishEndFading);
-		OnFinishEndFading();
 	}
 
 	/// <summary>
