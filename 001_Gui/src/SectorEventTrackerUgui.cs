@@ -125,14 +125,17 @@ public class SectorEventTrackerUgui : MonoBehaviour, IPointerEnterHandler, IPoin
 
 	/// <summary>
 	/// When no completion panel exists yet, the tracker is expanded and the task panel is replaced
-	/// first; taskPanel must then be non-null or the Destroy call throws.
+	/// first; a missing or already destroyed taskPanel is skipped.
 	/// </summary>
 	public void ShowRewards(SectorEventReward reward)
 	{
 		if (completionPanel == null)
 		{
 			Collapsed = false;
-			Destroy(taskPanel.gameObject);
+			if (taskPanel != null)
+			{
+				Destroy(taskPanel.gameObject);
+			}
 
 			// Always true here because the outer check already found no panel; the panel is
 			// created and made current in this branch.
@@ -163,7 +166,10 @@ public class SectorEventTrackerUgui : MonoBehaviour, IPointerEnterHandler, IPoin
 		// the fade.
 		if (SectorEvent.State == SectorEventState.Failed || SectorEvent.State == SectorEventState.Success)
 		{
-			Destroy(taskPanel.gameObject);
+			if (taskPanel != null)
+			{
+				Destroy(taskPanel.gameObject);
+			}
 
 			if (completionPanel == null)
 			{
