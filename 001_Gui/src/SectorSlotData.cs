@@ -56,7 +56,7 @@ public class SectorSlotData
 		var remainingSlotsForFaction = UnityEngine.Mathf.Clamp((int)maxSlots - (int)currentSlots, 0, int.MaxValue);
 		// The subtraction is done in uint before the cast, and the check above keeps it from
 		// wrapping.
-		var remainSlotsOverall = UnityEngine.Mathf.Clamp((int)(MaxTotalSlots - CurrentUsedSlots), 0, int.MaxValue);
+		var remainSlotsOverall = UnityEngine.Mathf.Clamp((int)System.Math.Min(MaxTotalSlots - CurrentUsedSlots, (uint)int.MaxValue), 0, int.MaxValue);
 		return UnityEngine.Mathf.Min(remainingSlotsForFaction, remainSlotsOverall);
 	}
 
