@@ -124,7 +124,7 @@ public class SelfDestruct : MonoBehaviour
 
                 // Intensity drops by deltaTime divided by the remaining lifetime, so the step
                 // grows as lifetime nears zero; example: 0.02 / 0.5 takes 0.04 off.
-                newLightIntensity -= Time.deltaTime / m_lifetime;
+                newLightIntensity -= m_lifetime > 0 ? Time.deltaTime / m_lifetime : newLightIntensity;
                 // The check uses the intensity before subtracting, so the last step can leave it
                 // slightly below zero.
                 if (m_lightsToFade[i].intensity > 0)
