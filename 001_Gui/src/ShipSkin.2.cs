@@ -109,9 +109,9 @@ public class ShipSkinSubstance : SingleLODListener
                 yield break;
             }
 
-            // Damage materials are cleared before each entry is applied and then refilled with the
+            // Damage materials are cleared before the first entry is applied and then refilled with the
             // new renderer materials further down.
-            if (!isShipInShopView && this.SpaceObject != null)
+            if (materialIndex == 0 && !isShipInShopView && this.SpaceObject != null)
             {
                 // Remove all damage materials from this ship's components (resizing the ship).
                 var damagedHullComponents = this.SpaceObject.Root.gameObject.GetComponentsInChildren<DamagedHull>(true);
