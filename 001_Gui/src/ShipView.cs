@@ -307,7 +307,7 @@ public class ShipView : GuiPanel
 
 		if (shipSkin != null)
 		{
-			while (!shipSkin.Loaded)
+			while (shipSkin != null && !shipSkin.Loaded)
 				yield return 0;
 		}
 		else if (shipSkinSubstance != null)
