@@ -314,7 +314,7 @@ public class ShopWindow : GUIPanel
 
         // The scroll range is the filtered item count. GetInventoryItemList returns null when the
         // ship is not loaded or the shop model is missing.
-        scrollBox.MaxRange = inventoryItemList.Count;
+        scrollBox.MaxRange = inventoryItemList != null ? inventoryItemList.Count : 0;
 
         // The sell-junk button ignores the mouse while the hold has no junk.
         sellJunkButton.HandleMouseInput = Game.Me.Hold.ContainsJunk();
@@ -817,6 +817,7 @@ public class ShopWindow : GUIPanel
         {
             GUISound.Instance.OnIllegalAction();
             filledholdWindow.Show();
+            return;
         }
         confirmWindow.Item.MoveTo(Game.Me.Hold, (uint)confirmWindow.Count);
         confirmWindow.Hide();
