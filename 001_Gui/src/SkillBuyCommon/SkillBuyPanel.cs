@@ -102,10 +102,12 @@ namespace SkillBuyCommon {
             progressBar.Size = new Vector2(305, 5);
             this.AddChild(progressBar, new Vector2(54, 35));
 
-            // Fills the progress bar and tooltip state first, then draws the labels from the
+            // Fills the progress bar first, then draws the labels and sets the tooltip from the
             // cached flags.
             PeriodicUpdate();
 			MakeViewActual();
+            TooltipType = WhyCantTrainingSkill();
+            UpdateTooltip();
 		}
 
 		public override void PeriodicUpdate()
