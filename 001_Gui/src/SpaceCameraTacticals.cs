@@ -328,7 +328,8 @@ public class SpaceCameraTacticals : SpaceCameraBase
 
 			// The factor is 0..1 across the zoom range. FOV runs from 55 at minimum zoom to 65 at
 			// maximum, so halfway gives 60.
-			float factor = (ZoomDistance - ZoomDistanceMin)/(ZoomDistanceMax - ZoomDistanceMin);
+			float zoomRange = ZoomDistanceMax - ZoomDistanceMin;
+			float factor = Mathf.Approximately(zoomRange, 0.0f) ? 0.0f : (ZoomDistance - ZoomDistanceMin)/zoomRange;
 			fov = minFOV + (maxFOV - minFOV) * factor;
 
 			if (orbiting)
