@@ -349,6 +349,7 @@ public class PlayerShip : Ship
     protected override void SetModel(GameObject prototype)
     {
         base.SetModel(prototype);
+        if (Model == null) return;
 		if(IsMe)
 		{
 			shipSkinScript = (SingleLODListener)Model.GetComponentInChildren<ShipSkinSubstance>() ?? Model.GetComponentInChildren<ShipSkin>();

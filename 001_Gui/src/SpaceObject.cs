@@ -931,9 +931,9 @@ public class SpaceObject : ISpaceEntity, IProtocolRead
         }
         else
         {
-            // With a null prototype, Model stays null, and the SendMessage call below will throw
-            // on it.
+            // With a null prototype, Model stays null, so the construction steps below are skipped.
             Debug.LogError("Setting Model to NULL for " + Name);
+            return;
         }
 
 		// IsConstructed is set after every model change, so handlers added later run against a
@@ -974,8 +974,11 @@ public class SpaceObject : ISpaceEntity, IProtocolRead
 			return;
 		}
 
-		ObjectHider modelHider = model.GetComponent<ObjectHider>();
-		UnityEngine.Object.Destroy(modelHider);
+		if (model != null)
+		{
+			ObjectHider modelHider = model.GetComponent<ObjectHider>();
+			UnityEngine.Object.Destroy(modelHider);
+		}
 		modelIsHidden = false;
 	}
 
@@ -1003,6 +1006,7 @@ public class SpaceObject : ISpaceEntity, IProtocolRead
 
 	public void SetModelParams(float scale, Color color)
 	{
+		if (Model == null) return;
 		Model.transform.localScale = Vector3.one * scale;
 		foreach (Renderer renderer in Model.GetComponentsInChildren<Renderer>())
 		{
