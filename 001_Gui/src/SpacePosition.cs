@@ -183,8 +183,10 @@ public abstract class SpacePosition : ISpaceEntity
             this.model.transform.localRotation = Quaternion.identity;
             this.model.transform.localScale = Vector3.one;
         }
-
-        this.UpdateBounds(model);
+        else
+        {
+            this.UpdateBounds(model);
+        }
     }
 
     public Bounds MeshBoundsRaw { get; protected set; }
