@@ -214,7 +214,7 @@ public class SystemMap3DCameraView : MonoBehaviour, ISystemMap3DView
 		// Uses realtimeSinceStartup, so the glide runs at the same speed when Time.timeScale is
 		// changed or zero. Progress reaches 1 after one second.
 		float T = endTime - startTime;
-		float perc = (T / 1.0f);
+		float perc = Mathf.Clamp01(T / 1.0f);
 		
 		// lerp to the target object (position and rotation)
 		Quaternion lookAtRot = Quaternion.LookRotation(tData.InitMapCamRot * Vector3.forward, Vector3.up);
@@ -222,9 +222,8 @@ public class SystemMap3DCameraView : MonoBehaviour, ISystemMap3DView
 		// ends up centred lookAtDistance in front of it. lookAtRot therefore equals the start
 		// rotation.
 		Vector3 lookAtPos = target.Position + tData.InitMapCamRot * Vector3.back * lookAtDistance;
-		// EaseOutQuart is not clamped. If perc passes 1, its polynomial drifts away from 1, so the
-		// camera must reach the target within about a second for the distance check below to end
-		// the glide.
+		// perc is clamped to 1, so once a second has passed the camera sits on the target and the
+		// distance check below ends the glide.
 		MapCamera.transform.position = Vector3.Lerp(tData.InitMapCamPos, lookAtPos, EaseOutQuart(0f, 1f, perc));
 		MapCamera.transform.rotation = Quaternion.Lerp(tData.InitMapCamRot, lookAtRot, EaseOutQuart(0f, 1f, perc));
 
