@@ -112,6 +112,11 @@ public class SystemMap3DHelpWindowUgui : Window
 
     private string CreateHotkeyString(IInputBinding inputBinding)
     {
+        if (inputBinding == null)
+        {
+            return string.Empty;
+        }
+
         string modifierHotkey = inputBinding.ModifierAlias;
         // A modifier goes on its own line above the trigger, e.g. "Shift\nF". With no modifier,
         // only the trigger appears.
