@@ -271,7 +271,10 @@ public class SystemMap3DIconView : MonoBehaviour, ISystemMap3DView
             case SpaceEntityType.Player:
                 // Only the own ship gets the dradis circle, dradis sphere and player arrow.
                 icon = target.IsMe ? CreateMyIcons(target) : CreateStandardIcon(target);
-                icon.IsPartyMember = Game.Me.Party.Members.Contains(((PlayerShip)target).Player);
+                if (icon != null)
+                {
+                    icon.IsPartyMember = Game.Me.Party.Members.Contains(((PlayerShip)target).Player);
+                }
                 break;
             case SpaceEntityType.SectorEvent:
                 icon = CreateSectorEventIcon((SectorEvent)target);
