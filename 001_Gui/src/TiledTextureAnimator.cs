@@ -86,7 +86,7 @@ public class TiledTextureAnimator : MonoBehaviour {
 			// Row index is counted from the top of the texture, hence 1 minus the row offset.
 			int vIndex = frame / uvAnimationTilesX;
 
-			Vector2 offset = new Vector2(uIndex * size.x, 1.0f - vIndex * size.y);
+			Vector2 offset = new Vector2(uIndex * size.x, 1.0f - size.y - vIndex * size.y);
 			
 			if (oneFrameMapping) {
 				// Scaling back up to the whole texture means the material offset alone picks the
