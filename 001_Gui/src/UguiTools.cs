@@ -262,7 +262,7 @@ public static class UguiTools
                 int b = tmp % 256;
                 tmp = (int)Mathf.FloorToInt(tmp / 256);
                 int r = tmp % 256;
-                float l = 0.2126f * r / 255.0f + 0.7152f * (b / 255.0f) + 0.0722f * (g / 255.0f);
+                float l = 0.2126f * r / 255.0f + 0.7152f * (g / 255.0f) + 0.0722f * (b / 255.0f);
                 var col = new Color(l, l, l, 1);
                 //set the new pixel
                 newTex.SetPixel(x, y, col);
