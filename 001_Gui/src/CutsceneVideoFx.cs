@@ -34,17 +34,16 @@ public static class CutsceneVideoFx
     
     public static void FadeInVideoStripes(VideoUiHandler videoUiHandler, float fadeInTime = 1f)
     {
-        // Unity overloads == for destroyed objects, but ?? does not use it, so a destroyed but
-        // non-null component would not be replaced.
-        var letterBox = videoUiHandler.gameObject.GetComponent<CutsceneLetterboxRenderer>() ??
-                        videoUiHandler.gameObject.AddComponent<CutsceneLetterboxRenderer>();
+        // Unity overloads == for destroyed objects, so a destroyed component is replaced.
+        var letterBox = videoUiHandler.gameObject.GetComponent<CutsceneLetterboxRenderer>();
+        if (letterBox == null) letterBox = videoUiHandler.gameObject.AddComponent<CutsceneLetterboxRenderer>();
         letterBox.FadeIn(fadeInTime);
     }
 
     public static void FadeOutVideoStripes(VideoUiHandler videoUiHandler)
     {
-        var letterBox = videoUiHandler.gameObject.GetComponent<CutsceneLetterboxRenderer>() ??
-                        videoUiHandler.gameObject.AddComponent<CutsceneLetterboxRenderer>();
+        var letterBox = videoUiHandler.gameObject.GetComponent<CutsceneLetterboxRenderer>();
+        if (letterBox == null) letterBox = videoUiHandler.gameObject.AddComponent<CutsceneLetterboxRenderer>();
         // Clears any subtitle along with the bars.
         ShowSubtitleText(videoUiHandler, 0, string.Empty);
         letterBox.FadeOut();

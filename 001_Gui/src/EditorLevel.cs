@@ -197,7 +197,8 @@ public class EditorLevel : MonoBehaviour
 
 			foreach (Camera f in cameras)
 			{
-				CoolCamera cam = f.GetComponent<CoolCamera>() ?? (f.transform.parent == null ? null : f.transform.parent.GetComponent<CoolCamera>());
+				CoolCamera cam = f.GetComponent<CoolCamera>();
+				if (cam == null) cam = f.transform.parent == null ? null : f.transform.parent.GetComponent<CoolCamera>();
 				if (cam != null && cam.enabled)
 				{
 					return f;
@@ -217,7 +218,8 @@ public class EditorLevel : MonoBehaviour
 		foreach (Camera f in cameras)
 		{
 			string[] cameraNames = { "OverlayCamera", "BgCamera", "Camera" };
-			CoolCamera cam = f.GetComponent<CoolCamera>() ?? (f.transform.parent == null ? null : f.transform.parent.GetComponent<CoolCamera>());
+			CoolCamera cam = f.GetComponent<CoolCamera>();
+			if (cam == null) cam = f.transform.parent == null ? null : f.transform.parent.GetComponent<CoolCamera>();
 			if (cam != null && cam.enabled)
 			{
 				activeCam = f;
@@ -245,7 +247,8 @@ public class EditorLevel : MonoBehaviour
 		selectedCameraIndex %= validCameras.Count;
 
 		Camera selectedCamera = validCameras[selectedCameraIndex];
-		CoolCamera selectedCoolCam = selectedCamera.GetComponent<CoolCamera>() ?? (selectedCamera.transform.parent == null ? null : selectedCamera.transform.parent.GetComponent<CoolCamera>());
+		CoolCamera selectedCoolCam = selectedCamera.GetComponent<CoolCamera>();
+		if (selectedCoolCam == null) selectedCoolCam = selectedCamera.transform.parent == null ? null : selectedCamera.transform.parent.GetComponent<CoolCamera>();
 		if (selectedCoolCam == null)
 		{
 			// A camera without a CoolCamera on itself or its parent gets one added, so it can be

@@ -352,7 +352,8 @@ public class PlayerShip : Ship
         if (Model == null) return;
 		if(IsMe)
 		{
-			shipSkinScript = (SingleLODListener)Model.GetComponentInChildren<ShipSkinSubstance>() ?? Model.GetComponentInChildren<ShipSkin>();
+			shipSkinScript = Model.GetComponentInChildren<ShipSkinSubstance>();
+			if (shipSkinScript == null) shipSkinScript = Model.GetComponentInChildren<ShipSkin>();
 		}
 
         // The model is hidden for anchored players, and until first spawn during a jump-in or at

@@ -41,7 +41,8 @@ public class UITableWidget : MonoBehaviour
 
     public void AnchorTo(UIWidget widget, UIAnchor.Side side, int x, int y)
     {
-        UIAnchor anchor = gameObject.GetComponent<UIAnchor>() ?? gameObject.AddComponent<UIAnchor>();
+        UIAnchor anchor = gameObject.GetComponent<UIAnchor>();
+        if (anchor == null) anchor = gameObject.AddComponent<UIAnchor>();
         anchor.container = widget != null ? widget.gameObject : null;
         anchor.side = side;
         anchor.pixelOffset = new Vector2(x, y);

@@ -13,7 +13,8 @@ public class UguiTooltip : MonoBehaviour
     void Start()
     {
         // Reuses an EventTrigger already on the object, otherwise adds one.
-        eventTrigger = gameObject.GetComponent<EventTrigger>() ?? gameObject.AddComponent<EventTrigger>();
+        eventTrigger = gameObject.GetComponent<EventTrigger>();
+        if (eventTrigger == null) eventTrigger = gameObject.AddComponent<EventTrigger>();
         UguiTools.AddEventTrigger(eventTrigger, OnPointerEnter, EventTriggerType.PointerEnter);
         UguiTools.AddEventTrigger(eventTrigger, OnPointerExit, EventTriggerType.PointerExit);
     }
