@@ -458,7 +458,7 @@ public class WoFGamePanel : NguiWidget, ILocalizeable
             // instead.
             if (!reply.bonusMapCards[i].JackpotItem)
             {
-                this.activeTargets[i + linear].item.SetGUICard(reply.bonusMapCards[i].Guicard);
+                this.activeTargets[linear++].item.SetGUICard(reply.bonusMapCards[i].Guicard);
             }
             else
             {
