@@ -154,9 +154,8 @@ public class WoFMediator : View<Message>
 
     private void DialogHandling()
     {
-        // A direct cast throws if RoomState is some other type, so the null check only covers a
-        // null state.
-        var roomState = (RoomStateNewDialog)RoomLevel.GetLevel().RoomState;
+        // The state is null when it is missing or of some other type.
+        var roomState = RoomLevel.GetLevel().RoomState as RoomStateNewDialog;
         if (roomState != null)
         {
             roomState.OnCloseHangarWindow();
