@@ -114,14 +114,14 @@ public class WoFWindowWidget : ContentWindowWidget
     }
 
     /// <summary>
-    /// Polls every 0.1 s until the cards are loaded; it only waits while both lists have unloaded
-    /// cards, so a reply where one list is loaded shows at once.
+    /// Polls every 0.1 s until the cards are loaded; it waits while either list has unloaded
+    /// cards, so a reply shows only once both lists are loaded.
     /// </summary>
     public void DelayShowReward()
     {
         bool result = drawReply.bonusMapCards.TrueForAll(part => part.Guicard.IsLoaded == true);
         bool result2 = drawReply.rewardItems.TrueForAll(part => part.itemCard.IsLoaded == true);
-        if (!result && !result2)
+        if (!result || !result2)
         {
             Invoke("DelayShowReward", 0.1f);
             return;
