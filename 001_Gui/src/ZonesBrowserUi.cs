@@ -75,14 +75,16 @@ public abstract class ZonesBrowserUi : MonoBehaviour
         if (lhs.ZoneDataType == ZoneDataType.Active)
         {
             if (((ZoneActive)lhs).EndTimeUnix > ((ZoneActive)rhs).EndTimeUnix) return 1;
-            // A tie never returns 0, so equal times are not treated as equal by the sort.
-            return -1; // even on tie, return -1, since lhs is our convention
+            // A tie returns 0, so equal times are treated as equal by the sort.
+            if (((ZoneActive)lhs).EndTimeUnix < ((ZoneActive)rhs).EndTimeUnix) return -1;
+            return 0;
         }
 
         if (lhs.ZoneDataType == ZoneDataType.Upcoming)
         {
             if (((ZoneUpcoming)lhs).StartTimeUnix > ((ZoneUpcoming)rhs).StartTimeUnix) return 1;
-            return -1; // even on tie, return -1, since lhs is our convention
+            if (((ZoneUpcoming)lhs).StartTimeUnix < ((ZoneUpcoming)rhs).StartTimeUnix) return -1;
+            return 0;
         }
         
         Debug.LogWarning("ZoneCompare received unknown Zone Type for comparison: " + lhs.ZoneDataType);
