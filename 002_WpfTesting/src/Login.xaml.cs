@@ -336,7 +336,14 @@ namespace WpfTesting
                 }
 
                 byte[] buffer2 = new byte[lengthToReceive];
-                stream.Read(buffer2);
+                int received = 0;
+                while (received < buffer2.Length)
+                {
+                    int n = stream.Read(buffer2, received, buffer2.Length - received);
+                    if (n == 0)
+                        throw new System.IO.EndOfStreamException();
+                    received += n;
+                }
                 DecodeLoginServerMsg(buffer2);
                 
                 stream.Close();
@@ -395,7 +402,14 @@ namespace WpfTesting
                     return;
                 }
                 byte[] buffer2 = new byte[lengthToReceive];
-                stream.Read(buffer2);
+                int received = 0;
+                while (received < buffer2.Length)
+                {
+                    int n = stream.Read(buffer2, received, buffer2.Length - received);
+                    if (n == 0)
+                        throw new System.IO.EndOfStreamException();
+                    received += n;
+                }
                 DecodeLoginServerMsg(buffer2);
 
                 stream.Close();
