@@ -27,7 +27,7 @@ namespace WpfTesting
 
         public byte[] GetBuffer()
         {
-            byte[] buffer = memoryStream.GetBuffer();
+            byte[] buffer = memoryStream.ToArray();
             WriteDataLength(buffer);
             return buffer;
         }

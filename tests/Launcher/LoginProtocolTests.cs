@@ -46,6 +46,8 @@ namespace Tests.Launcher
             byte[] buffer = Request(RequestMsgType.Register, "Newbie", "", null);
             // type 1 + name 2+6 + empty password 2
             Assert.Equal(11, buffer[0]);
+            // The length byte and what it counts, nothing after.
+            Assert.Equal(12, buffer.Length);
 
             ProtocolReader pr = Received(buffer);
             Assert.Equal((byte)RequestMsgType.Register, pr.ReadByte());
