@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// This dialog shows the stats, skill need and cost of upgrading a system to the level chosen on
-/// the counter. Upgrade hands off to GuiUpgradeWindow1 with that level.
+/// the counter. Upgrade hands off to GuiUpgradeConfirmWindow with that level.
 /// </summary>
 public class GuiUpgradeWindow : Gui.GuiDialog
 {
@@ -116,7 +116,7 @@ public class GuiUpgradeWindow : Gui.GuiDialog
 		base.AddChild(this.moneyCostSaleWidget, Gui.Align.UpLeft, new Vector2(285f, 480f));
 		this.upgrade.Pressed = delegate
 		{
-			GuiUpgradeWindow1 windowToReplace = new GuiUpgradeWindow1(data, this.counter.selectedLevel);
+			GuiUpgradeConfirmWindow windowToReplace = new GuiUpgradeConfirmWindow(data, this.counter.selectedLevel);
 			Game.RegisterDialog(windowToReplace, true);
 			this.OnClose();
 		};

@@ -2,14 +2,14 @@ using System.Collections.Generic;
 using Gui;
 using UnityEngine;
 
-public class GuiUpgradeWindow1 : GuiDialog
+public class GuiUpgradeConfirmWindow : GuiDialog
 {
     public readonly GuiUpgradeWindowData data;
     public readonly int wantedLevel;
     GuiLabel resTitle = new GuiLabel(Options.FontBGM_BT, 17);
     Gui.Common.MoneyCost resMoney = new Gui.Common.MoneyCost();
     Gui.Common.MoneyCost resMoneyDiscounted = new Gui.Common.MoneyCost();
-    GuiLabel res1 = new GuiLabel("%$bgo.upgrade.are_you_sure%", Options.FontBGM_BT, 14);
+    GuiLabel resConfirmQuestion = new GuiLabel("%$bgo.upgrade.are_you_sure%", Options.FontBGM_BT, 14);
     GuiButton resConfirm = new GuiButton("%$bgo.upgrade.confirm%");
     GuiButton resCancel = new GuiButton("%$bgo.common.cancel%");
     GuiLabel resError = new GuiLabel("%$bgo.upgrade.error_1%", Options.FontBGM_BT, 16);
@@ -18,12 +18,12 @@ public class GuiUpgradeWindow1 : GuiDialog
 	readonly GuiImage banner;
 	readonly GuiLabel banner_percent;
     Gui.Common.Counter tkCounter = new Gui.Common.Counter();
-    GuiLabel tk1 = new GuiLabel("%$bgo.upgrade.message1%", Options.FontBGM_BT, 17);
+    GuiLabel tkMessage = new GuiLabel("%$bgo.upgrade.message1%", Options.FontBGM_BT, 17);
     GuiLabel successChance = new GuiLabel("00%", Options.FontBGM_BT, 40);
 	GuiLabel successChanceDiscounted = new GuiLabel("00%", Options.FontBGM_BT, 40);
-    GuiLabel tk3 = new GuiLabel("%$bgo.upgrade.use%", Options.FontBGM_BT, 16);
-    GuiLabel tk4 = new GuiLabel("%$bgo.upgrade.tuning_kits%", Options.FontBGM_BT, 16);
-    GuiLabel tk5 = new GuiLabel("%$bgo.upgrade.are_you_sure%", Options.FontBGM_BT, 14);
+    GuiLabel tkUseLabel = new GuiLabel("%$bgo.upgrade.use%", Options.FontBGM_BT, 16);
+    GuiLabel tkKitsLabel = new GuiLabel("%$bgo.upgrade.tuning_kits%", Options.FontBGM_BT, 16);
+    GuiLabel tkConfirmQuestion = new GuiLabel("%$bgo.upgrade.are_you_sure%", Options.FontBGM_BT, 14);
 	readonly GuiColoredBox strikeOriginalResMoneyLine;
 	readonly GuiColoredBox strikeOriginalSuccessChanceLine;
     GuiLabel tkMoney = new GuiLabel(Options.FontBGM_BT, 14);
@@ -33,11 +33,11 @@ public class GuiUpgradeWindow1 : GuiDialog
 
 
     /// <summary>
-    /// Initializes a new instance of the <see cref="GuiUpgradeWindow1" /> class.
+    /// Initializes a new instance of the <see cref="GuiUpgradeConfirmWindow" /> class.
     /// </summary>
     /// <param name="data"></param>
     /// <param name="level"></param>
-    public GuiUpgradeWindow1(GuiUpgradeWindowData data, int level)
+    public GuiUpgradeConfirmWindow(GuiUpgradeWindowData data, int level)
     {
         this.data = data;
         this.wantedLevel = level;
@@ -60,7 +60,7 @@ public class GuiUpgradeWindow1 : GuiDialog
         AddChild(resTitle, Align.UpCenter, new Vector2(0, 60));
         AddChild(resMoney, Align.UpCenter, new Vector2(0, 120));
         AddChild(resMoneyDiscounted, Align.UpCenter, new Vector2(0, 105));
-        AddChild(res1, Align.UpCenter, new Vector2(0, 140));
+        AddChild(resConfirmQuestion, Align.UpCenter, new Vector2(0, 140));
         
         resConfirm.SizeY = 21;
         resConfirm.Font = Options.FontBGM_BT;
@@ -88,11 +88,11 @@ public class GuiUpgradeWindow1 : GuiDialog
 
 			tkCounter.TextboxWidth = 22;
 			AddChild(tkCounter, Align.UpCenter, new Vector2(0, 275));
-			AddChild(tk3, Align.UpCenter, new Vector2(0, 271));
-			AddChild(tk4, Align.UpCenter, new Vector2(0, 271));
-			AddChild(tk1, Align.UpCenter, new Vector2(0, 300));
+			AddChild(tkUseLabel, Align.UpCenter, new Vector2(0, 271));
+			AddChild(tkKitsLabel, Align.UpCenter, new Vector2(0, 271));
+			AddChild(tkMessage, Align.UpCenter, new Vector2(0, 300));
 			AddChild(tkMoney, Align.UpCenter, new Vector2(0, 360));
-			AddChild(tk5, Align.UpCenter, new Vector2(0, 380));
+			AddChild(tkConfirmQuestion, Align.UpCenter, new Vector2(0, 380));
 
 			tkConfirm.SizeY = 21;
 			tkConfirm.Font = Options.FontBGM_BT;
@@ -225,30 +225,30 @@ public class GuiUpgradeWindow1 : GuiDialog
         base.PeriodicUpdate();
 
 		// These run every tick so the labels stay beside the counter as its width changes.
-		tk3.PositionX = -tk3.SizeX / 2 - tkCounter.SizeX / 2 - 10;
-		tk4.PositionX = tk4.SizeX / 2 + tkCounter.SizeX / 2  + 10;
+		tkUseLabel.PositionX = -tkUseLabel.SizeX / 2 - tkCounter.SizeX / 2 - 10;
+		tkKitsLabel.PositionX = tkKitsLabel.SizeX / 2 + tkCounter.SizeX / 2  + 10;
 
         resTitle.Text = BsgoLocalization.Get("%$bgo.upgrade.cost_1%", data.Item.ItemGUICard.Name, wantedLevel);
 
-        // Despite the name, this is true when the wanted level is within the cap of 10. That is
-        // when the resource section is shown; otherwise only the error is shown.
-        bool levelExceed = wantedLevel <= 10;
+        // True when the wanted level is within the cap of 10. That is when the resource section
+        // is shown; otherwise only the error is shown.
+        bool levelWithinCap = wantedLevel <= 10;
         // Tuning kits only apply to a single step up from the current level.
         bool enoughUpgradeLevel = (wantedLevel - data.Item.Card.Level == 1);
-        resTitle.IsRendered = levelExceed;
-        resMoney.IsRendered = levelExceed;
-        res1.IsRendered = levelExceed;
-        resConfirm.IsRendered = levelExceed;
-        resCancel.IsRendered = levelExceed;
-        resError.IsRendered = !levelExceed;
+        resTitle.IsRendered = levelWithinCap;
+        resMoney.IsRendered = levelWithinCap;
+        resConfirmQuestion.IsRendered = levelWithinCap;
+        resConfirm.IsRendered = levelWithinCap;
+        resCancel.IsRendered = levelWithinCap;
+        resError.IsRendered = !levelWithinCap;
         int tuningkitcount = (int)Game.Me.Hold.GetCountByGUID(254909109);
         // The kit section needs both a one-level step and at least one kit in the hold.
         bool allTheTK = (enoughUpgradeLevel && tuningkitcount > 0);
-        tk1.IsRendered = allTheTK;
+        tkMessage.IsRendered = allTheTK;
         successChance.IsRendered = allTheTK;
-        tk3.IsRendered = allTheTK;
-        tk4.IsRendered = allTheTK;
-        tk5.IsRendered = allTheTK;
+        tkUseLabel.IsRendered = allTheTK;
+        tkKitsLabel.IsRendered = allTheTK;
+        tkConfirmQuestion.IsRendered = allTheTK;
         tkCounter.IsRendered = allTheTK;
         tkMoney.IsRendered = allTheTK;
         tkConfirm.IsRendered = allTheTK;
@@ -282,8 +282,8 @@ public class GuiUpgradeWindow1 : GuiDialog
 
 		banner.IsRendered = isDiscounted;
 		banner_percent.IsRendered = isDiscounted;
-		resMoneyDiscounted.IsRendered = levelExceed && isDiscounted;
-		strikeOriginalResMoneyLine.IsRendered = levelExceed && isDiscounted;
+		resMoneyDiscounted.IsRendered = levelWithinCap && isDiscounted;
+		strikeOriginalResMoneyLine.IsRendered = levelWithinCap && isDiscounted;
 		successChanceDiscounted.IsRendered = isDiscounted && allTheTK && isTkUpgradable;
 		strikeOriginalSuccessChanceLine.IsRendered = isDiscounted && allTheTK && isTkUpgradable;
 
@@ -342,8 +342,8 @@ public class GuiUpgradeWindow1 : GuiDialog
 
         // When both sections are hidden, the cancel button moves to the middle so it isn't left
         // under the empty kit area.
-        tkCancel.Align = (!levelExceed && !allTheTK) ? Align.MiddleCenter : Align.UpCenter;
-        tkCancel.Position = (!levelExceed && !allTheTK) ? new Vector2(0, -15) : new Vector2(100, 410);
+        tkCancel.Align = (!levelWithinCap && !allTheTK) ? Align.MiddleCenter : Align.UpCenter;
+        tkCancel.Position = (!levelWithinCap && !allTheTK) ? new Vector2(0, -15) : new Vector2(100, 410);
     }
 
     string GetSuccessrateString(float c)
@@ -360,7 +360,7 @@ public class GuiUpgradeWindow1 : GuiDialog
     public static void Show(int i)
     {
         // The requested level is always one above the slot's current level.
-        GuiUpgradeWindow1 window = new GuiUpgradeWindow1(new GuiUpgradeWindowData(Game.Me.Hangar.ActiveShip.Slots[i].ServerID), Game.Me.Hangar.ActiveShip.Slots[i].System.Card.Level + 1);
+        GuiUpgradeConfirmWindow window = new GuiUpgradeConfirmWindow(new GuiUpgradeWindowData(Game.Me.Hangar.ActiveShip.Slots[i].ServerID), Game.Me.Hangar.ActiveShip.Slots[i].System.Card.Level + 1);
         Game.RegisterDialog(window, true);
     }
     
