@@ -576,13 +576,13 @@ public class GUISystemMap : GUIPanel
 				if (spaceObject is Asteroid)
 				{
 					Asteroid asteroid = spaceObject as Asteroid;
-					// Despite its name, true means the asteroid is kept: the player's target, any
-					// planetoid, or an asteroid whose island has no icon yet. Asteroids of an
-					// island already drawn are skipped so each island shows a single icon.
-					bool skipAsteroid =
+					// Kept: the player's target, any planetoid, or an asteroid whose island has no
+					// icon yet. Asteroids of an island already drawn are skipped so each island
+					// shows a single icon.
+					bool keepAsteroid =
 						asteroid == playerTarget || asteroid is Planetoid ||
 						(asteroid.island == -1 || !islands.ContainsKey(asteroid.island));
-					if (!skipAsteroid)
+					if (!keepAsteroid)
 					{
 						continue;
 					}

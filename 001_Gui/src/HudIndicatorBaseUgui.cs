@@ -136,10 +136,9 @@ public abstract class HudIndicatorBaseUgui : HudIndicatorBase
 		float distance = (SpaceCameraBase.CameraHelper.CachedMainCameraPosition - Target.Position).magnitude;
 		Camera mainCam = SpaceCameraBase.CameraHelper.CachedMainCam;
 		float targetSize = Target.MeshBoundsRaw.size.z;
-		// Despite the name this is the visible width at the target's distance: frustum height
-		// times aspect.
-		float viewportheight = 2f * distance * Mathf.Tan(mainCam.fieldOfView * 0.5f * Mathf.Deg2Rad) * mainCam.aspect;
-		float ratio = targetSize / viewportheight; // Ratio of target size and screen width. Like fill rate used in healthbar for example
+		// The visible width at the target's distance: frustum height times aspect.
+		float viewportWidth = 2f * distance * Mathf.Tan(mainCam.fieldOfView * 0.5f * Mathf.Deg2Rad) * mainCam.aspect;
+		float ratio = targetSize / viewportWidth; // Ratio of target size and screen width. Like fill rate used in healthbar for example
 
 		// Example: a 100 m target filling a 1000 m wide view on a 1920 px screen gives 192 px,
 		// then 192x128.

@@ -343,14 +343,13 @@ namespace Gui
 					r.x = Rect.x;
 					r.y = Rect.y;
 
-					// Backgrounds alternate starting with the dark image; the flag's name is the
-					// opposite of the image it picks.
-					bool isDarkRow = false;
+					// Backgrounds alternate starting with the dark image.
+					bool isLightRow = false;
 
 					for( int i = 0; i < m_permissionRows.Count; ++i )
 					{
 						GuiImage rowBG;
-						if( isDarkRow )
+						if( isLightRow )
 						{
 							rowBG = m_lightRowBackground;
 						}
@@ -370,7 +369,7 @@ namespace Gui
 
 						m_permissionRows[i].Draw();
 
-						isDarkRow = !isDarkRow;
+						isLightRow = !isLightRow;
 					}
 
 					DrawElement.EndStencil();
