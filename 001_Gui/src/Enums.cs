@@ -414,7 +414,7 @@ public enum Message
 
     #region Galaxy Progression messages
 
-    FirstLoginEv0r = 161,
+    FirstLoginEver = 161,
     PlayerLevel = 162,
 
     #endregion

@@ -20,7 +20,7 @@ public abstract class HudIndicatorBaseUgui : HudIndicatorBase
 
 	public Vector2 BracketSize;
 
-	public Vector2 _minUnselectedBracketSize; // HACK: needed public for (LGP-5539). Making the minimum size of an unselected ship configurable disconnected from selected ships.
+	public Vector2 _minUnselectedBracketSize; // HACK: needed public. Making the minimum size of an unselected ship configurable disconnected from selected ships.
 
 	[System.NonSerialized]
 	private bool _neverBlocksRaycast;
@@ -74,7 +74,7 @@ public abstract class HudIndicatorBaseUgui : HudIndicatorBase
 	private Vector2 MinBracketSize
 	{
 		get {
-			// If this indicator is selected we use the constant minimum size (LGP-5539).
+			// If this indicator is selected we use the constant minimum size.
 			return isSelected ? new Vector2(60, 40) : _minUnselectedBracketSize;
 		}
 	}

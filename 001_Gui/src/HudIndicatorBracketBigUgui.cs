@@ -158,7 +158,7 @@ public class HudIndicatorBracketBigUgui : HudIndicatorBaseComponentUgui, IReceiv
 			noRangeBlinkStopTime = Time.time + HudIndicatorBracketBigUgui.NoRangeBlinkDuration;
 			if (bracketImage == null)
 			{
-				Debug.LogError("(LGP-5691) BracketSprite is null. This: " + this + ". This gameObject is null? " + (this.gameObject == null));
+				Debug.LogError("BracketSprite is null. This: " + this + ". This gameObject is null? " + (this.gameObject == null));
 			}
 			EnableNoRangeLabel(false);
 

@@ -28,7 +28,7 @@ public class OptionsMediator : Bigpoint.Core.Mvc.View.View<Message>
 
     public override void OnAfterAttach()
     {
-        AddMessageInterest(Message.FirstLoginEv0r);
+        AddMessageInterest(Message.FirstLoginEver);
         AddMessageInterest(Message.UiCreated);
         AddMessageInterest(Message.InitInputBindingData);
         AddMessageInterest(Message.ShowOptionsWindow);
@@ -49,7 +49,7 @@ public class OptionsMediator : Bigpoint.Core.Mvc.View.View<Message>
         {
             // On first login the stored settings are applied and the HUD indicator scheme is then
             // set to friend-or-foe colours.
-            case Message.FirstLoginEv0r:
+            case Message.FirstLoginEver:
                 OwnerFacade.SendMessage(Message.ApplySettings);
                 FacadeFactory.GetInstance().SendMessage(new ChangeSettingMessage(UserSetting.HudIndicatorColorScheme, HudIndicatorColorSchemeMode.FriendOrFoeColors, isInverted: true));
                 break;

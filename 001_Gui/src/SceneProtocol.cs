@@ -83,7 +83,7 @@ public class SceneProtocol : BgoProtocol {
                         uint typeid = br.ReadUInt32();
                         profile = new StarterLevelProfile(starterid, typeid);
                         Game.Funnel.ReportActivity(Activity.StartScene);
-                        FacadeFactory.GetInstance().SendMessage(Message.FirstLoginEv0r);
+                        FacadeFactory.GetInstance().SendMessage(Message.FirstLoginEver);
                         break;
                     case GameLocation.Room:
                         uint roomId = br.ReadGUID();
