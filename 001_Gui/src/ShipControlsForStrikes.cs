@@ -23,45 +23,45 @@ public class ShipControlsForStrikes : ShipControlsBase
 
 	protected override bool TrySendNewInputs()
 	{
-		bool flag = false;
-		bool flag2 = MouseInsideDeadZone();
-		bool flag3 = false;
-		flag3 |= mouseControlMode == MouseControlMode.ShipMovement;
-		flag3 |= (mouseControlMode == MouseControlMode.Ui && MouseBtnRightHeld);
-		flag3 &= !flag2;
-		if (flag3)
+		bool inputChanged = false;
+		bool inDeadZone = MouseInsideDeadZone();
+		bool mouseSteers = false;
+		mouseSteers |= mouseControlMode == MouseControlMode.ShipMovement;
+		mouseSteers |= (mouseControlMode == MouseControlMode.Ui && MouseBtnRightHeld);
+		mouseSteers &= !inDeadZone;
+		if (mouseSteers)
 		{
 			Vector3 vector = CalculatePitchYawRollFactors(Input.mousePosition);
 			if ((pitchYawRollFactors - vector).sqrMagnitude > 0.0001f)
 			{
 				pitchYawRollFactors = vector;
-				flag = true;
+				inputChanged = true;
 			}
 		}
 		else
 		{
 			pitchYawRollFactors = Vector3.zero;
-			if (flag2 || MouseBtnRightUp || MouseBtnMiddleUp)
+			if (inDeadZone || MouseBtnRightUp || MouseBtnMiddleUp)
 			{
-				flag = true;
+				inputChanged = true;
 			}
 		}
-		flag &= !SpaceLevel.GetLevel().SpaceCamera.CurrentBehavior.BlocksControls;
-		flag |= qweasd.InputChanged;
+		inputChanged &= !SpaceLevel.GetLevel().SpaceCamera.CurrentBehavior.BlocksControls;
+		inputChanged |= qweasd.InputChanged;
 		pitchYawRollFactors.z = qweasd.Roll;
 		Vector3 joystickXyzInputsConditioned = joystickSteeringInputs.JoystickXyzInputsConditioned;
 		if (joystickAxesMovementInputHappened)
 		{
 			pitchYawRollFactors += joystickXyzInputsConditioned;
 			pitchYawRollFactors = Utils.ClampVector(pitchYawRollFactors, -1f, 1f);
-			flag = true;
+			inputChanged = true;
 		}
-		if (flag)
+		if (inputChanged)
 		{
 			SendControl();
 			FlushInputs();
 		}
-		return flag;
+		return inputChanged;
 	}
 
 	private Vector3 CalculatePitchYawRollFactors(Vector2 mousePosition)
@@ -71,18 +71,18 @@ public class ShipControlsForStrikes : ShipControlsBase
 		vector.x -= (float)Screen.width / 2f;
 		vector.y -= (float)Screen.height / 2f;
 		vector = Mathf.Min(vector.magnitude, (float)Screen.height / 2f) * vector.normalized;
-		Vector3 zero = Vector3.zero;
-		zero.x = (0f - vector.y) / ((float)Screen.height / 2f);
-		zero.y = vector.x / ((float)Screen.height / 2f);
-		zero = rotation * zero;
-		return Quaternion.Inverse(Game.Me.Ship.Rotation) * zero;
+		Vector3 localDir = Vector3.zero;
+		localDir.x = (0f - vector.y) / ((float)Screen.height / 2f);
+		localDir.y = vector.x / ((float)Screen.height / 2f);
+		localDir = rotation * localDir;
+		return Quaternion.Inverse(Game.Me.Ship.Rotation) * localDir;
 	}
 
 	private bool MouseInsideDeadZone()
 	{
-		float num = (Input.mousePosition.x - (float)Screen.width / 2f) * 2f / (float)Screen.width;
-		float num2 = (0f - (Input.mousePosition.y - (float)Screen.height / 2f)) * 2f / (float)Screen.height;
-		if (new Vector2(num, num2).sqrMagnitude < Mathf.Pow(ShipControlsBase.DeadZoneMouseRadiusFactor / 8f, 2f))
+		float dx = (Input.mousePosition.x - (float)Screen.width / 2f) * 2f / (float)Screen.width;
+		float dy = (0f - (Input.mousePosition.y - (float)Screen.height / 2f)) * 2f / (float)Screen.height;
+		if (new Vector2(dx, dy).sqrMagnitude < Mathf.Pow(ShipControlsBase.DeadZoneMouseRadiusFactor / 8f, 2f))
 		{
 			return true;
 		}
@@ -143,8 +143,8 @@ public class ShipControlsForStrikes : ShipControlsBase
 	private void ToggleMouseControlMode()
 	{
 		mouseControlMode = (MouseControlMode)(((int)mouseControlMode + 1) % 2);
-		bool flag = mouseControlMode == MouseControlMode.ShipMovement;
-		FacadeFactory.GetInstance().SendMessage(Message.ShipInputMouseAutoTurnToggle, flag);
+		bool autoTurn = mouseControlMode == MouseControlMode.ShipMovement;
+		FacadeFactory.GetInstance().SendMessage(Message.ShipInputMouseAutoTurnToggle, autoTurn);
 	}
 
 	public override bool OnMouseDown(float2 mousePosition, KeyCode mouseKey)

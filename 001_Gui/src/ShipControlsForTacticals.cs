@@ -17,16 +17,16 @@ public class ShipControlsForTacticals : ShipControlsBase
 
 	protected override bool TrySendNewInputs()
 	{
-		bool flag = false;
-		bool flag2 = false;
-		bool flag3 = qweasd.IsAnyKeyPressed();
+		bool methodChanged = false;
+		bool inputChanged = false;
+		bool keysPressed = qweasd.IsAnyKeyPressed();
 		bool mouseBtnRightHeld = MouseBtnRightHeld;
 		if (MouseBtnRightHeld)
 		{
 			wantedDirection = Camera.main.ScreenPointToRay(Input.mousePosition).direction;
 		}
 		InputMethod inputMethod = this.inputMethod;
-		if (flag3)
+		if (keysPressed)
 		{
 			inputMethod = InputMethod.Keyboard;
 		}
@@ -38,31 +38,31 @@ public class ShipControlsForTacticals : ShipControlsBase
 		{
 			inputMethod = InputMethod.Joystick;
 		}
-		flag = this.inputMethod != inputMethod;
+		methodChanged = this.inputMethod != inputMethod;
 		this.inputMethod = inputMethod;
 		switch (inputMethod)
 		{
 		case InputMethod.Keyboard:
-			flag2 = qweasd.InputChanged;
+			inputChanged = qweasd.InputChanged;
 			break;
 		case InputMethod.Mouse:
-			flag2 = Vector3.Angle(wantedDirection, directionInput) > 3f;
-			if (flag2)
+			inputChanged = Vector3.Angle(wantedDirection, directionInput) > 3f;
+			if (inputChanged)
 			{
 				directionInput = wantedDirection;
 			}
 			break;
 		case InputMethod.Joystick:
-			flag2 = joystickAxesMovementInputHappened;
+			inputChanged = joystickAxesMovementInputHappened;
 			break;
 		}
-		bool flag4 = flag || flag2;
-		if (flag4)
+		bool mustSend = methodChanged || inputChanged;
+		if (mustSend)
 		{
 			SendControl();
 			FlushInputs();
 		}
-		return flag4;
+		return mustSend;
 	}
 
 	protected override void SendControl()
