@@ -79,19 +79,18 @@ public class DialogNpcEntity : MonoBehaviour
 		if (!drawFinished)
 		{
 			float time = Time.time;
-			float num = time - lastUpdate;
+			float elapsed = time - lastUpdate;
 			// Characters owed since the last draw, e.g. 0.04 s × 75 = 3. The loop uses <=, so one
 			// more character than that is drawn.
-			int num2 = (int)(num * 75f);
-			int num3 = 0;
-			while (dialogText != null && textLabel.text.Length != dialogText.Length && num3 <= num2)
+			int charsOwed = (int)(elapsed * 75f);
+			int drawn = 0;
+			while (dialogText != null && textLabel.text.Length != dialogText.Length && drawn <= charsOwed)
 			{
-				num3++;
-				UILabel uILabel = textLabel;
-				uILabel.text += dialogText[drawIndex];
+				drawn++;
+				textLabel.text += dialogText[drawIndex];
 				drawIndex++;
 			}
-			if (num2 > 0)
+			if (charsOwed > 0)
 			{
 				// The timestamp moves only once a whole character is owed, so short frames add up
 				// their elapsed time instead of losing it.

@@ -749,13 +749,13 @@ public class EditorLevel : MonoBehaviour
         GameObject go = new GameObject("_BoundariesRenderer");
         go.transform.parent = eventVolumeRoot;
         go.transform.localPosition = Vector3.zero;
-        SphereGizmos sazz = go.AddComponent<SphereGizmos>();
+        SphereGizmos sphereGizmos = go.AddComponent<SphereGizmos>();
         // The object name doubles as the content key. This works because CreateEventVolumes names
         // the root after the card Id before calling in.
         var key = eventVolumeRoot.gameObject.name;
         var doc = ContentDB.GetDocument<Loaders.JEventVolume>(key);
-        sazz.Radius = doc.radius;
-        sazz.SphereColor = new Color(1f, 0f, 0f, 0.5f);
+        sphereGizmos.Radius = doc.radius;
+        sphereGizmos.SphereColor = new Color(1f, 0f, 0f, 0.5f);
 	}
 
 	private void CreateRandomBotRespawning(List<MobRespawnPoint> desc)

@@ -60,20 +60,20 @@ public class GuiRewardNotification : GuiDialog
 	private void Fill(List<ShipItem> reward)
 	{
 		scroll.PositionY = title.PositionY + title.SizeY + 20f + 30f;
-		float hhh = 0f;
+		float contentHeight = 0f;
 		foreach (ShipItem i in reward)
 		{
 			GuiItem item = new GuiItem(i);
 			scroll.AddChild(item);
 			scroll.AddChild(new GuiSpaceY(4f));
-			hhh += item.SizeY + 4f;
+			contentHeight += item.SizeY + 4f;
 		}
 		// When all rows fit, the scroll lines are hidden and the dialog shrinks to the content.
 		// For example, 3 rows of 40 give 132, so the height is 560 − 400 + 132 = 292.
-		if (hhh < scroll.SizeY)
+		if (contentHeight < scroll.SizeY)
 		{
 			scroll.RenderDelimiters = scroll.RenderScrollLines = false;
-			SizeY = SizeY - scroll.SizeY + hhh;
+			SizeY = SizeY - scroll.SizeY + contentHeight;
 		}
 	}
 	

@@ -38,9 +38,9 @@ public class GuiUpgradeCounter : Gui.GuiPanel
 			}
 		};
 		base.AddChild(guiButton, Gui.Align.MiddleLeft);
-		// num is the running x offset. Each slot advances it by its button width plus space, and
+		// offsetX is the running x offset. Each slot advances it by its button width plus space, and
 		// the final value becomes the panel width.
-		float num = guiButton.SizeX + this.space;
+		float offsetX = guiButton.SizeX + this.space;
 		for (int i = 0; i < 15; i++)
 		{
 			Gui.GuiImage guiImage;
@@ -56,16 +56,16 @@ public class GuiUpgradeCounter : Gui.GuiPanel
 			this.sale_images_glow.Add(guiImage);
 			// The glow frame sits 4 pixels left of its slot, so it frames the 19x18 box it belongs
 			// to. Plain glows are then forced to 26x26 while star glows keep their texture size.
-			base.AddChild(guiImage, Gui.Align.MiddleLeft, new Vector2(num + this.space_sale_glow, 0f));
+			base.AddChild(guiImage, Gui.Align.MiddleLeft, new Vector2(offsetX + this.space_sale_glow, 0f));
 			if (i <= 9)
 			{
 				guiImage.Size = new Vector2(26f, 26f);
 			}
 			Gui.GuiButton guiButton2 = new Gui.GuiButton(string.Empty);
 			this.images.Add(guiButton2);
-			base.AddChild(guiButton2, Gui.Align.MiddleLeft, new Vector2(num, 0f));
+			base.AddChild(guiButton2, Gui.Align.MiddleLeft, new Vector2(offsetX, 0f));
 			this.MarkAvailable(i);
-			num += guiButton2.SizeX + this.space;
+			offsetX += guiButton2.SizeX + this.space;
 		}
 		guiButton = new Gui.GuiButton(string.Empty, "GUI/EquipBuyPanel/DetailsWindow/plus", "GUI/EquipBuyPanel/DetailsWindow/plus_over", "GUI/EquipBuyPanel/DetailsWindow/plus_click");
 		guiButton.Pressed = delegate
@@ -90,9 +90,9 @@ public class GuiUpgradeCounter : Gui.GuiPanel
 				this.OnIncrementPressed();
 			}
 		};
-		base.AddChild(guiButton, Gui.Align.MiddleLeft, new Vector2(num, 0f));
-		num += guiButton.SizeX;
-		this.SizeX = num;
+		base.AddChild(guiButton, Gui.Align.MiddleLeft, new Vector2(offsetX, 0f));
+		offsetX += guiButton.SizeX;
+		this.SizeX = offsetX;
 	}
 
 	public void UpdateCounter(ShipSystem system)

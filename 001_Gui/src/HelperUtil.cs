@@ -542,14 +542,14 @@ public class HelperUtil
     public static void MultiJitter(ref Vector2[] samples)
     {
         int j = (int)Mathf.Sqrt(samples.Length);
-        float _2n = 1.0f/samples.Length;
+        float cellSize = 1.0f/samples.Length;
         int o=0;
         for (; o < j; ++o)
         {
             for (int k = 0; k < j; ++k)
             {
-                samples[o*j+k].x = o*j*_2n + k*_2n + UnityEngine.Random.value*_2n;
-                samples[o*j+k].y = k*j*_2n + o*_2n + UnityEngine.Random.value*_2n;
+                samples[o*j+k].x = o*j*cellSize + k*cellSize + UnityEngine.Random.value*cellSize;
+                samples[o*j+k].y = k*j*cellSize + o*cellSize + UnityEngine.Random.value*cellSize;
             }
         }
 

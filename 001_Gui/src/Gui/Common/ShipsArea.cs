@@ -153,7 +153,7 @@ namespace Gui.Common
 				// Copies the loop variable so the query lambda sees this tier and not a shared
 				// counter.
 				int innerTier = i;
-				IOrderedEnumerable<ShipCard> shipEnumerable4 = 
+				IOrderedEnumerable<ShipCard> tierShips = 
 				    from sh in shipList.ShipCards
 						where sh.Tier == (innerTier + 1)
 						orderby sh.HangarID
@@ -161,7 +161,7 @@ namespace Gui.Common
 				this.shipLayoutArray[i] = new List<ShipIcon>();
 				int x = 0;
 				int y = 0;
-				foreach (ShipCard card in shipEnumerable4)
+				foreach (ShipCard card in tierShips)
 				{
 					// Wraps to a new row after three icons, so the fourth ship lands at x=0, y=55.
 					if (x == 3)
