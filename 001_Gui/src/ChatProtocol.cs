@@ -417,7 +417,7 @@ public class ChatProtocol
                     Chat.ChannelName roomName = new Chat.ChannelName(-1, "this is for compiler");
                     // When several channels share a room id, the last match in enumeration order
                     // wins.
-                    foreach (KeyValuePair<Chat.ChannelName, int> item in (id as IEnumerable<KeyValuePair<Chat.ChannelName, int>>))
+                    foreach (KeyValuePair<Chat.ChannelName, int> item in id)
                     {
                         if (item.Value == tm.roomId)
                         {
@@ -437,7 +437,7 @@ public class ChatProtocol
                 if (id.ContainsValue(tmm.roomId))
                 {
                     Chat.ChannelName roomName3 = new Chat.ChannelName(-1, "this is for compiler");
-                    foreach (KeyValuePair<Chat.ChannelName, int> item in (id as IEnumerable<KeyValuePair<Chat.ChannelName, int>>))
+                    foreach (KeyValuePair<Chat.ChannelName, int> item in id)
                     {
                         if (item.Value == tmm.roomId)
                         {
@@ -472,7 +472,7 @@ public class ChatProtocol
                 if (id.ContainsValue(tct.roomId))
                 {
                     Chat.ChannelName roomName2 = new Chat.ChannelName(-1, "this is for compiler");
-                    foreach (KeyValuePair<Chat.ChannelName, int> item2 in (id as IEnumerable<KeyValuePair<Chat.ChannelName, int>>))
+                    foreach (KeyValuePair<Chat.ChannelName, int> item2 in id)
                     {
                         if (item2.Value == tct.roomId)
                         {
@@ -608,7 +608,7 @@ public class ChatProtocol
                 break;
             case ChatProtocolParserType.DynamicRoomClosed:
                 ChatDynamicRoomClosed drc = (ChatDynamicRoomClosed)msg;
-                foreach (KeyValuePair<Chat.ChannelName, int> item3 in (id as IEnumerable<KeyValuePair<Chat.ChannelName, int>>))
+                foreach (KeyValuePair<Chat.ChannelName, int> item3 in id)
                 {
                     if (item3.Value == drc.roomID)
                     {
@@ -620,14 +620,14 @@ public class ChatProtocol
                 }
                 break;
             case ChatProtocolParserType.KickUserWithReason:
-                ChatKickBan kwr = (ChatKickBan)msg;
+                ChatKickBan kickWithReason = (ChatKickBan)msg;
                 Game.ChatStorage.Danger(BsgoLocalization.Get("%$bgo.chat.message_protocol_unavailable%"));
-                Game.ChatStorage.Ouch(Tools.ParseMessage("%$bgo.etc.chat.kicked%", kwr.reason == string.Empty ? "%$bgo.etc.chat.no_reason%" : kwr.reason));
+                Game.ChatStorage.Ouch(Tools.ParseMessage("%$bgo.etc.chat.kicked%", kickWithReason.reason == string.Empty ? "%$bgo.etc.chat.no_reason%" : kickWithReason.reason));
                 break;
             case ChatProtocolParserType.BannUserWithReason:
-                ChatKickBan bwr = (ChatKickBan)msg;
+                ChatKickBan banWithReason = (ChatKickBan)msg;
                 Game.ChatStorage.Danger(BsgoLocalization.Get("%$bgo.chat.message_protocol_unavailable%"));
-                Game.ChatStorage.Ouch(Tools.ParseMessage("%$bgo.etc.chat.banned%", bwr.reason == string.Empty ? "%$bgo.etc.chat.no_reason%" : bwr.reason));
+                Game.ChatStorage.Ouch(Tools.ParseMessage("%$bgo.etc.chat.banned%", banWithReason.reason == string.Empty ? "%$bgo.etc.chat.no_reason%" : banWithReason.reason));
                 break;
             default:
                 Game.ChatStorage.Ouch(BsgoLocalization.Get("%$bgo.etc.developer_error%", msg));

@@ -51,7 +51,7 @@ public class FastTrail : MonoBehaviour
     trailObj.transform.rotation = Quaternion.identity;
     trailObj.transform.localScale = Vector3.one;
 
-    MeshFilter mf = (MeshFilter) trailObj.AddComponent<MeshFilter>();
+    MeshFilter mf = trailObj.AddComponent<MeshFilter>();
     mesh = mf.mesh;
     trailObj.AddComponent(typeof(MeshRenderer));
     

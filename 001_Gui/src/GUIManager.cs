@@ -270,7 +270,7 @@ public class GUIManager
             ? GUIScaleState.SmallScreen
             : GUIScaleState.NormalScreen;
 
-        GUIChatNew guiChat = Find<GUIChatNew>() as GUIChatNew;
+        GUIChatNew guiChat = Find<GUIChatNew>();
         if (guiChat != null)
             guiChat.Resize(scaleState);
     }

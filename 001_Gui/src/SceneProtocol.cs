@@ -24,8 +24,7 @@ public class SceneProtocol : BgoProtocol {
 
     public void NotifySceneLoaded() {
         BgoProtocolWriter bw = NewMessage();
-        // Literal 1 equals Request.SceneLoaded.
-        bw.Write((ushort)1);
+        bw.Write((ushort)Request.SceneLoaded);
         SendMessage(bw);
     }
 

@@ -575,7 +575,7 @@ public class SpaceObject : ISpaceEntity, IProtocolRead
 			return null;
 		}
 
-		var script = Model.AddComponent<T>() as T;
+		var script = Model.AddComponent<T>();
 		script.SpaceObject = this;
 
 		return script;

@@ -736,7 +736,7 @@ public class SystemMap3DCameraView : MonoBehaviour, ISystemMap3DView
 			float focusObjDist = (MapCamera.transform.position - FocusObject.Position).magnitude;
 			// The clamp keeps the sine argument between 0.01 and about pi/2, so the factor rises
 			// from about 0.01 to 1. Close to the object the steps shrink.
-			float distFactor = Mathf.Clamp(0.78500003936391870604700051979041e-3f * focusObjDist, (float)0.01, 1.57f);
+			float distFactor = Mathf.Clamp(0.78500003936391870604700051979041e-3f * focusObjDist, 0.01f, 1.57f);
 			float newZoomRate = Mathf.Sin(distFactor);
 			zoomRate = (int)(zoomRate * newZoomRate);
 
