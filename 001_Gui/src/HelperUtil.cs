@@ -64,8 +64,7 @@ public class HelperUtil
             return 0.0f;
         }
 
-        // 57.29578 is degrees per radian, the same value as Mathf.Rad2Deg.
-        float r = 57.29578f * Mathf.Atan2(vec.x, vec.z);
+        float r = Mathf.Rad2Deg * Mathf.Atan2(vec.x, vec.z);
 
         return r;
     }

@@ -61,10 +61,10 @@ public class MagneticStorm : ClientBuffIcon
 		switch (ship.Faction)
 		{
 		case Faction.Colonial:
-			// This 12 equals STEALTH_THREAT_THRESHOLD; a level of exactly 12 does not apply.
-			return star.ColonialThreatLevel < 12;
+			// A level of exactly STEALTH_THREAT_THRESHOLD does not apply.
+			return star.ColonialThreatLevel < STEALTH_THREAT_THRESHOLD;
 		case Faction.Cylon:
-			return star.CylonThreatLevel < 12;
+			return star.CylonThreatLevel < STEALTH_THREAT_THRESHOLD;
 		default:
 			return false;
 		}

@@ -259,7 +259,7 @@ public abstract class ShipControlsBase : InputListener
 		bool flag = Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift);
 		if (MouseWheelBinding == MouseWheelBinding.Thrust ^ flag)
 		{
-			FacadeFactory.GetInstance().SendMessage(Message.ShipSpeedChangeCall, new DataChangeSpeed(SpeedMode.Delta, -5f));
+			FacadeFactory.GetInstance().SendMessage(Message.ShipSpeedChangeCall, new DataChangeSpeed(SpeedMode.Delta, -SPEED_DELTA_ON_MOUSE_WHEEL));
 		}
 		return false;
 	}
@@ -269,7 +269,7 @@ public abstract class ShipControlsBase : InputListener
 		bool flag = Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift);
 		if (MouseWheelBinding == MouseWheelBinding.Thrust ^ flag)
 		{
-			FacadeFactory.GetInstance().SendMessage(Message.ShipSpeedChangeCall, new DataChangeSpeed(SpeedMode.Delta, 5f));
+			FacadeFactory.GetInstance().SendMessage(Message.ShipSpeedChangeCall, new DataChangeSpeed(SpeedMode.Delta, SPEED_DELTA_ON_MOUSE_WHEEL));
 		}
 		return false;
 	}
@@ -403,11 +403,11 @@ public abstract class ShipControlsBase : InputListener
 		{
 			if (TrySendNewInputs())
 			{
-				nextSendOpportunityTime = Time.time + 1f / 30f;
+				nextSendOpportunityTime = Time.time + 1f / FLUSHES_PER_SECOND;
 			}
 			if (TrySendSpeedUpdate())
 			{
-				nextSendOpportunityTime = Time.time + 1f / 30f;
+				nextSendOpportunityTime = Time.time + 1f / FLUSHES_PER_SECOND;
 			}
 		}
 	}
