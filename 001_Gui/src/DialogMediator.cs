@@ -130,100 +130,100 @@ public class DialogMediator : View<Message>
 
 	private void CreateView()
 	{
-		GameObject gameObject = Resources.Load("GUI/gui_2013/gui_2013", typeof(GameObject)) as GameObject;
-		if (gameObject == null)
+		GameObject atlasObject = Resources.Load("GUI/gui_2013/gui_2013", typeof(GameObject)) as GameObject;
+		if (atlasObject == null)
 		{
 			Debug.LogError("Atlas not found: GUI/gui_2013/ gui_2013");
 		}
-		UIAtlas atlas = gameObject.GetComponent<UIAtlas>();
+		UIAtlas atlas = atlasObject.GetComponent<UIAtlas>();
 		GuiDataProvider guiDataProvider = OwnerFacade.FetchDataProvider("GuiDataProvider") as GuiDataProvider;
-		GameObject gameObject2 = PositionUtils.CreateCorrectedGameObject(guiDataProvider.uiHook, "DialogManager");
-		GameObject gameObject3 = PositionUtils.CreateCorrectedGameObject(gameObject2, "DialogHolder");
-		UITable uITable = gameObject3.AddComponent<UITable>();
-		uITable.columns = 1;
-		uITable.padding.y = 2f;
-		UIAnchor uIAnchor = gameObject3.AddComponent<UIAnchor>();
-		uIAnchor.side = UIAnchor.Side.Bottom;
+		GameObject dialogRoot = PositionUtils.CreateCorrectedGameObject(guiDataProvider.uiHook, "DialogManager");
+		GameObject dialogHolder = PositionUtils.CreateCorrectedGameObject(dialogRoot, "DialogHolder");
+		UITable holderTable = dialogHolder.AddComponent<UITable>();
+		holderTable.columns = 1;
+		holderTable.padding.y = 2f;
+		UIAnchor holderAnchor = dialogHolder.AddComponent<UIAnchor>();
+		holderAnchor.side = UIAnchor.Side.Bottom;
 		// Places the answer/NPC text column 490 px left of the bottom centre and 155 px above the
 		// bottom edge.
-		uIAnchor.pixelOffset.x = -490f;
-		uIAnchor.pixelOffset.y = 155f;
-		uIAnchor.container = guiDataProvider.uiHook;
-		GameObject gameObject4 = PositionUtils.CreateCorrectedGameObject(gameObject2, "HigherBackground");
-		UISprite uISprite = gameObject4.AddComponent<UISprite>();
-		uISprite.atlas = atlas;
-		uISprite.type = UIBasicSprite.Type.Sliced;
-		uISprite.spriteName = "ContainerBackground";
-		uISprite.color = new Color(0.05882353f, 0.05882353f, 0.05882353f, 0.9607843f);
+		holderAnchor.pixelOffset.x = -490f;
+		holderAnchor.pixelOffset.y = 155f;
+		holderAnchor.container = guiDataProvider.uiHook;
+		GameObject higherBackground = PositionUtils.CreateCorrectedGameObject(dialogRoot, "HigherBackground");
+		UISprite higherSprite = higherBackground.AddComponent<UISprite>();
+		higherSprite.atlas = atlas;
+		higherSprite.type = UIBasicSprite.Type.Sliced;
+		higherSprite.spriteName = "ContainerBackground";
+		higherSprite.color = new Color(0.05882353f, 0.05882353f, 0.05882353f, 0.9607843f);
 		// A 4000×500 sliced sprite covers any screen width; the top band hangs from the upper edge
 		// and the bottom band rises from the lower edge.
-		uISprite.width = 4000;
-		uISprite.height = 500;
-		uISprite.pivot = UIWidget.Pivot.Bottom;
-		UIAnchor uIAnchor2 = gameObject4.AddComponent<UIAnchor>();
-		uIAnchor2.side = UIAnchor.Side.Top;
-		uIAnchor2.pixelOffset.y = -100f;
+		higherSprite.width = 4000;
+		higherSprite.height = 500;
+		higherSprite.pivot = UIWidget.Pivot.Bottom;
+		UIAnchor higherAnchor = higherBackground.AddComponent<UIAnchor>();
+		higherAnchor.side = UIAnchor.Side.Top;
+		higherAnchor.pixelOffset.y = -100f;
 		// Anchors are re-run every frame so that the bars follow changes in resolution.
-		uIAnchor2.runOnlyOnce = false;
-		uIAnchor2.container = guiDataProvider.uiHook;
-		GameObject gameObject5 = PositionUtils.CreateCorrectedGameObject(gameObject2, "LowerBackground");
-		UISprite uISprite2 = gameObject5.AddComponent<UISprite>();
-		uISprite2.atlas = atlas;
-		uISprite2.type = UIBasicSprite.Type.Sliced;
-		uISprite2.spriteName = "ContainerBackground";
-		uISprite2.color = new Color(0.05882353f, 0.05882353f, 0.05882353f, 0.9607843f);
-		uISprite2.width = 4000;
-		uISprite2.height = 500;
-		uISprite2.pivot = UIWidget.Pivot.Top;
-		UIAnchor uIAnchor3 = gameObject5.AddComponent<UIAnchor>();
-		uIAnchor3.side = UIAnchor.Side.Bottom;
-		uIAnchor3.pixelOffset.y = 165f;
-		uIAnchor3.runOnlyOnce = false;
-		uIAnchor3.container = guiDataProvider.uiHook;
-		GameObject gameObject6 = PositionUtils.CreateCorrectedGameObject(gameObject2, "SpaceInfoHolder");
-		UISprite uISprite3 = gameObject6.AddComponent<UISprite>();
-		uISprite3.atlas = atlas;
-		uISprite3.spriteName = "icon_mouse_click";
-		uISprite3.type = UIBasicSprite.Type.Simple;
-		uISprite3.width = 28;
-		uISprite3.height = 28;
-		uISprite3.depth = 5;
-		UIAnchor uIAnchor4 = gameObject6.AddComponent<UIAnchor>();
-		uIAnchor4.side = UIAnchor.Side.Bottom;
-		uIAnchor4.pixelOffset.y = 25f;
-		uIAnchor4.runOnlyOnce = false;
-		uIAnchor4.container = guiDataProvider.uiHook;
-		TweenAlpha tweenAlpha = gameObject6.AddComponent<TweenAlpha>();
+		higherAnchor.runOnlyOnce = false;
+		higherAnchor.container = guiDataProvider.uiHook;
+		GameObject lowerBackground = PositionUtils.CreateCorrectedGameObject(dialogRoot, "LowerBackground");
+		UISprite lowerSprite = lowerBackground.AddComponent<UISprite>();
+		lowerSprite.atlas = atlas;
+		lowerSprite.type = UIBasicSprite.Type.Sliced;
+		lowerSprite.spriteName = "ContainerBackground";
+		lowerSprite.color = new Color(0.05882353f, 0.05882353f, 0.05882353f, 0.9607843f);
+		lowerSprite.width = 4000;
+		lowerSprite.height = 500;
+		lowerSprite.pivot = UIWidget.Pivot.Top;
+		UIAnchor lowerAnchor = lowerBackground.AddComponent<UIAnchor>();
+		lowerAnchor.side = UIAnchor.Side.Bottom;
+		lowerAnchor.pixelOffset.y = 165f;
+		lowerAnchor.runOnlyOnce = false;
+		lowerAnchor.container = guiDataProvider.uiHook;
+		GameObject spaceInfoHolder = PositionUtils.CreateCorrectedGameObject(dialogRoot, "SpaceInfoHolder");
+		UISprite mouseIcon = spaceInfoHolder.AddComponent<UISprite>();
+		mouseIcon.atlas = atlas;
+		mouseIcon.spriteName = "icon_mouse_click";
+		mouseIcon.type = UIBasicSprite.Type.Simple;
+		mouseIcon.width = 28;
+		mouseIcon.height = 28;
+		mouseIcon.depth = 5;
+		UIAnchor spaceInfoAnchor = spaceInfoHolder.AddComponent<UIAnchor>();
+		spaceInfoAnchor.side = UIAnchor.Side.Bottom;
+		spaceInfoAnchor.pixelOffset.y = 25f;
+		spaceInfoAnchor.runOnlyOnce = false;
+		spaceInfoAnchor.container = guiDataProvider.uiHook;
+		TweenAlpha tweenAlpha = spaceInfoHolder.AddComponent<TweenAlpha>();
 		tweenAlpha.from = 0f;
 		tweenAlpha.to = 1f;
 		tweenAlpha.method = UITweener.Method.Linear;
 		tweenAlpha.style = UITweener.Style.PingPong;
-		GameObject gameObject7 = PositionUtils.CreateCorrectedGameObject(gameObject2, "ExitBtn");
-		DialogExitBtn dialogExitBtn = gameObject7.AddComponent<DialogExitBtn>();
+		GameObject exitButton = PositionUtils.CreateCorrectedGameObject(dialogRoot, "ExitBtn");
+		DialogExitBtn dialogExitBtn = exitButton.AddComponent<DialogExitBtn>();
 		dialogExitBtn.handleClick = delegate
 		{
 			GetDialogProtocoll().Stop();
 		};
-		UISprite uISprite4 = gameObject7.AddComponent<UISprite>();
-		uISprite4.atlas = atlas;
-		uISprite4.spriteName = "btn_dialog_exit";
-		uISprite4.type = UIBasicSprite.Type.Simple;
-		uISprite4.pivot = UIWidget.Pivot.BottomRight;
-		uISprite4.width = 44;
-		uISprite4.height = 44;
-		uISprite4.depth = 8;
+		UISprite exitSprite = exitButton.AddComponent<UISprite>();
+		exitSprite.atlas = atlas;
+		exitSprite.spriteName = "btn_dialog_exit";
+		exitSprite.type = UIBasicSprite.Type.Simple;
+		exitSprite.pivot = UIWidget.Pivot.BottomRight;
+		exitSprite.width = 44;
+		exitSprite.height = 44;
+		exitSprite.depth = 8;
 		// The exit sprite is turned 90 degrees about Z.
 		dialogExitBtn.transform.localRotation = Quaternion.Euler(0f, 0f, 90f);
-		UIAnchor uIAnchor5 = gameObject7.AddComponent<UIAnchor>();
-		uIAnchor5.side = UIAnchor.Side.BottomRight;
-		uIAnchor5.runOnlyOnce = false;
-		uIAnchor5.container = guiDataProvider.uiHook;
-		uIAnchor5.pixelOffset.y = 165f;
-		NGUITools.AddWidgetCollider(gameObject7);
-		dialogManager = gameObject2.AddComponent<DialogManager>();
-		dialogManager.dialogHolder = gameObject3;
-		dialogManager.spacetextHolder = gameObject6;
+		UIAnchor exitAnchor = exitButton.AddComponent<UIAnchor>();
+		exitAnchor.side = UIAnchor.Side.BottomRight;
+		exitAnchor.runOnlyOnce = false;
+		exitAnchor.container = guiDataProvider.uiHook;
+		exitAnchor.pixelOffset.y = 165f;
+		NGUITools.AddWidgetCollider(exitButton);
+		dialogManager = dialogRoot.AddComponent<DialogManager>();
+		dialogManager.dialogHolder = dialogHolder;
+		dialogManager.spacetextHolder = spaceInfoHolder;
 		// Built hidden; DialogRegister shows it.
-		gameObject2.SetActive(false);
+		dialogRoot.SetActive(false);
 	}
 }
