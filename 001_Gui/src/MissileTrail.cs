@@ -180,19 +180,19 @@ public class MissileTrail : SingleLODListener
 		{
 			points[0].Update(_transform);
 		}
-		int num2 = 0;
+		int lastRebuiltPoint = 0;
 		// Only the head vertices are rebuilt each frame, plus point 1 when it is also freshly
 		// placed; older vertices were shifted by InsertPoint.
 		if (pointCnt == 2)
 		{
-			num2 = 1;
+			lastRebuiltPoint = 1;
 		}
-		for (int i = 0; i <= num2; i++)
+		for (int i = 0; i <= lastRebuiltPoint; i++)
 		{
 			Point point = points[i];
-			Matrix4x4 matrix4x = Matrix4x4.TRS(point.Position, point.Rotation, Vector3.one);
-			vertices[i * 2] = matrix4x.MultiplyPoint3x4(new Vector3(Width * 0.5f, 0f, 0f));
-			vertices[i * 2 + 1] = matrix4x.MultiplyPoint3x4(new Vector3((0f - Width) * 0.5f, 0f, 0f));
+			Matrix4x4 pointMatrix = Matrix4x4.TRS(point.Position, point.Rotation, Vector3.one);
+			vertices[i * 2] = pointMatrix.MultiplyPoint3x4(new Vector3(Width * 0.5f, 0f, 0f));
+			vertices[i * 2 + 1] = pointMatrix.MultiplyPoint3x4(new Vector3((0f - Width) * 0.5f, 0f, 0f));
 		}
 		// Only segments added since last frame need indices, as index patterns do not depend on
 		// point contents.
@@ -200,23 +200,23 @@ public class MissileTrail : SingleLODListener
 		{
 			if (j != 0)
 			{
-				int num3 = (j - 1) * 6;
-				int num4 = j * 2;
-				triangles[num3] = num4 - 2;
-				triangles[num3 + 1] = num4 - 1;
-				triangles[num3 + 2] = num4;
-				triangles[num3 + 3] = num4 + 1;
-				triangles[num3 + 4] = num4;
-				triangles[num3 + 5] = num4 - 1;
+				int triIndex = (j - 1) * 6;
+				int vertIndex = j * 2;
+				triangles[triIndex] = vertIndex - 2;
+				triangles[triIndex + 1] = vertIndex - 1;
+				triangles[triIndex + 2] = vertIndex;
+				triangles[triIndex + 3] = vertIndex + 1;
+				triangles[triIndex + 4] = vertIndex;
+				triangles[triIndex + 5] = vertIndex - 1;
 			}
 		}
 		for (int k = 0; k < pointCnt; k++)
 		{
 			Point point2 = points[k];
 			// Example: with 4 points, u runs 0, 0.25, 0.5, 0.75 along the ribbon.
-			float num5 = (float)k / (float)pointCnt;
-			uv[k * 2] = new Vector2(num5, 0f);
-			uv[k * 2 + 1] = new Vector2(num5, 1f);
+			float u = (float)k / (float)pointCnt;
+			uv[k * 2] = new Vector2(u, 0f);
+			uv[k * 2 + 1] = new Vector2(u, 1f);
 			float x = point2.TimeAlive * lifeTimeRatio;
 			uv2[k * 2] = new Vector2(x, 0f);
 			uv2[k * 2 + 1] = new Vector2(x, 1f);
@@ -227,13 +227,13 @@ public class MissileTrail : SingleLODListener
 		{
 			if (l > 0)
 			{
-				int num6 = (l - 1) * 6;
-				triangles[num6] = 0;
-				triangles[num6 + 1] = 0;
-				triangles[num6 + 2] = 0;
-				triangles[num6 + 3] = 0;
-				triangles[num6 + 4] = 0;
-				triangles[num6 + 5] = 0;
+				int triIndex = (l - 1) * 6;
+				triangles[triIndex] = 0;
+				triangles[triIndex + 1] = 0;
+				triangles[triIndex + 2] = 0;
+				triangles[triIndex + 3] = 0;
+				triangles[triIndex + 4] = 0;
+				triangles[triIndex + 5] = 0;
 			}
 		}
 		trailMesh.Clear();
