@@ -57,7 +57,7 @@ namespace Gui.Tooltips
 			int days = hours / 24;
 			hours -= days * 24;
 			
-			// The label text is not run through localization, so the token text is shown as it is.
+			// The label translates the token when its text is set.
 			remainingTimeLabel.Text = "%$bgo.shop_tooltip.time_remaining% " + days.ToString("D2") + ":" + hours.ToString("D2") + ":" + minutes.ToString("D2") + ":" + seconds.ToString("D2");
 		}
 
