@@ -336,14 +336,7 @@ namespace WpfTesting
                 }
 
                 byte[] buffer2 = new byte[lengthToReceive];
-                int received = 0;
-                while (received < buffer2.Length)
-                {
-                    int n = stream.Read(buffer2, received, buffer2.Length - received);
-                    if (n == 0)
-                        throw new System.IO.EndOfStreamException();
-                    received += n;
-                }
+                stream.ReadExactly(buffer2);
                 DecodeLoginServerMsg(buffer2);
                 
                 stream.Close();
@@ -402,14 +395,7 @@ namespace WpfTesting
                     return;
                 }
                 byte[] buffer2 = new byte[lengthToReceive];
-                int received = 0;
-                while (received < buffer2.Length)
-                {
-                    int n = stream.Read(buffer2, received, buffer2.Length - received);
-                    if (n == 0)
-                        throw new System.IO.EndOfStreamException();
-                    received += n;
-                }
+                stream.ReadExactly(buffer2);
                 DecodeLoginServerMsg(buffer2);
 
                 stream.Close();
