@@ -4,22 +4,23 @@ public class AvatarIconCreator : MonoBehaviour
 {
 
 	/// <summary>
-	/// Returns null until an icon has been rendered, so callers poll. While a description is
-	/// pending, later ones are ignored.
+	/// Returns null until the icon of this description has been rendered, so callers poll. While a
+	/// description is pending, later ones are ignored.
 	/// </summary>
 	public static Texture2D GenerateIcon(AvatarDescription desc, Vector3 pos, Quaternion rot)
 	{
-		if (avDesc == null)
+		if (avDesc == null && desc != iconDesc)
 			avDesc = desc;
 
 		AvatarIconCreator.position = pos;
 		AvatarIconCreator.rotation = rot;
 		
-		return sshot;
+		return desc == iconDesc ? sshot : null;
 	}
 	
 	static Texture2D sshot = null;
 	static AvatarDescription avDesc = null;
+	static AvatarDescription iconDesc = null;
 	static Vector3 position = new Vector3();
 	static Quaternion rotation = Quaternion.identity;
 	
@@ -60,11 +61,13 @@ public class AvatarIconCreator : MonoBehaviour
 
 		if (avatar == null)
 		{
+			// Cleared so that each request creates at most one avatar; its icon replaces the old one.
+			iconDesc = avDesc;
+			avDesc = null;
+			sshot = null;
 			try
 			{
-				avatar = AvatarSelector.Create(avDesc, position, rotation);
-				// Cleared so that each request creates at most one avatar.
-				avDesc = null;
+				avatar = AvatarSelector.Create(iconDesc, position, rotation);
 				if (avatar == null)
 					avatar = AvatarSelector.Create("human", "male", position, rotation);
 			}
@@ -85,8 +88,8 @@ public class AvatarIconCreator : MonoBehaviour
 	
 	void OnPostRender()
 	{
-		// Captures once, after the avatar is ready. The texture then stays set, so later
-		// GenerateIcon calls return the same icon.
+		// Captures once, after the avatar is ready. The texture then stays set until another
+		// description is requested.
 		if (sshot == null && avatar != null && avatar.obj != null && avatar.IsReady)
 		{
 			sshot = new Texture2D(64, 64, TextureFormat.ARGB32, false);
@@ -96,6 +99,7 @@ public class AvatarIconCreator : MonoBehaviour
 		    sshot.Apply();
 
 			avatar.Destroy();
+			avatar = null;
 		}
 	}
 	
