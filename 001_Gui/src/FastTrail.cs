@@ -40,10 +40,12 @@ public class FastTrail : MonoBehaviour
     _transform = transform;
   }
 
-  void Start()
+  void OnEnable()
   {
     // The trail lives in its own unparented object at the world origin so vertices can be written
-    // in world space and remain after this object goes away.
+    // in world space and remain after this object goes away. Each enable starts a fresh trail,
+    // since disabling fades the last one out.
+    pointCnt = 0;
     trailObj = new GameObject("FastTrail");
     trailObj.AddComponent<FadingOut>();
     trailObj.transform.parent = null;
@@ -65,9 +67,8 @@ public class FastTrail : MonoBehaviour
   {
     if (this.trailObj != null)
     {
-      // Relies on a receiver of "FadeOut" on the trail object; SendMessage reports an error if
-      // none exists.
-      this.trailObj.SendMessage("FadeOut", lifeTime);
+      // FadingOut on the trail object fades it over lifeTime, then destroys it.
+      this.trailObj.SendMessage("Execute", lifeTime);
     }
   }
 
