@@ -443,13 +443,13 @@ public class GUIPanel : IGUIPanel, IGUIRenderable, InputListener
         List<T> result = new List<T>();
         foreach (GUIPanel child in Children)
         {
-            // Descends only into children that match, so a match nested under a non matching child
-            // is not collected.
+            // Each child is tested before its own subtree, which is searched whether or not the
+            // child matches.
             if (child is T && match(child as T))
             {
                 result.Add(child as T);
-                result.AddRange(child.FindAllRecoursively<T>(match));
             }
+            result.AddRange(child.FindAllRecoursively<T>(match));
         }
         return result;
     }
