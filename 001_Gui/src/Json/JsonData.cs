@@ -354,12 +354,12 @@ namespace Json
 		}
 		#endregion
 		/// <summary>
-		/// Only double quotes are escaped; backslashes and control characters are written as they
-		/// are.
+		/// Escapes the backslash first, then double quotes and the control characters that
+		/// JsonReader reads back.
 		/// </summary>
 		private string ReplaceQuotes(string str)
 		{
-			return str.Replace("\"","\\\"");
+			return str.Replace("\\", "\\\\").Replace("\"","\\\"").Replace("\n", "\\n").Replace("\r", "\\r").Replace("\t", "\\t").Replace("\b", "\\b").Replace("\f", "\\f");
 		}
 		/// <summary>
 		/// Empties arrays and objects in place; scalars and the type stay as they are.
@@ -484,9 +484,8 @@ namespace Json
 						{
 							if (jo.Object.ContainsKey(itemPath[i])){
 								JsonData d = jo.Object[itemPath[i]];
-								List<string> clist = itemPath;
-								// clist is the same list as itemPath, so this removes from the
-								// caller's list and shifts the indexes of the loop.
+								// A copy, so the caller's list and this loop's indexes stay as they are.
+								List<string> clist = new List<string>(itemPath);
 								clist.Remove(itemPath[i]);
 								data = ParseJData(clist, d);
 							}
@@ -500,7 +499,7 @@ namespace Json
 						if (jObj.Object.ContainsKey(itemPath[i]))
 						{
 							JsonData d = jObj.Object[itemPath[i]];
-							List<string> clist = itemPath;
+							List<string> clist = new List<string>(itemPath);
 							clist.Remove(itemPath[i]);
 							data = ParseJData(clist, d);
 						}
