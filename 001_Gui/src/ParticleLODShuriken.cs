@@ -56,9 +56,8 @@ public class ParticleLODShuriken : MonoBehaviour
 				emitters[i].GetComponent<Renderer>().receiveShadows = false;
 				emitters[i].enableEmission = false;
 				emitters[i].GetComponent<Renderer>().enabled = false;
-				// Hidden emitters are set to play on awake so they start by themselves when their
-				// object is reactivated.
-				emitters[i].playOnAwake = true;
+				// Hidden emitters stay stopped when their object is reactivated; shown ones start.
+				emitters[i].playOnAwake = false;
 			}
 		}
 	}
@@ -73,7 +72,7 @@ public class ParticleLODShuriken : MonoBehaviour
 				emitters[i].GetComponent<Renderer>().receiveShadows = false;
 				emitters[i].enableEmission = true;
 				emitters[i].GetComponent<Renderer>().enabled = true;
-				emitters[i].playOnAwake = false;
+				emitters[i].playOnAwake = true;
 			}
 		}
 	}
