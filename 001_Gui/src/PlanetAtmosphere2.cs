@@ -65,14 +65,13 @@ public class PlanetAtmosphere2 : MonoBehaviour
         float f = Mathf.Min(1.0f, Mathf.Abs(Illumination));
         // Local scale is forced to one so lossyScale gives only the parents' scale, then restored
         // at the end.
+        Vector3 scale = transform.localScale;
         transform.localScale = Vector3.one;
         baseScale = transform.lossyScale.x;
 
         fInnerRadius = SurfaceMeshRadius;
         fOuterRadius = AtmosphereMeshRadius;
         fScaledOuterRadius = fOuterRadius;
-
-        Vector3 scale = transform.localScale;   
 
         // Scale values for the Atmospheric Scattering Shader
         fInnerRadius2 = fInnerRadius * fInnerRadius;
