@@ -246,11 +246,10 @@ public class ShipCustomizationWindow : GuiPanel
 
         foreach (ShipSlot slot in theShip.Slots)
         {
-            // Only the first paint slot that holds a system is listed, and it becomes the
-            // selection shown.
+            // Only the first paint slot that holds a system is listed; the selection made since the
+            // window opened stays.
             if (slot.Card.SystemType == ShipSlotType.ship_paint && slot.System != null)
             {
-                selectedPaint = slot.System;
                 ShipPaintSlot shipPaintSlot = new ShipPaintSlot(slot.System, updateShipPaint);
                 shipPaintSlot.PositionX = 0f;
                 shipPaintSlot.SetInstallMessage(isShipUpgraded);
