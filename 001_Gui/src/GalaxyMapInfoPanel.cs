@@ -235,11 +235,14 @@ public class GalaxyMapInfoPanel : GuiTooltipBase
     }
 
     /// <summary>
-    /// Sector caps are hidden when the sector has none. Old ship labels are only cleared when caps
-    /// exist, so in the hidden case they stay until the next sector that has caps.
+    /// Sector caps are hidden when the sector has none. Old ship labels are cleared first in
+    /// either case.
     /// </summary>
     private void ShowSectorCapInfo()
     {
+        RemoveAll(shipCapLabels);
+        shipCapLabels.Clear();
+
         if (desc.SectorCaps == null)
         {
             sectorCapTitle.IsRendered = false;
@@ -247,9 +250,6 @@ public class GalaxyMapInfoPanel : GuiTooltipBase
             factionCap.IsRendered = false;
             return;
         }
-
-        RemoveAll(shipCapLabels);
-        shipCapLabels.Clear();
 
         int freeSlotsTotal = desc.SectorCaps.GetFreeSlotsForMyFaction();
         // With no free slots, the faction line shows "restricted" in red when the faction's
