@@ -128,7 +128,7 @@ namespace Gui
 			// ReplaceLocalizationPatterns. Getters run at expansion time, so they read the current
 			// Game state rather than values captured here.
 			placeholders.Add("TimeTillMidnight".ToLower(), delegate { return FormatTime(Game.TimeSync.TimeTillMidnight, true); });
-			placeholders.Add("Rank".ToLower(), delegate { return Game.Me.Name; });
+			placeholders.Add("Rank".ToLower(), delegate { return Game.Me.Rank; });
 			placeholders.Add("RankFull".ToLower(), delegate { return Game.Me.Name; });
 			placeholders.Add("Level".ToLower(), delegate { return Game.Me.Level.ToString(); });
 			placeholders.Add("Experience".ToLower(), delegate { return Game.Me.Experience.ToString(); });
