@@ -55,7 +55,7 @@ public class SpecialOfferMediator : View<Message>
                 var toggle = (bool)message.Data;
                 if (specialOfferButton != null)
                 {
-                    specialOfferButton.IsRendered = toggle;
+                    specialOfferButton.IsRendered = toggle && Game.SpecialOfferManager.IsSpecialOffer();
                 }
                 break;
 
