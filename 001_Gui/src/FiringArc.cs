@@ -30,12 +30,12 @@ public class FiringArc : ModelScript
                     GameObject firingArcPrefab = GetFiringArcPrefab(highlightedAbility);
 
                     firingArc = Instantiate(firingArcPrefab) as GameObject;
-                    // Parented without keeping its world placement, so the spot's values stay local
-                    // values under the ship model.
+                    // Position and rotation are set before parenting, so the spot's values end up
+                    // as local values under the ship model.
                     firingArc.transform.localPosition = fixingSpot.Position;
                     firingArc.transform.localRotation = fixingSpot.Rotation;
                     firingArc.transform.localScale = Vector3.one;
-                    firingArc.transform.SetParent(Game.Me.Ship.Model.transform, false);
+                    firingArc.transform.parent = Game.Me.Ship.Model.transform;
                     
                     var scaling = 1f;
 
