@@ -1,3 +1,4 @@
+using System.Linq;
 using BsgoEditor.GUIEditor;
 using Gui;
 using UnityEngine;
@@ -42,6 +43,20 @@ namespace Tests.Gui
             Assert.Equal(new Rect(300, 250, 100, 50), child.SmartRect.AbsRect);
             window.Position = new float2(500, 320);
             Assert.Equal(new Rect(400, 270, 100, 50), child.SmartRect.AbsRect);
+        }
+
+        [Fact]
+        public void ARecursiveSearchFindsLabelsInsidePlainPanelsToo()
+        {
+            GUIPanel window = new GUIPanel();
+            GUILabelNew title = new GUILabelNew("Hangar");
+            window.AddPanel(title);
+            GUIPanel group = new GUIPanel();
+            window.AddPanel(group);
+            GUILabelNew nested = new GUILabelNew("Viper");
+            group.AddPanel(nested);
+
+            Assert.Equal(new[] { title, nested }, window.FindAllRecoursively<GUILabelNew>().OrderBy(label => label.Text));
         }
 
         [Fact]

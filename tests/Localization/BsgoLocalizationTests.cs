@@ -16,6 +16,17 @@ namespace Tests.Localization
         }
 
         [Fact]
+        public void TheRankPlaceholderShowsThePlayersRankAndNotItsName()
+        {
+            Game.Create();
+            Game.Me.Faction = Faction.Colonial;
+            Game.Me.Level = 5;
+            Game.Me.Name = "Recruit";
+
+            Assert.Equal(BsgoLocalization.GetForLevel("bgo.common.rank.colonial", 5) + " / Recruit", Tools.ParseMessage("%Rank% / %Name%"));
+        }
+
+        [Fact]
         public void TryGetTranslationTakesTheTokenAndFailsForAnUnknownKey()
         {
             BsgoLocalization localization = new BsgoLocalization();
