@@ -56,8 +56,9 @@ public class ParticleLODShuriken : MonoBehaviour
 				emitters[i].GetComponent<Renderer>().receiveShadows = false;
 				emitters[i].enableEmission = false;
 				emitters[i].GetComponent<Renderer>().enabled = false;
-				// Hidden emitters stay stopped when their object is reactivated; shown ones start.
-				emitters[i].playOnAwake = false;
+				// Hidden emitters are set to play on awake so they start by themselves when their
+				// object is reactivated.
+				emitters[i].playOnAwake = true;
 			}
 		}
 	}
@@ -72,6 +73,8 @@ public class ParticleLODShuriken : MonoBehaviour
 				emitters[i].GetComponent<Renderer>().receiveShadows = false;
 				emitters[i].enableEmission = true;
 				emitters[i].GetComponent<Renderer>().enabled = true;
+				// Shown emitters start by themselves on reactivation too; emission alone decides
+				// what is seen.
 				emitters[i].playOnAwake = true;
 			}
 		}
